@@ -1,0 +1,9 @@
+namespace Galdarix.Ble.DataContracts
+{
+    /// <summary>
+    /// Adds nothing to the base outcome fields.
+    /// </summary>
+    public class MyJalbevikPinResponse : ResponseBase
+    {
+    }
+}

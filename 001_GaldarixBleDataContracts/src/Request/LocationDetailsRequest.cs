@@ -1,0 +1,9 @@
+namespace Galdarix.Ble.DataContracts.Request {
+    /// <summary>
+    /// Empty body.
+    /// </summary>
+    public class LocationDetailsRequest
+    {
+
+    }
+}

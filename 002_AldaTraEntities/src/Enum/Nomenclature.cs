@@ -1,0 +1,100 @@
+using System.Runtime.Serialization;
+namespace AldaTra.Entities.Enum
+{    [DataContract(Name = "Nomenclature")]
+    public enum Nomenclature
+    {
+        /// <summary>
+        /// Values are explicit and not contiguous. 41 to 45, 60 and 77 are unused, and
+        /// NID_FAKE_LOCALE sits apart at 240. Never renumber, since values pass as numbers.
+        /// </summary>
+        [EnumMember(Value = "NID_INVALID")] NID_INVALID = 0,
+        [EnumMember(Value = "NID_STATUS_SENSORLOOP")] NID_STATUS_SENSORLOOP = 1,
+        [EnumMember(Value = "NID_STATUS_EVENT_PROCESSOR")] NID_STATUS_EVENT_PROCESSOR = 2,
+        [EnumMember(Value = "NID_START_RIM")] NID_START_RIM = 3,
+        [EnumMember(Value = "NID_OFFLINE_RIM")] NID_OFFLINE_RIM = 4,
+        [EnumMember(Value = "NID_STOP_RIM")] NID_STOP_RIM = 5,
+        /// <summary>
+        /// The C# name carries a trailing 6 but serializes as NID_OPENDOOR_RIM, so the wire text
+        /// and code name differ.
+        /// </summary>
+        [EnumMember(Value = "NID_OPENDOOR_RIM")] NID_OPENDOOR_RIM6 = 6,
+        [EnumMember(Value = "NID_STATUS_READER")] NID_STATUS_READER = 7,
+        [EnumMember(Value = "NID_ISUSED_READER")] NID_ISUSED_READER = 8,
+        [EnumMember(Value = "NID_PERMITS_READER")] NID_PERMITS_READER = 9,
+        [EnumMember(Value = "NID_DENIES_READER")] NID_DENIES_READER = 10,
+        [EnumMember(Value = "NID_OPERATOR_SIGNON")] NID_OPERATOR_SIGNON = 11,
+        [EnumMember(Value = "NID_OPERATOR_SIGNOFF")] NID_OPERATOR_SIGNOFF = 12,
+        [EnumMember(Value = "NID_INPUT_RIM")] NID_INPUT_RIM = 13,
+        [EnumMember(Value = "NID_OUTPUT_RIM")] NID_OUTPUT_RIM = 14,
+        [EnumMember(Value = "NID_ANALOG_VALUE_RIM")] NID_ANALOG_VALUE_RIM = 15,
+        [EnumMember(Value = "NID_ANALOG_SAMPLE_RIM")] NID_ANALOG_SAMPLE_RIM = 16,
+        [EnumMember(Value = "NID_ANALOG_SIGNIFICANCE_RIM")] NID_ANALOG_SIGNIFICANCE_RIM = 17,
+        [EnumMember(Value = "NID_ANALOG_SCALE_RIM")] NID_ANALOG_SCALE_RIM = 18,
+        [EnumMember(Value = "NID_ANALOG_OFFSET_RIM")] NID_ANALOG_OFFSET_RIM = 19,
+        [EnumMember(Value = "NID_ANALOG_SMOOTH_RIM")] NID_ANALOG_SMOOTH_RIM = 20,
+        [EnumMember(Value = "NID_STATUS_ARTIFICIAL")] NID_STATUS_ARTIFICIAL = 21,
+        [EnumMember(Value = "NID_STATUS_CARD")] NID_STATUS_CARD = 22,
+        [EnumMember(Value = "NID_ISUSED_CARD")] NID_ISUSED_CARD = 23,
+        [EnumMember(Value = "NID_ISPERMITTED_CARD")] NID_ISPERMITTED_CARD = 24,
+        [EnumMember(Value = "NID_ISDENIED_CARD")] NID_ISDENIED_CARD = 25,
+        [EnumMember(Value = "NID_ZONE_CARD")] NID_ZONE_CARD = 26,
+        [EnumMember(Value = "NID_STATUS_AUTHCLASS")] NID_STATUS_AUTHCLASS = 27,
+        [EnumMember(Value = "NID_STATUS_ZONE")] NID_STATUS_ZONE = 28,
+        [EnumMember(Value = "NID_VALUE_VARIABLE")] NID_VALUE_VARIABLE = 29,
+        [EnumMember(Value = "NID_EVENT_ERROR")] NID_EVENT_ERROR = 30,
+        [EnumMember(Value = "NID_WHEN_OPERATION")] NID_WHEN_OPERATION = 31,
+        [EnumMember(Value = "NID_AT_OPERATION")] NID_AT_OPERATION = 32,
+        [EnumMember(Value = "NID_CALCULATE_OPERATION")] NID_CALCULATE_OPERATION = 33,
+        [EnumMember(Value = "NID_CALCULATE_SAMPLE")] NID_CALCULATE_SAMPLE = 34,
+        [EnumMember(Value = "NID_OPERATOR_COMMAND")] NID_OPERATOR_COMMAND = 35,
+        [EnumMember(Value = "NID_OPERATOR_LOG")] NID_OPERATOR_LOG = 36,
+        [EnumMember(Value = "NID_STATUS_OPERATOR")] NID_STATUS_OPERATOR = 37,
+        [EnumMember(Value = "NID_ENTRY_RULE_ZONE")] NID_ENTRY_RULE_ZONE = 38,
+        [EnumMember(Value = "NID_EXIT_RULE_ZONE")] NID_EXIT_RULE_ZONE = 39,
+        [EnumMember(Value = "NID_STATUS_UNKNOWN_ZONE")] NID_STATUS_UNKNOWN_ZONE = 40,
+        [EnumMember(Value = "NID_INPUT_EVENT_GENERIC")] NID_INPUT_EVENT_GENERIC = 46,
+        [EnumMember(Value = "NID_OUTPUT_EVENT_GENERIC")] NID_OUTPUT_EVENT_GENERIC = 47,
+        [EnumMember(Value = "NID_INPUT_STATE_GENERIC")] NID_INPUT_STATE_GENERIC = 48,
+        [EnumMember(Value = "NID_OUTPUT_STATE_GENERIC")] NID_OUTPUT_STATE_GENERIC = 49,
+        [EnumMember(Value = "NID_INPUT_VALUE_GENERIC")] NID_INPUT_VALUE_GENERIC = 50,
+        [EnumMember(Value = "NID_OUTPUT_VALUE_GENERIC")] NID_OUTPUT_VALUE_GENERIC = 51,
+        [EnumMember(Value = "NID_INPUT_LOCALE_GENERIC")] NID_INPUT_LOCALE_GENERIC = 52,
+        [EnumMember(Value = "NID_OUTPUT_LOCALE_GENERIC")] NID_OUTPUT_LOCALE_GENERIC = 53,
+        [EnumMember(Value = "NID_STATUS_PRIVILEGE")] NID_STATUS_PRIVILEGE = 54,
+        [EnumMember(Value = "NID_STATUS_ACTIVITY_MAP")] NID_STATUS_ACTIVITY_MAP = 55,
+        [EnumMember(Value = "NID_STATUS_POOL")] NID_STATUS_POOL = 56,
+        [EnumMember(Value = "NID_STATUS_RECEPTION_LIST")] NID_STATUS_RECEPTION_LIST = 57,
+        [EnumMember(Value = "NID_STATUS_WORKSTATION")] NID_STATUS_WORKSTATION = 58,
+        [EnumMember(Value = "NID_STATUS_GENERIC_INTERFACE")] NID_STATUS_GENERIC_INTERFACE = 59,
+        [EnumMember(Value = "NID_STATUS_IMAGE")] NID_STATUS_IMAGE = 61,
+        [EnumMember(Value = "NID_PERMITS_AUTHCLASS")] NID_PERMITS_AUTHCLASS = 62,
+        [EnumMember(Value = "NID_ROLE_EVENT_PROCESSOR")] NID_ROLE_EVENT_PROCESSOR = 63,
+        [EnumMember(Value = "NID_OUTPUT_STRING_GENERIC")] NID_OUTPUT_STRING_GENERIC = 64,
+        [EnumMember(Value = "NID_OPENDOOR_RDR_GENERIC")] NID_OPENDOOR_RDR_GENERIC = 65,
+        [EnumMember(Value = "NID_RESTART_EVENT_PROCESSOR")] NID_RESTART_EVENT_PROCESSOR = 66,
+        [EnumMember(Value = "NID_EVENT_OCCURS")] NID_EVENT_OCCURS = 67,
+        [EnumMember(Value = "NID_WARMSTART_RIM")] NID_WARMSTART_RIM = 68,
+        [EnumMember(Value = "NID_BACKUP_STATUS_EVENT_PROCESSOR")] NID_BACKUP_STATUS_EVENT_PROCESSOR = 69,
+        [EnumMember(Value = "NID_HOLIDAY_EVENT_PROCESSOR")] NID_HOLIDAY_EVENT_PROCESSOR = 70,
+        [EnumMember(Value = "NID_SCHEDULE")] NID_SCHEDULE = 71,
+        [EnumMember(Value = "NID_POWER_EVENT_PROCESSOR")] NID_POWER_EVENT_PROCESSOR = 72,
+        [EnumMember(Value = "NID_INTERNET_EVENT_PROCESSOR")] NID_INTERNET_EVENT_PROCESSOR = 73,
+        [EnumMember(Value = "NID_DIALER_EVENT_PROCESSOR")] NID_DIALER_EVENT_PROCESSOR = 74,
+        [EnumMember(Value = "NID_DIAL_FAILED_EVENT_PROCESSOR")] NID_DIAL_FAILED_EVENT_PROCESSOR = 75,
+        [EnumMember(Value = "NID_CHANGE_BATTERY_EVENT_PROCESSOR")] NID_CHANGE_BATTERY_EVENT_PROCESSOR = 76,
+        [EnumMember(Value = "NID_NEED_PIN")] NID_NEED_PIN = 78,
+        [EnumMember(Value = "NID_SCHEDULE_STATUS")] NID_SCHEDULE_STATUS = 79,
+        [EnumMember(Value = "NID_PROPERTIES")] NID_PROPERTIES = 80,
+        [EnumMember(Value = "NID_CAMERA_OCCURS")] NID_CAMERA_OCCURS = 81,
+        [EnumMember(Value = "NID_ETHERNET_EVENT_PROCESSOR")] NID_ETHERNET_EVENT_PROCESSOR = 82,
+        [EnumMember(Value = "NID_STATUS_ROLE")] NID_STATUS_ROLE = 83,
+        [EnumMember(Value = "NID_STATUS_CARDHOLDER")] NID_STATUS_CARDHOLDER = 84,
+        [EnumMember(Value = "NID_ZONE_CARDHOLDER")] NID_ZONE_CARDHOLDER = 85,
+        [EnumMember(Value = "NID_PERMITS_DISABILITY_READER")] NID_PERMITS_DISABILITY_READER = 86,
+        [EnumMember(Value = "NID_STATUS_SCHEDULE")] NID_STATUS_SCHEDULE = 87,
+        /// <summary>
+        /// It stands well outside the main range of 0 to 87.
+        /// </summary>
+        [EnumMember(Value = "NID_FAKE_LOCALE")] NID_FAKE_LOCALE = 240
+    }
+}

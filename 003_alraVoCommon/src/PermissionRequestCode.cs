@@ -1,0 +1,44 @@
+namespace alraVo.Common
+{
+    /// <summary>
+    /// Request codes used to match permission results to their requests; each value must be unique.
+    /// Leading zeros are decimal here, so 0010 is ten.
+    /// </summary>
+    public enum PermissionRequestCode
+    {
+        Main = 0000,
+        RemoteUnlock = 0001,
+        Contact = 0002,
+        EmergencyInitiate = 0003,
+        LiveFragment = 0004,
+        StartDialer = 0005,
+        Camera = 0006,
+        OpenGallery = 0007,
+        OpenProfileCam = 0008,
+        ActivityPermission = 0009, //For saving Satellite Image,
+        ReadPhoneState = 0010,
+        None = 0011,
+        Bluetooth = 0012,
+        PreciseLocation = 0013,
+
+        //Note - For Android 10 and above some api has different permissions for foreground and background
+        BackgroundLocation = 0014,
+        PostNotification = 0015,
+        AlertInstallPopup = 0016,
+    }
+
+    /// <summary>
+    /// Selects which permission explanation popup is shown.
+    /// </summary>
+    public enum PopupType
+    {
+        BackGroundLocation = 0,
+        Location = 1,
+
+        ActivityRecognition = 2,
+        ReadPhoneState = 3,
+        Camera = 4,
+        Bluetooth = 5,
+        Notification = 6,
+    }
+}

@@ -1,0 +1,22 @@
+#pragma warning disable 1591
+
+namespace quabeRa {
+	
+	
+	/// <summary>
+	///  Recurso de la clase
+	/// </summary>
+	public partial class Resource {
+		
+		public partial class Style {
+			
+			static Style() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+	}
+}
+#pragma warning restore 1591
