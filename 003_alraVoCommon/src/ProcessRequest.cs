@@ -1,4 +1,3 @@
-using AldaTra.Entities.CommonParameters;
 using Galdarix.Ble.DataContracts;
 using System;
 using System.Net.Http;
@@ -13,7 +12,7 @@ namespace alraVo.Common
         /// null when the call fails or the server answers with any error other than BadRequest; a
         /// BadRequest becomes a TokenInvalid result.
         /// </summary>
-        public static ServiceResponse<ResponseObjectType> Process(Common.Common.SecurityParameters securityParameters, string operation, int timeOut = 10, ClientMethodType MethodType = ClientMethodType.PostAsJsonAsync)
+        public static ServiceResponse<ResponseObjectType> Process(Common.SecurityParameters securityParameters, string operation, int timeOut = 10, ClientMethodType MethodType = ClientMethodType.PostAsJsonAsync)
         {
             ServiceResponse<ResponseObjectType> result = null;
                         // Starts a separate cancel timer of HttpTimeout milliseconds, which runs

@@ -3,7 +3,6 @@ using Galdarix.Ble.DataContracts.Request;
 using Galdarix.Ble.DataContracts.Response;
 using alraVo.Common.Common;
 using alraVo.Common.Interfaces;
-using mKMobile;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using Galdarix.Ble.DataContracts;
 using AldaTra.Entities;
 using AldaTra.Entities.Enum;
 using AldaTra.Entities.Request;

@@ -3,7 +3,7 @@ using Galdarix.Ble.DataContracts.Request;
 using Galdarix.Ble.DataContracts.Response;
 using System.Collections.Generic;
 using System.Net.Http;
-using static alraVo.Common.Common;
+using alraVo.Common.Common;
 
 namespace alraVo.Common.Interfaces
 {
