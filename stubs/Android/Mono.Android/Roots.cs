@@ -97,3 +97,20 @@ namespace Android.App
     {
     }
 }
+
+namespace Android.App
+{
+    /// <summary>
+    /// A window shown over the activity.
+    /// </summary>
+    public partial class Dialog : Java.Lang.Object
+    {
+    }
+
+    /// <summary>
+    /// A posted notification.
+    /// </summary>
+    public partial class Notification : Java.Lang.Object
+    {
+    }
+}
