@@ -53,7 +53,7 @@ namespace Android.StandIn
 
         /// <summary>
         /// Taps the view. With a row: the row of an adapter view (ListView/Spinner/
-        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page). A toolbar's tap
+        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key). A toolbar's tap
         /// is its navigation button; a text with a clickable span and LinkMovementMethod taps the span.
         /// </summary>
         public static void Tap(View view, int? row = null)
@@ -67,6 +67,9 @@ namespace Android.StandIn
                         return;
                     case AndroidX.ViewPager2.Widget.ViewPager2 pager:
                         pager.CurrentItem = row.Value;
+                        return;
+                    case Android.InputMethodServices.KeyboardView keyboard:
+                        keyboard.PressKey(row.Value);
                         return;
                     case ViewGroup group:
                         Tap(group.GetChildAt(row.Value) ?? throw new ArgumentException("no row " + row.Value));
@@ -269,6 +272,9 @@ namespace Android.StandIn
                     break;
                 case AbsSpinner spinner:
                     parts.Add("selected #" + spinner.SelectedItemPosition);
+                    break;
+                case Android.InputMethodServices.KeyboardView keyboard when keyboard.Keyboard != null:
+                    parts.Add("keys " + string.Join(" ", keyboard.Keyboard.Keys.Select((k, i) => "#" + i + "=" + Quote(k.Label))));
                     break;
             }
             if (!v.Enabled)

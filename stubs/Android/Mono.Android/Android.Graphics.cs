@@ -263,6 +263,11 @@ namespace Android.Graphics
         public byte[] Encoded { get; }
 
         /// <summary>
+        /// The size of the pixels in bytes (4 per pixel).
+        /// </summary>
+        public int ByteCount => Width * Height * 4;
+
+        /// <summary>
         /// Whether Recycle was called.
         /// </summary>
         public bool IsRecycled { get; private set; }
@@ -767,6 +772,13 @@ namespace Android.Graphics
 
         /// <summary>Adds a rotation.</summary>
         public bool PostRotate(float degrees)
+        {
+            Degrees += degrees;
+            return true;
+        }
+
+        /// <summary>Adds a rotation before the others.</summary>
+        public bool PreRotate(float degrees)
         {
             Degrees += degrees;
             return true;

@@ -372,6 +372,14 @@ namespace Android.Text
         public int LineCount => text.Split('\n').Length;
 
         /// <summary>
+        /// The top of the line in pixels (lines of a plain 20-pixel height).
+        /// </summary>
+        public int GetLineTop(int line)
+        {
+            return line * 20;
+        }
+
+        /// <summary>
         /// How many characters of the line are cut off by ellipsis (none here).
         /// </summary>
         public int GetEllipsisCount(int line)

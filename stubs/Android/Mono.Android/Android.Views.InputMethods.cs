@@ -60,6 +60,14 @@ namespace Android.Views.InputMethods
         }
 
         /// <summary>
+        /// The keyboard service of the context.
+        /// </summary>
+        public static InputMethodManager FromContext(Android.Content.Context context)
+        {
+            return Instance;
+        }
+
+        /// <summary>
         /// Whether the keyboard is shown.
         /// </summary>
         public bool IsKeyboardShown { get; private set; }

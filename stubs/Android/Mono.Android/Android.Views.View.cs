@@ -448,6 +448,14 @@ namespace Android.Views
         }
 
         /// <summary>
+        /// Gives the view the focus, as a touch would.
+        /// </summary>
+        public bool RequestFocusFromTouch()
+        {
+            return RequestFocus();
+        }
+
+        /// <summary>
         /// Takes the focus from the view.
         /// </summary>
         public void ClearFocus()
@@ -592,6 +600,14 @@ namespace Android.Views
         /// Sets a drawable as background.
         /// </summary>
         public void SetBackgroundDrawable(Drawable background)
+        {
+            Background = background;
+        }
+
+        /// <summary>
+        /// Sets a drawable as background.
+        /// </summary>
+        public void SetBackground(Drawable background)
         {
             Background = background;
         }

@@ -102,6 +102,28 @@ namespace Android.Views
         Unknown = 0,
         /// <summary>The back key.</summary>
         Back = 4,
+        /// <summary>Digit 0.</summary>
+        Num0 = 7,
+        /// <summary>Digit 1.</summary>
+        Num1 = 8,
+        /// <summary>Digit 2.</summary>
+        Num2 = 9,
+        /// <summary>Digit 3.</summary>
+        Num3 = 10,
+        /// <summary>Digit 4.</summary>
+        Num4 = 11,
+        /// <summary>Digit 5.</summary>
+        Num5 = 12,
+        /// <summary>Digit 6.</summary>
+        Num6 = 13,
+        /// <summary>Digit 7.</summary>
+        Num7 = 14,
+        /// <summary>Digit 8.</summary>
+        Num8 = 15,
+        /// <summary>Digit 9.</summary>
+        Num9 = 16,
+        /// <summary>The R key.</summary>
+        R = 46,
         /// <summary>The enter key.</summary>
         Enter = 66,
         /// <summary>The delete (backspace) key.</summary>

@@ -368,6 +368,15 @@ namespace Android.Webkit
         /// <summary>Whether the zoom controls are shown.</summary>
         public bool DisplayZoomControls { get; set; }
 
+        /// <summary>Whether images load by themselves.</summary>
+        public bool LoadsImagesAutomatically { get; set; } = true;
+
+        /// <summary>Whether file pages may read other files.</summary>
+        public bool AllowFileAccessFromFileURLs { get; set; }
+
+        /// <summary>Whether file pages may read any origin.</summary>
+        public bool AllowUniversalAccessFromFileURLs { get; set; }
+
         /// <summary>Whether file access is allowed.</summary>
         public bool AllowFileAccess { get; set; }
 

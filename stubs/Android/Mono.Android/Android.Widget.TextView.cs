@@ -197,6 +197,32 @@ namespace Android.Widget
         }
 
         /// <summary>
+        /// Adds text (with its spans) at the end.
+        /// </summary>
+        public void Append(Java.Lang.ICharSequence text)
+        {
+            Text = this.text + text;
+        }
+
+        /// <summary>
+        /// The number of lines of text.
+        /// </summary>
+        public int LineCount => text.Split('\n').Length;
+
+        /// <summary>
+        /// Whether the cursor shows.
+        /// </summary>
+        public bool CursorVisible { get; private set; } = true;
+
+        /// <summary>
+        /// Shows or hides the cursor.
+        /// </summary>
+        public void SetCursorVisible(bool visible)
+        {
+            CursorVisible = visible;
+        }
+
+        /// <summary>
         /// The number of characters.
         /// </summary>
         public int Length()

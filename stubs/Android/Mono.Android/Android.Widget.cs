@@ -558,6 +558,11 @@ namespace Android.Widget
         public int MaxValue { get; set; }
 
         /// <summary>
+        /// The height of the selection dividers in pixels.
+        /// </summary>
+        public int SelectionDividerHeight { get; set; }
+
+        /// <summary>
         /// Whether the wheel wraps from the last value to the first.
         /// </summary>
         public bool WrapSelectorWheel { get; set; }

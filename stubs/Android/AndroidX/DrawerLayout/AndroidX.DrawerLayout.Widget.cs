@@ -145,6 +145,13 @@ namespace AndroidX.DrawerLayout.Widget
         }
 
         /// <summary>
+        /// Sets the colour that shades the content while a drawer is open.
+        /// </summary>
+        public void SetScrimColor(int color)
+        {
+        }
+
+        /// <summary>
         /// Locks drawers open or closed, or unlocks them.
         /// </summary>
         public void SetDrawerLockMode(int lockMode)
