@@ -798,13 +798,6 @@ namespace Android.Graphics
     }
 
     /// <summary>
-    /// A vector path.
-    /// </summary>
-    public partial class Path : Java.Lang.Object
-    {
-    }
-
-    /// <summary>
     /// Typeface styles.
     /// </summary>
     public enum TypefaceStyle

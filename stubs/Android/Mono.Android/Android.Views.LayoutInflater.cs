@@ -269,10 +269,6 @@ namespace Android.Views
                     image.SetImageResource(AppResources.ResolveReference(src));
                 }
             }
-            if (view is Android.Widget.LinearLayout linear && AppResources.Attr(e, "orientation") == "vertical")
-            {
-                linear.Orientation = Android.Widget.Orientation.Vertical;
-            }
         }
 
         /// <summary>

@@ -633,6 +633,13 @@ namespace Android.Views
         }
 
         /// <summary>
+        /// Sets whether the view resizes when the keyboard shows (nothing to do here).
+        /// </summary>
+        public void SetScrollContainer(bool isScrollContainer)
+        {
+        }
+
+        /// <summary>
         /// Asks for a new layout pass (nothing to do here).
         /// </summary>
         public virtual void RequestLayout()

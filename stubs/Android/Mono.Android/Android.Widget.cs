@@ -11,17 +11,6 @@ using Android.Views;
 namespace Android.Widget
 {
     /// <summary>
-    /// The direction a linear layout lines its children up in.
-    /// </summary>
-    public enum Orientation
-    {
-        /// <summary>Side by side.</summary>
-        Horizontal = 0,
-        /// <summary>One under the other.</summary>
-        Vertical = 1,
-    }
-
-    /// <summary>
     /// The placement rules of a relative layout's children.
     /// </summary>
     public enum LayoutRules
@@ -211,11 +200,6 @@ namespace Android.Widget
         public LinearLayout(Context context, Android.Util.IAttributeSet attrs) : this(context)
         {
         }
-
-        /// <summary>
-        /// Whether the children are side by side or one under the other.
-        /// </summary>
-        public Orientation Orientation { get; set; }
 
         /// <summary>
         /// Where the children sit in the layout.
