@@ -12,6 +12,12 @@ namespace Galdarix.Ble.DataContracts
         NeedHelp = 1,
 
         [EnumMember]
-        MarkSafe = 0
+        MarkSafe = 0,
+
+        /// <summary>
+        /// Another name for MarkSafe.
+        /// </summary>
+        [EnumMember]
+        Safe = MarkSafe
     }
 }

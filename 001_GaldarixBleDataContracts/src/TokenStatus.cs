@@ -21,6 +21,31 @@ namespace Galdarix.Ble.DataContracts
         Expired = 3,
 
         [EnumMember]
-        NotRequired = 4
+        NotRequired = 4,
+
+        /// <summary>
+        /// The mocks' name for a valid token.
+        /// </summary>
+        [EnumMember]
+        ValidationSuccess = Valid,
+
+        /// <summary>
+        /// The name the client gives an invalid token (HTTP 400).
+        /// </summary>
+        [EnumMember]
+        TokenInvalid = Invalid,
+
+        /// <summary>
+        /// Another name for Invalid.
+        /// </summary>
+        [EnumMember]
+        Invalid_Token = Invalid,
+
+        /// <summary>
+        /// The request failed for a reason the user must settle by hand; the client shows no retry
+        /// toast for it.
+        /// </summary>
+        [EnumMember]
+        ManualUpdate = 5
     }
 }

@@ -26,6 +26,41 @@ namespace alraVo.Common
         SiteSecretKey = 0x16,
         SitePublicKey = 0x17,
         NDEFData = 0x18,
-        GaldarixKey = 0x19
+        GaldarixKey = 0x19,
+
+        /// <summary>
+        /// The reader-configuration names of the types above.
+        /// </summary>
+        SendWiegandCredential = WIRE,
+        RSSIVaue = TxPower,
+        SlotNumber = ReaderAttribute,
+        Flags = ReaderFlag,
+        ProximityUUID = AdvertisementUUID,
+        UUID = ServiceUUID,
+        WiegandCredential = WiegandCredentialTamper,
+        WiegandCredentialAccessGranted = WiegandCredentialOpenDoor,
+        WaveDistance = WAVEDistance,
+        ObfuscationKey = ObfuscationGUID,
+        SourceKey = SourceGUID,
+        AdvertisementName = ReaderName,
+
+        /// <summary>
+        /// The credential TLV of a direct or door credential app: the value starts with the
+        /// credential's bit length in two bytes.
+        /// </summary>
+        ManufacturerSpecificDataWithDirectOrDoorCredentialAppTLVDataWithCredentialLength = WIRE,
+
+        /// <summary>
+        /// Marks the encrypted block that follows it, as GATTTypes.EncryptedDataFollows does.
+        /// </summary>
+        ManufacturerSpecificDataWithDirectOrDoorCredentialAppTLVDataWithCredentialLengthEncrypted = 0x40,
+
+        /// <summary>
+        /// Type byte of a manufacturer-specific block: the fixed first bit, OR the kind of block
+        /// (the manufacturer number, or a quad reader command).
+        /// </summary>
+        ManufacturerSpecificDataFixedFirstBitNumber = 0x80,
+        ManufacturerSpecificDataApple = 0x00,
+        OdysseyCommand = 0x1A
     }
 }

@@ -13,7 +13,12 @@ namespace AldaTra.Entities.Enum
         /// <summary>
         /// Follows AxiomHub and so takes the value 1.
         /// </summary>
-        [EnumMember(Value="Axiom Module")] AxiomModule
+        [EnumMember(Value="Axiom Module")] AxiomModule,
+        /// <summary>
+        /// Short names of the two kinds, as V7ServiceManager writes them.
+        /// </summary>
+        [EnumMember(Value="Hub")] Hub = AxiomHub,
+        [EnumMember(Value="Module")] Module = AxiomModule
     }
     [DataContract]
     public enum HubType
