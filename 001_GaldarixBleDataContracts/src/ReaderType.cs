@@ -15,6 +15,19 @@ namespace Galdarix.Ble.DataContracts
         Reader = 0,
 
         [EnumMember]
-        Elevator = 8
+        Elevator = 8,
+
+        /// <summary>
+        /// Bits of a reader's ReaderType number: the RRR steps (512 per step) added to the action
+        /// threshold, an LEQ reader, and a location reader.
+        /// </summary>
+        [EnumMember]
+        RRR = 0x0600,
+
+        [EnumMember]
+        Leq = 0x0800,
+
+        [EnumMember]
+        Location = 0x1000
     }
 }

@@ -33,7 +33,29 @@ namespace alraVo.Common
         WAVE = 2,
         AppTap = 3,
         AppTapWithPIN = 4,
-        AppTapBiometric = 5 
+        AppTapBiometric = 5,
+
+        /// <summary>
+        /// The screens' names for the modes above: a wave (motion) reader, the app's virtual key,
+        /// a tap confirmed with the PIN, and a tap confirmed with the fingerprint.
+        /// </summary>
+        Motion = WAVE,
+        AppToOpenDoor = VKK,
+        TapWithPin = AppTapWithPIN,
+        MyGaldarix = AppTapWithPIN,
+        TapWithFingerprint = AppTapBiometric,
+        MyGaldarixBiometric1 = AppTapBiometric,
+
+        /// <summary>
+        /// Readers that open as soon as the PIN or the fingerprint is given, the fingerprint with
+        /// a PIN fallback, and the readers tapped for informal access, duress or a lockdown.
+        /// </summary>
+        PIN = 6,
+        FingerPrint = 7,
+        Biometric1 = 8,
+        TapAndGetInformalAccess = 9,
+        TapToProvideDuressAccess = 10,
+        TapToLockDownTheFacility = 11
     }
 
     /// <summary>
@@ -68,7 +90,48 @@ namespace alraVo.Common
         AlertDelayed = 5,
         AlertUrgent = 6,
         AlertCancel = 7,
-        HandsFreeElevator = 8
+        HandsFreeElevator = 8,
+
+        /// <summary>
+        /// The BLE callbacks' names for the actions above. An open is a door credential, a hold is
+        /// a presence, and the elevator panel is the hands-free elevator.
+        /// </summary>
+        Evelavor = DoorCredential,
+        GrantFullAccess = DoorCredential,
+        DoorRelease = DoorCredential,
+        NotifyIntentOpen = DoorCredential,
+        DoOpenDoor = DoorCredential,
+        CredentialsSent = DoorCredential,
+        AccessMessageAccessGrantedNotifyDoorOpen = DoorCredential,
+        Hold = Presence,
+        SendPresenceWrite = Presence,
+        DoorOpenPresence = Presence,
+        DontOpen = Presence,
+        Notify = Presence,
+        AccessMessageAccessGrantedDontNotifyDoorOpen = Presence,
+        ElevatorPanelOpen = HandsFreeElevator,
+        ElevatorDestinationConfirmationActionCodes = HandsFreeElevator,
+        WillNotOpenCab = HandsFreeElevator,
+
+        /// <summary>
+        /// An alert sent to the reader; its lockout code says which.
+        /// </summary>
+        Contact_ServerCall = Alert,
+        AlertSend = Alert,
+        DoorAlert = Alert,
+        DoorAlertSelect = Alert,
+
+        /// <summary>
+        /// Actions chosen on the home screen: a tapped presence reader grants informal or duress
+        /// access or locks the building down; a help request after the PIN; BLE access; beacon
+        /// configuration.
+        /// </summary>
+        GrantInformalAccess = 9,
+        GrantDuressAccess = 10,
+        LockDown = 11,
+        HelpRequest = 12,
+        BleAccess = 13,
+        ConfigBeacons = 14
     }
 
     public enum ActionType : int
@@ -81,7 +144,27 @@ namespace alraVo.Common
         DoorError = 5,
         UpdateReaderList = 6,
         VkkPresence = 7,
-        Emergency = 8
+        Emergency = 8,
+
+        /// <summary>
+        /// The sound and vibration names of the actions above.
+        /// </summary>
+        DoorAccessConfirmation = DoorOpened,
+        Success = DoorOpened,
+        Failure = DoorError,
+        PresenceVirtualKey = VkkPresence,
+        EmergencyDescriptionYes = Emergency,
+
+        /// <summary>
+        /// Actions with a sound of their own, the one-minute reminder, and real-time entry, which
+        /// makes no sound.
+        /// </summary>
+        Lockout = 9,
+        LockoutHeartbeat = 10,
+        EntryLocked = 11,
+        Forced = 12,
+        OneMinuteReminder = 13,
+        RealTimeEnter = 14
     }
 
     /// <summary>
@@ -107,7 +190,17 @@ namespace alraVo.Common
 		TapTile = 8,
 		RemoteUnlock = 16,
 		GlimpseZone = 32,
-		ElevatorFloor = 64
+		ElevatorFloor = 64,
+
+		/// <summary>
+		/// No flag set. Day and Times are the frequency bits (the values of
+		/// AppRatingFrequencyType); the screens name the glimpse and open-door flags so.
+		/// </summary>
+		None = 0,
+		Day = 2,
+		Times = 4,
+		GlimpseScreenVisited = GlimpseZone,
+		OnOpenDoor = RemoteUnlock
 	}
 
 	/// <summary>
@@ -149,7 +242,15 @@ namespace alraVo.Common
     {
         EmergencyType = 1,
         LiveUpdate = 2,
-        Emergency = 3
+        Emergency = 3,
+
+        /// <summary>
+        /// The callers' names for the live-update (two-way communication) bit.
+        /// </summary>
+        Instant = LiveUpdate,
+        Receive = LiveUpdate,
+        OnlyPhoneApp = LiveUpdate,
+        Third = LiveUpdate
     }
 
 	/// <summary>

@@ -10,6 +10,17 @@ namespace alraVo.Common
         GarageExitReader = 2,
         GarageEntryReaderWithLoop = 3,
         GarageExitReaderWithLoop = 4,
-        ElevatorReader = 5
+        ElevatorReader = 5,
+
+        /// <summary>
+        /// The names GarageReaderType gives the kinds above: RA readers have no loop, and a
+        /// toggle-sensor reader is an exit reader; a plain reader is None.
+        /// </summary>
+        GarageRaPitchDark = GarageEntryReader,
+        GarageRaToggle = GarageExitReader,
+        GarageLoopPitchDark = GarageEntryReaderWithLoop,
+        GarageLoopToggle = GarageExitReaderWithLoop,
+        Elevator = ElevatorReader,
+        Reader = None
     }
 }

@@ -7,6 +7,12 @@ namespace alraVo.Common
     {
         Legacy = 0,
         PKOC = 1,
-        ECDHE = 2
+        ECDHE = 2,
+
+        /// <summary>
+        /// The callback factory's names for Legacy and ECDHE.
+        /// </summary>
+        LEGACY = Legacy,
+        PKOCECDH = ECDHE
     }
 }

@@ -15,7 +15,18 @@ namespace alraVo.Common
         Thursday = 0x08,
         Friday = 0x10,
         Saturday = 0x20,
-        Sunday = 0x40
+        Sunday = 0x40,
+
+        /// <summary>
+        /// Short names of the days above.
+        /// </summary>
+        Mon = Monday,
+        Tue = Tuesday,
+        Wed = Wednesday,
+        Thu = Thursday,
+        Fri = Friday,
+        Sat = Saturday,
+        Sun = Sunday
     }
 
 }

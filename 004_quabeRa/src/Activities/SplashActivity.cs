@@ -135,9 +135,9 @@ namespace quabeRa.Activities
                             // An email not on the domain read from the manifest selects GALDARIX. An
                             // empty email, or one that contains that domain, selects OBVEMEX.
                             if (!string.IsNullOrEmpty(sEmailId) && !sEmailId.Contains(DroidUtilities.GetObvemexDomainFromManifest(Android.App.Application.Context)))
-                                PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put("CurrentEnterprise", (int)Enterprise.GALDARIX);
+                                PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put("CurrentEnterprise", (int)Enterprises.GALDARIX);
                             else
-                                PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put("CurrentEnterprise", (int)Enterprise.OBVEMEX);
+                                PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put("CurrentEnterprise", (int)Enterprises.OBVEMEX);
                             PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put("AppLaunchTime", DateTime.Now.ToString(Constants.DateFormat));
                             DroidUtilities.StartActivity(this, typeof(MainActivity));
                         }

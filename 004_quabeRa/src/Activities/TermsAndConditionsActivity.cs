@@ -287,11 +287,11 @@ namespace quabeRa.Activities
                                     //Save CurrentEnterprise in app
                                     if(!email.Contains(Helper.DroidUtilities.GetIrvineDomainFromManifest(Application.Context)))
                                     {
-                                        PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)Galdarix.Ble.DataContracts.Enterprise.Galdarix);
+                                        PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)alraVo.Common.Enterprises.Galdarix);
                                     }
                                     else
                                     {
-                                        PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)Galdarix.Ble.DataContracts.Enterprise.Irvine);
+                                        PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)alraVo.Common.Enterprises.Irvine);
                                     }
 
                                     PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Put<DateTime>("SuccesloginTime", DateTime.Now);

@@ -31,6 +31,7 @@ using quabeRa.LocalStorage;
 using PerpetualEngine.Storage;
 using Java.Util;
 using Timer = System.Threading.Timer;
+using ReaderType = Galdarix.Ble.DataContracts.ReaderType;
 using Xamarin.Essentials;
 using System.Threading;
 

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Application = Android.App.Application;
 using String = System.String;
+using ReaderType = alraVo.Common.ReaderType;
 using Galdarix.Ble.DataContracts;
 
 namespace quabeRa.Helper
