@@ -254,6 +254,14 @@ namespace Galdarix.Ble.DataContracts
 		/// </summary>
 		[DataMember]
 		public string InstID { get; set; }
+		[DataMember]
+		public int FloorId { get; set; }
+		[DataMember]
+		public int BuildingId { get; set; }
+		[DataMember]
+		public string FloorLabel { get; set; }
+		[DataMember]
+		public int BeaconType { get; set; }
 	}
 
 	[DataContract]

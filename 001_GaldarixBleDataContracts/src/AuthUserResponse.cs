@@ -60,6 +60,18 @@ namespace Galdarix.Ble.DataContracts
 
         [DataMember]
         public string VOIPDeviceRegistrationID { get; set; }
+
+        [DataMember]
+        public int CountryId { get; set; }
+
+        [DataMember]
+        public string CountryCode { get; set; }
+
+        /// <summary>
+        /// The phone's public key, uppercase hex of 04, X, Y.
+        /// </summary>
+        [DataMember]
+        public string PKOC { get; set; }
     }
     /// <summary>
     /// Carries only email and mobile number for a lookup before registration.
@@ -72,6 +84,9 @@ namespace Galdarix.Ble.DataContracts
 
         [DataMember]
         public string MobileNumber { get; set; }
+
+        [DataMember]
+        public string CountryCode { get; set; }
     }
     [DataContract]
     public class AuthUserResponse

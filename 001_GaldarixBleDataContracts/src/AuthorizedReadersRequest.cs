@@ -24,6 +24,7 @@ namespace Galdarix.Ble.DataContracts
         private string _DeviceOS;
         private string _DeviceManufacturer;
         private bool _IsAuthorizer;
+        private string _PKOC;
         /// <summary>
         /// Each DataMember is serialized under its property name, not the backing field name.
         /// </summary>
@@ -74,6 +75,15 @@ namespace Galdarix.Ble.DataContracts
         {
             get { return this._IsAuthorizer; }
             set { this._IsAuthorizer = value; }
+        }
+        /// <summary>
+        /// The phone's public key (uppercase hex), or null when it need not be sent.
+        /// </summary>
+        [DataMember]
+        public string PKOC
+        {
+            get { return this._PKOC; }
+            set { this._PKOC = value; }
         }
     }
 }

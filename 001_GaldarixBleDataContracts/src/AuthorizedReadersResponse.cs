@@ -33,6 +33,24 @@ namespace Galdarix.Ble.DataContracts
         public List<EnterpriseConfiguration> EnterpriseConfiguration { get; set; }
         [DataMember]
         public CardDetails CardDetails { get; set; }
+        [DataMember]
+        public List<CardDetails> CardDetailsList { get; set; }
+        [DataMember]
+        public List<EncryptionGuid> EncryptionGuidList { get; set; }
+        [DataMember]
+        public List<ElevatorDetails> ElevatorDetails { get; set; }
+        [DataMember]
+        public List<BuildingFloor> DefaultFloors { get; set; }
+        [DataMember]
+        public List<InstitutionSubscription> ReaderInstSubscription { get; set; }
+        [DataMember]
+        public List<BuildingDetails> BuildingDetailsList { get; set; }
+        [DataMember]
+        public int ParkerFlags { get; set; }
+        [DataMember]
+        public bool IsSymPark { get; set; }
+        [DataMember]
+        public AppReviewSetting AppReviewSetting { get; set; }
 
 
     }
@@ -92,6 +110,48 @@ namespace Galdarix.Ble.DataContracts
 
         [DataMember]
         public bool IsRemoteUnlock { get; set; }
+
+        [DataMember]
+        public string SerialNumber { get; set; }
+
+        [DataMember]
+        public string LockType { get; set; }
+
+        [DataMember]
+        public string ReaderNumber { get; set; }
+
+        [DataMember]
+        public int RemoteUnlock { get; set; }
+
+        [DataMember]
+        public int OwnerInstID { get; set; }
+
+        [DataMember]
+        public int EnterpriseId { get; set; }
+
+        [DataMember]
+        public string TamperCredential { get; set; }
+
+        [DataMember]
+        public string OpenDoorCredential { get; set; }
+
+        /// <summary>
+        /// Hex of the reader's P-256 public key (04, X, Y); set for PKOC ECDHE readers.
+        /// </summary>
+        [DataMember]
+        public string PublicKey { get; set; }
+
+        [DataMember]
+        public string ManufacturerNumber { get; set; }
+
+        [DataMember]
+        public int WiegandCredentialBits { get; set; }
+
+        [DataMember]
+        public int ReaderConfigType { get; set; }
+
+        [DataMember]
+        public int FloorId { get; set; }
     }
 
     /// <summary>

@@ -44,6 +44,21 @@ namespace Galdarix.Ble.DataContracts
         /// </summary>
         [DataMember]
         public string LastUpdatedDate { get; set; }
+        [DataMember]
+        public int BuildingId { get; set; }
+        [DataMember]
+        public bool IsBleEnabledInst { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public UserType UserType { get; set; }
+        /// <summary>
+        /// Empty when the user has not registered with the alert app.
+        /// </summary>
+        [DataMember]
+        public string GaldarixAlertRegistrationTime { get; set; }
+        [DataMember]
+        public string CardHolderGUID { get; set; }
 
         #endregion Properties
     }

@@ -16,6 +16,11 @@ namespace Galdarix.Ble.DataContracts
         public int ModuleId { get; set; }
         [DataMember]
         public string ModuleName { get; set; }
+        /// <summary>
+        /// Module flags; bit 64 lists the module on the registration success screen.
+        /// </summary>
+        [DataMember]
+        public int ModuleFlag { get; set; }
 
         #endregion Properties
     }

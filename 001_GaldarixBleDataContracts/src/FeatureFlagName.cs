@@ -11,5 +11,17 @@ namespace Galdarix.Ble.DataContracts
         [EnumMember]
         KPXamarineWithGaldarixAlert = 1,
 
+        /// <summary>
+        /// The callers' names for the alert-app flag above.
+        /// </summary>
+        [EnumMember]
+        GaldarixAlert = KPXamarineWithGaldarixAlert,
+
+        [EnumMember]
+        GaldarixAlertBuiltIn = KPXamarineWithGaldarixAlert,
+
+        [EnumMember]
+        KPActiveShooterAlert = KPXamarineWithGaldarixAlert,
+
     }
 }

@@ -15,6 +15,12 @@ namespace Galdarix.Ble.DataContracts
         Add,
 
         [EnumMember]
-        Del
+        Del,
+
+        /// <summary>
+        /// Another name for Del.
+        /// </summary>
+        [EnumMember]
+        Delete = Del
     }
 }

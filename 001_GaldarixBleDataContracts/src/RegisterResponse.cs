@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Galdarix.Ble.DataContracts
@@ -37,5 +38,15 @@ namespace Galdarix.Ble.DataContracts
         /// </summary>
         [DataMember]
         public CardDetails CardDetails { get; set; }
+        /// <summary>
+        /// Gets or sets all cards of the user.
+        /// </summary>
+        [DataMember]
+        public List<CardDetails> CardDetailsList { get; set; }
+        /// <summary>
+        /// Gets or sets the enterprise subscriptions.
+        /// </summary>
+        [DataMember]
+        public List<EnterpriseSubscription> EnterpriseSubscriptions { get; set; }
     }
 }

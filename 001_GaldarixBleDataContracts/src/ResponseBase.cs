@@ -26,5 +26,10 @@ namespace Galdarix.Ble.DataContracts
         /// </summary>
         [DataMember]
         public TokenStatus TokenStatus { get; set; }
+        /// <summary>
+        /// Gets or sets error code; 10001 means the PKOC attributes are not valid.
+        /// </summary>
+        [DataMember]
+        public int ErrorCode { get; set; }
     }
 }

@@ -17,5 +17,8 @@ namespace Galdarix.Ble.DataContracts
 
         [DataMember]
         public string Pin { get; set; }
+
+        [DataMember]
+        public int CountryId { get; set; }
     }
 }

@@ -21,5 +21,9 @@ namespace alraVo.Common
         UnfavoriteZone = 17,
         RecentDoor = 15,
         MorningNotification = 12,
+        /// <summary>
+        /// The reader sensitivity the user set; another name for GlobalSensitivity.
+        /// </summary>
+        ReaderSettings = GlobalSensitivity,
     }
 }

@@ -108,5 +108,8 @@ namespace Galdarix.Ble.DataContracts.Request
         [DataMember]
         public string BldgLocations { get; set; }
 
+        [DataMember]
+        public string BuildingIds { get; set; }
+
     }
 }

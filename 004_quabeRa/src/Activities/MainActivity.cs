@@ -969,7 +969,7 @@ namespace quabeRa.Activities
             int eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
             var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
             var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
-            if (!isIC && emergencyDetails != null && emergencyDetails.IsEmergencyInitiatedByMe && emergencyDetails.EmergencyStatus == EmergencyStatus.Initiated)
+            if (!isIC && emergencyDetails != null && emergencyDetails.IsEmergencyInitiatedByMe && emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Initiated)
             {
                 var alertInstalled = DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this);
                 if (alertInstalled && GaldarixAlertFlag && isAlertRegistered)
@@ -977,7 +977,7 @@ namespace quabeRa.Activities
                 else
                     inflater.Inflate(Resource.Menu.menu_deepsea_new_hasemergency_withOldIcon, menu);
             }
-            else if (isIC && emergencyDetails != null && emergencyDetails.EmergencyStatus == EmergencyStatus.Initiated)
+            else if (isIC && emergencyDetails != null && emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Initiated)
             {
                 var alertInstalled = DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this);
                 if (alertInstalled && GaldarixAlertFlag && isAlertRegistered)
@@ -1334,7 +1334,7 @@ namespace quabeRa.Activities
                         bundle.PutBoolean("isExit", false);
                         if (emergencyDetails != null &&
                              !string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
-                              emergencyDetails.EmergencyStatus == EmergencyStatus.Live && currentFragmentName.Equals("Exit"))
+                              emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && currentFragmentName.Equals("Exit"))
                         {
                             var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
                             var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
@@ -1368,7 +1368,7 @@ namespace quabeRa.Activities
                     else if (emergencyDetails != null)
                     {
                         if (!string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
-                              emergencyDetails.EmergencyStatus == EmergencyStatus.Live && DroidUtilities.ISLIVEUPDATESHOWING)
+                              emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && DroidUtilities.ISLIVEUPDATESHOWING)
                         {
                             var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
                             var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);

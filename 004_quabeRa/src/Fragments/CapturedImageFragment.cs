@@ -100,7 +100,7 @@ namespace quabeRa.Fragments
                     // This new id travels on both the local chat entry and the upload, which ties
                     // the optimistic entry to the request sent to the server.
                     var emergencyReportId = System.Guid.NewGuid().ToString();
-                    if (emergencyDetails != null && emergencyDetails.EmergencyType != EmergencyType.None)
+                    if (emergencyDetails != null && emergencyDetails.EmergencyType != (int)EmergencyType.None)
                     {
                         notificationTitle = string.Format("{0} Resolved.", emergencyDetails.EmergencyType.GetEmergencyName());
                     }

@@ -425,7 +425,7 @@ namespace quabeRa.Fragments
 
                     // A suspended or deactivated user only gets a message here; the success and
                     // failure branches below still run after it.
-                    if (response.IsSuspendedorDeactivatedUser())
+                    if (DroidUtilities.IsSuspendedorDeactivatedUser(response))
                     {
                         SetMessage(!string.IsNullOrEmpty(response.Message) ? response.Message : "Your account is no longer active, please contact your authorizer for more information.", false);
                     }

@@ -1990,7 +1990,7 @@ namespace quabeRa.Helper
                 {
                     SimpleStorage.SetContext(Android.App.Application.Context);
                     var userPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get<List<AppPreferences>>("UserPreferences", new List<AppPreferences>());
-                    var appPreferences = userPreferences.Where(x => x.Id == (int)UserPreferences.ReaderSettings)?.FirstOrDefault();
+                    var appPreferences = userPreferences.Where(x => x.Id == (int)GlobalPreferences.ReaderSettings)?.FirstOrDefault();
                     var preferenceFactor = appPreferences == null ? 0 : appPreferences.Value;
                     // The looped garage reader type ignores the user's sensitivity preference.
                     if (garageReaderflag)
