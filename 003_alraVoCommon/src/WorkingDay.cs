@@ -18,15 +18,17 @@ namespace alraVo.Common
         Sunday = 0x40,
 
         /// <summary>
-        /// Short names of the days above.
+        /// The work-days preference, as the settings screen stores it and the daily schedule reads
+        /// it: one bit per day from Sunday (1 &lt;&lt; DayOfWeek), so Monday through Friday is 62.
+        /// These numbers coincide with the members above, so read their names with nameof.
         /// </summary>
-        Mon = Monday,
-        Tue = Tuesday,
-        Wed = Wednesday,
-        Thu = Thursday,
-        Fri = Friday,
-        Sat = Saturday,
-        Sun = Sunday
+        Sun = 0x01,
+        Mon = 0x02,
+        Tue = 0x04,
+        Wed = 0x08,
+        Thu = 0x10,
+        Fri = 0x20,
+        Sat = 0x40
     }
 
 }

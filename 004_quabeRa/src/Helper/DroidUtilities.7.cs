@@ -134,49 +134,49 @@ namespace quabeRa.Helper
             // when today's bit is set, so 0 never matches.
             if ((days & 1) == 1)
             {
-                if (dayOfWeek.Equals(WorkingDay.Sunday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Sunday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 2) == 2)
             {
-                if (dayOfWeek.Equals(WorkingDay.Monday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Monday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 4) == 4)
             {
-                if (dayOfWeek.Equals(WorkingDay.Tuesday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Tuesday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 8) == 8)
             {
-                if (dayOfWeek.Equals(WorkingDay.Wednesday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Wednesday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 16) == 16)
             {
-                if (dayOfWeek.Equals(WorkingDay.Thursday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Thursday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 32) == 32)
             {
-                if (dayOfWeek.Equals(WorkingDay.Friday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Friday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 64) == 64)
             {
-                if (dayOfWeek.Equals(WorkingDay.Saturday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Saturday).ToLowerInvariant()))
                 {
                     status = true;
                 }
