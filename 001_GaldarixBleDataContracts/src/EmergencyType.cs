@@ -184,26 +184,26 @@ namespace Galdarix.Ble.DataContracts
 
         [EnumMember]
 
-        Emergency = Others,
+        GeneralEmergency = Others,
+
+        [EnumMember]
+
+        emergency = Others,
 
         /// <summary>
-        /// A general emergency alert, shown as "Emergency" or "Alert".
+        /// An emergency alert that is not one of the types above, shown as "Emergency" or "Alert".
         /// </summary>
         [EnumMember]
 
-        GeneralEmergency = 16,
+        Emergency = 16,
 
         [EnumMember]
 
-        EmergencyAlert = GeneralEmergency,
+        EmergencyAlert = Emergency,
 
         [EnumMember]
 
-        EmergencyWithoutCall = GeneralEmergency,
-
-        [EnumMember]
-
-        emergency = GeneralEmergency,
+        EmergencyWithoutCall = Emergency,
 
         /// <summary>
         /// An emergency reported through the chat bot.
