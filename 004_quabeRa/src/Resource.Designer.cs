@@ -13,6 +13,9947 @@ namespace quabeRa {
 		static Resource() {
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 		}
+		
+		public partial class Animation {
+			
+			public const int soft_collapse_to_top = 2130771968;
+			
+			public const int soft_expand_to_top = 2130771969;
+		}
+		
+		public partial class Array {
+			
+			public const int menulist = 2130903040;
+			
+			public const int NonBleMenuList = 2130903041;
+			
+			public const int parking_menu = 2130903042;
+			
+			public const int support_menulist = 2130903043;
+		}
+		
+		public partial class Color {
+			
+			public const int appsample_background = 2131099648;
+			
+			public const int background = 2131099649;
+			
+			public const int background_selector = 2131099650;
+			
+			public const int broadcastheader = 2131099651;
+			
+			public const int color_dark_red = 2131099652;
+			
+			public const int color_white = 2131099653;
+			
+			public const int colorBlack = 2131099654;
+			
+			public const int disagreeInnerTextColor = 2131099655;
+			
+			public const int exemptTextColor = 2131099656;
+			
+			public const int footerBackgroundColor = 2131099657;
+			
+			public const int gradientorange = 2131099658;
+			
+			public const int greenbg = 2131099659;
+			
+			public const int OtpScreenBackground = 2131099660;
+			
+			public const int purple_normal_essentialImagesBG = 2131099661;
+			
+			public const int splashScreenColor = 2131099662;
+			
+			public const int tab_selected = 2131099663;
+			
+			public const int tab_showbg = 2131099664;
+			
+			public const int tab_transparentbg = 2131099665;
+			
+			public const int tab_unselected = 2131099666;
+			
+			public const int ToolBarDarktheme = 2131099667;
+			
+			public const int ToolBarlighttheme = 2131099668;
+		}
+		
+		public partial class Drawable
+		{
+			
+			// aapt resource value: 0x7f070006
+			public const int abc_ab_share_pack_mtrl_alpha = 2131230726;
+			
+			// aapt resource value: 0x7f070007
+			public const int abc_action_bar_item_background_material = 2131230727;
+			
+			// aapt resource value: 0x7f070008
+			public const int abc_btn_borderless_material = 2131230728;
+			
+			// aapt resource value: 0x7f070009
+			public const int abc_btn_check_material = 2131230729;
+			
+			// aapt resource value: 0x7f07000a
+			public const int abc_btn_check_material_anim = 2131230730;
+			
+			// aapt resource value: 0x7f07000b
+			public const int abc_btn_check_to_on_mtrl_000 = 2131230731;
+			
+			// aapt resource value: 0x7f07000c
+			public const int abc_btn_check_to_on_mtrl_015 = 2131230732;
+			
+			// aapt resource value: 0x7f07000d
+			public const int abc_btn_colored_material = 2131230733;
+			
+			// aapt resource value: 0x7f07000e
+			public const int abc_btn_default_mtrl_shape = 2131230734;
+			
+			// aapt resource value: 0x7f07000f
+			public const int abc_btn_radio_material = 2131230735;
+			
+			// aapt resource value: 0x7f070010
+			public const int abc_btn_radio_material_anim = 2131230736;
+			
+			// aapt resource value: 0x7f070011
+			public const int abc_btn_radio_to_on_mtrl_000 = 2131230737;
+			
+			// aapt resource value: 0x7f070012
+			public const int abc_btn_radio_to_on_mtrl_015 = 2131230738;
+			
+			// aapt resource value: 0x7f070013
+			public const int abc_btn_switch_to_on_mtrl_00001 = 2131230739;
+			
+			// aapt resource value: 0x7f070014
+			public const int abc_btn_switch_to_on_mtrl_00012 = 2131230740;
+			
+			// aapt resource value: 0x7f070015
+			public const int abc_cab_background_internal_bg = 2131230741;
+			
+			// aapt resource value: 0x7f070016
+			public const int abc_cab_background_top_material = 2131230742;
+			
+			// aapt resource value: 0x7f070017
+			public const int abc_cab_background_top_mtrl_alpha = 2131230743;
+			
+			// aapt resource value: 0x7f070018
+			public const int abc_control_background_material = 2131230744;
+			
+			// aapt resource value: 0x7f070019
+			public const int abc_dialog_material_background = 2131230745;
+			
+			// aapt resource value: 0x7f07001a
+			public const int abc_edit_text_material = 2131230746;
+			
+			// aapt resource value: 0x7f07001b
+			public const int abc_ic_ab_back_material = 2131230747;
+			
+			// aapt resource value: 0x7f07001c
+			public const int abc_ic_arrow_drop_right_black_24dp = 2131230748;
+			
+			// aapt resource value: 0x7f07001d
+			public const int abc_ic_clear_material = 2131230749;
+			
+			// aapt resource value: 0x7f07001e
+			public const int abc_ic_commit_search_api_mtrl_alpha = 2131230750;
+			
+			// aapt resource value: 0x7f07001f
+			public const int abc_ic_go_search_api_material = 2131230751;
+			
+			// aapt resource value: 0x7f070020
+			public const int abc_ic_menu_copy_mtrl_am_alpha = 2131230752;
+			
+			// aapt resource value: 0x7f070021
+			public const int abc_ic_menu_cut_mtrl_alpha = 2131230753;
+			
+			// aapt resource value: 0x7f070022
+			public const int abc_ic_menu_overflow_material = 2131230754;
+			
+			// aapt resource value: 0x7f070023
+			public const int abc_ic_menu_paste_mtrl_am_alpha = 2131230755;
+			
+			// aapt resource value: 0x7f070024
+			public const int abc_ic_menu_selectall_mtrl_alpha = 2131230756;
+			
+			// aapt resource value: 0x7f070025
+			public const int abc_ic_menu_share_mtrl_alpha = 2131230757;
+			
+			// aapt resource value: 0x7f070026
+			public const int abc_ic_search_api_material = 2131230758;
+			
+			// aapt resource value: 0x7f070027
+			public const int abc_ic_voice_search_api_material = 2131230759;
+			
+			// aapt resource value: 0x7f070028
+			public const int abc_item_background_holo_dark = 2131230760;
+			
+			// aapt resource value: 0x7f070029
+			public const int abc_item_background_holo_light = 2131230761;
+			
+			// aapt resource value: 0x7f07002a
+			public const int abc_list_divider_material = 2131230762;
+			
+			// aapt resource value: 0x7f07002b
+			public const int abc_list_divider_mtrl_alpha = 2131230763;
+			
+			// aapt resource value: 0x7f07002c
+			public const int abc_list_focused_holo = 2131230764;
+			
+			// aapt resource value: 0x7f07002d
+			public const int abc_list_longpressed_holo = 2131230765;
+			
+			// aapt resource value: 0x7f07002e
+			public const int abc_list_pressed_holo_dark = 2131230766;
+			
+			// aapt resource value: 0x7f07002f
+			public const int abc_list_pressed_holo_light = 2131230767;
+			
+			// aapt resource value: 0x7f070030
+			public const int abc_list_selector_background_transition_holo_dark = 2131230768;
+			
+			// aapt resource value: 0x7f070031
+			public const int abc_list_selector_background_transition_holo_light = 2131230769;
+			
+			// aapt resource value: 0x7f070032
+			public const int abc_list_selector_disabled_holo_dark = 2131230770;
+			
+			// aapt resource value: 0x7f070033
+			public const int abc_list_selector_disabled_holo_light = 2131230771;
+			
+			// aapt resource value: 0x7f070034
+			public const int abc_list_selector_holo_dark = 2131230772;
+			
+			// aapt resource value: 0x7f070035
+			public const int abc_list_selector_holo_light = 2131230773;
+			
+			// aapt resource value: 0x7f070036
+			public const int abc_menu_hardkey_panel_mtrl_mult = 2131230774;
+			
+			// aapt resource value: 0x7f070037
+			public const int abc_popup_background_mtrl_mult = 2131230775;
+			
+			// aapt resource value: 0x7f070038
+			public const int abc_ratingbar_indicator_material = 2131230776;
+			
+			// aapt resource value: 0x7f070039
+			public const int abc_ratingbar_material = 2131230777;
+			
+			// aapt resource value: 0x7f07003a
+			public const int abc_ratingbar_small_material = 2131230778;
+			
+			// aapt resource value: 0x7f07003b
+			public const int abc_scrubber_control_off_mtrl_alpha = 2131230779;
+			
+			// aapt resource value: 0x7f07003c
+			public const int abc_scrubber_control_to_pressed_mtrl_000 = 2131230780;
+			
+			// aapt resource value: 0x7f07003d
+			public const int abc_scrubber_control_to_pressed_mtrl_005 = 2131230781;
+			
+			// aapt resource value: 0x7f07003e
+			public const int abc_scrubber_primary_mtrl_alpha = 2131230782;
+			
+			// aapt resource value: 0x7f07003f
+			public const int abc_scrubber_track_mtrl_alpha = 2131230783;
+			
+			// aapt resource value: 0x7f070040
+			public const int abc_seekbar_thumb_material = 2131230784;
+			
+			// aapt resource value: 0x7f070041
+			public const int abc_seekbar_tick_mark_material = 2131230785;
+			
+			// aapt resource value: 0x7f070042
+			public const int abc_seekbar_track_material = 2131230786;
+			
+			// aapt resource value: 0x7f070043
+			public const int abc_spinner_mtrl_am_alpha = 2131230787;
+			
+			// aapt resource value: 0x7f070044
+			public const int abc_spinner_textfield_background_material = 2131230788;
+			
+			// aapt resource value: 0x7f070045
+			public const int abc_star_black_48dp = 2131230789;
+			
+			// aapt resource value: 0x7f070046
+			public const int abc_star_half_black_48dp = 2131230790;
+			
+			// aapt resource value: 0x7f070047
+			public const int abc_switch_thumb_material = 2131230791;
+			
+			// aapt resource value: 0x7f070048
+			public const int abc_switch_track_mtrl_alpha = 2131230792;
+			
+			// aapt resource value: 0x7f070049
+			public const int abc_tab_indicator_material = 2131230793;
+			
+			// aapt resource value: 0x7f07004a
+			public const int abc_tab_indicator_mtrl_alpha = 2131230794;
+			
+			// aapt resource value: 0x7f07004f
+			public const int abc_textfield_activated_mtrl_alpha = 2131230799;
+			
+			// aapt resource value: 0x7f070050
+			public const int abc_textfield_default_mtrl_alpha = 2131230800;
+			
+			// aapt resource value: 0x7f070051
+			public const int abc_textfield_search_activated_mtrl_alpha = 2131230801;
+			
+			// aapt resource value: 0x7f070052
+			public const int abc_textfield_search_default_mtrl_alpha = 2131230802;
+			
+			// aapt resource value: 0x7f070053
+			public const int abc_textfield_search_material = 2131230803;
+			
+			// aapt resource value: 0x7f07004b
+			public const int abc_text_cursor_material = 2131230795;
+			
+			// aapt resource value: 0x7f07004c
+			public const int abc_text_select_handle_left_mtrl = 2131230796;
+			
+			// aapt resource value: 0x7f07004d
+			public const int abc_text_select_handle_middle_mtrl = 2131230797;
+			
+			// aapt resource value: 0x7f07004e
+			public const int abc_text_select_handle_right_mtrl = 2131230798;
+			
+			// aapt resource value: 0x7f070054
+			public const int abc_vector_test = 2131230804;
+			
+			// aapt resource value: 0x7f070055
+			public const int aboutBtn_bg = 2131230805;
+			
+			// aapt resource value: 0x7f070056
+			public const int active_alert = 2131230806;
+			
+			// aapt resource value: 0x7f070057
+			public const int AddFavBackground = 2131230807;
+			
+			// aapt resource value: 0x7f07005f
+			public const int AlertDisable = 2131230815;
+			
+			// aapt resource value: 0x7f070060
+			public const int alerts_icon = 2131230816;
+			
+			// aapt resource value: 0x7f070061
+			public const int alerts_icon_completed = 2131230817;
+			
+			// aapt resource value: 0x7f070062
+			public const int alerts_icon_selected = 2131230818;
+			
+			// aapt resource value: 0x7f070058
+			public const int alert_disable = 2131230808;
+			
+			// aapt resource value: 0x7f070059
+			public const int Alert_disabled_2 = 2131230809;
+			
+			// aapt resource value: 0x7f07005a
+			public const int alert_icon_2 = 2131230810;
+			
+			// aapt resource value: 0x7f07005b
+			public const int alert_sending_icon = 2131230811;
+			
+			// aapt resource value: 0x7f07005c
+			public const int alert_sent_icon = 2131230812;
+			
+			// aapt resource value: 0x7f07005d
+			public const int alert_sent_image = 2131230813;
+			
+			// aapt resource value: 0x7f07005e
+			public const int alert_top = 2131230814;
+			
+			// aapt resource value: 0x7f070063
+			public const int alrt_backfround = 2131230819;
+			
+			// aapt resource value: 0x7f070064
+			public const int appicon = 2131230820;
+			
+			// aapt resource value: 0x7f070065
+			public const int appiconjbg = 2131230821;
+			
+			// aapt resource value: 0x7f070066
+			public const int arrow = 2131230822;
+			
+			// aapt resource value: 0x7f070067
+			public const int arrow_drop_down_1 = 2131230823;
+			
+			// aapt resource value: 0x7f070068
+			public const int arrow_drop_down_24px = 2131230824;
+			
+			// aapt resource value: 0x7f070069
+			public const int arrow_slider = 2131230825;
+			
+			// aapt resource value: 0x7f07006a
+			public const int arrow_up = 2131230826;
+			
+			// aapt resource value: 0x7f07006b
+			public const int avd_hide_password = 2131230827;
+			
+			// aapt resource value: 0x7f07006c
+			public const int avd_show_password = 2131230828;
+			
+			// aapt resource value: 0x7f07006d
+			public const int banner_background = 2131230829;
+			
+			// aapt resource value: 0x7f07006e
+			public const int bg = 2131230830;
+			
+			// aapt resource value: 0x7f070078
+			public const int bgdrop = 2131230840;
+			
+			// aapt resource value: 0x7f07006f
+			public const int bg_btn = 2131230831;
+			
+			// aapt resource value: 0x7f070070
+			public const int bg_calluser = 2131230832;
+			
+			// aapt resource value: 0x7f070071
+			public const int bg_error = 2131230833;
+			
+			// aapt resource value: 0x7f070072
+			public const int bg_lock = 2131230834;
+			
+			// aapt resource value: 0x7f070073
+			public const int bg_messageuser = 2131230835;
+			
+			// aapt resource value: 0x7f070074
+			public const int bg_tile_blue = 2131230836;
+			
+			// aapt resource value: 0x7f070075
+			public const int bg_tile_gray = 2131230837;
+			
+			// aapt resource value: 0x7f070076
+			public const int bg_tile_green = 2131230838;
+			
+			// aapt resource value: 0x7f070077
+			public const int bg_unlock = 2131230839;
+			
+			// aapt resource value: 0x7f070079
+			public const int black_bg = 2131230841;
+			
+			// aapt resource value: 0x7f07007e
+			public const int bluebuttonfinal = 2131230846;
+			
+			// aapt resource value: 0x7f07007f
+			public const int bluebuttonlayout = 2131230847;
+			
+			// aapt resource value: 0x7f070080
+			public const int bluebuttonlayoutjbg = 2131230848;
+			
+			// aapt resource value: 0x7f070081
+			public const int bluecoachBackground = 2131230849;
+			
+			// aapt resource value: 0x7f07007a
+			public const int blue_card = 2131230842;
+			
+			// aapt resource value: 0x7f07007b
+			public const int blue_card_coach = 2131230843;
+			
+			// aapt resource value: 0x7f07007c
+			public const int blue_card_coach1 = 2131230844;
+			
+			// aapt resource value: 0x7f07007d
+			public const int blue_tile_2 = 2131230845;
+			
+			// aapt resource value: 0x7f070082
+			public const int border = 2131230850;
+			
+			// aapt resource value: 0x7f070083
+			public const int borderRound = 2131230851;
+			
+			// aapt resource value: 0x7f070084
+			public const int borderwithgray = 2131230852;
+			
+			// aapt resource value: 0x7f070085
+			public const int bottom_border = 2131230853;
+			
+			// aapt resource value: 0x7f070086
+			public const int bottom_red_border = 2131230854;
+			
+			// aapt resource value: 0x7f070087
+			public const int btn_call = 2131230855;
+			
+			// aapt resource value: 0x7f070088
+			public const int btn_call_user = 2131230856;
+			
+			// aapt resource value: 0x7f070089
+			public const int btn_checkbox_checked_mtrl = 2131230857;
+			
+			// aapt resource value: 0x7f07008a
+			public const int btn_checkbox_checked_to_unchecked_mtrl_animation = 2131230858;
+			
+			// aapt resource value: 0x7f07008b
+			public const int btn_checkbox_unchecked_mtrl = 2131230859;
+			
+			// aapt resource value: 0x7f07008c
+			public const int btn_checkbox_unchecked_to_checked_mtrl_animation = 2131230860;
+			
+			// aapt resource value: 0x7f07008d
+			public const int btn_disable = 2131230861;
+			
+			// aapt resource value: 0x7f07008e
+			public const int btn_email = 2131230862;
+			
+			// aapt resource value: 0x7f07008f
+			public const int btn_greybckground = 2131230863;
+			
+			// aapt resource value: 0x7f070090
+			public const int btn_message = 2131230864;
+			
+			// aapt resource value: 0x7f070091
+			public const int btn_message_user = 2131230865;
+			
+			// aapt resource value: 0x7f070092
+			public const int btn_radio_off_mtrl = 2131230866;
+			
+			// aapt resource value: 0x7f070093
+			public const int btn_radio_off_to_on_mtrl_animation = 2131230867;
+			
+			// aapt resource value: 0x7f070094
+			public const int btn_radio_on_mtrl = 2131230868;
+			
+			// aapt resource value: 0x7f070095
+			public const int btn_radio_on_to_off_mtrl_animation = 2131230869;
+			
+			// aapt resource value: 0x7f070096
+			public const int btn_red = 2131230870;
+			
+			// aapt resource value: 0x7f070097
+			public const int btn_register = 2131230871;
+			
+			// aapt resource value: 0x7f070098
+			public const int bubble = 2131230872;
+			
+			// aapt resource value: 0x7f07009b
+			public const int buttonbg = 2131230875;
+			
+			// aapt resource value: 0x7f070099
+			public const int button_border = 2131230873;
+			
+			// aapt resource value: 0x7f07009a
+			public const int button_white = 2131230874;
+			
+			// aapt resource value: 0x7f07009c
+			public const int CancelButtonBackground = 2131230876;
+			
+			// aapt resource value: 0x7f07009f
+			public const int @checked = 2131230879;
+			
+			// aapt resource value: 0x7f07009d
+			public const int check_circle = 2131230877;
+			
+			// aapt resource value: 0x7f07009e
+			public const int check_icon = 2131230878;
+			
+			// aapt resource value: 0x7f0700a0
+			public const int Circle = 2131230880;
+			
+			// aapt resource value: 0x7f0700a1
+			public const int circle_small = 2131230881;
+			
+			// aapt resource value: 0x7f0700a2
+			public const int circular_image = 2131230882;
+			
+			// aapt resource value: 0x7f0700a3
+			public const int close = 2131230883;
+			
+			// aapt resource value: 0x7f0700a4
+			public const int close1 = 2131230884;
+			
+			// aapt resource value: 0x7f0700a5
+			public const int close_icon = 2131230885;
+			
+			// aapt resource value: 0x7f0700ad
+			public const int coachmark_circle = 2131230893;
+			
+			// aapt resource value: 0x7f0700a6
+			public const int coach_arrow01 = 2131230886;
+			
+			// aapt resource value: 0x7f0700a7
+			public const int coach_arrow02 = 2131230887;
+			
+			// aapt resource value: 0x7f0700a8
+			public const int coach_arrow03 = 2131230888;
+			
+			// aapt resource value: 0x7f0700a9
+			public const int coach_arrow04 = 2131230889;
+			
+			// aapt resource value: 0x7f0700aa
+			public const int coach_arrow05 = 2131230890;
+			
+			// aapt resource value: 0x7f0700ab
+			public const int coach_home = 2131230891;
+			
+			// aapt resource value: 0x7f0700ac
+			public const int coach_setting = 2131230892;
+			
+			// aapt resource value: 0x7f0700ae
+			public const int common_full_open_on_phone = 2131230894;
+			
+			// aapt resource value: 0x7f0700af
+			public const int common_google_signin_btn_icon_dark = 2131230895;
+			
+			// aapt resource value: 0x7f0700b0
+			public const int common_google_signin_btn_icon_dark_focused = 2131230896;
+			
+			// aapt resource value: 0x7f0700b1
+			public const int common_google_signin_btn_icon_dark_normal = 2131230897;
+			
+			// aapt resource value: 0x7f0700b2
+			public const int common_google_signin_btn_icon_dark_normal_background = 2131230898;
+			
+			// aapt resource value: 0x7f0700b3
+			public const int common_google_signin_btn_icon_disabled = 2131230899;
+			
+			// aapt resource value: 0x7f0700b4
+			public const int common_google_signin_btn_icon_light = 2131230900;
+			
+			// aapt resource value: 0x7f0700b5
+			public const int common_google_signin_btn_icon_light_focused = 2131230901;
+			
+			// aapt resource value: 0x7f0700b6
+			public const int common_google_signin_btn_icon_light_normal = 2131230902;
+			
+			// aapt resource value: 0x7f0700b7
+			public const int common_google_signin_btn_icon_light_normal_background = 2131230903;
+			
+			// aapt resource value: 0x7f0700b8
+			public const int common_google_signin_btn_text_dark = 2131230904;
+			
+			// aapt resource value: 0x7f0700b9
+			public const int common_google_signin_btn_text_dark_focused = 2131230905;
+			
+			// aapt resource value: 0x7f0700ba
+			public const int common_google_signin_btn_text_dark_normal = 2131230906;
+			
+			// aapt resource value: 0x7f0700bb
+			public const int common_google_signin_btn_text_dark_normal_background = 2131230907;
+			
+			// aapt resource value: 0x7f0700bc
+			public const int common_google_signin_btn_text_disabled = 2131230908;
+			
+			// aapt resource value: 0x7f0700bd
+			public const int common_google_signin_btn_text_light = 2131230909;
+			
+			// aapt resource value: 0x7f0700be
+			public const int common_google_signin_btn_text_light_focused = 2131230910;
+			
+			// aapt resource value: 0x7f0700bf
+			public const int common_google_signin_btn_text_light_normal = 2131230911;
+			
+			// aapt resource value: 0x7f0700c0
+			public const int common_google_signin_btn_text_light_normal_background = 2131230912;
+			
+			// aapt resource value: 0x7f0700c1
+			public const int covidgreenbg = 2131230913;
+			
+			// aapt resource value: 0x7f0700c2
+			public const int custom_thumb = 2131230914;
+			
+			// aapt resource value: 0x7f0700c3
+			public const int custom_track = 2131230915;
+			
+			// aapt resource value: 0x7f0700c5
+			public const int darkbg = 2131230917;
+			
+			// aapt resource value: 0x7f0700c6
+			public const int darkbg_Obvemex = 2131230918;
+			
+			// aapt resource value: 0x7f0700c4
+			public const int dark_card = 2131230916;
+			
+			// aapt resource value: 0x7f0700c8
+			public const int dashedBorder = 2131230920;
+			
+			// aapt resource value: 0x7f0700c7
+			public const int dashed_border = 2131230919;
+			
+			// aapt resource value: 0x7f0700c9
+			public const int date_bg = 2131230921;
+			
+			// aapt resource value: 0x7f0700ca
+			public const int delete = 2131230922;
+			
+			// aapt resource value: 0x7f0700cb
+			public const int design_fab_background = 2131230923;
+			
+			// aapt resource value: 0x7f0700cc
+			public const int design_ic_visibility = 2131230924;
+			
+			// aapt resource value: 0x7f0700cd
+			public const int design_ic_visibility_off = 2131230925;
+			
+			// aapt resource value: 0x7f0700ce
+			public const int design_password_eye = 2131230926;
+			
+			// aapt resource value: 0x7f0700cf
+			public const int design_snackbar_background = 2131230927;
+			
+			// aapt resource value: 0x7f0700d0
+			public const int details_icon = 2131230928;
+			
+			// aapt resource value: 0x7f0700d1
+			public const int details_icon_completed = 2131230929;
+			
+			// aapt resource value: 0x7f0700d2
+			public const int details_icon_selected = 2131230930;
+			
+			// aapt resource value: 0x7f0700d3
+			public const int device_icon = 2131230931;
+			
+			// aapt resource value: 0x7f0700d4
+			public const int device_icon_galdarix = 2131230932;
+			
+			// aapt resource value: 0x7f0700d5
+			public const int device_icon_transparent = 2131230933;
+			
+			// aapt resource value: 0x7f0700d6
+			public const int dialog_background_material = 2131230934;
+			
+			// aapt resource value: 0x7f0700d7
+			public const int DisableButtonWithRoundedCorner = 2131230935;
+			
+			// aapt resource value: 0x7f0700d8
+			public const int DisableButtonWithRoundedCornerBlue = 2131230936;
+			
+			// aapt resource value: 0x7f0700d9
+			public const int DisabledButtonBackground = 2131230937;
+			
+			// aapt resource value: 0x7f0700da
+			public const int done = 2131230938;
+			
+			// aapt resource value: 0x7f0700db
+			public const int downarrow = 2131230939;
+			
+			// aapt resource value: 0x7f0700dc
+			public const int edit = 2131230940;
+			
+			// aapt resource value: 0x7f0700dd
+			public const int EditTextLayoutBorderOnFocus = 2131230941;
+			
+			// aapt resource value: 0x7f0700de
+			public const int elevator_preferences_dropdown = 2131230942;
+			
+			// aapt resource value: 0x7f0700e0
+			public const int email = 2131230944;
+			
+			// aapt resource value: 0x7f0700e1
+			public const int EmergencyPopup_border = 2131230945;
+			
+			// aapt resource value: 0x7f0700df
+			public const int em_ic_lock = 2131230943;
+			
+			// aapt resource value: 0x7f0700e2
+			public const int EnableButtonWithRoundedCorner = 2131230946;
+			
+			// aapt resource value: 0x7f0700e3
+			public const int EnableButtonWithRoundedCornerBlue = 2131230947;
+			
+			// aapt resource value: 0x7f0700e4
+			public const int error24px = 2131230948;
+			
+			// aapt resource value: 0x7f0700e6
+			public const int ErrorMsgBgButton = 2131230950;
+			
+			// aapt resource value: 0x7f0700e5
+			public const int error_24px = 2131230949;
+			
+			// aapt resource value: 0x7f0700e7
+			public const int exit_button = 2131230951;
+			
+			// aapt resource value: 0x7f0700e8
+			public const int fingerprint_dialog_error = 2131230952;
+			
+			// aapt resource value: 0x7f0700e9
+			public const int fingerprint_dialog_fp_icon = 2131230953;
+			
+			// aapt resource value: 0x7f0700ea
+			public const int fingerprint_green = 2131230954;
+			
+			// aapt resource value: 0x7f0700eb
+			public const int fingerprint_red = 2131230955;
+			
+			// aapt resource value: 0x7f0700ec
+			public const int fitness_inside = 2131230956;
+			
+			// aapt resource value: 0x7f0700ed
+			public const int generic = 2131230957;
+			
+			// aapt resource value: 0x7f0700ee
+			public const int generic_glimpse = 2131230958;
+			
+			// aapt resource value: 0x7f0700ef
+			public const int Glimpse = 2131230959;
+			
+			// aapt resource value: 0x7f0700f1
+			public const int GlimpseBackground = 2131230961;
+			
+			// aapt resource value: 0x7f0700f0
+			public const int Glimpse_home = 2131230960;
+			
+			// aapt resource value: 0x7f0700f2
+			public const int googleg_disabled_color_18 = 2131230962;
+			
+			// aapt resource value: 0x7f0700f3
+			public const int googleg_standard_color_18 = 2131230963;
+			
+			// aapt resource value: 0x7f0700f4
+			public const int googleplay_badge = 2131230964;
+			
+			// aapt resource value: 0x7f0700f9
+			public const int greenButton = 2131230969;
+			
+			// aapt resource value: 0x7f0700f5
+			public const int green_bubble = 2131230965;
+			
+			// aapt resource value: 0x7f0700f6
+			public const int green_card = 2131230966;
+			
+			// aapt resource value: 0x7f0700f7
+			public const int green_dot = 2131230967;
+			
+			// aapt resource value: 0x7f0700f8
+			public const int green_tile_2 = 2131230968;
+			
+			// aapt resource value: 0x7f0700fd
+			public const int greybuttonlayout = 2131230973;
+			
+			// aapt resource value: 0x7f0700fe
+			public const int GreyGlimpseBackground = 2131230974;
+			
+			// aapt resource value: 0x7f0700fa
+			public const int grey_alert = 2131230970;
+			
+			// aapt resource value: 0x7f0700fb
+			public const int grey_card = 2131230971;
+			
+			// aapt resource value: 0x7f0700fc
+			public const int grey_tile_2 = 2131230972;
+			
+			// aapt resource value: 0x7f0700ff
+			public const int h_line = 2131230975;
+			
+			// aapt resource value: 0x7f0701f5
+			public const int icon = 2131231221;
+			
+			// aapt resource value: 0x7f0701fb
+			public const int IconContainerBorderBackground = 2131231227;
+			
+			// aapt resource value: 0x7f0701f6
+			public const int icon_alert_banner = 2131231222;
+			
+			// aapt resource value: 0x7f0701f7
+			public const int icon_camera = 2131231223;
+			
+			// aapt resource value: 0x7f0701f8
+			public const int Icon_elevator = 2131231224;
+			
+			// aapt resource value: 0x7f0701f9
+			public const int icon_fitness = 2131231225;
+			
+			// aapt resource value: 0x7f0701fa
+			public const int icon_lock_2 = 2131231226;
+			
+			// aapt resource value: 0x7f070100
+			public const int ic_about = 2131230976;
+			
+			// aapt resource value: 0x7f070101
+			public const int ic_action_restart_timer = 2131230977;
+			
+			// aapt resource value: 0x7f070104
+			public const int ic_activeshooter = 2131230980;
+			
+			// aapt resource value: 0x7f070102
+			public const int ic_active_shooter = 2131230978;
+			
+			// aapt resource value: 0x7f070103
+			public const int ic_active_shooter_bot = 2131230979;
+			
+			// aapt resource value: 0x7f070105
+			public const int ic_activity = 2131230981;
+			
+			// aapt resource value: 0x7f070106
+			public const int ic_add = 2131230982;
+			
+			// aapt resource value: 0x7f070108
+			public const int ic_addpersonnel = 2131230984;
+			
+			// aapt resource value: 0x7f070107
+			public const int ic_add_picture = 2131230983;
+			
+			// aapt resource value: 0x7f070109
+			public const int ic_advance_settings = 2131230985;
+			
+			// aapt resource value: 0x7f07010a
+			public const int ic_alarm = 2131230986;
+			
+			// aapt resource value: 0x7f07010b
+			public const int ic_appsetting = 2131230987;
+			
+			// aapt resource value: 0x7f07010c
+			public const int ic_arrow = 2131230988;
+			
+			// aapt resource value: 0x7f07010d
+			public const int ic_arrow_2 = 2131230989;
+			
+			// aapt resource value: 0x7f07010e
+			public const int ic_arrow_active = 2131230990;
+			
+			// aapt resource value: 0x7f07010f
+			public const int ic_arrow_d = 2131230991;
+			
+			// aapt resource value: 0x7f070110
+			public const int ic_arrow_down_24dp = 2131230992;
+			
+			// aapt resource value: 0x7f070111
+			public const int ic_arrow_menu = 2131230993;
+			
+			// aapt resource value: 0x7f070112
+			public const int ic_arrow_menu2 = 2131230994;
+			
+			// aapt resource value: 0x7f070114
+			public const int ic_assmall = 2131230996;
+			
+			// aapt resource value: 0x7f070113
+			public const int ic_as_confirm = 2131230995;
+			
+			// aapt resource value: 0x7f070115
+			public const int ic_authorizevisitor = 2131230997;
+			
+			// aapt resource value: 0x7f070116
+			public const int ic_avatar = 2131230998;
+			
+			// aapt resource value: 0x7f070117
+			public const int ic_back = 2131230999;
+			
+			// aapt resource value: 0x7f070118
+			public const int ic_back_1 = 2131231000;
+			
+			// aapt resource value: 0x7f070119
+			public const int ic_back_arrow = 2131231001;
+			
+			// aapt resource value: 0x7f07011a
+			public const int ic_bg = 2131231002;
+			
+			// aapt resource value: 0x7f07011b
+			public const int ic_bluetooth = 2131231003;
+			
+			// aapt resource value: 0x7f07011c
+			public const int ic_bluetooth_2 = 2131231004;
+			
+			// aapt resource value: 0x7f07011d
+			public const int ic_bluetooth_popup = 2131231005;
+			
+			// aapt resource value: 0x7f07011e
+			public const int ic_call = 2131231006;
+			
+			// aapt resource value: 0x7f07011f
+			public const int ic_call_1 = 2131231007;
+			
+			// aapt resource value: 0x7f070120
+			public const int ic_call_user = 2131231008;
+			
+			// aapt resource value: 0x7f070121
+			public const int ic_camera = 2131231009;
+			
+			// aapt resource value: 0x7f070122
+			public const int ic_camera_icon = 2131231010;
+			
+			// aapt resource value: 0x7f070123
+			public const int ic_cancelAlertPopup = 2131231011;
+			
+			// aapt resource value: 0x7f070124
+			public const int ic_changepin = 2131231012;
+			
+			// aapt resource value: 0x7f070125
+			public const int ic_check = 2131231013;
+			
+			// aapt resource value: 0x7f070127
+			public const int ic_checkbox = 2131231015;
+			
+			// aapt resource value: 0x7f070126
+			public const int ic_check_box = 2131231014;
+			
+			// aapt resource value: 0x7f070128
+			public const int ic_clock_black_24dp = 2131231016;
+			
+			// aapt resource value: 0x7f070129
+			public const int ic_close = 2131231017;
+			
+			// aapt resource value: 0x7f07012a
+			public const int ic_close_banner = 2131231018;
+			
+			// aapt resource value: 0x7f07012b
+			public const int ic_close_banner_green = 2131231019;
+			
+			// aapt resource value: 0x7f07012c
+			public const int ic_close_green = 2131231020;
+			
+			// aapt resource value: 0x7f07012d
+			public const int ic_contact = 2131231021;
+			
+			// aapt resource value: 0x7f07012f
+			public const int ic_contactkastle = 2131231023;
+			
+			// aapt resource value: 0x7f07012e
+			public const int ic_contact_1 = 2131231022;
+			
+			// aapt resource value: 0x7f070130
+			public const int ic_controldoor = 2131231024;
+			
+			// aapt resource value: 0x7f070131
+			public const int ic_copyright = 2131231025;
+			
+			// aapt resource value: 0x7f070132
+			public const int ic_ddor = 2131231026;
+			
+			// aapt resource value: 0x7f070133
+			public const int ic_digitalkey = 2131231027;
+			
+			// aapt resource value: 0x7f070134
+			public const int ic_directory = 2131231028;
+			
+			// aapt resource value: 0x7f070135
+			public const int ic_disable = 2131231029;
+			
+			// aapt resource value: 0x7f070136
+			public const int ic_documents = 2131231030;
+			
+			// aapt resource value: 0x7f070137
+			public const int ic_done = 2131231031;
+			
+			// aapt resource value: 0x7f070139
+			public const int ic_doneBtn = 2131231033;
+			
+			// aapt resource value: 0x7f070138
+			public const int ic_done_mk = 2131231032;
+			
+			// aapt resource value: 0x7f07013a
+			public const int ic_door = 2131231034;
+			
+			// aapt resource value: 0x7f07013d
+			public const int ic_doorsmall = 2131231037;
+			
+			// aapt resource value: 0x7f07013e
+			public const int ic_doorsmallred = 2131231038;
+			
+			// aapt resource value: 0x7f07013c
+			public const int ic_doors_1 = 2131231036;
+			
+			// aapt resource value: 0x7f07013b
+			public const int ic_door_2 = 2131231035;
+			
+			// aapt resource value: 0x7f07013f
+			public const int ic_down = 2131231039;
+			
+			// aapt resource value: 0x7f070140
+			public const int ic_downblue = 2131231040;
+			
+			// aapt resource value: 0x7f070142
+			public const int ic_dropdown = 2131231042;
+			
+			// aapt resource value: 0x7f070143
+			public const int ic_dropdown_2 = 2131231043;
+			
+			// aapt resource value: 0x7f070144
+			public const int ic_dropdown_3 = 2131231044;
+			
+			// aapt resource value: 0x7f070145
+			public const int ic_dropdown_4 = 2131231045;
+			
+			// aapt resource value: 0x7f070141
+			public const int ic_drop_down_1d = 2131231041;
+			
+			// aapt resource value: 0x7f070146
+			public const int ic_edit = 2131231046;
+			
+			// aapt resource value: 0x7f070147
+			public const int ic_editprofile = 2131231047;
+			
+			// aapt resource value: 0x7f070148
+			public const int ic_elevator = 2131231048;
+			
+			// aapt resource value: 0x7f070149
+			public const int ic_ElevatorPreferences = 2131231049;
+			
+			// aapt resource value: 0x7f07014a
+			public const int ic_email = 2131231050;
+			
+			// aapt resource value: 0x7f07014b
+			public const int ic_email_1 = 2131231051;
+			
+			// aapt resource value: 0x7f07014c
+			public const int ic_email_error = 2131231052;
+			
+			// aapt resource value: 0x7f07014d
+			public const int ic_emergency_resolution = 2131231053;
+			
+			// aapt resource value: 0x7f07014f
+			public const int ic_errorstatus = 2131231055;
+			
+			// aapt resource value: 0x7f07014e
+			public const int ic_error_glimpse = 2131231054;
+			
+			// aapt resource value: 0x7f070150
+			public const int ic_exit = 2131231056;
+			
+			// aapt resource value: 0x7f070151
+			public const int ic_facility_issue = 2131231057;
+			
+			// aapt resource value: 0x7f070152
+			public const int ic_facility_issue_bot = 2131231058;
+			
+			// aapt resource value: 0x7f070153
+			public const int ic_faq = 2131231059;
+			
+			// aapt resource value: 0x7f070154
+			public const int ic_favorite = 2131231060;
+			
+			// aapt resource value: 0x7f070157
+			public const int ic_favorites_fill = 2131231063;
+			
+			// aapt resource value: 0x7f070158
+			public const int ic_favorites_outline = 2131231064;
+			
+			// aapt resource value: 0x7f070155
+			public const int ic_favorite_1 = 2131231061;
+			
+			// aapt resource value: 0x7f070156
+			public const int ic_favorite_6 = 2131231062;
+			
+			// aapt resource value: 0x7f070159
+			public const int ic_fingerprint_error = 2131231065;
+			
+			// aapt resource value: 0x7f07015a
+			public const int ic_fingerprint_success = 2131231066;
+			
+			// aapt resource value: 0x7f07015b
+			public const int ic_fingerscanner = 2131231067;
+			
+			// aapt resource value: 0x7f07015c
+			public const int ic_fire = 2131231068;
+			
+			// aapt resource value: 0x7f07015d
+			public const int ic_fire_bot = 2131231069;
+			
+			// aapt resource value: 0x7f07015e
+			public const int ic_fire_new = 2131231070;
+			
+			// aapt resource value: 0x7f07015f
+			public const int ic_fp_40px = 2131231071;
+			
+			// aapt resource value: 0x7f070160
+			public const int ic_gallery = 2131231072;
+			
+			// aapt resource value: 0x7f070161
+			public const int ic_glimpse = 2131231073;
+			
+			// aapt resource value: 0x7f070162
+			public const int ic_glimpse__selected = 2131231074;
+			
+			// aapt resource value: 0x7f070163
+			public const int ic_green = 2131231075;
+			
+			// aapt resource value: 0x7f070164
+			public const int ic_handfree = 2131231076;
+			
+			// aapt resource value: 0x7f070165
+			public const int ic_handsfree_thumbnail = 2131231077;
+			
+			// aapt resource value: 0x7f070166
+			public const int ic_help = 2131231078;
+			
+			// aapt resource value: 0x7f070167
+			public const int ic_help_1 = 2131231079;
+			
+			// aapt resource value: 0x7f070168
+			public const int ic_help_2 = 2131231080;
+			
+			// aapt resource value: 0x7f070169
+			public const int ic_help_C = 2131231081;
+			
+			// aapt resource value: 0x7f07016a
+			public const int ic_home = 2131231082;
+			
+			// aapt resource value: 0x7f07016b
+			public const int ic_home_mk = 2131231083;
+			
+			// aapt resource value: 0x7f07016c
+			public const int ic_home_selected = 2131231084;
+			
+			// aapt resource value: 0x7f07016d
+			public const int ic_home_selected_blue = 2131231085;
+			
+			// aapt resource value: 0x7f070170
+			public const int ic_indicatorgreen = 2131231088;
+			
+			// aapt resource value: 0x7f070171
+			public const int ic_indicatorred = 2131231089;
+			
+			// aapt resource value: 0x7f070172
+			public const int ic_indicatorwhite = 2131231090;
+			
+			// aapt resource value: 0x7f070173
+			public const int ic_info = 2131231091;
+			
+			// aapt resource value: 0x7f070174
+			public const int ic_info_1 = 2131231092;
+			
+			// aapt resource value: 0x7f070175
+			public const int ic_info_2 = 2131231093;
+			
+			// aapt resource value: 0x7f070176
+			public const int ic_intent_thumbnail = 2131231094;
+			
+			// aapt resource value: 0x7f070177
+			public const int ic_irvinehome = 2131231095;
+			
+			// aapt resource value: 0x7f07016e
+			public const int ic_i_need_help = 2131231086;
+			
+			// aapt resource value: 0x7f07016f
+			public const int ic_i_need_help_bot = 2131231087;
+			
+			// aapt resource value: 0x7f070178
+			public const int ic_JBGglimpse = 2131231096;
+			
+			// aapt resource value: 0x7f070179
+			public const int ic_key = 2131231097;
+			
+			// aapt resource value: 0x7f07017a
+			public const int ic_keyboard_black_24dp = 2131231098;
+			
+			// aapt resource value: 0x7f07017b
+			public const int ic_kphome = 2131231099;
+			
+			// aapt resource value: 0x7f07017c
+			public const int ic_kpk = 2131231100;
+			
+			// aapt resource value: 0x7f07017d
+			public const int ic_launcher_adaptive_fore = 2131231101;
+			
+			// aapt resource value: 0x7f07017e
+			public const int ic_launcher_background = 2131231102;
+			
+			// aapt resource value: 0x7f07017f
+			public const int ic_live_update = 2131231103;
+			
+			// aapt resource value: 0x7f070180
+			public const int ic_loading = 2131231104;
+			
+			// aapt resource value: 0x7f070181
+			public const int ic_location = 2131231105;
+			
+			// aapt resource value: 0x7f070182
+			public const int ic_location1 = 2131231106;
+			
+			// aapt resource value: 0x7f070183
+			public const int ic_location_2 = 2131231107;
+			
+			// aapt resource value: 0x7f070184
+			public const int ic_location_Black = 2131231108;
+			
+			// aapt resource value: 0x7f070185
+			public const int ic_lock = 2131231109;
+			
+			// aapt resource value: 0x7f07018a
+			public const int ic_lockc1 = 2131231114;
+			
+			// aapt resource value: 0x7f070186
+			public const int ic_lock_AS = 2131231110;
+			
+			// aapt resource value: 0x7f070187
+			public const int ic_lock_close = 2131231111;
+			
+			// aapt resource value: 0x7f070188
+			public const int ic_lock_open = 2131231112;
+			
+			// aapt resource value: 0x7f070189
+			public const int ic_lock_small = 2131231113;
+			
+			// aapt resource value: 0x7f07018b
+			public const int ic_logo = 2131231115;
+			
+			// aapt resource value: 0x7f07018c
+			public const int ic_logo_main = 2131231116;
+			
+			// aapt resource value: 0x7f07018e
+			public const int ic_lowpowermode = 2131231118;
+			
+			// aapt resource value: 0x7f07018d
+			public const int ic_low_power = 2131231117;
+			
+			// aapt resource value: 0x7f07018f
+			public const int ic_mail = 2131231119;
+			
+			// aapt resource value: 0x7f070190
+			public const int ic_maximize = 2131231120;
+			
+			// aapt resource value: 0x7f070191
+			public const int ic_menu = 2131231121;
+			
+			// aapt resource value: 0x7f070192
+			public const int ic_menu_mk = 2131231122;
+			
+			// aapt resource value: 0x7f070193
+			public const int ic_menu_notification = 2131231123;
+			
+			// aapt resource value: 0x7f070194
+			public const int ic_message = 2131231124;
+			
+			// aapt resource value: 0x7f070195
+			public const int ic_minimize = 2131231125;
+			
+			// aapt resource value: 0x7f070196
+			public const int ic_mtrl_checked_circle = 2131231126;
+			
+			// aapt resource value: 0x7f070197
+			public const int ic_mtrl_chip_checked_black = 2131231127;
+			
+			// aapt resource value: 0x7f070198
+			public const int ic_mtrl_chip_checked_circle = 2131231128;
+			
+			// aapt resource value: 0x7f070199
+			public const int ic_mtrl_chip_close_circle = 2131231129;
+			
+			// aapt resource value: 0x7f07019a
+			public const int ic_mute = 2131231130;
+			
+			// aapt resource value: 0x7f07019b
+			public const int ic_mutePhone = 2131231131;
+			
+			// aapt resource value: 0x7f07019c
+			public const int ic_muteSound = 2131231132;
+			
+			// aapt resource value: 0x7f07019d
+			public const int ic_myKastl = 2131231133;
+			
+			// aapt resource value: 0x7f07019e
+			public const int ic_myGaldarix = 2131231134;
+			
+			// aapt resource value: 0x7f07019f
+			public const int ic_myGaldarix_select = 2131231135;
+			
+			// aapt resource value: 0x7f0701a0
+			public const int ic_myGaldarix_selected = 2131231136;
+			
+			// aapt resource value: 0x7f0701a1
+			public const int ic_need_help = 2131231137;
+			
+			// aapt resource value: 0x7f0701a2
+			public const int ic_network_outage = 2131231138;
+			
+			// aapt resource value: 0x7f0701a3
+			public const int ic_network_outage_bot = 2131231139;
+			
+			// aapt resource value: 0x7f0701a4
+			public const int ic_next = 2131231140;
+			
+			// aapt resource value: 0x7f0701a5
+			public const int ic_notification = 2131231141;
+			
+			// aapt resource value: 0x7f0701a8
+			public const int ic_notificationImage = 2131231144;
+			
+			// aapt resource value: 0x7f0701a9
+			public const int ic_Notifications = 2131231145;
+			
+			// aapt resource value: 0x7f0701a6
+			public const int ic_notification_1 = 2131231142;
+			
+			// aapt resource value: 0x7f0701a7
+			public const int ic_notification_pending = 2131231143;
+			
+			// aapt resource value: 0x7f0701aa
+			public const int ic_other = 2131231146;
+			
+			// aapt resource value: 0x7f0701ab
+			public const int ic_others = 2131231147;
+			
+			// aapt resource value: 0x7f0701ac
+			public const int ic_others_bot = 2131231148;
+			
+			// aapt resource value: 0x7f0701ad
+			public const int ic_pagination = 2131231149;
+			
+			// aapt resource value: 0x7f0701ae
+			public const int ic_pagination_2 = 2131231150;
+			
+			// aapt resource value: 0x7f0701af
+			public const int ic_pagination_3 = 2131231151;
+			
+			// aapt resource value: 0x7f0701b0
+			public const int ic_parking = 2131231152;
+			
+			// aapt resource value: 0x7f0701b1
+			public const int ic_phone = 2131231153;
+			
+			// aapt resource value: 0x7f0701b4
+			public const int ic_phonelocation = 2131231156;
+			
+			// aapt resource value: 0x7f0701b5
+			public const int ic_phonenumber = 2131231157;
+			
+			// aapt resource value: 0x7f0701b2
+			public const int ic_phone_2 = 2131231154;
+			
+			// aapt resource value: 0x7f0701b3
+			public const int ic_phone_error = 2131231155;
+			
+			// aapt resource value: 0x7f0701b6
+			public const int ic_pic_2 = 2131231158;
+			
+			// aapt resource value: 0x7f0701b7
+			public const int ic_pin = 2131231159;
+			
+			// aapt resource value: 0x7f0701b9
+			public const int ic_pins = 2131231161;
+			
+			// aapt resource value: 0x7f0701b8
+			public const int ic_pin_error = 2131231160;
+			
+			// aapt resource value: 0x7f0701bc
+			public const int ic_poweroutage = 2131231164;
+			
+			// aapt resource value: 0x7f0701ba
+			public const int ic_power_outage = 2131231162;
+			
+			// aapt resource value: 0x7f0701bb
+			public const int ic_power_outage_bot = 2131231163;
+			
+			// aapt resource value: 0x7f0701bd
+			public const int Ic_Presence = 2131231165;
+			
+			// aapt resource value: 0x7f0701be
+			public const int ic_previous = 2131231166;
+			
+			// aapt resource value: 0x7f0701bf
+			public const int ic_profile = 2131231167;
+			
+			// aapt resource value: 0x7f0701c0
+			public const int ic_profile_bg = 2131231168;
+			
+			// aapt resource value: 0x7f0701c1
+			public const int ic_readerupdate = 2131231169;
+			
+			// aapt resource value: 0x7f0701c2
+			public const int ic_red_warn = 2131231170;
+			
+			// aapt resource value: 0x7f0701c3
+			public const int ic_refresh = 2131231171;
+			
+			// aapt resource value: 0x7f0701c4
+			public const int ic_refresh_1 = 2131231172;
+			
+			// aapt resource value: 0x7f0701c5
+			public const int ic_refresh_white = 2131231173;
+			
+			// aapt resource value: 0x7f0701c6
+			public const int ic_reminder = 2131231174;
+			
+			// aapt resource value: 0x7f0701c7
+			public const int ic_remote_unlock = 2131231175;
+			
+			// aapt resource value: 0x7f0701c8
+			public const int ic_report = 2131231176;
+			
+			// aapt resource value: 0x7f0701c9
+			public const int ic_repost = 2131231177;
+			
+			// aapt resource value: 0x7f0701ca
+			public const int ic_resolve = 2131231178;
+			
+			// aapt resource value: 0x7f0701cb
+			public const int ic_resolve_AS = 2131231179;
+			
+			// aapt resource value: 0x7f0701cc
+			public const int ic_right_circle = 2131231180;
+			
+			// aapt resource value: 0x7f0701cd
+			public const int ic_right_tick_green = 2131231181;
+			
+			// aapt resource value: 0x7f0701ce
+			public const int ic_safe = 2131231182;
+			
+			// aapt resource value: 0x7f0701cf
+			public const int ic_search_mk = 2131231183;
+			
+			// aapt resource value: 0x7f0701d0
+			public const int ic_send_btn = 2131231184;
+			
+			// aapt resource value: 0x7f0701d1
+			public const int ic_service = 2131231185;
+			
+			// aapt resource value: 0x7f0701d2
+			public const int ic_service_selected = 2131231186;
+			
+			// aapt resource value: 0x7f0701d3
+			public const int ic_setting = 2131231187;
+			
+			// aapt resource value: 0x7f0701d5
+			public const int ic_settings = 2131231189;
+			
+			// aapt resource value: 0x7f0701d4
+			public const int ic_setting_demo = 2131231188;
+			
+			// aapt resource value: 0x7f0701d6
+			public const int ic_skip = 2131231190;
+			
+			// aapt resource value: 0x7f0701d7
+			public const int ic_slider_btn = 2131231191;
+			
+			// aapt resource value: 0x7f0701d8
+			public const int ic_sortby = 2131231192;
+			
+			// aapt resource value: 0x7f0701d9
+			public const int ic_sound = 2131231193;
+			
+			// aapt resource value: 0x7f0701da
+			public const int ic_sp = 2131231194;
+			
+			// aapt resource value: 0x7f0701db
+			public const int ic_starFav = 2131231195;
+			
+			// aapt resource value: 0x7f0701dc
+			public const int ic_start_time = 2131231196;
+			
+			// aapt resource value: 0x7f0701dd
+			public const int ic_status = 2131231197;
+			
+			// aapt resource value: 0x7f0701de
+			public const int ic_successstatus = 2131231198;
+			
+			// aapt resource value: 0x7f0701df
+			public const int ic_support = 2131231199;
+			
+			// aapt resource value: 0x7f0701e0
+			public const int ic_suspicious_activity = 2131231200;
+			
+			// aapt resource value: 0x7f0701e1
+			public const int ic_suspicious_activity_bot = 2131231201;
+			
+			// aapt resource value: 0x7f0701e2
+			public const int ic_suspicious_package = 2131231202;
+			
+			// aapt resource value: 0x7f0701e3
+			public const int ic_suspicious_package_bot = 2131231203;
+			
+			// aapt resource value: 0x7f0701e4
+			public const int ic_uncheck_box = 2131231204;
+			
+			// aapt resource value: 0x7f0701e5
+			public const int ic_unlock = 2131231205;
+			
+			// aapt resource value: 0x7f0701e9
+			public const int ic_unlocks = 2131231209;
+			
+			// aapt resource value: 0x7f0701e6
+			public const int ic_unlock_2 = 2131231206;
+			
+			// aapt resource value: 0x7f0701e7
+			public const int ic_unlock_AS = 2131231207;
+			
+			// aapt resource value: 0x7f0701e8
+			public const int ic_unlock_em = 2131231208;
+			
+			// aapt resource value: 0x7f0701ea
+			public const int ic_up = 2131231210;
+			
+			// aapt resource value: 0x7f0701eb
+			public const int ic_upblue = 2131231211;
+			
+			// aapt resource value: 0x7f0701ec
+			public const int ic_updown = 2131231212;
+			
+			// aapt resource value: 0x7f0701ed
+			public const int ic_user = 2131231213;
+			
+			// aapt resource value: 0x7f0701ee
+			public const int ic_user_placeholder = 2131231214;
+			
+			// aapt resource value: 0x7f0701ef
+			public const int ic_vibrate = 2131231215;
+			
+			// aapt resource value: 0x7f0701f0
+			public const int ic_video = 2131231216;
+			
+			// aapt resource value: 0x7f0701f1
+			public const int ic_walk = 2131231217;
+			
+			// aapt resource value: 0x7f0701f2
+			public const int ic_warn = 2131231218;
+			
+			// aapt resource value: 0x7f0701f3
+			public const int ic_weather = 2131231219;
+			
+			// aapt resource value: 0x7f0701f4
+			public const int ic_weather_bot = 2131231220;
+			
+			// aapt resource value: 0x7f0701fc
+			public const int image_placeholder = 2131231228;
+			
+			// aapt resource value: 0x7f0701fd
+			public const int img = 2131231229;
+			
+			// aapt resource value: 0x7f0701fe
+			public const int info_ic = 2131231230;
+			
+			// aapt resource value: 0x7f0701ff
+			public const int info_icon = 2131231231;
+			
+			// aapt resource value: 0x7f070200
+			public const int InOutTimeBackground = 2131231232;
+			
+			// aapt resource value: 0x7f070207
+			public const int InputImageContainerRedBorder = 2131231239;
+			
+			// aapt resource value: 0x7f070208
+			public const int InputOnErrorWithRedBorder = 2131231240;
+			
+			// aapt resource value: 0x7f070201
+			public const int Input_background = 2131231233;
+			
+			// aapt resource value: 0x7f070202
+			public const int input_background_error = 2131231234;
+			
+			// aapt resource value: 0x7f070203
+			public const int input_border = 2131231235;
+			
+			// aapt resource value: 0x7f070204
+			public const int input_field = 2131231236;
+			
+			// aapt resource value: 0x7f070205
+			public const int input_field_error = 2131231237;
+			
+			// aapt resource value: 0x7f070206
+			public const int input_field_square = 2131231238;
+			
+			// aapt resource value: 0x7f070209
+			public const int torravio_logo_appbar = 2131231241;
+			
+			// aapt resource value: 0x7f07020a
+			public const int keyboard = 2131231242;
+			
+			// aapt resource value: 0x7f07020b
+			public const int keyboard_arrow_left = 2131231243;
+			
+			// aapt resource value: 0x7f07020c
+			public const int keyboard_arrow_left24px = 2131231244;
+			
+			// aapt resource value: 0x7f07020d
+			public const int keyboard_cross = 2131231245;
+			
+			// aapt resource value: 0x7f07020e
+			public const int layout_bg = 2131231246;
+			
+			// aapt resource value: 0x7f07020f
+			public const int lightBG = 2131231247;
+			
+			// aapt resource value: 0x7f070210
+			public const int lightBG_Obvemex = 2131231248;
+			
+			// aapt resource value: 0x7f070211
+			public const int list_divider = 2131231249;
+			
+			// aapt resource value: 0x7f070212
+			public const int locationBackground = 2131231250;
+			
+			// aapt resource value: 0x7f070213
+			public const int lock_icon = 2131231251;
+			
+			// aapt resource value: 0x7f070214
+			public const int Logo = 2131231252;
+			
+			// aapt resource value: 0x7f070215
+			public const int logo_about = 2131231253;
+			
+			// aapt resource value: 0x7f070216
+			public const int logo_about_Obvemex = 2131231254;
+			
+			// aapt resource value: 0x7f070217
+			public const int logo_header = 2131231255;
+			
+			// aapt resource value: 0x7f070218
+			public const int logo_header_Obvemex = 2131231256;
+			
+			// aapt resource value: 0x7f070219
+			public const int logo_main = 2131231257;
+			
+			// aapt resource value: 0x7f07021a
+			public const int logo_main_Obvemex = 2131231258;
+			
+			// aapt resource value: 0x7f07021b
+			public const int logo_small = 2131231259;
+			
+			// aapt resource value: 0x7f07021c
+			public const int logo_small_obvemex = 2131231260;
+			
+			// aapt resource value: 0x7f07021d
+			public const int main_bg_logo = 2131231261;
+			
+			// aapt resource value: 0x7f07021e
+			public const int main_logo = 2131231262;
+			
+			// aapt resource value: 0x7f07021f
+			public const int material_cursor_drawable = 2131231263;
+			
+			// aapt resource value: 0x7f070220
+			public const int material_ic_calendar_black_24dp = 2131231264;
+			
+			// aapt resource value: 0x7f070221
+			public const int material_ic_clear_black_24dp = 2131231265;
+			
+			// aapt resource value: 0x7f070222
+			public const int material_ic_edit_black_24dp = 2131231266;
+			
+			// aapt resource value: 0x7f070223
+			public const int material_ic_keyboard_arrow_left_black_24dp = 2131231267;
+			
+			// aapt resource value: 0x7f070224
+			public const int material_ic_keyboard_arrow_next_black_24dp = 2131231268;
+			
+			// aapt resource value: 0x7f070225
+			public const int material_ic_keyboard_arrow_previous_black_24dp = 2131231269;
+			
+			// aapt resource value: 0x7f070226
+			public const int material_ic_keyboard_arrow_right_black_24dp = 2131231270;
+			
+			// aapt resource value: 0x7f070227
+			public const int material_ic_menu_arrow_down_black_24dp = 2131231271;
+			
+			// aapt resource value: 0x7f070228
+			public const int material_ic_menu_arrow_up_black_24dp = 2131231272;
+			
+			// aapt resource value: 0x7f070229
+			public const int Mobile_background = 2131231273;
+			
+			// aapt resource value: 0x7f07022a
+			public const int mtrl_dialog_background = 2131231274;
+			
+			// aapt resource value: 0x7f07022b
+			public const int mtrl_dropdown_arrow = 2131231275;
+			
+			// aapt resource value: 0x7f07022c
+			public const int mtrl_ic_arrow_drop_down = 2131231276;
+			
+			// aapt resource value: 0x7f07022d
+			public const int mtrl_ic_arrow_drop_up = 2131231277;
+			
+			// aapt resource value: 0x7f07022e
+			public const int mtrl_ic_cancel = 2131231278;
+			
+			// aapt resource value: 0x7f07022f
+			public const int mtrl_ic_error = 2131231279;
+			
+			// aapt resource value: 0x7f070230
+			public const int mtrl_navigation_bar_item_background = 2131231280;
+			
+			// aapt resource value: 0x7f070231
+			public const int mtrl_popupmenu_background = 2131231281;
+			
+			// aapt resource value: 0x7f070232
+			public const int mtrl_popupmenu_background_dark = 2131231282;
+			
+			// aapt resource value: 0x7f070233
+			public const int mtrl_tabs_default_indicator = 2131231283;
+			
+			// aapt resource value: 0x7f070235
+			public const int navigation_empty_icon = 2131231285;
+			
+			// aapt resource value: 0x7f070237
+			public const int notification_action_background = 2131231287;
+			
+			// aapt resource value: 0x7f070238
+			public const int notification_bg = 2131231288;
+			
+			// aapt resource value: 0x7f070239
+			public const int notification_bg_low = 2131231289;
+			
+			// aapt resource value: 0x7f07023a
+			public const int notification_bg_low_normal = 2131231290;
+			
+			// aapt resource value: 0x7f07023b
+			public const int notification_bg_low_pressed = 2131231291;
+			
+			// aapt resource value: 0x7f07023c
+			public const int notification_bg_normal = 2131231292;
+			
+			// aapt resource value: 0x7f07023d
+			public const int notification_bg_normal_pressed = 2131231293;
+			
+			// aapt resource value: 0x7f07023e
+			public const int notification_icon_background = 2131231294;
+			
+			// aapt resource value: 0x7f07023f
+			public const int notification_template_icon_bg = 2131231295;
+			
+			// aapt resource value: 0x7f070240
+			public const int notification_template_icon_low_bg = 2131231296;
+			
+			// aapt resource value: 0x7f070241
+			public const int notification_tile_bg = 2131231297;
+			
+			// aapt resource value: 0x7f070242
+			public const int notify_panel_notification_icon_bg = 2131231298;
+			
+			// aapt resource value: 0x7f070236
+			public const int no_encryption_black_24dp = 2131231286;
+			
+			// aapt resource value: 0x7f070234
+			public const int n_ic_transparent = 2131231284;
+			
+			// aapt resource value: 0x7f070243
+			public const int Occupancybackground = 2131231299;
+			
+			// aapt resource value: 0x7f070244
+			public const int OccupancyErrorbackground = 2131231300;
+			
+			// aapt resource value: 0x7f070245
+			public const int occupantBtnBg = 2131231301;
+			
+			// aapt resource value: 0x7f070246
+			public const int OccupantStatusBg = 2131231302;
+			
+			// aapt resource value: 0x7f070247
+			public const int one = 2131231303;
+			
+			// aapt resource value: 0x7f070248
+			public const int orange_card = 2131231304;
+			
+			// aapt resource value: 0x7f070249
+			public const int orange_tile_2 = 2131231305;
+			
+			// aapt resource value: 0x7f070253
+			public const int overlayBG = 2131231315;
+			
+			// aapt resource value: 0x7f070254
+			public const int overlayBG1 = 2131231316;
+			
+			// aapt resource value: 0x7f070255
+			public const int overlayBG_active_shooter = 2131231317;
+			
+			// aapt resource value: 0x7f070256
+			public const int overlayBG_active_shooterMess = 2131231318;
+			
+			// aapt resource value: 0x7f070257
+			public const int overlayBG_building = 2131231319;
+			
+			// aapt resource value: 0x7f070258
+			public const int OverlayBKG = 2131231320;
+			
+			// aapt resource value: 0x7f07024a
+			public const int overlay_banner = 2131231306;
+			
+			// aapt resource value: 0x7f07024b
+			public const int overlay_bg_coachmarks8 = 2131231307;
+			
+			// aapt resource value: 0x7f07024c
+			public const int overlay_bg_roundedcorner = 2131231308;
+			
+			// aapt resource value: 0x7f07024d
+			public const int Overlay_Bg_RoundedRedCorner = 2131231309;
+			
+			// aapt resource value: 0x7f07024e
+			public const int overlay_bg_sendMessage = 2131231310;
+			
+			// aapt resource value: 0x7f07024f
+			public const int overlay_coach_door = 2131231311;
+			
+			// aapt resource value: 0x7f070250
+			public const int overlay_nodoor = 2131231312;
+			
+			// aapt resource value: 0x7f070251
+			public const int overlay_nodoor_2 = 2131231313;
+			
+			// aapt resource value: 0x7f070252
+			public const int overlay_roundcorner_dropdown = 2131231314;
+			
+			// aapt resource value: 0x7f070259
+			public const int pdf_bg = 2131231321;
+			
+			// aapt resource value: 0x7f07025a
+			public const int person_add_black_24dp = 2131231322;
+			
+			// aapt resource value: 0x7f07025c
+			public const int PickerDialogbackground = 2131231324;
+			
+			// aapt resource value: 0x7f07025b
+			public const int pic_bg = 2131231323;
+			
+			// aapt resource value: 0x7f07025d
+			public const int placeholder = 2131231325;
+			
+			// aapt resource value: 0x7f07025e
+			public const int placeholder_insert = 2131231326;
+			
+			// aapt resource value: 0x7f07025f
+			public const int preference_list_divider_material = 2131231327;
+			
+			// aapt resource value: 0x7f070260
+			public const int progress_animation = 2131231328;
+			
+			// aapt resource value: 0x7f070261
+			public const int radio_btn = 2131231329;
+			
+			// aapt resource value: 0x7f070262
+			public const int ragistration_icon = 2131231330;
+			
+			// aapt resource value: 0x7f070263
+			public const int ragistration_icon_completed = 2131231331;
+			
+			// aapt resource value: 0x7f070264
+			public const int ragistration_icon_selected = 2131231332;
+			
+			// aapt resource value: 0x7f07026a
+			public const int redgradientbackground = 2131231338;
+			
+			// aapt resource value: 0x7f070265
+			public const int red_border = 2131231333;
+			
+			// aapt resource value: 0x7f070266
+			public const int red_bubble = 2131231334;
+			
+			// aapt resource value: 0x7f070267
+			public const int red_card = 2131231335;
+			
+			// aapt resource value: 0x7f070268
+			public const int Red_circle_drawable = 2131231336;
+			
+			// aapt resource value: 0x7f070269
+			public const int red_tile_2 = 2131231337;
+			
+			// aapt resource value: 0x7f07026b
+			public const int refresh_ic = 2131231339;
+			
+			// aapt resource value: 0x7f07026d
+			public const int roundcorner_white = 2131231341;
+			
+			// aapt resource value: 0x7f07027a
+			public const int roundedbg = 2131231354;
+			
+			// aapt resource value: 0x7f07027b
+			public const int roundedbgdark = 2131231355;
+			
+			// aapt resource value: 0x7f07026e
+			public const int rounded_AS_Alert = 2131231342;
+			
+			// aapt resource value: 0x7f07026f
+			public const int rounded_cell = 2131231343;
+			
+			// aapt resource value: 0x7f070270
+			public const int rounded_cell_gray = 2131231344;
+			
+			// aapt resource value: 0x7f070271
+			public const int rounded_cell_red = 2131231345;
+			
+			// aapt resource value: 0x7f070272
+			public const int rounded_corner = 2131231346;
+			
+			// aapt resource value: 0x7f070273
+			public const int rounded_corner_active_shooter = 2131231347;
+			
+			// aapt resource value: 0x7f070274
+			public const int rounded_corner_eight = 2131231348;
+			
+			// aapt resource value: 0x7f070275
+			public const int rounded_corner_home_access = 2131231349;
+			
+			// aapt resource value: 0x7f070276
+			public const int rounded_corner_home_noaccess = 2131231350;
+			
+			// aapt resource value: 0x7f070277
+			public const int rounded_corner_ten = 2131231351;
+			
+			// aapt resource value: 0x7f070278
+			public const int rounded_door_tile_BG = 2131231352;
+			
+			// aapt resource value: 0x7f070279
+			public const int rounded_edit_text = 2131231353;
+			
+			// aapt resource value: 0x7f07026c
+			public const int round_corner_gray = 2131231340;
+			
+			// aapt resource value: 0x7f07027c
+			public const int search = 2131231356;
+			
+			// aapt resource value: 0x7f07027d
+			public const int SearchViewDoor = 2131231357;
+			
+			// aapt resource value: 0x7f07027e
+			public const int SeekBarSteper = 2131231358;
+			
+			// aapt resource value: 0x7f07027f
+			public const int selectbuilding_bg = 2131231359;
+			
+			// aapt resource value: 0x7f070280
+			public const int selected_radio_btn = 2131231360;
+			
+			// aapt resource value: 0x7f070281
+			public const int selector_check = 2131231361;
+			
+			// aapt resource value: 0x7f070282
+			public const int sensitivity = 2131231362;
+			
+			// aapt resource value: 0x7f070283
+			public const int sensitivity_1 = 2131231363;
+			
+			// aapt resource value: 0x7f070284
+			public const int setting_icon = 2131231364;
+			
+			// aapt resource value: 0x7f070285
+			public const int shape = 2131231365;
+			
+			// aapt resource value: 0x7f070288
+			public const int slider = 2131231368;
+			
+			// aapt resource value: 0x7f070286
+			public const int slide_down = 2131231366;
+			
+			// aapt resource value: 0x7f070287
+			public const int slide_up = 2131231367;
+			
+			// aapt resource value: 0x7f070289
+			public const int splashscreen = 2131231369;
+			
+			// aapt resource value: 0x7f07028a
+			public const int square_black = 2131231370;
+			
+			// aapt resource value: 0x7f07028b
+			public const int square_black_corner = 2131231371;
+			
+			// aapt resource value: 0x7f07028c
+			public const int stage_01 = 2131231372;
+			
+			// aapt resource value: 0x7f07028d
+			public const int stage_02 = 2131231373;
+			
+			// aapt resource value: 0x7f07028e
+			public const int stage_03 = 2131231374;
+			
+			// aapt resource value: 0x7f07028f
+			public const int styled_progress = 2131231375;
+			
+			// aapt resource value: 0x7f070290
+			public const int styled_SoundProgress = 2131231376;
+			
+			// aapt resource value: 0x7f070291
+			public const int ten_rounded_corner_white_ = 2131231377;
+			
+			// aapt resource value: 0x7f070292
+			public const int test_custom_background = 2131231378;
+			
+			// aapt resource value: 0x7f070293
+			public const int textinput_bg = 2131231379;
+			
+			// aapt resource value: 0x7f070294
+			public const int three = 2131231380;
+			
+			// aapt resource value: 0x7f070295
+			public const int tooltip_arrow_down = 2131231381;
+			
+			// aapt resource value: 0x7f070296
+			public const int tooltip_arrow_down_left = 2131231382;
+			
+			// aapt resource value: 0x7f070297
+			public const int tooltip_arrow_down_right = 2131231383;
+			
+			// aapt resource value: 0x7f070298
+			public const int tooltip_arrow_left = 2131231384;
+			
+			// aapt resource value: 0x7f070299
+			public const int tooltip_arrow_right = 2131231385;
+			
+			// aapt resource value: 0x7f07029a
+			public const int tooltip_arrow_up = 2131231386;
+			
+			// aapt resource value: 0x7f07029b
+			public const int tooltip_arrow_up_left = 2131231387;
+			
+			// aapt resource value: 0x7f07029c
+			public const int tooltip_arrow_up_right = 2131231388;
+			
+			// aapt resource value: 0x7f07029d
+			public const int tooltip_frame_dark = 2131231389;
+			
+			// aapt resource value: 0x7f07029e
+			public const int tooltip_frame_light = 2131231390;
+			
+			// aapt resource value: 0x7f07029f
+			public const int tooltip_no_arrow = 2131231391;
+			
+			// aapt resource value: 0x7f0702a0
+			public const int top_border = 2131231392;
+			
+			// aapt resource value: 0x7f0702a1
+			public const int two = 2131231393;
+			
+			// aapt resource value: 0x7f0702a2
+			public const int txt_input_bg = 2131231394;
+			
+			// aapt resource value: 0x7f0702a4
+			public const int uncheckbox = 2131231396;
+			
+			// aapt resource value: 0x7f0702a5
+			public const int @unchecked = 2131231397;
+			
+			// aapt resource value: 0x7f0702a3
+			public const int uncheck_icon = 2131231395;
+			
+			// aapt resource value: 0x7f0702a6
+			public const int UpdateNumberStepBackground = 2131231398;
+			
+			// aapt resource value: 0x7f0702a7
+			public const int usa_flag = 2131231399;
+			
+			// aapt resource value: 0x7f0702a9
+			public const int verify_stage_01 = 2131231401;
+			
+			// aapt resource value: 0x7f0702aa
+			public const int verify_stage_02 = 2131231402;
+			
+			// aapt resource value: 0x7f0702a8
+			public const int v_line = 2131231400;
+			
+			// aapt resource value: 0x7f0702ab
+			public const int warningBG = 2131231403;
+			
+			// aapt resource value: 0x7f0702ae
+			public const int whitebg = 2131231406;
+			
+			// aapt resource value: 0x7f0702af
+			public const int whiteroundopq = 2131231407;
+			
+			// aapt resource value: 0x7f0702ac
+			public const int white_bubble = 2131231404;
+			
+			// aapt resource value: 0x7f0702ad
+			public const int white_circle_drawable = 2131231405;
+			
+			// aapt resource value: 0x7f0702b0
+			public const int widget_background = 2131231408;
+			
+			// aapt resource value: 0x7f0702b1
+			public const int widget_ic_lock = 2131231409;
+			
+			// aapt resource value: 0x7f0702b2
+			public const int widget_ic_reader = 2131231410;
+			
+			// aapt resource value: 0x7f0702b3
+			public const int widget_ic_unlock = 2131231411;
+			
+			// aapt resource value: 0x7f0702b4
+			public const int widget_logo = 2131231412;
+			
+			// aapt resource value: 0x7f0702b5
+			public const int widget_tile_blue = 2131231413;
+			
+			// aapt resource value: 0x7f0702b6
+			public const int widget_tile_green = 2131231414;
+			
+			// aapt resource value: 0x7f0702b7
+			public const int widget_tile_noreader = 2131231415;
+			
+			// aapt resource value: 0x7f0702b8
+			public const int YesButtonBackground = 2131231416;
+			
+			// aapt resource value: 0x7f0702b9
+			public const int YesButtonBackgroundBlue = 2131231417;
+			
+			// aapt resource value: 0x7f0802ba
+			public const int abc_ic_media_route_play_mtrl = 2131231418;
+			
+			// aapt resource value: 0x7f0802bb
+			public const int active_shooter_fab = 2131231419;
+			
+			// aapt resource value: 0x7f0802bc
+			public const int active_shooter_message = 2131231420;
+			
+			// aapt resource value: 0x7f0802bd
+			public const int activeshooter = 2131231421;
+			
+			// aapt resource value: 0x7f0802be
+			public const int activeshootericon = 2131231422;
+			
+			// aapt resource value: 0x7f0802bf
+			public const int activitypackage = 2131231423;
+			
+			// aapt resource value: 0x7f0802c0
+			public const int alert = 2131231424;
+			
+			// aapt resource value: 0x7f0802c1
+			public const int alert_box_3rd_btn_image = 2131231425;
+			
+			// aapt resource value: 0x7f0802c2
+			public const int alert_box_4th_btn_image = 2131231426;
+			
+			// aapt resource value: 0x7f0802c3
+			public const int alert_box_first_btn_image = 2131231427;
+			
+			// aapt resource value: 0x7f0802c4
+			public const int alert_rounded_corners_curve = 2131231428;
+			
+			// aapt resource value: 0x7f0802c5
+			public const int back_icon = 2131231429;
+			
+			// aapt resource value: 0x7f0802c6
+			public const int background_disable = 2131231430;
+			
+			// aapt resource value: 0x7f0802c7
+			public const int background_normal = 2131231431;
+			
+			// aapt resource value: 0x7f0802c8
+			public const int background_red = 2131231432;
+			
+			// aapt resource value: 0x7f0802c9
+			public const int background_red_outlined = 2131231433;
+			
+			// aapt resource value: 0x7f0802ca
+			public const int background_round_corner = 2131231434;
+			
+			// aapt resource value: 0x7f0802cb
+			public const int background_selected = 2131231435;
+			
+			// aapt resource value: 0x7f0802cc
+			public const int background_white_outlined = 2131231436;
+			
+			// aapt resource value: 0x7f0802cd
+			public const int background_white_outlined_with_hand_cursor = 2131231437;
+			
+			// aapt resource value: 0x7f0802ce
+			public const int banner_icon_close_gray = 2131231438;
+			
+			// aapt resource value: 0x7f0802cf
+			public const int banner_icon_close_red = 2131231439;
+			
+			// aapt resource value: 0x7f0802d0
+			public const int bg_enterprise_launcher = 2131231440;
+			
+			// aapt resource value: 0x7f0802d1
+			public const int bg_rounded_gray = 2131231441;
+			
+			// aapt resource value: 0x7f0802d2
+			public const int bg_rounded_orange = 2131231442;
+			
+			// aapt resource value: 0x7f0802d3
+			public const int bg_rounded_outline_edittext = 2131231443;
+			
+			// aapt resource value: 0x7f0802d4
+			public const int blue_rounded_btn = 2131231444;
+			
+			// aapt resource value: 0x7f0802d5
+			public const int border12dp_outline_white_phone_button = 2131231445;
+			
+			// aapt resource value: 0x7f0802d6
+			public const int bottomcorner = 2131231446;
+			
+			// aapt resource value: 0x7f0802d7
+			public const int broadcastnewsicon = 2131231447;
+			
+			// aapt resource value: 0x7f0802d8
+			public const int btn_back_selection = 2131231448;
+			
+			// aapt resource value: 0x7f0802d9
+			public const int btn_cancel_selection = 2131231449;
+			
+			// aapt resource value: 0x7f0802da
+			public const int btnBackGroundCustom = 2131231450;
+			
+			// aapt resource value: 0x7f0802db
+			public const int btnbgsiginorange = 2131231451;
+			
+			// aapt resource value: 0x7f0802dc
+			public const int button1 = 2131231452;
+			
+			// aapt resource value: 0x7f0802dd
+			public const int button_bg = 2131231453;
+			
+			// aapt resource value: 0x7f0802de
+			public const int button_custom_disabled = 2131231454;
+			
+			// aapt resource value: 0x7f0802df
+			public const int button_custom_enabled = 2131231455;
+			
+			// aapt resource value: 0x7f0802e0
+			public const int button_gray = 2131231456;
+			
+			// aapt resource value: 0x7f0802e1
+			public const int button_grey = 2131231457;
+			
+			// aapt resource value: 0x7f0802e2
+			public const int button_red = 2131231458;
+			
+			// aapt resource value: 0x7f0802e3
+			public const int button_red_rounded = 2131231459;
+			
+			// aapt resource value: 0x7f0802e4
+			public const int button_rounded_corners_grey = 2131231460;
+			
+			// aapt resource value: 0x7f0802e5
+			public const int buttondisable = 2131231461;
+			
+			// aapt resource value: 0x7f0802e6
+			public const int ButtonDisableBg = 2131231462;
+			
+			// aapt resource value: 0x7f0802e7
+			public const int ButtonOfflineRoundCorner = 2131231463;
+			
+			// aapt resource value: 0x7f0802e8
+			public const int buttonshape = 2131231464;
+			
+			// aapt resource value: 0x7f0802e9
+			public const int cancel = 2131231465;
+			
+			// aapt resource value: 0x7f0802ea
+			public const int caution = 2131231466;
+			
+			// aapt resource value: 0x7f0802eb
+			public const int circle = 2131231467;
+			
+			// aapt resource value: 0x7f0802ec
+			public const int common_ic_play_light = 2131231468;
+			
+			// aapt resource value: 0x7f0802ed
+			public const int ContinueNewbuttondisable = 2131231469;
+			
+			// aapt resource value: 0x7f0802ee
+			public const int Continueoff = 2131231470;
+			
+			// aapt resource value: 0x7f0802ef
+			public const int crowd_status_building_tile = 2131231471;
+			
+			// aapt resource value: 0x7f0802f0
+			public const int custom_button_disable = 2131231472;
+			
+			// aapt resource value: 0x7f0802f1
+			public const int DarkButtonGradientBackground = 2131231473;
+			
+			// aapt resource value: 0x7f0802f2
+			public const int deselectarrow_red = 2131231474;
+			
+			// aapt resource value: 0x7f0802f3
+			public const int disablebtn_bg = 2131231475;
+			
+			// aapt resource value: 0x7f0802f4
+			public const int disabled = 2131231476;
+			
+			// aapt resource value: 0x7f0802f5
+			public const int DisagreeBorder = 2131231477;
+			
+			// aapt resource value: 0x7f0802f6
+			public const int downarrow_gray = 2131231478;
+			
+			// aapt resource value: 0x7f0802f7
+			public const int drill_rounded_btn = 2131231479;
+			
+			// aapt resource value: 0x7f0802f8
+			public const int edit_text_pin_background = 2131231480;
+			
+			// aapt resource value: 0x7f0802f9
+			public const int edittext_box_error = 2131231481;
+			
+			// aapt resource value: 0x7f0802fa
+			public const int edittext_box_focused = 2131231482;
+			
+			// aapt resource value: 0x7f0802fb
+			public const int edittext_box_selected = 2131231483;
+			
+			// aapt resource value: 0x7f0802fc
+			public const int edittext_missing = 2131231484;
+			
+			// aapt resource value: 0x7f0802fd
+			public const int edittextbg = 2131231485;
+			
+			// aapt resource value: 0x7f0802fe
+			public const int edittextbgerror = 2131231486;
+			
+			// aapt resource value: 0x7f0802ff
+			public const int edittextbgselected = 2131231487;
+			
+			// aapt resource value: 0x7f080300
+			public const int EditTextErrorBg = 2131231488;
+			
+			// aapt resource value: 0x7f080301
+			public const int EditTextErrorNew = 2131231489;
+			
+			// aapt resource value: 0x7f080302
+			public const int EditTextNormalBg = 2131231490;
+			
+			// aapt resource value: 0x7f080303
+			public const int edittxt_red_outline = 2131231491;
+			
+			// aapt resource value: 0x7f080304
+			public const int emailoutage = 2131231492;
+			
+			// aapt resource value: 0x7f080305
+			public const int emc_mode_enabled = 2131231493;
+			
+			// aapt resource value: 0x7f080306
+			public const int emc_mode_enabled_new = 2131231494;
+			
+			// aapt resource value: 0x7f080307
+			public const int emergency_button_bkg = 2131231495;
+			
+			// aapt resource value: 0x7f080308
+			public const int emergency_mode_red = 2131231496;
+			
+			// aapt resource value: 0x7f080309
+			public const int emergency_mode_white = 2131231497;
+			
+			// aapt resource value: 0x7f08030a
+			public const int emergencyred = 2131231498;
+			
+			// aapt resource value: 0x7f08030b
+			public const int EmergencyResolutionBackGround_Changes = 2131231499;
+			
+			// aapt resource value: 0x7f08030c
+			public const int Error_red = 2131231500;
+			
+			// aapt resource value: 0x7f08030d
+			public const int ErrorBg = 2131231501;
+			
+			// aapt resource value: 0x7f08030e
+			public const int errorShapeEdittext = 2131231502;
+			
+			// aapt resource value: 0x7f08030f
+			public const int errorShapeEdittextLine = 2131231503;
+			
+			// aapt resource value: 0x7f080310
+			public const int evacuations = 2131231504;
+			
+			// aapt resource value: 0x7f080311
+			public const int Exclamation_mark = 2131231505;
+			
+			// aapt resource value: 0x7f080312
+			public const int Exempt_Access_Icon = 2131231506;
+			
+			// aapt resource value: 0x7f080313
+			public const int facility = 2131231507;
+			
+			// aapt resource value: 0x7f080314
+			public const int facility_icon = 2131231508;
+			
+			// aapt resource value: 0x7f080315
+			public const int FacilityIssue = 2131231509;
+			
+			// aapt resource value: 0x7f080316
+			public const int facilityissue = 2131231510;
+			
+			// aapt resource value: 0x7f080317
+			public const int facilityissuealert = 2131231511;
+			
+			// aapt resource value: 0x7f080318
+			public const int FaultsButtonBackground = 2131231512;
+			
+			// aapt resource value: 0x7f080319
+			public const int finger_print = 2131231513;
+			
+			// aapt resource value: 0x7f08031a
+			public const int fire = 2131231514;
+			
+			// aapt resource value: 0x7f08031b
+			public const int fire_icon = 2131231515;
+			
+			// aapt resource value: 0x7f08031c
+			public const int FireAlert = 2131231516;
+			
+			// aapt resource value: 0x7f08031d
+			public const int firealerticon = 2131231517;
+			
+			// aapt resource value: 0x7f08031e
+			public const int fitness_icon_small = 2131231518;
+			
+			// aapt resource value: 0x7f08031f
+			public const int generalemergency = 2131231519;
+			
+			// aapt resource value: 0x7f080320
+			public const int GlipseNavbarIcon = 2131231520;
+			
+			// aapt resource value: 0x7f080321
+			public const int grayShapeEdittext = 2131231521;
+			
+			// aapt resource value: 0x7f080322
+			public const int grayShapeEdittextLine = 2131231522;
+			
+			// aapt resource value: 0x7f080323
+			public const int green_accesstile_icon = 2131231523;
+			
+			// aapt resource value: 0x7f080324
+			public const int grey_button_disable = 2131231524;
+			
+			// aapt resource value: 0x7f080325
+			public const int header_back_icon = 2131231525;
+			
+			// aapt resource value: 0x7f080326
+			public const int HighlighBgUnfocused = 2131231526;
+			
+			// aapt resource value: 0x7f080327
+			public const int HighlightBgFocused = 2131231527;
+			
+			// aapt resource value: 0x7f080328
+			public const int home_background = 2131231528;
+			
+			// aapt resource value: 0x7f080329
+			public const int home_normal = 2131231529;
+			
+			// aapt resource value: 0x7f08032a
+			public const int home_select = 2131231530;
+			
+			// aapt resource value: 0x7f08032b
+			public const int HomeColorIcon = 2131231531;
+			
+			// aapt resource value: 0x7f08032c
+			public const int ic_alert_register = 2131231532;
+			
+			// aapt resource value: 0x7f08032d
+			public const int ic_arrow_back = 2131231533;
+			
+			// aapt resource value: 0x7f08032e
+			public const int ic_arrow_back_24px = 2131231534;
+			
+			// aapt resource value: 0x7f08032f
+			public const int ic_arrow_back_w_black_24dp = 2131231535;
+			
+			// aapt resource value: 0x7f080330
+			public const int ic_blue_circle_with_check = 2131231536;
+			
+			// aapt resource value: 0x7f080331
+			public const int ic_checkbox_checked = 2131231537;
+			
+			// aapt resource value: 0x7f080332
+			public const int ic_checkbox_unchecked = 2131231538;
+			
+			// aapt resource value: 0x7f080333
+			public const int ic_facility_alert1 = 2131231539;
+			
+			// aapt resource value: 0x7f080334
+			public const int ic_fire_unselected = 2131231540;
+			
+			// aapt resource value: 0x7f080335
+			public const int ic_general_emery = 2131231541;
+			
+			// aapt resource value: 0x7f080336
+			public const int ic_glimpse_button_selected = 2131231542;
+			
+			// aapt resource value: 0x7f080337
+			public const int ic_glimpse_normal = 2131231543;
+			
+			// aapt resource value: 0x7f080338
+			public const int ic_mykastle = 2131231544;
+			
+			// aapt resource value: 0x7f080339
+			public const int ic_noimage = 2131231545;
+			
+			// aapt resource value: 0x7f08033a
+			public const int ic_notification_3 = 2131231546;
+			
+			// aapt resource value: 0x7f08033b
+			public const int ic_reset = 2131231547;
+			
+			// aapt resource value: 0x7f08033c
+			public const int ic_toolbar_back_android = 2131231548;
+			
+			// aapt resource value: 0x7f08033d
+			public const int ic_weather_alert = 2131231549;
+			
+			// aapt resource value: 0x7f08033e
+			public const int icon_back = 2131231550;
+			
+			// aapt resource value: 0x7f08033f
+			public const int icon_back_gray = 2131231551;
+			
+			// aapt resource value: 0x7f080340
+			public const int icon_duress = 2131231552;
+			
+			// aapt resource value: 0x7f080341
+			public const int icon_explosion = 2131231553;
+			
+			// aapt resource value: 0x7f080342
+			public const int icon_fire = 2131231554;
+			
+			// aapt resource value: 0x7f080343
+			public const int icon_official_mail = 2131231555;
+			
+			// aapt resource value: 0x7f080344
+			public const int icon_tick = 2131231556;
+			
+			// aapt resource value: 0x7f080345
+			public const int IgnitionGreyDrawable = 2131231557;
+			
+			// aapt resource value: 0x7f080346
+			public const int Indent_drawer_img = 2131231558;
+			
+			// aapt resource value: 0x7f080347
+			public const int InputBorder = 2131231559;
+			
+			// aapt resource value: 0x7f080348
+			public const int IvRealeaseAckImg = 2131231560;
+			
+			// aapt resource value: 0x7f080349
+			public const int kbt_icon_large = 2131231561;
+			
+			// aapt resource value: 0x7f08034a
+			public const int key24px_gold = 2131231562;
+			
+			// aapt resource value: 0x7f08034b
+			public const int key24px_red = 2131231563;
+			
+			// aapt resource value: 0x7f08034c
+			public const int layout_green = 2131231564;
+			
+			// aapt resource value: 0x7f08034d
+			public const int layout_ic_border_redness = 2131231565;
+			
+			// aapt resource value: 0x7f08034e
+			public const int left_arrow = 2131231566;
+			
+			// aapt resource value: 0x7f08034f
+			public const int LinearLayoutBorder = 2131231567;
+			
+			// aapt resource value: 0x7f080350
+			public const int loader_hdpi = 2131231568;
+			
+			// aapt resource value: 0x7f080351
+			public const int lock_unlatch = 2131231569;
+			
+			// aapt resource value: 0x7f080352
+			public const int lock_unlatch_black = 2131231570;
+			
+			// aapt resource value: 0x7f080353
+			public const int lockbiometric = 2131231571;
+			
+			// aapt resource value: 0x7f080354
+			public const int lockbutton = 2131231572;
+			
+			// aapt resource value: 0x7f080355
+			public const int lockdown = 2131231573;
+			
+			// aapt resource value: 0x7f080356
+			public const int logo = 2131231574;
+			
+			// aapt resource value: 0x7f080357
+			public const int logo_confirm = 2131231575;
+			
+			// aapt resource value: 0x7f080358
+			public const int medical = 2131231576;
+			
+			// aapt resource value: 0x7f080359
+			public const int medical_chat_bot = 2131231577;
+			
+			// aapt resource value: 0x7f08035a
+			public const int menu_remote_unlock = 2131231578;
+			
+			// aapt resource value: 0x7f08035b
+			public const int menulistoff = 2131231579;
+			
+			// aapt resource value: 0x7f08035c
+			public const int menuliston = 2131231580;
+			
+			// aapt resource value: 0x7f08035d
+			public const int message_bubble_left = 2131231581;
+			
+			// aapt resource value: 0x7f08035e
+			public const int message_bubble_left_red = 2131231582;
+			
+			// aapt resource value: 0x7f08035f
+			public const int message_bubble_right = 2131231583;
+			
+			// aapt resource value: 0x7f080360
+			public const int message_recipient_background = 2131231584;
+			
+			// aapt resource value: 0x7f080361
+			public const int mkNotificationIcon = 2131231585;
+			
+			// aapt resource value: 0x7f080362
+			public const int mService_FacilityIssues_Icon = 2131231586;
+			
+			// aapt resource value: 0x7f080363
+			public const int mService_Fire_Icon = 2131231587;
+			
+			// aapt resource value: 0x7f080364
+			public const int mService_NetworkOutage_Icon = 2131231588;
+			
+			// aapt resource value: 0x7f080365
+			public const int mService_PowerOutage_Icon = 2131231589;
+			
+			// aapt resource value: 0x7f080366
+			public const int mService_ReportAuthority_Icon = 2131231590;
+			
+			// aapt resource value: 0x7f080367
+			public const int mService_SuspiciousActivity_Icon = 2131231591;
+			
+			// aapt resource value: 0x7f080368
+			public const int mService_SuspiciousPackage_Icon = 2131231592;
+			
+			// aapt resource value: 0x7f080369
+			public const int mService_WeatherAlert_Icon = 2131231593;
+			
+			// aapt resource value: 0x7f08036a
+			public const int muli_selected = 2131231594;
+			
+			// aapt resource value: 0x7f08036b
+			public const int my_checkbox_selector = 2131231595;
+			
+			// aapt resource value: 0x7f08036c
+			public const int network_outage = 2131231596;
+			
+			// aapt resource value: 0x7f08036d
+			public const int networkemailoutagealert = 2131231597;
+			
+			// aapt resource value: 0x7f08036e
+			public const int new_tools_parent_bg = 2131231598;
+			
+			// aapt resource value: 0x7f08036f
+			public const int noRadio = 2131231599;
+			
+			// aapt resource value: 0x7f080370
+			public const int notification_template_icon = 2131231600;
+			
+			// aapt resource value: 0x7f080371
+			public const int notification_template_icon_galdarix = 2131231601;
+			
+			// aapt resource value: 0x7f080372
+			public const int onclicklockbuttondemo = 2131231602;
+			
+			// aapt resource value: 0x7f080373
+			public const int otheralert = 2131231603;
+			
+			// aapt resource value: 0x7f080374
+			public const int otheremergency = 2131231604;
+			
+			// aapt resource value: 0x7f080375
+			public const int OTPBackground = 2131231605;
+			
+			// aapt resource value: 0x7f080376
+			public const int outerselectedbg = 2131231606;
+			
+			// aapt resource value: 0x7f080377
+			public const int outline_emergency_share_white_48 = 2131231607;
+			
+			// aapt resource value: 0x7f080378
+			public const int pin_textbox_error = 2131231608;
+			
+			// aapt resource value: 0x7f080379
+			public const int pin_textbox_select = 2131231609;
+			
+			// aapt resource value: 0x7f08037a
+			public const int place_holder = 2131231610;
+			
+			// aapt resource value: 0x7f08037b
+			public const int police_chat_bot = 2131231611;
+			
+			// aapt resource value: 0x7f08037c
+			public const int power_lines_icon = 2131231612;
+			
+			// aapt resource value: 0x7f08037d
+			public const int poweroutage = 2131231613;
+			
+			// aapt resource value: 0x7f08037e
+			public const int PowerOutageAlert = 2131231614;
+			
+			// aapt resource value: 0x7f08037f
+			public const int poweroutagealert = 2131231615;
+			
+			// aapt resource value: 0x7f080380
+			public const int Profile1 = 2131231616;
+			
+			// aapt resource value: 0x7f080381
+			public const int rap_message_gradient = 2131231617;
+			
+			// aapt resource value: 0x7f080382
+			public const int rect_listview_bgfill = 2131231618;
+			
+			// aapt resource value: 0x7f080383
+			public const int rectangular_button = 2131231619;
+			
+			// aapt resource value: 0x7f080384
+			public const int red_accesstile_icon = 2131231620;
+			
+			// aapt resource value: 0x7f080385
+			public const int red_rounded_btn = 2131231621;
+			
+			// aapt resource value: 0x7f080386
+			public const int redrectangle = 2131231622;
+			
+			// aapt resource value: 0x7f080387
+			public const int RedShapeEdittextLine = 2131231623;
+			
+			// aapt resource value: 0x7f080388
+			public const int rejectalert = 2131231624;
+			
+			// aapt resource value: 0x7f080389
+			public const int remote_unlock = 2131231625;
+			
+			// aapt resource value: 0x7f08038a
+			public const int remotelocked = 2131231626;
+			
+			// aapt resource value: 0x7f08038b
+			public const int remoteunlocking = 2131231627;
+			
+			// aapt resource value: 0x7f08038c
+			public const int responsebtn_bg = 2131231628;
+			
+			// aapt resource value: 0x7f08038d
+			public const int right_rounded_background_default = 2131231629;
+			
+			// aapt resource value: 0x7f08038e
+			public const int right_rounded_background_red_default = 2131231630;
+			
+			// aapt resource value: 0x7f08038f
+			public const int right_rounded_background_selected = 2131231631;
+			
+			// aapt resource value: 0x7f080390
+			public const int rightarrow_gray = 2131231632;
+			
+			// aapt resource value: 0x7f080391
+			public const int roundbutton_gray = 2131231633;
+			
+			// aapt resource value: 0x7f080392
+			public const int roundbutton_purple = 2131231634;
+			
+			// aapt resource value: 0x7f080393
+			public const int rounded = 2131231635;
+			
+			// aapt resource value: 0x7f080394
+			public const int rounded_Button = 2131231636;
+			
+			// aapt resource value: 0x7f080395
+			public const int rounded_corner_green_design = 2131231637;
+			
+			// aapt resource value: 0x7f080396
+			public const int rounded_corner_red_design = 2131231638;
+			
+			// aapt resource value: 0x7f080397
+			public const int rounded_grey = 2131231639;
+			
+			// aapt resource value: 0x7f080398
+			public const int rounded_left_blue = 2131231640;
+			
+			// aapt resource value: 0x7f080399
+			public const int rounded_left_gray = 2131231641;
+			
+			// aapt resource value: 0x7f08039a
+			public const int rounded_phone_error_left = 2131231642;
+			
+			// aapt resource value: 0x7f08039b
+			public const int rounded_phone_error_right = 2131231643;
+			
+			// aapt resource value: 0x7f08039c
+			public const int roundedbuttondisable = 2131231644;
+			
+			// aapt resource value: 0x7f08039d
+			public const int roundedbuttonnormal = 2131231645;
+			
+			// aapt resource value: 0x7f08039e
+			public const int roundededitbg = 2131231646;
+			
+			// aapt resource value: 0x7f08039f
+			public const int RoundedEdittext = 2131231647;
+			
+			// aapt resource value: 0x7f0803a0
+			public const int roundtext = 2131231648;
+			
+			// aapt resource value: 0x7f0803a1
+			public const int run = 2131231649;
+			
+			// aapt resource value: 0x7f0803a2
+			public const int select_floor_background = 2131231650;
+			
+			// aapt resource value: 0x7f0803a3
+			public const int selector_blue_rounded_button = 2131231651;
+			
+			// aapt resource value: 0x7f0803a4
+			public const int selector_grey_rounded_button = 2131231652;
+			
+			// aapt resource value: 0x7f0803a5
+			public const int setting_background = 2131231653;
+			
+			// aapt resource value: 0x7f0803a6
+			public const int settingseditbordererror = 2131231654;
+			
+			// aapt resource value: 0x7f0803a7
+			public const int shape_outline_red = 2131231655;
+			
+			// aapt resource value: 0x7f0803a8
+			public const int shape_square_white = 2131231656;
+			
+			// aapt resource value: 0x7f0803a9
+			public const int shape_square_white_focus = 2131231657;
+			
+			// aapt resource value: 0x7f0803aa
+			public const int shape_square_wihite = 2131231658;
+			
+			// aapt resource value: 0x7f0803ab
+			public const int Shooter = 2131231659;
+			
+			// aapt resource value: 0x7f0803ac
+			public const int shooter_1_notselected = 2131231660;
+			
+			// aapt resource value: 0x7f0803ad
+			public const int shootings_icon = 2131231661;
+			
+			// aapt resource value: 0x7f0803ae
+			public const int side_menu_about = 2131231662;
+			
+			// aapt resource value: 0x7f0803af
+			public const int side_menu_connect = 2131231663;
+			
+			// aapt resource value: 0x7f0803b0
+			public const int side_menu_digitalKey = 2131231664;
+			
+			// aapt resource value: 0x7f0803b1
+			public const int side_menu_exit = 2131231665;
+			
+			// aapt resource value: 0x7f0803b2
+			public const int side_menu_galdarix = 2131231666;
+			
+			// aapt resource value: 0x7f0803b3
+			public const int side_menu_obvemex = 2131231667;
+			
+			// aapt resource value: 0x7f0803b4
+			public const int side_menu_parking = 2131231668;
+			
+			// aapt resource value: 0x7f0803b5
+			public const int side_menu_profile = 2131231669;
+			
+			// aapt resource value: 0x7f0803b6
+			public const int side_menu_support = 2131231670;
+			
+			// aapt resource value: 0x7f0803b7
+			public const int side_menu_torravio = 2131231671;
+			
+			// aapt resource value: 0x7f0803b8
+			public const int sidemenu_notification_icon = 2131231672;
+			
+			// aapt resource value: 0x7f0803b9
+			public const int sidemenu_settings = 2131231673;
+			
+			// aapt resource value: 0x7f0803ba
+			public const int Signet_grn_40x40 = 2131231674;
+			
+			// aapt resource value: 0x7f0803bb
+			public const int signout_button_back = 2131231675;
+			
+			// aapt resource value: 0x7f0803bc
+			public const int speaker_icon = 2131231676;
+			
+			// aapt resource value: 0x7f0803bd
+			public const int starempty = 2131231677;
+			
+			// aapt resource value: 0x7f0803be
+			public const int StarSelected = 2131231678;
+			
+			// aapt resource value: 0x7f0803bf
+			public const int startRow = 2131231679;
+			
+			// aapt resource value: 0x7f0803c0
+			public const int startRowSecond = 2131231680;
+			
+			// aapt resource value: 0x7f0803c1
+			public const int StarUnSelected = 2131231681;
+			
+			// aapt resource value: 0x7f0803c2
+			public const int submit = 2131231682;
+			
+			// aapt resource value: 0x7f0803c3
+			public const int suspecious_specific = 2131231683;
+			
+			// aapt resource value: 0x7f0803c4
+			public const int suspecious_specific_package = 2131231684;
+			
+			// aapt resource value: 0x7f0803c5
+			public const int suspicious_icon = 2131231685;
+			
+			// aapt resource value: 0x7f0803c6
+			public const int suspicious_new = 2131231686;
+			
+			// aapt resource value: 0x7f0803c7
+			public const int suspicious_package_icon = 2131231687;
+			
+			// aapt resource value: 0x7f0803c8
+			public const int suspicious_pkg_new = 2131231688;
+			
+			// aapt resource value: 0x7f0803c9
+			public const int SuspiciousActivity = 2131231689;
+			
+			// aapt resource value: 0x7f0803ca
+			public const int suspiciousactivityalert = 2131231690;
+			
+			// aapt resource value: 0x7f0803cb
+			public const int SuspiciousPackage = 2131231691;
+			
+			// aapt resource value: 0x7f0803cc
+			public const int suspiciouspackagealert = 2131231692;
+			
+			// aapt resource value: 0x7f0803cd
+			public const int sward = 2131231693;
+			
+			// aapt resource value: 0x7f0803ce
+			public const int sweepdoorlock = 2131231694;
+			
+			// aapt resource value: 0x7f0803cf
+			public const int tickicon = 2131231695;
+			
+			// aapt resource value: 0x7f0803d0
+			public const int tile_fitness = 2131231696;
+			
+			// aapt resource value: 0x7f0803d1
+			public const int top_header_background = 2131231697;
+			
+			// aapt resource value: 0x7f0803d2
+			public const int tvdigitalbg = 2131231698;
+			
+			// aapt resource value: 0x7f0803d3
+			public const int unselected_circle = 2131231699;
+			
+			// aapt resource value: 0x7f0803d4
+			public const int warning_icon = 2131231700;
+			
+			// aapt resource value: 0x7f0803d5
+			public const int warning_icon_small = 2131231701;
+			
+			// aapt resource value: 0x7f0803d6
+			public const int Warning_red_AFI_icon = 2131231702;
+			
+			// aapt resource value: 0x7f0803d7
+			public const int weather = 2131231703;
+			
+			// aapt resource value: 0x7f0803d8
+			public const int weather_alert_icon = 2131231704;
+			
+			// aapt resource value: 0x7f0803d9
+			public const int WeatherAlert = 2131231705;
+			
+			// aapt resource value: 0x7f0803da
+			public const int weatherriskalert = 2131231706;
+			
+			// aapt resource value: 0x7f0803db
+			public const int white_button_back = 2131231707;
+			
+			// aapt resource value: 0x7f0803dc
+			public const int yesCircle = 2131231708;
+		}
+		
+		public partial class Drawable
+        {
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
+		/// <summary>Fonts resources.</summary>
+		public class Font {
+			
+			/// <summary>Font avenir_font_families</summary>
+			public const int avenir_font_families = 2131296256;
+			
+			/// <summary>Font avenir_heavy</summary>
+			public const int avenir_heavy = 2131296257;
+			
+			/// <summary>Font avenir_medium</summary>
+			public const int avenir_medium = 2131296258;
+			
+			static Font() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Font() {
+			}
+		}
+		public partial class Id {
+			
+			public const int accelerate = 2131361866;
+			
+			public const int accessibility_action_clickable_span = 2131361870;
+			
+			public const int accessibility_custom_action_0 = 2131361871;
+			
+			public const int accessibility_custom_action_1 = 2131361872;
+			
+			public const int accessibility_custom_action_10 = 2131361873;
+			
+			public const int accessibility_custom_action_11 = 2131361874;
+			
+			public const int accessibility_custom_action_12 = 2131361875;
+			
+			public const int accessibility_custom_action_13 = 2131361876;
+			
+			public const int accessibility_custom_action_14 = 2131361877;
+			
+			public const int accessibility_custom_action_15 = 2131361878;
+			
+			public const int accessibility_custom_action_16 = 2131361879;
+			
+			public const int accessibility_custom_action_17 = 2131361880;
+			
+			public const int accessibility_custom_action_18 = 2131361881;
+			
+			public const int accessibility_custom_action_19 = 2131361882;
+			
+			public const int accessibility_custom_action_2 = 2131361883;
+			
+			public const int accessibility_custom_action_20 = 2131361884;
+			
+			public const int accessibility_custom_action_21 = 2131361885;
+			
+			public const int accessibility_custom_action_22 = 2131361886;
+			
+			public const int accessibility_custom_action_23 = 2131361887;
+			
+			public const int accessibility_custom_action_24 = 2131361888;
+			
+			public const int accessibility_custom_action_25 = 2131361889;
+			
+			public const int accessibility_custom_action_26 = 2131361890;
+			
+			public const int accessibility_custom_action_27 = 2131361891;
+			
+			public const int accessibility_custom_action_28 = 2131361892;
+			
+			public const int accessibility_custom_action_29 = 2131361893;
+			
+			public const int accessibility_custom_action_3 = 2131361894;
+			
+			public const int accessibility_custom_action_30 = 2131361895;
+			
+			public const int accessibility_custom_action_31 = 2131361896;
+			
+			public const int accessibility_custom_action_4 = 2131361897;
+			
+			public const int accessibility_custom_action_5 = 2131361898;
+			
+			public const int accessibility_custom_action_6 = 2131361899;
+			
+			public const int accessibility_custom_action_7 = 2131361900;
+			
+			public const int accessibility_custom_action_8 = 2131361901;
+			
+			public const int accessibility_custom_action_9 = 2131361902;
+			
+			public const int access_status_date_txtview = 2131361867;
+			
+			public const int access_status_img_view = 2131361868;
+			
+			public const int access_status_message_txtview = 2131361869;
+			
+			public const int action0 = 2131361903;
+			
+			public const int actionDown = 2131361904;
+			
+			public const int actionDownUp = 2131361905;
+			
+			public const int actions = 2131361925;
+			
+			public const int actionUp = 2131361906;
+			
+			public const int action_bar = 2131361907;
+			
+			public const int action_bar_activity_content = 2131361908;
+			
+			public const int action_bar_container = 2131361909;
+			
+			public const int action_bar_root = 2131361910;
+			
+			public const int action_bar_spinner = 2131361911;
+			
+			public const int action_bar_subtitle = 2131361912;
+			
+			public const int action_bar_title = 2131361913;
+			
+			public const int action_container = 2131361914;
+			
+			public const int action_context_bar = 2131361915;
+			
+			public const int action_divider = 2131361916;
+			
+			public const int action_image = 2131361917;
+			
+			public const int action_menu_divider = 2131361918;
+			
+			public const int action_menu_presenter = 2131361919;
+			
+			public const int action_mode_bar = 2131361920;
+			
+			public const int action_mode_bar_stub = 2131361921;
+			
+			public const int action_mode_close_button = 2131361922;
+			
+			public const int action_setting = 2131361923;
+			
+			public const int action_text = 2131361924;
+			
+			public const int activity_chooser_view_content = 2131361926;
+			
+			public const int @add = 2131361927;
+			
+			public const int AddFavourites = 2131361793;
+			
+			public const int addNewDigitalKey = 2131361928;
+			
+			public const int adjust_height = 2131361929;
+			
+			public const int adjust_width = 2131361930;
+			
+			public const int agree = 2131361931;
+			
+			public const int alertDialog2topPanel = 2131361932;
+			
+			public const int alertDialogviewEdit = 2131361933;
+			
+			public const int alertFrameLayout = 2131361934;
+			
+			public const int AlertLayout = 2131361794;
+			
+			public const int AlertLayout12 = 2131361795;
+			
+			public const int AlertLayout13 = 2131361796;
+			
+			public const int alertSentImage = 2131361935;
+			
+			public const int alertTitle = 2131361936;
+			
+			public const int aligned = 2131361937;
+			
+			public const int all = 2131361938;
+			
+			public const int allStates = 2131361939;
+			
+			public const int ALT = 2131361792;
+			
+			public const int AlterElevatorText1 = 2131361797;
+			
+			public const int always = 2131361940;
+			
+			public const int androidx_window_activity_scope = 2131361941;
+			
+			public const int animateToEnd = 2131361942;
+			
+			public const int animateToStart = 2131361943;
+			
+			public const int anticipate = 2131361945;
+			
+			public const int antiClockwise = 2131361944;
+			
+			public const int arc = 2131361946;
+			
+			public const int asConfigured = 2131361947;
+			
+			public const int @async = 2131361948;
+			
+			public const int auto = 2131361949;
+			
+			public const int autoComplete = 2131361950;
+			
+			public const int autoCompleteToEnd = 2131361951;
+			
+			public const int autoCompleteToStart = 2131361952;
+			
+			public const int backArrow = 2131361953;
+			
+			public const int backclick = 2131361954;
+			
+			public const int backup_container = 2131361955;
+			
+			public const int balloon = 2131361956;
+			
+			public const int balloon_arrow = 2131361957;
+			
+			public const int balloon_card = 2131361958;
+			
+			public const int balloon_content = 2131361959;
+			
+			public const int balloon_detail = 2131361960;
+			
+			public const int balloon_icon = 2131361961;
+			
+			public const int balloon_text = 2131361962;
+			
+			public const int bannerImage = 2131361963;
+			
+			public const int bannerLayout = 2131361964;
+			
+			public const int bannerRelativeLayout = 2131361965;
+			
+			public const int barrier = 2131361966;
+			
+			public const int baseline = 2131361967;
+			
+			public const int beginning = 2131361969;
+			
+			public const int beginOnFirstDraw = 2131361968;
+			
+			public const int bestChoice = 2131361970;
+			
+			public const int blocking = 2131361971;
+			
+			public const int bluetoothTurnedOffElevator = 2131361972;
+			
+			public const int bottom = 2131361973;
+			
+			public const int bottomtab_navarea = 2131361974;
+			
+			public const int bottomtab_tabbar = 2131361975;
+			
+			public const int BOTTOM_END = 2131361798;
+			
+			public const int BOTTOM_START = 2131361799;
+			
+			public const int bounce = 2131361976;
+			
+			public const int bounceBoth = 2131361977;
+			
+			public const int bounceEnd = 2131361978;
+			
+			public const int bounceStart = 2131361979;
+			
+			public const int browser_actions_header_text = 2131361980;
+			
+			public const int browser_actions_menu_item_icon = 2131361981;
+			
+			public const int browser_actions_menu_item_text = 2131361982;
+			
+			public const int browser_actions_menu_items = 2131361983;
+			
+			public const int browser_actions_menu_view = 2131361984;
+			
+			public const int btnAboveNotificationUnreadCount = 2131361985;
+			
+			public const int btnAlertAll = 2131361986;
+			
+			public const int btnAlertAuthorities = 2131361987;
+			
+			public const int btnAlertAuthoritiesOthers = 2131361988;
+			
+			public const int btnCall = 2131361989;
+			
+			public const int btnCall911 = 2131361990;
+			
+			public const int btnCallPosition = 2131361991;
+			
+			public const int btnCancel = 2131361992;
+			
+			public const int btnCancelAlert = 2131361993;
+			
+			public const int btnCaptureImage = 2131361994;
+			
+			public const int btnCheckUpdates = 2131361995;
+			
+			public const int btnClearLogs = 2131361996;
+			
+			public const int btnClose = 2131361997;
+			
+			public const int btnConfirm = 2131361998;
+			
+			public const int btnContinue = 2131361999;
+			
+			public const int btnContinueWithoutCall = 2131362000;
+			
+			public const int btnContinueWithoutCalling = 2131362001;
+			
+			public const int btnDone = 2131362002;
+			
+			public const int btnDoors = 2131362003;
+			
+			public const int btnElevators = 2131362004;
+			
+			public const int btnFav = 2131362005;
+			
+			public const int btnIamSafe = 2131362007;
+			
+			public const int btnINeedHelp = 2131362006;
+			
+			public const int btnInitatingAlertEveryone = 2131362008;
+			
+			public const int btnLockAllDoors = 2131362009;
+			
+			public const int btnLockDoors = 2131362010;
+			
+			public const int btnOK = 2131362011;
+			
+			public const int btnRegister = 2131362012;
+			
+			public const int btnRejectAlert = 2131362013;
+			
+			public const int btnRejectAlertMessage = 2131362014;
+			
+			public const int btnRequestOccupantStatus = 2131362015;
+			
+			public const int btnResolveEmergency = 2131362016;
+			
+			public const int btnResolveEmergencyOk = 2131362017;
+			
+			public const int btnSave = 2131362018;
+			
+			public const int btnSaveDoorSensitivity = 2131362019;
+			
+			public const int btnSaveUserPreferences = 2131362020;
+			
+			public const int btnSendAlert = 2131362021;
+			
+			public const int btnSendLogs = 2131362022;
+			
+			public const int btnSendNow = 2131362023;
+			
+			public const int btnSendNowPosition = 2131362024;
+			
+			public const int btnSendNowSecondary = 2131362025;
+			
+			public const int btnShowLogs = 2131362026;
+			
+			public const int btnSpaces = 2131362027;
+			
+			public const int btnUnlockAllDoors = 2131362028;
+			
+			public const int btnUpdateNo = 2131362029;
+			
+			public const int btnUpdatePhone = 2131362030;
+			
+			public const int btnUploadFromGallery = 2131362031;
+			
+			public const int btnUsePin = 2131362032;
+			
+			public const int btnVerify = 2131362033;
+			
+			public const int btnVerifyNo = 2131362034;
+			
+			public const int buildingListView = 2131362035;
+			
+			public const int buildingName = 2131362036;
+			
+			public const int buildingNamePickerDialogCalled = 2131362037;
+			
+			public const int buildingNameText = 2131362038;
+			
+			public const int buildingText = 2131362039;
+			
+			public const int buldingsearch_view = 2131362040;
+			
+			public const int button1 = 2131362041;
+			
+			public const int button2 = 2131362042;
+			
+			public const int button3 = 2131362043;
+			
+			public const int buttonDoor = 2131362044;
+			
+			public const int buttonElevator = 2131362045;
+			
+			public const int buttonLayout = 2131362046;
+			
+			public const int buttonlLayout = 2131362051;
+			
+			public const int buttonPanel = 2131362047;
+			
+			public const int button_1 = 2131362048;
+			
+			public const int button_2 = 2131362049;
+			
+			public const int button_ok = 2131362050;
+			
+			public const int cache_measures = 2131362052;
+			
+			public const int callElevatorError = 2131362053;
+			
+			public const int cancelImage = 2131362054;
+			
+			public const int cancel_action = 2131362055;
+			
+			public const int cancel_button = 2131362056;
+			
+			public const int capturedImage = 2131362057;
+			
+			public const int carryVelocity = 2131362058;
+			
+			public const int center = 2131362059;
+			
+			public const int center_horizontal = 2131362060;
+			
+			public const int center_point = 2131362061;
+			
+			public const int center_vertical = 2131362062;
+			
+			public const int chain = 2131362063;
+			
+			public const int chains = 2131362064;
+			
+			public const int checkbox = 2131362066;
+			
+			public const int checkBoxTC = 2131362065;
+			
+			public const int @checked = 2131362067;
+			
+			public const int childView = 2131362068;
+			
+			public const int chip = 2131362069;
+			
+			public const int chip1 = 2131362070;
+			
+			public const int chip2 = 2131362071;
+			
+			public const int chip3 = 2131362072;
+			
+			public const int chip_group = 2131362073;
+			
+			public const int chkFri = 2131362074;
+			
+			public const int chkMon = 2131362075;
+			
+			public const int chkSat = 2131362076;
+			
+			public const int chkSun = 2131362077;
+			
+			public const int chkThu = 2131362078;
+			
+			public const int chkTue = 2131362079;
+			
+			public const int chkWed = 2131362080;
+			
+			public const int chronometer = 2131362081;
+			
+			public const int circle_center = 2131362082;
+			
+			public const int clear_text = 2131362083;
+			
+			public const int clip_horizontal = 2131362084;
+			
+			public const int clip_vertical = 2131362085;
+			
+			public const int clockwise = 2131362086;
+			
+			public const int closeIcon = 2131362087;
+			
+			public const int closest = 2131362088;
+			
+			public const int coachicon = 2131362089;
+			
+			public const int collapseActionView = 2131362090;
+			
+			public const int confirmPin = 2131362091;
+			
+			public const int confirm_button = 2131362092;
+			
+			public const int constraint = 2131362093;
+			
+			public const int container = 2131362094;
+			
+			public const int content = 2131362095;
+			
+			public const int contentPanel = 2131362096;
+			
+			public const int contentWithBackground = 2131362097;
+			
+			public const int content_frame = 2131362098;
+			
+			public const int contiguous = 2131362099;
+			
+			public const int continuousVelocity = 2131362100;
+			
+			public const int coordinator = 2131362101;
+			
+			public const int cos = 2131362102;
+			
+			public const int counterclockwise = 2131362103;
+			
+			public const int countryCodeHolder = 2131362104;
+			
+			public const int CountryList = 2131361801;
+			
+			public const int CTRL = 2131361800;
+			
+			public const int currentState = 2131362105;
+			
+			public const int custom = 2131362106;
+			
+			public const int customPanel = 2131362107;
+			
+			public const int cut = 2131362108;
+			
+			public const int dark = 2131362109;
+			
+			public const int data1 = 2131362110;
+			
+			public const int data1ToolBox = 2131362111;
+			
+			public const int data2 = 2131362112;
+			
+			public const int data2ToolBox = 2131362113;
+			
+			public const int data3 = 2131362114;
+			
+			public const int data3ToolBox = 2131362115;
+			
+			public const int data4 = 2131362116;
+			
+			public const int data4ToolBox = 2131362117;
+			
+			public const int data5 = 2131362118;
+			
+			public const int data5ToolBox = 2131362119;
+			
+			public const int data6 = 2131362120;
+			
+			public const int data6ToolBox = 2131362121;
+			
+			public const int data7 = 2131362122;
+			
+			public const int data7ToolBox = 2131362123;
+			
+			public const int data8 = 2131362124;
+			
+			public const int data8ToolBox = 2131362125;
+			
+			public const int date_picker_actions = 2131362126;
+			
+			public const int decelerate = 2131362127;
+			
+			public const int decelerateAndComplete = 2131362128;
+			
+			public const int decor_content_parent = 2131362129;
+			
+			public const int default_activity_button = 2131362130;
+			
+			public const int delete = 2131362131;
+			
+			public const int deltaRelative = 2131362132;
+			
+			public const int demoBuildingLayout = 2131362133;
+			
+			public const int demoBuildingLayoutBody = 2131362134;
+			
+			public const int dependency_ordering = 2131362135;
+			
+			public const int description = 2131362138;
+			
+			public const int descText = 2131362136;
+			
+			public const int descTextLayout = 2131362137;
+			
+			public const int design_bottom_sheet = 2131362139;
+			
+			public const int design_menu_item_action_area = 2131362140;
+			
+			public const int design_menu_item_action_area_stub = 2131362141;
+			
+			public const int design_menu_item_text = 2131362142;
+			
+			public const int design_navigation_view = 2131362143;
+			
+			public const int destinationDispatchTutorial = 2131362144;
+			
+			public const int dialog_button = 2131362145;
+			
+			public const int digitalKey = 2131362146;
+			
+			public const int digitalTextLayout = 2131362147;
+			
+			public const int dimensions = 2131362148;
+			
+			public const int direct = 2131362149;
+			
+			public const int directory_container = 2131362150;
+			
+			public const int disableHome = 2131362151;
+			
+			public const int disableIntraAutoTransition = 2131362152;
+			
+			public const int disablePostScroll = 2131362153;
+			
+			public const int disableScroll = 2131362154;
+			
+			public const int disagree = 2131362155;
+			
+			public const int disagreeIcon = 2131362156;
+			
+			public const int disagreeResponse = 2131362157;
+			
+			public const int disagreeResponseScroll = 2131362158;
+			
+			public const int disjoint = 2131362159;
+			
+			public const int divider = 2131362160;
+			
+			public const int documents = 2131362161;
+			
+			public const int dontCloseText = 2131362162;
+			
+			public const int dontCloseTheApp = 2131362163;
+			
+			public const int doorimg = 2131362164;
+			
+			public const int DoorName = 2131361802;
+			
+			public const int DoorStatus = 2131361803;
+			
+			public const int downloadText = 2131362165;
+			
+			public const int dragAnticlockwise = 2131362166;
+			
+			public const int dragClockwise = 2131362167;
+			
+			public const int dragDown = 2131362168;
+			
+			public const int dragEnd = 2131362169;
+			
+			public const int dragLeft = 2131362170;
+			
+			public const int dragRight = 2131362171;
+			
+			public const int dragStart = 2131362172;
+			
+			public const int dragUp = 2131362173;
+			
+			public const int DrawerLayout = 2131361804;
+			
+			public const int drawerlinear2 = 2131362176;
+			
+			public const int drawerRowSeperator = 2131362174;
+			
+			public const int drawer_list_expandable = 2131362175;
+			
+			public const int dropdown = 2131362177;
+			
+			public const int dropdown_menu = 2131362178;
+			
+			public const int easeIn = 2131362179;
+			
+			public const int easeInOut = 2131362180;
+			
+			public const int easeOut = 2131362181;
+			
+			public const int east = 2131362182;
+			
+			public const int editCaption = 2131362183;
+			
+			public const int editFireAlert = 2131362184;
+			
+			public const int editInitiatingAlertMessage = 2131362185;
+			
+			public const int editOthers = 2131362186;
+			
+			public const int EditPin = 2131361806;
+			
+			public const int editPowerOutageAlert = 2131362187;
+			
+			public const int editResolveEmergencyMessage = 2131362188;
+			
+			public const int editTextConfirmPIN = 2131362189;
+			
+			public const int editTextCurrentPin = 2131362190;
+			
+			public const int editTextEmail = 2131362191;
+			
+			public const int editTextLayout = 2131362192;
+			
+			public const int editTextLayoutSecondary = 2131362193;
+			
+			public const int editTextMKMobilePIN = 2131362194;
+			
+			public const int editTextNewPIN = 2131362195;
+			
+			public const int editTextPhone = 2131362197;
+			
+			public const int editTextPIN = 2131362196;
+			
+			public const int editTextPinLayout = 2131362198;
+			
+			public const int editTextSearch = 2131362199;
+			
+			public const int editTextSecondPIN = 2131362200;
+			
+			public const int editTextSecondPinLayout = 2131362201;
+			
+			public const int editTextTapRdrPIN1 = 2131362202;
+			
+			public const int editTextTapRdrPIN2 = 2131362203;
+			
+			public const int editTextTapRdrPIN3 = 2131362204;
+			
+			public const int editTextTapRdrPIN4 = 2131362205;
+			
+			public const int editTextTapRdrPIN5 = 2131362206;
+			
+			public const int editTextTapRdrPIN6 = 2131362207;
+			
+			public const int editText_search = 2131362208;
+			
+			public const int editTxtEnterOtp = 2131362209;
+			
+			public const int editTxtFirstName = 2131362210;
+			
+			public const int editTxtLastName = 2131362211;
+			
+			public const int editTxtLayout = 2131362212;
+			
+			public const int editTxtNewNo = 2131362213;
+			
+			public const int editTxtSendMsg = 2131362214;
+			
+			public const int edit_query = 2131362215;
+			
+			public const int edtTxttarget = 2131362216;
+			
+			public const int eightStep = 2131362217;
+			
+			public const int elastic = 2131362218;
+			
+			public const int elevator1 = 2131362219;
+			
+			public const int ElevatorActive = 2131361807;
+			
+			public const int elevatorbutton = 2131362220;
+			
+			public const int elevatorhelp = 2131362221;
+			
+			public const int elevatorprefernces = 2131362222;
+			
+			public const int elevatorview = 2131362223;
+			
+			public const int emailImage = 2131362224;
+			
+			public const int emailLayout = 2131362225;
+			
+			public const int emcView = 2131362226;
+			
+			public const int emergencyToolbar = 2131362227;
+			
+			public const int emergency_fragment_container = 2131362228;
+			
+			public const int emergency_reported_container = 2131362229;
+			
+			public const int end = 2131362230;
+			
+			public const int endToStart = 2131362231;
+			
+			public const int end_padder = 2131362232;
+			
+			public const int enterAlways = 2131362233;
+			
+			public const int enterAlwaysCollapsed = 2131362234;
+			
+			public const int enterPinInfo = 2131362235;
+			
+			public const int EOBackground = 2131361805;
+			
+			public const int errorImage = 2131362236;
+			
+			public const int errorViewFrameLayout = 2131362237;
+			
+			public const int exitUntilCollapsed = 2131362238;
+			
+			public const int expand_activities_button = 2131362239;
+			
+			public const int expanded_menu = 2131362240;
+			
+			public const int ExtendedFilter = 2131361808;
+			
+			public const int fade = 2131362242;
+			
+			public const int figerPrintImg = 2131362243;
+			
+			public const int fLayoutSeekIn = 2131362241;
+			
+			public const int fill = 2131362244;
+			
+			public const int fill_horizontal = 2131362245;
+			
+			public const int fill_vertical = 2131362246;
+			
+			public const int filled = 2131362247;
+			
+			public const int filterSpace = 2131362248;
+			
+			public const int FilterText = 2131361810;
+			
+			public const int fingerprint_container = 2131362249;
+			
+			public const int fingerprint_description = 2131362250;
+			
+			public const int fingerprint_error = 2131362251;
+			
+			public const int fingerprint_icon = 2131362252;
+			
+			public const int fingerprint_status = 2131362253;
+			
+			public const int fingerprint_subtitle = 2131362254;
+			
+			public const int firstDivider = 2131362255;
+			
+			public const int firstStep = 2131362256;
+			
+			public const int fitToContents = 2131362257;
+			
+			public const int fiveStep = 2131362258;
+			
+			public const int @fixed = 2131362259;
+			
+			public const int flagdropdown = 2131362260;
+			
+			public const int flbackground = 2131362261;
+			
+			public const int flip = 2131362262;
+			
+			public const int floating = 2131362263;
+			
+			public const int FloorText = 2131361811;
+			
+			public const int flyoutcontent_appbar = 2131362264;
+			
+			public const int footer = 2131362265;
+			
+			public const int footerGaldarixServices = 2131362266;
+			
+			public const int footerNavigationCoach = 2131362267;
+			
+			public const int forever = 2131362268;
+			
+			public const int fragment_container = 2131362269;
+			
+			public const int fragment_containerAS = 2131362270;
+			
+			public const int fragment_container_view_tag = 2131362271;
+			
+			public const int frameLayoutAbvAlert = 2131362272;
+			
+			public const int frameLayoutAbvElev = 2131362273;
+			
+			public const int frameLayoutBelowAlert = 2131362274;
+			
+			public const int frame_ble_layout = 2131362275;
+			
+			public const int frame_elevator_layout = 2131362276;
+			
+			public const int frmEmergencyReportApproval = 2131362277;
+			
+			public const int frost = 2131362278;
+			
+			public const int FUNCTION = 2131361809;
+			
+			public const int garagedata1 = 2131362279;
+			
+			public const int garagedata1ToolBox = 2131362280;
+			
+			public const int garagedata2 = 2131362281;
+			
+			public const int garagedata2ToolBox = 2131362282;
+			
+			public const int GetElevatorHelp1 = 2131361812;
+			
+			public const int ghost_view = 2131362283;
+			
+			public const int ghost_view_holder = 2131362284;
+			
+			public const int GlimpseBackground = 2131361813;
+			
+			public const int goBack = 2131362285;
+			
+			public const int gone = 2131362286;
+			
+			public const int googlePlayBadge = 2131362287;
+			
+			public const int googlePlayBadgeLayout = 2131362288;
+			
+			public const int graph = 2131362289;
+			
+			public const int graph_wrap = 2131362290;
+			
+			public const int group_divider = 2131362291;
+			
+			public const int grouping = 2131362292;
+			
+			public const int groups = 2131362293;
+			
+			public const int guideline = 2131362294;
+			
+			public const int HeaderLayout = 2131361815;
+			
+			public const int header_layout = 2131362295;
+			
+			public const int header_title = 2131362296;
+			
+			public const int hideable = 2131362297;
+			
+			public const int home = 2131362298;
+			
+			public const int homeAsUp = 2131362299;
+			
+			public const int homeCenter = 2131362300;
+			
+			public const int HomeWrapper = 2131361816;
+			
+			public const int home_header_access_date_textView = 2131362301;
+			
+			public const int home_header_access_imageView = 2131362302;
+			
+			public const int home_header_access_layout = 2131362303;
+			
+			public const int home_header_access_textView = 2131362304;
+			
+			public const int home_parent_layout = 2131362305;
+			
+			public const int honorRequest = 2131362306;
+			
+			public const int horizontal_only = 2131362307;
+			
+			public const int HTbackground = 2131361814;
+			
+			public const int icon = 2131362311;
+			
+			public const int icon_arrow_2 = 2131362312;
+			
+			public const int icon_arrow_d = 2131362313;
+			
+			public const int icon_frame = 2131362314;
+			
+			public const int icon_group = 2131362315;
+			
+			public const int icon_only = 2131362316;
+			
+			public const int icRefresh = 2131362308;
+			
+			public const int ic_down = 2131362309;
+			
+			public const int ic_up = 2131362310;
+			
+			public const int id_divLine = 2131362318;
+			
+			public const int id_ORFrame = 2131362317;
+			
+			public const int ifRoom = 2131362319;
+			
+			public const int ignore = 2131362320;
+			
+			public const int ignoreRequest = 2131362321;
+			
+			public const int image = 2131362322;
+			
+			public const int imageEditProfile = 2131362323;
+			
+			public const int imageLoc = 2131362324;
+			
+			public const int imageProfileImage = 2131362325;
+			
+			public const int imageVideo = 2131362326;
+			
+			public const int imageViewAbout = 2131362327;
+			
+			public const int imageViewProfileImage = 2131362328;
+			
+			public const int imageViewSetting = 2131362329;
+			
+			public const int imageViewSplash = 2131362330;
+			
+			public const int imageView_arrow = 2131362331;
+			
+			public const int image_flag = 2131362332;
+			
+			public const int img = 2131362333;
+			
+			public const int imgAddImage = 2131362334;
+			
+			public const int imgAddPersonnel = 2131362335;
+			
+			public const int imgAddPicture = 2131362336;
+			
+			public const int imgAdvanceSetting = 2131362337;
+			
+			public const int imgAlarms = 2131362338;
+			
+			public const int imgAlertSent = 2131362339;
+			
+			public const int imgAppPicture = 2131362340;
+			
+			public const int imgArrow = 2131362341;
+			
+			public const int imgAsConfirm = 2131362342;
+			
+			public const int imgAsSmall = 2131362343;
+			
+			public const int imgAuthorizeVisitor = 2131362344;
+			
+			public const int imgBldUnlock = 2131362345;
+			
+			public const int imgBluetooth = 2131362346;
+			
+			public const int imgBluetoothElevator = 2131362347;
+			
+			public const int imgBotChat = 2131362348;
+			
+			public const int imgBuildingLockDown = 2131362349;
+			
+			public const int imgBuildingLockdown = 2131362350;
+			
+			public const int imgBuildingUnlockdown = 2131362351;
+			
+			public const int imgCallUser = 2131362352;
+			
+			public const int imgCamera = 2131362353;
+			
+			public const int imgCancel = 2131362354;
+			
+			public const int imgCapturedImage = 2131362356;
+			
+			public const int imgCaptureImage = 2131362355;
+			
+			public const int imgCircle = 2131362357;
+			
+			public const int imgClose = 2131362358;
+			
+			public const int imgControlDoor = 2131362359;
+			
+			public const int imgdata1 = 2131362421;
+			
+			public const int imgdata1ToolBox = 2131362422;
+			
+			public const int imgdata2 = 2131362423;
+			
+			public const int imgdata2ToolBox = 2131362424;
+			
+			public const int imgdata3 = 2131362425;
+			
+			public const int imgdata3ToolBox = 2131362426;
+			
+			public const int imgdata4 = 2131362427;
+			
+			public const int imgdata4ToolBox = 2131362428;
+			
+			public const int imgdata5 = 2131362429;
+			
+			public const int imgdata5ToolBox = 2131362430;
+			
+			public const int imgdata6 = 2131362431;
+			
+			public const int imgdata6ToolBox = 2131362432;
+			
+			public const int imgdata7 = 2131362433;
+			
+			public const int imgdata7ToolBox = 2131362434;
+			
+			public const int imgdata8 = 2131362435;
+			
+			public const int imgdata8ToolBox = 2131362436;
+			
+			public const int imgdocument = 2131362437;
+			
+			public const int imgDoor = 2131362360;
+			
+			public const int imgEmail = 2131362361;
+			
+			public const int imgEmailUser = 2131362362;
+			
+			public const int imgEmergency = 2131362363;
+			
+			public const int imgEmergencyAlertSent = 2131362364;
+			
+			public const int imgEmergencyImage = 2131362365;
+			
+			public const int imgEmergencyInitiated = 2131362366;
+			
+			public const int imgEmergencyPopView = 2131362367;
+			
+			public const int imgEmergencyResolution = 2131362368;
+			
+			public const int imgEmergencyType = 2131362369;
+			
+			public const int imgFavStar = 2131362370;
+			
+			public const int imgFireAlertSent = 2131362371;
+			
+			public const int imgFitnessCenter1 = 2131362372;
+			
+			public const int imgFitnessCenter2 = 2131362373;
+			
+			public const int imgFitnessCenter3 = 2131362374;
+			
+			public const int imgFitnessInside = 2131362375;
+			
+			public const int imgFloorArrow = 2131362376;
+			
+			public const int imgGarageArrow = 2131362377;
+			
+			public const int imggaragedata1 = 2131362438;
+			
+			public const int imggaragedata1ToolBox = 2131362439;
+			
+			public const int imggaragedata2 = 2131362440;
+			
+			public const int imggaragedata2ToolBox = 2131362441;
+			
+			public const int imgGlimpse = 2131362378;
+			
+			public const int imgHome = 2131362379;
+			
+			public const int imgIcon = 2131362380;
+			
+			public const int imgLobbyArrow = 2131362381;
+			
+			public const int imglobbydata4 = 2131362442;
+			
+			public const int imglobbydata4ToolBox = 2131362443;
+			
+			public const int imglobbydata5 = 2131362444;
+			
+			public const int imglobbydata5ToolBox = 2131362445;
+			
+			public const int imglobbydata6 = 2131362446;
+			
+			public const int imglobbydata6ToolBox = 2131362447;
+			
+			public const int imglobbydata7 = 2131362448;
+			
+			public const int imglobbydata7ToolBox = 2131362449;
+			
+			public const int ImgLoc = 2131361817;
+			
+			public const int imgLocation = 2131362382;
+			
+			public const int imgLock = 2131362383;
+			
+			public const int imgLockFailed = 2131362384;
+			
+			public const int imgLowPowerMode = 2131362385;
+			
+			public const int imgMenu = 2131362386;
+			
+			public const int imgMessage = 2131362387;
+			
+			public const int imgMessageUser = 2131362388;
+			
+			public const int imgMyGaldarix = 2131362389;
+			
+			public const int imgNavigation = 2131362390;
+			
+			public const int imgNext = 2131362391;
+			
+			public const int imgNoAccess = 2131362392;
+			
+			public const int imgNoAccessLayout = 2131362393;
+			
+			public const int imgNotifications = 2131362394;
+			
+			public const int imgOccupant = 2131362395;
+			
+			public const int imgOtherAlertSent = 2131362396;
+			
+			public const int imgPdf = 2131362397;
+			
+			public const int imgPhone = 2131362398;
+			
+			public const int imgPhoneSilent = 2131362399;
+			
+			public const int ImgPin = 2131361818;
+			
+			public const int imgPopView = 2131362400;
+			
+			public const int imgPowerOutageSent = 2131362401;
+			
+			public const int imgprevious = 2131362450;
+			
+			public const int imgRefresh = 2131362402;
+			
+			public const int imgRepost = 2131362403;
+			
+			public const int imgResolveAs = 2131362404;
+			
+			public const int imgResolved = 2131362405;
+			
+			public const int imgSafetyStatus = 2131362406;
+			
+			public const int imgSendButton = 2131362407;
+			
+			public const int imgService = 2131362408;
+			
+			public const int imgSkip = 2131362409;
+			
+			public const int imgSourceAlert = 2131362410;
+			
+			public const int imgStopHandsFree = 2131362411;
+			
+			public const int imgTrubleShooting = 2131362412;
+			
+			public const int imgtut1 = 2131362451;
+			
+			public const int imgtut2 = 2131362452;
+			
+			public const int imgtut3 = 2131362453;
+			
+			public const int imgUpdate = 2131362413;
+			
+			public const int imgUser = 2131362414;
+			
+			public const int imgViewImportantdocuments = 2131362415;
+			
+			public const int imgViewLockCenter = 2131362416;
+			
+			public const int imgViewLockLeft = 2131362417;
+			
+			public const int imgViewLockRight = 2131362418;
+			
+			public const int img_clear_query = 2131362419;
+			
+			public const int img_dismiss = 2131362420;
+			
+			public const int immediateStop = 2131362454;
+			
+			public const int impDocRecyclerView = 2131362455;
+			
+			public const int impDocumentWebView = 2131362456;
+			
+			public const int ImpDocumentWebviewLayout = 2131361819;
+			
+			public const int include = 2131362457;
+			
+			public const int included = 2131362458;
+			
+			public const int info = 2131362459;
+			
+			public const int information = 2131362460;
+			
+			public const int informationLayout = 2131362461;
+			
+			public const int initialStep = 2131362462;
+			
+			public const int invisible = 2131362463;
+			
+			public const int inward = 2131362464;
+			
+			public const int italic = 2131362465;
+			
+			public const int itemDivider = 2131362466;
+			
+			public const int itemDivider2 = 2131362467;
+			
+			public const int item_touch_helper_previous_elevation = 2131362468;
+			
+			public const int ivUpdown = 2131362469;
+			
+			public const int jumpToEnd = 2131362470;
+			
+			public const int jumpToStart = 2131362471;
+			
+			public const int GaldarixAlert = 2131361820;
+			
+			public const int GaldarixAlertDisable = 2131361821;
+			
+			public const int keyboard_view = 2131362472;
+			
+			public const int labeled = 2131362536;
+			
+			public const int layout = 2131362537;
+			
+			public const int layout1 = 2131362538;
+			
+			public const int layout10 = 2131362539;
+			
+			public const int layout2 = 2131362540;
+			
+			public const int layout3 = 2131362541;
+			
+			public const int layout4 = 2131362542;
+			
+			public const int layout5 = 2131362543;
+			
+			public const int layout6 = 2131362544;
+			
+			public const int layout7 = 2131362545;
+			
+			public const int layout8 = 2131362546;
+			
+			public const int layout9 = 2131362547;
+			
+			public const int layoutAppUpdates = 2131362548;
+			
+			public const int layoutButton1 = 2131362549;
+			
+			public const int layoutButton2 = 2131362550;
+			
+			public const int layoutCancel = 2131362551;
+			
+			public const int layoutChildItem = 2131362552;
+			
+			public const int layoutContinue = 2131362553;
+			
+			public const int LayoutElevator = 2131361822;
+			
+			public const int layoutElevatorError = 2131362554;
+			
+			public const int LayoutHomeDoor = 2131361823;
+			
+			public const int layoutMainImage = 2131362555;
+			
+			public const int layoutMessage = 2131362556;
+			
+			public const int layoutUpdatedReaders = 2131362557;
+			
+			public const int lblAppInitiated = 2131362558;
+			
+			public const int lblBuildingLockDown = 2131362559;
+			
+			public const int lblChangeBuilding = 2131362560;
+			
+			public const int lblClearAll = 2131362561;
+			
+			public const int lblEmergencyResolution = 2131362562;
+			
+			public const int lblInitator = 2131362563;
+			
+			public const int lblInitatorLayout = 2131362564;
+			
+			public const int lblInitiatingAlert1 = 2131362565;
+			
+			public const int lblInitiatingAlert2 = 2131362566;
+			
+			public const int lblInitiatingAlertMessage = 2131362567;
+			
+			public const int lblListItem = 2131362568;
+			
+			public const int lblLocation = 2131362569;
+			
+			public const int lblName = 2131362570;
+			
+			public const int lblNeedHelp = 2131362571;
+			
+			public const int lblNotResponded = 2131362572;
+			
+			public const int lblOccupantContact = 2131362573;
+			
+			public const int lblOccupantSeentoday = 2131362574;
+			
+			public const int lblPlayVideo = 2131362575;
+			
+			public const int lblSafe = 2131362576;
+			
+			public const int lblSafetyStatus = 2131362577;
+			
+			public const int lblShareSaftyStatus = 2131362578;
+			
+			public const int lblSorting = 2131362579;
+			
+			public const int lblTime = 2131362580;
+			
+			public const int lblUseDefault = 2131362581;
+			
+			public const int lblViewImportantdocuments = 2131362582;
+			
+			public const int lDoorName = 2131362473;
+			
+			public const int LeaveNow = 2131361824;
+			
+			public const int left = 2131362583;
+			
+			public const int leftPointer = 2131362584;
+			
+			public const int leftToRight = 2131362585;
+			
+			public const int legacy = 2131362586;
+			
+			public const int lFloorData1 = 2131362474;
+			
+			public const int lFloorData2 = 2131362475;
+			
+			public const int lFloorData3 = 2131362476;
+			
+			public const int lFloorData4 = 2131362477;
+			
+			public const int lFloorData5 = 2131362478;
+			
+			public const int lGarageData1 = 2131362479;
+			
+			public const int lGarageData2 = 2131362480;
+			
+			public const int lHeadLayoutLocation = 2131362481;
+			
+			public const int light = 2131362587;
+			
+			public const int line1 = 2131362588;
+			
+			public const int line3 = 2131362589;
+			
+			public const int linear = 2131362593;
+			
+			public const int linearCode = 2131362594;
+			
+			public const int lineareLayout1 = 2131362625;
+			
+			public const int linearEmail = 2131362595;
+			
+			public const int linearEmergency = 2131362596;
+			
+			public const int linearEmergencyDocs = 2131362597;
+			
+			public const int linearLayout = 2131362598;
+			
+			public const int linearLayout1 = 2131362599;
+			
+			public const int linearLayout2 = 2131362600;
+			
+			public const int linearlayout2 = 2131362626;
+			
+			public const int linearLayout3 = 2131362601;
+			
+			public const int linearlayout3 = 2131362627;
+			
+			public const int linearLayout4 = 2131362602;
+			
+			public const int linearLayoutBottom = 2131362603;
+			
+			public const int linearLayoutButton1 = 2131362604;
+			
+			public const int linearLayoutButton2 = 2131362605;
+			
+			public const int linearLayoutClick = 2131362606;
+			
+			public const int linearLayoutDropdown = 2131362607;
+			
+			public const int linearLayoutLogo = 2131362608;
+			
+			public const int linearLayoutMKMobile = 2131362609;
+			
+			public const int linearLayoutNotification = 2131362610;
+			
+			public const int linearLayoutOutside = 2131362611;
+			
+			public const int linearLayoutOutsideRegister = 2131362612;
+			
+			public const int linearLayoutOutsideRegisterAlert = 2131362613;
+			
+			public const int linearLayoutOutsideRegistrationSuccess = 2131362614;
+			
+			public const int linearLayoutOutsideTapRdr = 2131362615;
+			
+			public const int linearLayoutPINHeader = 2131362616;
+			
+			public const int linearLayoutRssi = 2131362617;
+			
+			public const int linearLayoutSeekBar = 2131362618;
+			
+			public const int linearLayouttextBoxes = 2131362621;
+			
+			public const int linearLayoutUpper = 2131362619;
+			
+			public const int linearLayoutVersion = 2131362620;
+			
+			public const int linearMobile = 2131362622;
+			
+			public const int linear_flag_border = 2131362623;
+			
+			public const int linear_flag_holder = 2131362624;
+			
+			public const int lineBelowtotal = 2131362592;
+			
+			public const int lineBT1 = 2131362590;
+			
+			public const int lineBT2 = 2131362591;
+			
+			public const int link = 2131362628;
+			
+			public const int listFavElev = 2131362629;
+			
+			public const int listMode = 2131362630;
+			
+			public const int list_item = 2131362631;
+			
+			public const int lLayourDynamic = 2131362482;
+			
+			public const int lLayout = 2131362483;
+			
+			public const int lLayout1 = 2131362484;
+			
+			public const int lLayout4 = 2131362485;
+			
+			public const int lLayout5 = 2131362486;
+			
+			public const int lLayoutadditionalInfo = 2131362527;
+			
+			public const int lLayoutAlert = 2131362487;
+			
+			public const int lLayoutAlertSentScreen = 2131362488;
+			
+			public const int lLayoutButton = 2131362489;
+			
+			public const int lLayoutButton1 = 2131362490;
+			
+			public const int lLayoutButton2 = 2131362491;
+			
+			public const int lLayoutButton3 = 2131362492;
+			
+			public const int lLayoutContainer = 2131362493;
+			
+			public const int lLayoutDate = 2131362494;
+			
+			public const int lLayoutDigitalKey = 2131362495;
+			
+			public const int lLayoutDigitalKeys = 2131362496;
+			
+			public const int lLayoutDropdown = 2131362497;
+			
+			public const int lLayoutEnterOtp = 2131362498;
+			
+			public const int lLayoutHeader = 2131362499;
+			
+			public const int lLayoutImageView = 2131362500;
+			
+			public const int lLayoutImg = 2131362501;
+			
+			public const int lLayoutImgAppPicture = 2131362502;
+			
+			public const int lLayoutIndicator = 2131362504;
+			
+			public const int lLayoutInTime = 2131362503;
+			
+			public const int lLayoutLastUpdated = 2131362505;
+			
+			public const int lLayoutLocation = 2131362506;
+			
+			public const int lLayoutMain = 2131362507;
+			
+			public const int lLayoutMainImage = 2131362508;
+			
+			public const int lLayoutNoAccess = 2131362509;
+			
+			public const int lLayoutOuter = 2131362511;
+			
+			public const int lLayoutOutTime = 2131362510;
+			
+			public const int lLayoutPicture = 2131362512;
+			
+			public const int lLayoutRegisterAlert = 2131362513;
+			
+			public const int lLayoutRegisterAuthorizer = 2131362514;
+			
+			public const int lLayoutRegisterCardholder = 2131362515;
+			
+			public const int lLayoutReminderVerifyPhone = 2131362516;
+			
+			public const int lLayoutScreenWrapper = 2131362517;
+			
+			public const int lLayoutSendMessage = 2131362518;
+			
+			public const int lLayoutTextViewDigitalKeyHDR = 2131362519;
+			
+			public const int lLayoutToolbar = 2131362520;
+			
+			public const int lLayoutTools = 2131362521;
+			
+			public const int lLayoutTxtAddress = 2131362522;
+			
+			public const int lLayoutTxtBuildingAddress = 2131362523;
+			
+			public const int lLayoutType = 2131362524;
+			
+			public const int lLayoutWhere = 2131362525;
+			
+			public const int lLayoutWrapper = 2131362526;
+			
+			public const int llBack = 2131362632;
+			
+			public const int llDone = 2131362633;
+			
+			public const int llDoor = 2131362634;
+			
+			public const int llElev = 2131362635;
+			
+			public const int llEmergencyIcons = 2131362636;
+			
+			public const int llFAv = 2131362637;
+			
+			public const int llFavStar = 2131362638;
+			
+			public const int llFingerPrint = 2131362639;
+			
+			public const int lLinearEditProfile = 2131362528;
+			
+			public const int llLowPowerMode = 2131362640;
+			
+			public const int llMainLayout = 2131362641;
+			
+			public const int llMessageCall = 2131362642;
+			
+			public const int lLobyData = 2131362529;
+			
+			public const int lLobyData2 = 2131362530;
+			
+			public const int lLobyData3 = 2131362531;
+			
+			public const int lLobyData4 = 2131362532;
+			
+			public const int lLobyData5 = 2131362533;
+			
+			public const int lLobyData6 = 2131362534;
+			
+			public const int lLobyData7 = 2131362535;
+			
+			public const int llpdfIcons = 2131362648;
+			
+			public const int llResendPin = 2131362643;
+			
+			public const int llSkip = 2131362644;
+			
+			public const int llSkipTutorial = 2131362645;
+			
+			public const int llSpaces = 2131362646;
+			
+			public const int llTabs = 2131362647;
+			
+			public const int lnrRV = 2131362650;
+			
+			public const int lnWorkDaysWrapper = 2131362649;
+			
+			public const int loadingImage = 2131362651;
+			
+			public const int loadingProgressBar = 2131362652;
+			
+			public const int loadingProgressWheel = 2131362653;
+			
+			public const int lobbydata4 = 2131362654;
+			
+			public const int lobbydata4ToolBox = 2131362655;
+			
+			public const int lobbydata5 = 2131362656;
+			
+			public const int lobbydata5ToolBox = 2131362657;
+			
+			public const int lobbydata6 = 2131362658;
+			
+			public const int lobbydata6ToolBox = 2131362659;
+			
+			public const int lobbydata7 = 2131362660;
+			
+			public const int lobbydata7ToolBox = 2131362661;
+			
+			public const int lockLinearLayout = 2131362662;
+			
+			public const int lockLinearLayout2 = 2131362663;
+			
+			public const int lrPutOnHold = 2131362664;
+			
+			public const int lstUnlatchDoors = 2131362665;
+			
+			public const int mainImageView = 2131362670;
+			
+			public const int mainImageViewRegister = 2131362671;
+			
+			public const int MainLayout = 2131361826;
+			
+			public const int mainLayoutOD = 2131362672;
+			
+			public const int mainToolLayout = 2131362673;
+			
+			public const int main_appbar = 2131362666;
+			
+			public const int main_tablayout = 2131362667;
+			
+			public const int main_toolbar = 2131362668;
+			
+			public const int main_viewpager = 2131362669;
+			
+			public const int makeSureText = 2131362674;
+			
+			public const int masked = 2131362675;
+			
+			public const int match_constraint = 2131362676;
+			
+			public const int match_parent = 2131362677;
+			
+			public const int material_clock_display = 2131362678;
+			
+			public const int material_clock_face = 2131362679;
+			
+			public const int material_clock_hand = 2131362680;
+			
+			public const int material_clock_period_am_button = 2131362681;
+			
+			public const int material_clock_period_pm_button = 2131362682;
+			
+			public const int material_clock_period_toggle = 2131362683;
+			
+			public const int material_hour_text_input = 2131362684;
+			
+			public const int material_hour_tv = 2131362685;
+			
+			public const int material_label = 2131362686;
+			
+			public const int material_minute_text_input = 2131362687;
+			
+			public const int material_minute_tv = 2131362688;
+			
+			public const int material_textinput_timepicker = 2131362689;
+			
+			public const int material_timepicker_cancel_button = 2131362690;
+			
+			public const int material_timepicker_container = 2131362691;
+			
+			public const int material_timepicker_edit_text = 2131362692;
+			
+			public const int material_timepicker_mode_button = 2131362693;
+			
+			public const int material_timepicker_ok_button = 2131362694;
+			
+			public const int material_timepicker_view = 2131362695;
+			
+			public const int material_value_index = 2131362696;
+			
+			public const int media_actions = 2131362697;
+			
+			public const int media_controller_compat_view_tag = 2131362698;
+			
+			public const int message = 2131362699;
+			
+			public const int messagesContainer = 2131362700;
+			
+			public const int META = 2131361825;
+			
+			public const int middle = 2131362701;
+			
+			public const int mini = 2131362702;
+			
+			public const int mobileLayout = 2131362703;
+			
+			public const int month_grid = 2131362704;
+			
+			public const int month_navigation_bar = 2131362705;
+			
+			public const int month_navigation_fragment_toggle = 2131362706;
+			
+			public const int month_navigation_next = 2131362707;
+			
+			public const int month_navigation_previous = 2131362708;
+			
+			public const int month_title = 2131362709;
+			
+			public const int motion_base = 2131362710;
+			
+			public const int mrng_notifications = 2131362711;
+			
+			public const int mtrl_anchor_parent = 2131362712;
+			
+			public const int mtrl_calendar_day_selector_frame = 2131362713;
+			
+			public const int mtrl_calendar_days_of_week = 2131362714;
+			
+			public const int mtrl_calendar_frame = 2131362715;
+			
+			public const int mtrl_calendar_main_pane = 2131362716;
+			
+			public const int mtrl_calendar_months = 2131362717;
+			
+			public const int mtrl_calendar_selection_frame = 2131362718;
+			
+			public const int mtrl_calendar_text_input_frame = 2131362719;
+			
+			public const int mtrl_calendar_year_selector_frame = 2131362720;
+			
+			public const int mtrl_card_checked_layer_id = 2131362721;
+			
+			public const int mtrl_child_content_container = 2131362722;
+			
+			public const int mtrl_internal_children_alpha_tag = 2131362723;
+			
+			public const int mtrl_motion_snapshot_view = 2131362724;
+			
+			public const int mtrl_picker_fullscreen = 2131362725;
+			
+			public const int mtrl_picker_header = 2131362726;
+			
+			public const int mtrl_picker_header_selection_text = 2131362727;
+			
+			public const int mtrl_picker_header_title_and_selection = 2131362728;
+			
+			public const int mtrl_picker_header_toggle = 2131362729;
+			
+			public const int mtrl_picker_text_input_date = 2131362730;
+			
+			public const int mtrl_picker_text_input_range_end = 2131362731;
+			
+			public const int mtrl_picker_text_input_range_start = 2131362732;
+			
+			public const int mtrl_picker_title_text = 2131362733;
+			
+			public const int mtrl_view_tag_bottom_padding = 2131362734;
+			
+			public const int multiply = 2131362735;
+			
+			public const int nav_controller_view_tag = 2131362736;
+			
+			public const int navigation_bar_item_icon_view = 2131362737;
+			
+			public const int navigation_bar_item_labels_group = 2131362738;
+			
+			public const int navigation_bar_item_large_label_view = 2131362739;
+			
+			public const int navigation_bar_item_small_label_view = 2131362740;
+			
+			public const int navigation_header_container = 2131362741;
+			
+			public const int never = 2131362742;
+			
+			public const int neverCompleteToEnd = 2131362743;
+			
+			public const int neverCompleteToStart = 2131362744;
+			
+			public const int newId1 = 2131362745;
+			
+			public const int newPin = 2131362746;
+			
+			public const int new_fingerprint_enrolled_description = 2131362747;
+			
+			public const int noScroll = 2131362748;
+			
+			public const int noState = 2131362749;
+			
+			public const int nonDestinationDispatchTutorial = 2131362750;
+			
+			public const int NoFavourites = 2131361828;
+			
+			public const int NonDestinationStep1 = 2131361829;
+			
+			public const int NonDestinationStep2 = 2131361830;
+			
+			public const int NonDestinationStep3 = 2131361831;
+			
+			public const int none = 2131362751;
+			
+			public const int normal = 2131362752;
+			
+			public const int north = 2131362753;
+			
+			public const int notification_background = 2131362754;
+			
+			public const int notification_main_column = 2131362755;
+			
+			public const int notification_main_column_container = 2131362756;
+			
+			public const int notify = 2131362757;
+			
+			public const int NO_DEBUG = 2131361827;
+			
+			public const int numberPicker1 = 2131362758;
+			
+			public const int occupancy = 2131362759;
+			
+			public const int occupancyError = 2131362760;
+			
+			public const int occupancytext = 2131362761;
+			
+			public const int occupantListView = 2131362762;
+			
+			public const int occupantLocation = 2131362763;
+			
+			public const int occupantName = 2131362764;
+			
+			public const int off = 2131362765;
+			
+			public const int OKbutton = 2131361832;
+			
+			public const int on = 2131362766;
+			
+			public const int outerLinearLayout = 2131362767;
+			
+			public const int outline = 2131362768;
+			
+			public const int outward = 2131362769;
+			
+			public const int overshoot = 2131362770;
+			
+			public const int packed = 2131362771;
+			
+			public const int parallax = 2131362772;
+			
+			public const int parent = 2131362773;
+			
+			public const int parentPanel = 2131362774;
+			
+			public const int parentRelative = 2131362775;
+			
+			public const int parent_matrix = 2131362777;
+			
+			public const int parent_Panel = 2131362776;
+			
+			public const int password = 2131362778;
+			
+			public const int password_description = 2131362779;
+			
+			public const int password_toggle = 2131362780;
+			
+			public const int path = 2131362781;
+			
+			public const int pathRelative = 2131362782;
+			
+			public const int pdfView = 2131362783;
+			
+			public const int peekHeight = 2131362784;
+			
+			public const int percent = 2131362785;
+			
+			public const int phoneImg = 2131362786;
+			
+			public const int PickerDialogCalled = 2131361833;
+			
+			public const int PickerDialogCalled_1 = 2131361834;
+			
+			public const int PickerDialogtutorial = 2131361835;
+			
+			public const int pin = 2131362787;
+			
+			public const int PlayerVideoView = 2131361836;
+			
+			public const int plotViewModel = 2131362788;
+			
+			public const int point1 = 2131362789;
+			
+			public const int popUPIcon = 2131362790;
+			
+			public const int position = 2131362791;
+			
+			public const int postLayout = 2131362792;
+			
+			public const int progress_circular = 2131362793;
+			
+			public const int progress_horizontal = 2131362794;
+			
+			public const int progressbar = 2131362795;
+			
+			public const int question = 2131362796;
+			
+			public const int questionnaireLayout = 2131362797;
+			
+			public const int questionnumber = 2131362798;
+			
+			public const int questionnumberLayout = 2131362799;
+			
+			public const int questionsHeader = 2131362800;
+			
+			public const int radio = 2131362878;
+			
+			public const int ratio = 2131362879;
+			
+			public const int rectangles = 2131362880;
+			
+			public const int recyclerView = 2131362881;
+			
+			public const int RecyclerView = 2131361840;
+			
+			public const int RecyclerViewReadersList = 2131361841;
+			
+			public const int recycler_countryDialog = 2131362882;
+			
+			public const int recycler_view = 2131362883;
+			
+			public const int relativeAppUpdates = 2131362884;
+			
+			public const int relativeLayout = 2131362885;
+			
+			public const int relativeLayout1 = 2131362886;
+			
+			public const int relativeLayout11 = 2131362887;
+			
+			public const int relativeLayout2 = 2131362888;
+			
+			public const int relativeLayoutCenter = 2131362889;
+			
+			public const int relativeLayoutCenterBack = 2131362890;
+			
+			public const int relativeLayoutIsIC = 2131362891;
+			
+			public const int relativeLayoutLeft = 2131362892;
+			
+			public const int relativeLayoutMKMobile = 2131362893;
+			
+			public const int relativeLayoutRefresh = 2131362894;
+			
+			public const int relativeLayoutRegister = 2131362895;
+			
+			public const int relativeLayoutRegistrationSuccessful = 2131362896;
+			
+			public const int relativeLayoutRight = 2131362897;
+			
+			public const int relativeLayoutUserInfo = 2131362898;
+			
+			public const int relativeSetting = 2131362899;
+			
+			public const int reportedLayout = 2131362900;
+			
+			public const int reverseSawtooth = 2131362901;
+			
+			public const int rElevatorLayout = 2131362801;
+			
+			public const int rFloorList1 = 2131362802;
+			
+			public const int rGarageList = 2131362803;
+			
+			public const int rHeaderItemMain = 2131362804;
+			
+			public const int rHeaderMain = 2131362805;
+			
+			public const int right = 2131362902;
+			
+			public const int rightPointer = 2131362903;
+			
+			public const int rightToLeft = 2131362904;
+			
+			public const int right_icon = 2131362905;
+			
+			public const int right_side = 2131362906;
+			
+			public const int rImageMainLayout = 2131362806;
+			
+			public const int rLayout = 2131362807;
+			
+			public const int rLayoutAddPersonnel = 2131362808;
+			
+			public const int rLayoutAlarm = 2131362809;
+			
+			public const int rLayoutAlarms = 2131362810;
+			
+			public const int rLayoutAlert = 2131362811;
+			
+			public const int rLayoutAlertSending = 2131362812;
+			
+			public const int rLayoutAlertTiming = 2131362813;
+			
+			public const int rLayoutAuthorizeVisitor = 2131362814;
+			
+			public const int rLayoutCaptureImage = 2131362815;
+			
+			public const int rLayoutCardHorlders = 2131362816;
+			
+			public const int rLayoutCenter = 2131362817;
+			
+			public const int rLayoutCenterRoot = 2131362818;
+			
+			public const int rLayoutChatUi = 2131362819;
+			
+			public const int rLayoutControlDoor = 2131362820;
+			
+			public const int rLayoutDivider = 2131362821;
+			
+			public const int rLayoutDocument = 2131362822;
+			
+			public const int rLayoutEmail = 2131362823;
+			
+			public const int rLayoutError = 2131362824;
+			
+			public const int rLayoutError1 = 2131362825;
+			
+			public const int rLayoutFailed = 2131362826;
+			
+			public const int rLayoutFirst = 2131362827;
+			
+			public const int rLayoutFitnessCenter1 = 2131362828;
+			
+			public const int rLayoutFitnessCenter2 = 2131362829;
+			
+			public const int rLayoutFitnessCenter3 = 2131362830;
+			
+			public const int rLayoutFitnessModel = 2131362831;
+			
+			public const int rLayoutFloor = 2131362832;
+			
+			public const int rLayoutGarage = 2131362833;
+			
+			public const int rLayoutGlimpse = 2131362834;
+			
+			public const int rLayoutHomeBT_OFF = 2131362835;
+			
+			public const int rLayoutHomeBT_ON = 2131362836;
+			
+			public const int rLayoutHomeCenter = 2131362837;
+			
+			public const int rLayoutHomeNoDoor = 2131362838;
+			
+			public const int rLayoutHomeNoElevator = 2131362839;
+			
+			public const int rLayoutImg = 2131362840;
+			
+			public const int rLayoutImportantDocuments = 2131362841;
+			
+			public const int rLayoutInternal = 2131362842;
+			
+			public const int rLayoutKeypadView = 2131362843;
+			
+			public const int rLayoutLobby = 2131362844;
+			
+			public const int rLayoutMain = 2131362845;
+			
+			public const int rLayoutNoDoor = 2131362846;
+			
+			public const int rLayoutNotificationBody = 2131362847;
+			
+			public const int rLayoutNotifications = 2131362848;
+			
+			public const int rLayoutOccupantDetails = 2131362849;
+			
+			public const int rLayoutOccupantList = 2131362850;
+			
+			public const int rLayoutOccupantStatus = 2131362851;
+			
+			public const int rLayoutOutRadius = 2131362852;
+			
+			public const int rLayoutParent = 2131362853;
+			
+			public const int rLayoutPhone = 2131362854;
+			
+			public const int rLayoutPresence = 2131362855;
+			
+			public const int rLayoutRegisterAlert = 2131362856;
+			
+			public const int rLayoutRegisterAuthorizer = 2131362857;
+			
+			public const int rLayoutRegisterCardholder = 2131362858;
+			
+			public const int rLayoutRoot = 2131362859;
+			
+			public const int rLayoutSafetyStatus = 2131362860;
+			
+			public const int rLayoutSeekBar = 2131362861;
+			
+			public const int rLayoutSeekBarBelow = 2131362862;
+			
+			public const int rLayoutSeekBarSteper = 2131362863;
+			
+			public const int rLayoutSendMsg = 2131362864;
+			
+			public const int rLayoutStatusBar = 2131362865;
+			
+			public const int rLayoutStatusBarUpdate = 2131362866;
+			
+			public const int rLayoutStatusBarVerify = 2131362867;
+			
+			public const int rLayoutTextArea = 2131362868;
+			
+			public const int rLayoutToolbar = 2131362869;
+			
+			public const int rLayoutTxt1 = 2131362870;
+			
+			public const int rLayoutTxt2 = 2131362871;
+			
+			public const int rLayoutTxt3 = 2131362872;
+			
+			public const int rLayoutTxtUpdatedPhone = 2131362873;
+			
+			public const int rLayoutWhereWhen = 2131362874;
+			
+			public const int rLayout_widget_lock = 2131362875;
+			
+			public const int rLayout_widget_noReader = 2131362876;
+			
+			public const int rLobbyList = 2131362877;
+			
+			public const int rlActiveShooterAlert = 2131362907;
+			
+			public const int rlAll = 2131362908;
+			
+			public const int rlApproveAlert = 2131362909;
+			
+			public const int rlBackground = 2131362910;
+			
+			public const int rlBuildingAlert = 2131362911;
+			
+			public const int rlBuildingLockdown = 2131362912;
+			
+			public const int rlbuildingName = 2131362957;
+			
+			public const int rlBuildingUnLockdown = 2131362913;
+			
+			public const int rlBuildingUnlockdown = 2131362914;
+			
+			public const int rlBulidngListLayout = 2131362915;
+			
+			public const int rlButton = 2131362916;
+			
+			public const int rlCallMessageImages = 2131362917;
+			
+			public const int rlCardHolder = 2131362918;
+			
+			public const int rlClickConsumer = 2131362919;
+			
+			public const int rlContact = 2131362920;
+			
+			public const int rlCustomerInformation = 2131362921;
+			
+			public const int rlDoorListLayout = 2131362922;
+			
+			public const int rlEmail = 2131362923;
+			
+			public const int rlEmergecyApproveAlert = 2131362924;
+			
+			public const int rlEmergecyInitiateAlert = 2131362925;
+			
+			public const int rlEmergecyRejectAlert = 2131362926;
+			
+			public const int rlemergency = 2131362958;
+			
+			public const int rlEmergencyImageMainLayout = 2131362927;
+			
+			public const int rlEmergencyResolution = 2131362928;
+			
+			public const int rlHeader = 2131362929;
+			
+			public const int rlHeaderLayout = 2131362930;
+			
+			public const int rlLayout = 2131362931;
+			
+			public const int rlListLayout = 2131362932;
+			
+			public const int rlLocation = 2131362933;
+			
+			public const int rlLockDoors = 2131362934;
+			
+			public const int rlMainActionMsg = 2131362935;
+			
+			public const int rlMainLayout = 2131362936;
+			
+			public const int rlMessageCall = 2131362937;
+			
+			public const int rlMessageInitiator = 2131362938;
+			
+			public const int rlName = 2131362939;
+			
+			public const int rlNeedHelp = 2131362940;
+			
+			public const int rlNotResponded = 2131362941;
+			
+			public const int rlOccupantNo = 2131362942;
+			
+			public const int rloccupantDetails = 2131362959;
+			
+			public const int rlOfficial = 2131362943;
+			
+			public const int RLRemindMeInHour = 2131361837;
+			
+			public const int RLRemindMeNextWeek = 2131361838;
+			
+			public const int RLRemindMeTomorrow = 2131361839;
+			
+			public const int rlResolveEmergency = 2131362944;
+			
+			public const int rlSafe = 2131362945;
+			
+			public const int rlSafetyStatus = 2131362946;
+			
+			public const int rlSafetyStatusKP = 2131362947;
+			
+			public const int rlSearch = 2131362948;
+			
+			public const int rl_holder = 2131362954;
+			
+			public const int rl_query_holder = 2131362955;
+			
+			public const int rl_title = 2131362956;
+			
+			public const int rlSeenUsers = 2131362949;
+			
+			public const int rlTime = 2131362950;
+			
+			public const int rlTrubleShooting = 2131362951;
+			
+			public const int rlUnlockDoors = 2131362952;
+			
+			public const int rlUnseenUsers = 2131362953;
+			
+			public const int rounded = 2131362960;
+			
+			public const int rowImage = 2131362961;
+			
+			public const int rowImage2 = 2131362962;
+			
+			public const int rowImageDynamic = 2131362963;
+			
+			public const int rowText = 2131362964;
+			
+			public const int rowTextDynamic = 2131362965;
+			
+			public const int row_index_key = 2131362966;
+			
+			public const int rvDigitalKeys = 2131362967;
+			
+			public const int safeImageStatus = 2131362968;
+			
+			public const int safety_status = 2131362969;
+			
+			public const int save_non_transition_alpha = 2131362970;
+			
+			public const int save_overlay_view = 2131362971;
+			
+			public const int sawtooth = 2131362972;
+			
+			public const int scale = 2131362973;
+			
+			public const int screen = 2131362974;
+			
+			public const int scroll = 2131362975;
+			
+			public const int scrollable = 2131362982;
+			
+			public const int scrollCaptureImage = 2131362976;
+			
+			public const int scrollIndicatorDown = 2131362977;
+			
+			public const int scrollIndicatorUp = 2131362978;
+			
+			public const int scrollMessage = 2131362979;
+			
+			public const int scrollView = 2131362980;
+			
+			public const int scrollViewTermsConditions = 2131362981;
+			
+			public const int search_badge = 2131362983;
+			
+			public const int search_bar = 2131362984;
+			
+			public const int search_button = 2131362985;
+			
+			public const int search_close_btn = 2131362986;
+			
+			public const int search_edit_frame = 2131362987;
+			
+			public const int search_go_btn = 2131362988;
+			
+			public const int search_mag_icon = 2131362989;
+			
+			public const int search_plate = 2131362990;
+			
+			public const int search_src_text = 2131362991;
+			
+			public const int search_view = 2131362992;
+			
+			public const int search_voice_btn = 2131362993;
+			
+			public const int searchicon = 2131362994;
+			
+			public const int secondDivider = 2131362995;
+			
+			public const int secondStep = 2131362996;
+			
+			public const int second_dialog_button = 2131362997;
+			
+			public const int seekBarRegularUserRssi = 2131362998;
+			
+			public const int seekBarRegularUserRssiCoach = 2131362999;
+			
+			public const int seekBarRssi = 2131363000;
+			
+			public const int seekBarUserRssi = 2131363001;
+			
+			public const int seekbar = 2131363002;
+			
+			public const int seekbar_value = 2131363003;
+			
+			public const int select = 2131363004;
+			
+			public const int SelectBuilding = 2131361847;
+			
+			public const int SelectFloor = 2131361848;
+			
+			public const int SelectFloor2 = 2131361849;
+			
+			public const int SelectFloortutorial = 2131361850;
+			
+			public const int selectElevator = 2131363005;
+			
+			public const int selectFloor = 2131363006;
+			
+			public const int selected = 2131363010;
+			
+			public const int selection_type = 2131363011;
+			
+			public const int select_country_code = 2131363007;
+			
+			public const int select_dest = 2131363008;
+			
+			public const int select_dialog_listview = 2131363009;
+			
+			public const int seperator = 2131363012;
+			
+			public const int setdigitalText = 2131363013;
+			
+			public const int setfavouriteText = 2131363014;
+			
+			public const int sevenStep = 2131363015;
+			
+			public const int sharedValueSet = 2131363016;
+			
+			public const int sharedValueUnset = 2131363017;
+			
+			public const int shellcontent_appbar = 2131363018;
+			
+			public const int shellcontent_toolbar = 2131363019;
+			
+			public const int SHIFT = 2131361842;
+			
+			public const int shortcut = 2131363020;
+			
+			public const int showCustom = 2131363021;
+			
+			public const int showHome = 2131363022;
+			
+			public const int showTitle = 2131363023;
+			
+			public const int SHOW_ALL = 2131361843;
+			
+			public const int SHOW_PATH = 2131361844;
+			
+			public const int SHOW_PROGRESS = 2131361845;
+			
+			public const int sin = 2131363024;
+			
+			public const int singleRow = 2131363025;
+			
+			public const int sixStep = 2131363026;
+			
+			public const int skipCollapsed = 2131363027;
+			
+			public const int skipped = 2131363028;
+			
+			public const int slide = 2131363029;
+			
+			public const int sliding_tabs = 2131363030;
+			
+			public const int smallView = 2131363031;
+			
+			public const int smallViewNew = 2131363032;
+			
+			public const int snackbar_action = 2131363033;
+			
+			public const int snackbar_text = 2131363034;
+			
+			public const int snap = 2131363035;
+			
+			public const int snapMargins = 2131363036;
+			
+			public const int sort_view = 2131363037;
+			
+			public const int sourcedisable = 2131363038;
+			
+			public const int south = 2131363039;
+			
+			public const int SpaceDetails = 2131361851;
+			
+			public const int SpaceName = 2131361852;
+			
+			public const int spacenametext = 2131363040;
+			
+			public const int spacer = 2131363041;
+			
+			public const int special_effects_controller_view_tag = 2131363042;
+			
+			public const int spinner = 2131363043;
+			
+			public const int spline = 2131363044;
+			
+			public const int split_action_bar = 2131363045;
+			
+			public const int spread = 2131363046;
+			
+			public const int spread_inside = 2131363047;
+			
+			public const int spring = 2131363048;
+			
+			public const int square = 2131363049;
+			
+			public const int src_atop = 2131363050;
+			
+			public const int src_in = 2131363051;
+			
+			public const int src_over = 2131363052;
+			
+			public const int stageImageLayout = 2131363053;
+			
+			public const int standard = 2131363054;
+			
+			public const int start = 2131363055;
+			
+			public const int startHorizontal = 2131363056;
+			
+			public const int startToEnd = 2131363057;
+			
+			public const int startVertical = 2131363058;
+			
+			public const int staticLayout = 2131363059;
+			
+			public const int staticPostLayout = 2131363060;
+			
+			public const int status = 2131363061;
+			
+			public const int statusImageLayout = 2131363062;
+			
+			public const int status_bar_latest_event_content = 2131363063;
+			
+			public const int Step1 = 2131361853;
+			
+			public const int Step2 = 2131361854;
+			
+			public const int Step3 = 2131361855;
+			
+			public const int stop = 2131363064;
+			
+			public const int stretch = 2131363065;
+			
+			public const int submenuarrow = 2131363066;
+			
+			public const int submit_area = 2131363067;
+			
+			public const int supportScrollUp = 2131363068;
+			
+			public const int swipeContentView = 2131363069;
+			
+			public const int swipeRefreshLayout = 2131363070;
+			
+			public const int switchAppBackground = 2131363071;
+			
+			public const int switchAppLOwPowerMode = 2131363072;
+			
+			public const int switchShowmrngNotification = 2131363074;
+			
+			public const int switchShowSoundNotification = 2131363073;
+			
+			public const int switchShowvibrateNotification = 2131363075;
+			
+			public const int switchToIC = 2131363076;
+			
+			public const int switchWidget = 2131363077;
+			
+			public const int SYM = 2131361846;
+			
+			public const int tabAll = 2131363078;
+			
+			public const int tabBuildingLockDown = 2131363079;
+			
+			public const int tabEmergencyResolution = 2131363080;
+			
+			public const int tabImpDocument = 2131363081;
+			
+			public const int tabImportantdocuments = 2131363082;
+			
+			public const int tabLiveUpdates = 2131363083;
+			
+			public const int tabMode = 2131363084;
+			
+			public const int tabOccupantsStatus = 2131363085;
+			
+			public const int tabOffical = 2131363086;
+			
+			public const int tabSafetyStatus = 2131363087;
+			
+			public const int tabTools = 2131363088;
+			
+			public const int tabbedLayout = 2131363089;
+			
+			public const int tag_accessibility_actions = 2131363090;
+			
+			public const int tag_accessibility_clickable_spans = 2131363091;
+			
+			public const int tag_accessibility_heading = 2131363092;
+			
+			public const int tag_accessibility_pane_title = 2131363093;
+			
+			public const int tag_on_apply_window_listener = 2131363094;
+			
+			public const int tag_on_receive_content_listener = 2131363095;
+			
+			public const int tag_on_receive_content_mime_types = 2131363096;
+			
+			public const int tag_screen_reader_focusable = 2131363097;
+			
+			public const int tag_state_description = 2131363098;
+			
+			public const int tag_transition_group = 2131363099;
+			
+			public const int tag_unhandled_key_event_manager = 2131363100;
+			
+			public const int tag_unhandled_key_listeners = 2131363101;
+			
+			public const int tag_window_insets_animation_callback = 2131363102;
+			
+			public const int tempPinLayout = 2131363103;
+			
+			public const int tempStartOverLayout = 2131363104;
+			
+			public const int TestSession = 2131361858;
+			
+			public const int test_checkbox_android_button_tint = 2131363105;
+			
+			public const int test_checkbox_app_button_tint = 2131363106;
+			
+			public const int test_radiobutton_android_button_tint = 2131363107;
+			
+			public const int test_radiobutton_app_button_tint = 2131363108;
+			
+			public const int text = 2131363109;
+			
+			public const int text2 = 2131363110;
+			
+			public const int textCode = 2131363111;
+			
+			public const int textDisable = 2131363112;
+			
+			public const int textElevatorHelp = 2131363113;
+			
+			public const int textElevatorPrefer = 2131363114;
+			
+			public const int textEmail = 2131363115;
+			
+			public const int textEnable = 2131363116;
+			
+			public const int textEnd = 2131363117;
+			
+			public const int textHandsFreeMessage = 2131363118;
+			
+			public const int TextLayout = 2131361859;
+			
+			public const int textLowPowerModeMessage = 2131363119;
+			
+			public const int textMobile = 2131363120;
+			
+			public const int textSpacerNoButtons = 2131363121;
+			
+			public const int textSpacerNoTitle = 2131363122;
+			
+			public const int textStart = 2131363123;
+			
+			public const int textTop = 2131363124;
+			
+			public const int textVibrate = 2131363125;
+			
+			public const int textView1 = 2131363126;
+			
+			public const int textViewBeta = 2131363127;
+			
+			public const int textViewDigitalKeyOnAppHDR = 2131363128;
+			
+			public const int textViewSound = 2131363129;
+			
+			public const int textViewStatus = 2131363130;
+			
+			public const int textViewVersion = 2131363131;
+			
+			public const int textView_code = 2131363132;
+			
+			public const int textView_countryCode = 2131363133;
+			
+			public const int textView_countryName = 2131363134;
+			
+			public const int textView_noresult = 2131363135;
+			
+			public const int textView_selectedCountry = 2131363136;
+			
+			public const int textView_title = 2131363137;
+			
+			public const int text_input_end_icon = 2131363138;
+			
+			public const int text_input_error_icon = 2131363139;
+			
+			public const int text_input_start_icon = 2131363140;
+			
+			public const int textinput_counter = 2131363141;
+			
+			public const int textinput_error = 2131363142;
+			
+			public const int textinput_helper_text = 2131363143;
+			
+			public const int textinput_placeholder = 2131363144;
+			
+			public const int textinput_prefix_text = 2131363145;
+			
+			public const int textinput_suffix_text = 2131363146;
+			
+			public const int thirdStep = 2131363147;
+			
+			public const int time = 2131363148;
+			
+			public const int title = 2131363149;
+			
+			public const int titleDividerNoCustom = 2131363150;
+			
+			public const int title_template = 2131363151;
+			
+			public const int toggle = 2131363152;
+			
+			public const int toolbar = 2131363153;
+			
+			public const int toolbarAlertScreen = 2131363155;
+			
+			public const int toolbarASScreen = 2131363154;
+			
+			public const int toolbarBleLogScreen = 2131363156;
+			
+			public const int toolbarCall911 = 2131363157;
+			
+			public const int toolbarDirectoryActivity = 2131363158;
+			
+			public const int toolbarEmergencyApprovalScreen = 2131363159;
+			
+			public const int toolbarEmergencyReportedActivity = 2131363160;
+			
+			public const int toolbarEmergencyScreen = 2131363161;
+			
+			public const int toolbarHeader = 2131363162;
+			
+			public const int toolbarHomeScreen = 2131363163;
+			
+			public const int toolbarHowTo = 2131363164;
+			
+			public const int toolbarIcon = 2131363165;
+			
+			public const int toolbarIconText = 2131363166;
+			
+			public const int toolbarRegisterScreen = 2131363167;
+			
+			public const int toolbarScreen = 2131363168;
+			
+			public const int toolbarScreenReminder = 2131363169;
+			
+			public const int toolbarTermsConditions = 2131363170;
+			
+			public const int toolbarTxt = 2131363171;
+			
+			public const int top = 2131363172;
+			
+			public const int topPanel = 2131363173;
+			
+			public const int TOP_END = 2131361856;
+			
+			public const int top_Panel = 2131363174;
+			
+			public const int TOP_START = 2131361857;
+			
+			public const int touchless_elevator = 2131363176;
+			
+			public const int touch_outside = 2131363175;
+			
+			public const int transitionToEnd = 2131363177;
+			
+			public const int transitionToStart = 2131363178;
+			
+			public const int transition_current_scene = 2131363179;
+			
+			public const int transition_layout_save = 2131363180;
+			
+			public const int transition_position = 2131363181;
+			
+			public const int transition_scene_layoutid_cache = 2131363182;
+			
+			public const int transition_transform = 2131363183;
+			
+			public const int triangle = 2131363184;
+			
+			public const int tutorial = 2131363185;
+			
+			public const int txtAccessDenie = 2131363186;
+			
+			public const int txtActionBar = 2131363187;
+			
+			public const int txtactivateKastlealerts = 2131363465;
+			
+			public const int txtAdditionalInfo = 2131363190;
+			
+			public const int txtAdditionlInfo = 2131363191;
+			
+			public const int txtAddPersonnel = 2131363188;
+			
+			public const int txtAddPicture = 2131363189;
+			
+			public const int txtAddress = 2131363192;
+			
+			public const int txtAddress1 = 2131363193;
+			
+			public const int txtAdvanceSetting = 2131363194;
+			
+			public const int txtAlarms = 2131363195;
+			
+			public const int txtAlert = 2131363196;
+			
+			public const int txtAlertCanceled = 2131363197;
+			
+			public const int txtAlertcancelnetwork = 2131363205;
+			
+			public const int txtAlertHasSent = 2131363198;
+			
+			public const int txtAlertHeader = 2131363199;
+			
+			public const int txtAlertInitiated = 2131363200;
+			
+			public const int txtAlertMessage = 2131363201;
+			
+			public const int txtAlertSending = 2131363202;
+			
+			public const int txtAlertSent = 2131363203;
+			
+			public const int txtAlertTime = 2131363204;
+			
+			public const int txtAllDone = 2131363206;
+			
+			public const int txtAllUsers = 2131363207;
+			
+			public const int txtAlrt = 2131363208;
+			
+			public const int txtAppactivation = 2131363213;
+			
+			public const int txtAppLastUpdate = 2131363209;
+			
+			public const int txtAppLastUpdateTime = 2131363210;
+			
+			public const int txtAppropriate = 2131363214;
+			
+			public const int txtAppropriateAction = 2131363215;
+			
+			public const int txtApproveAlert = 2131363216;
+			
+			public const int txtAppUpdate = 2131363211;
+			
+			public const int txtAppVersion = 2131363212;
+			
+			public const int txtAs = 2131363217;
+			
+			public const int txtAsAlert = 2131363218;
+			
+			public const int txtAuthorizeVisitor = 2131363219;
+			
+			public const int txtBack = 2131363220;
+			
+			public const int txtBldLockDownHeader = 2131363221;
+			
+			public const int txtBldState = 2131363222;
+			
+			public const int txtBldStateMsg = 2131363223;
+			
+			public const int txtBottom = 2131363224;
+			
+			public const int txtBottomMsg1 = 2131363225;
+			
+			public const int txtBottomMsg2 = 2131363226;
+			
+			public const int txtBottomMsg3 = 2131363227;
+			
+			public const int txtBottomMsg4 = 2131363228;
+			
+			public const int txtBuildingAddress = 2131363229;
+			
+			public const int txtBuildingFirst = 2131363230;
+			
+			public const int txtBuildingName = 2131363231;
+			
+			public const int txtBuildingSecond = 2131363232;
+			
+			public const int txtBuildingThird = 2131363233;
+			
+			public const int txtCancel = 2131363234;
+			
+			public const int txtCancelAlert = 2131363235;
+			
+			public const int txtCancelVerification = 2131363236;
+			
+			public const int txtCenterStatus = 2131363237;
+			
+			public const int txtChooseBuilding = 2131363238;
+			
+			public const int txtConfirmPin = 2131363239;
+			
+			public const int txtContactEmail = 2131363240;
+			
+			public const int txtContactkastle = 2131363242;
+			
+			public const int txtContactPhone = 2131363241;
+			
+			public const int txtControlDoor = 2131363243;
+			
+			public const int txtCopyRight = 2131363244;
+			
+			public const int txtCopyRightYear = 2131363245;
+			
+			public const int txtCount1 = 2131363246;
+			
+			public const int txtCount2 = 2131363247;
+			
+			public const int txtCount3 = 2131363248;
+			
+			public const int txtCurrentPinLayout = 2131363249;
+			
+			public const int txtdata1 = 2131363466;
+			
+			public const int txtdata2 = 2131363467;
+			
+			public const int txtdata3 = 2131363468;
+			
+			public const int txtdata4 = 2131363469;
+			
+			public const int txtdata5 = 2131363470;
+			
+			public const int txtdata6 = 2131363471;
+			
+			public const int txtdata7 = 2131363472;
+			
+			public const int txtdata8 = 2131363473;
+			
+			public const int txtDate = 2131363250;
+			
+			public const int txtDesc = 2131363251;
+			
+			public const int txtDiscription = 2131363252;
+			
+			public const int txtDocs = 2131363253;
+			
+			public const int txtDocument = 2131363254;
+			
+			public const int txtDone = 2131363255;
+			
+			public const int txtDoorHearder = 2131363256;
+			
+			public const int txtDoorSettings = 2131363257;
+			
+			public const int txtDoors = 2131363258;
+			
+			public const int txtDoorsDescription = 2131363259;
+			
+			public const int txtEditInfo = 2131363261;
+			
+			public const int txtEmail = 2131363262;
+			
+			public const int txtEMail = 2131363260;
+			
+			public const int txtEmergency = 2131363263;
+			
+			public const int txtEmergencyLocation = 2131363264;
+			
+			public const int txtEmergencyResolution = 2131363265;
+			
+			public const int txtEmergencyResolvedTop = 2131363266;
+			
+			public const int txtEmergencyResolvedTop1 = 2131363267;
+			
+			public const int txtEmergencyTypeHeader = 2131363268;
+			
+			public const int txtEnableDisableHandsFree = 2131363269;
+			
+			public const int txtEndTut = 2131363270;
+			
+			public const int txtEnterPin = 2131363271;
+			
+			public const int txtError = 2131363272;
+			
+			public const int txtError1 = 2131363273;
+			
+			public const int txtErrorPinMessage = 2131363274;
+			
+			public const int txtFar = 2131363276;
+			
+			public const int txtFireAlertSent = 2131363277;
+			
+			public const int txtFitnessCenter1 = 2131363278;
+			
+			public const int txtFitnessCenter2 = 2131363279;
+			
+			public const int txtFitnessCenter3 = 2131363280;
+			
+			public const int txtFLoor = 2131363275;
+			
+			public const int txtForgetPin = 2131363281;
+			
+			public const int txtforgot = 2131363474;
+			
+			public const int txtFri = 2131363282;
+			
+			public const int txtGallery = 2131363283;
+			
+			public const int txtGarage = 2131363284;
+			
+			public const int txtgaragedata1 = 2131363475;
+			
+			public const int txtgaragedata2 = 2131363476;
+			
+			public const int txtHandsFree = 2131363285;
+			
+			public const int txtHeaderAlert = 2131363286;
+			
+			public const int txtHintMsg = 2131363287;
+			
+			public const int txtIHaveRead = 2131363288;
+			
+			public const int txtIfThereAre = 2131363289;
+			
+			public const int txtIfYourElevators = 2131363290;
+			
+			public const int txtInTime = 2131363291;
+			
+			public const int txtInTimePeriod = 2131363292;
+			
+			public const int txtInTimeValue = 2131363293;
+			
+			public const int txtInitatorMsg = 2131363294;
+			
+			public const int txtInitialReport = 2131363295;
+			
+			public const int txtInoneHour = 2131363296;
+			
+			public const int txtInterval = 2131363297;
+			
+			public const int txtIsIC = 2131363298;
+			
+			public const int txtJustChoose = 2131363299;
+			
+			public const int txtLastAppUpdatedOn = 2131363300;
+			
+			public const int txtLastUpdate = 2131363301;
+			
+			public const int txtLastUpdateOn = 2131363302;
+			
+			public const int txtLayout = 2131363303;
+			
+			public const int txtleftStatus = 2131363477;
+			
+			public const int txtleftStatusVerify = 2131363478;
+			
+			public const int txtLobby = 2131363304;
+			
+			public const int txtlobbydata4 = 2131363479;
+			
+			public const int txtlobbydata5 = 2131363480;
+			
+			public const int txtlobbydata6 = 2131363481;
+			
+			public const int txtlobbydata7 = 2131363482;
+			
+			public const int txtLocation = 2131363305;
+			
+			public const int txtLocationLayout = 2131363306;
+			
+			public const int txtLocationPowerOutage = 2131363307;
+			
+			public const int txtLocationSentHeader = 2131363308;
+			
+			public const int txtLocationShare = 2131363309;
+			
+			public const int txtLocationSharePower = 2131363310;
+			
+			public const int txtLoginmykastle = 2131363311;
+			
+			public const int txtMessage = 2131363312;
+			
+			public const int txtMessageText = 2131363313;
+			
+			public const int txtMobNumber = 2131363314;
+			
+			public const int txtMobNumber1 = 2131363315;
+			
+			public const int txtMobNumber1Layout = 2131363316;
+			
+			public const int txtMobNumberLayout = 2131363317;
+			
+			public const int txtMon = 2131363318;
+			
+			public const int txtName = 2131363319;
+			
+			public const int txtNameLayout = 2131363320;
+			
+			public const int txtNear = 2131363321;
+			
+			public const int txtNeedAlertPin = 2131363322;
+			
+			public const int txtNeedHelpCount = 2131363323;
+			
+			public const int txtNewNumber = 2131363324;
+			
+			public const int txtNextWeek = 2131363325;
+			
+			public const int txtNormal = 2131363326;
+			
+			public const int txtNotRecieveOtp = 2131363327;
+			
+			public const int txtNotRespondedCount = 2131363328;
+			
+			public const int txtNotificationDate = 2131363329;
+			
+			public const int txtNotificationDescription = 2131363330;
+			
+			public const int txtNotificationTitle = 2131363331;
+			
+			public const int txtNotifications = 2131363332;
+			
+			public const int txtNotifyPowerOutage = 2131363333;
+			
+			public const int txtNowReady = 2131363334;
+			
+			public const int txtOccupantContact = 2131363335;
+			
+			public const int txtOccupantCount = 2131363336;
+			
+			public const int txtOccupantName = 2131363337;
+			
+			public const int txtOpenGate = 2131363338;
+			
+			public const int txtOr = 2131363339;
+			
+			public const int txtOtherAlertSent = 2131363340;
+			
+			public const int txtOutTime = 2131363341;
+			
+			public const int txtOutTimePeriod = 2131363342;
+			
+			public const int txtOutTimeValue = 2131363343;
+			
+			public const int txtPermises = 2131363344;
+			
+			public const int txtPhone = 2131363345;
+			
+			public const int txtPhoneNo = 2131363346;
+			
+			public const int txtPhoneNumber = 2131363347;
+			
+			public const int txtPhoneUpdated = 2131363348;
+			
+			public const int txtPin = 2131363349;
+			
+			public const int txtPleaseReview = 2131363350;
+			
+			public const int txtPowerOutageSent = 2131363351;
+			
+			public const int txtPreferredDestinationFloor = 2131363352;
+			
+			public const int txtPrivacyPolicy = 2131363353;
+			
+			public const int txtPrivacyPolicy1 = 2131363354;
+			
+			public const int txtProfileEmail = 2131363355;
+			
+			public const int txtProfileName = 2131363356;
+			
+			public const int txtPutPhoneSilent = 2131363357;
+			
+			public const int txtRaiseAlarm = 2131363358;
+			
+			public const int txtReaderName = 2131363359;
+			
+			public const int txtRefreshReaders = 2131363360;
+			
+			public const int txtRefreshedOn = 2131363361;
+			
+			public const int txtRegisteredNo = 2131363362;
+			
+			public const int txtRegisteredNoLayout = 2131363363;
+			
+			public const int txtRegisteredNoMsg = 2131363364;
+			
+			public const int txtRegisteredNoMsgLayout = 2131363365;
+			
+			public const int txtRememberDrill = 2131363366;
+			
+			public const int txtRemindYouAgain = 2131363367;
+			
+			public const int txtReportAuthorities = 2131363368;
+			
+			public const int txtResendPin = 2131363369;
+			
+			public const int txtResetPin = 2131363370;
+			
+			public const int txtResolveEmergencyMessage = 2131363371;
+			
+			public const int txtResolveEmergencyMsg = 2131363372;
+			
+			public const int txtResolveEmergencyTop = 2131363373;
+			
+			public const int txtRightStatus = 2131363374;
+			
+			public const int txtRightStatusVerify = 2131363375;
+			
+			public const int txtRunningVersion = 2131363376;
+			
+			public const int txtSafeCount = 2131363377;
+			
+			public const int txtSafetyStatus = 2131363378;
+			
+			public const int txtSat = 2131363379;
+			
+			public const int txtSeconds = 2131363380;
+			
+			public const int txtSeelectDes = 2131363381;
+			
+			public const int txtSeenCount = 2131363382;
+			
+			public const int txtSeenUsers = 2131363383;
+			
+			public const int txtSelectBuilding = 2131363384;
+			
+			public const int txtSend = 2131363385;
+			
+			public const int txtSettingCoach = 2131363386;
+			
+			public const int txtShareInformation = 2131363387;
+			
+			public const int txtSkipTut = 2131363388;
+			
+			public const int txtSun = 2131363389;
+			
+			public const int txtSwipe = 2131363390;
+			
+			public const int txtSystemaAministratorAccess = 2131363391;
+			
+			public const int txtTakePhoto = 2131363392;
+			
+			public const int txtTapToNav = 2131363393;
+			
+			public const int txtTempPin = 2131363394;
+			
+			public const int txtTerms = 2131363395;
+			
+			public const int txtTermsConditions = 2131363396;
+			
+			public const int txtTermsConditionsA1 = 2131363397;
+			
+			public const int txtTermsConditionsA2 = 2131363398;
+			
+			public const int txtTermsConditionsA3 = 2131363399;
+			
+			public const int txtTermsConditionsA4 = 2131363400;
+			
+			public const int txtTermsConditionsA5 = 2131363401;
+			
+			public const int txtTermsConditionsA6 = 2131363402;
+			
+			public const int txtTermsConditionsA7 = 2131363403;
+			
+			public const int txtTermsConditionsQ1 = 2131363404;
+			
+			public const int txtTermsConditionsQ2 = 2131363405;
+			
+			public const int txtTermsConditionsQ3 = 2131363406;
+			
+			public const int txtTermsConditionsQ4 = 2131363407;
+			
+			public const int txtTermsConditionsQ5 = 2131363408;
+			
+			public const int txtTermsConditionsQ6 = 2131363409;
+			
+			public const int txtTermsConditionsQ7 = 2131363410;
+			
+			public const int txtThanksFor = 2131363411;
+			
+			public const int txtThu = 2131363412;
+			
+			public const int txtTime = 2131363413;
+			
+			public const int txtTime1 = 2131363414;
+			
+			public const int txtTime2 = 2131363415;
+			
+			public const int txtTime3 = 2131363416;
+			
+			public const int txtTomorrow = 2131363417;
+			
+			public const int txtToolBarReminder = 2131363418;
+			
+			public const int txtToolbar = 2131363419;
+			
+			public const int txtToolbarASTitle = 2131363420;
+			
+			public const int txtTrubleShooting = 2131363421;
+			
+			public const int txtTue = 2131363422;
+			
+			public const int txtUnlockDoor = 2131363423;
+			
+			public const int txtUnlockDown = 2131363424;
+			
+			public const int txtUnseenCount = 2131363425;
+			
+			public const int txtUnseenUsers = 2131363426;
+			
+			public const int txtUpdateNumber = 2131363427;
+			
+			public const int txtUpdatedNumber = 2131363428;
+			
+			public const int txtVersion = 2131363429;
+			
+			public const int txtVideoTitle = 2131363430;
+			
+			public const int txtViewBlOff = 2131363431;
+			
+			public const int txtViewBlOffDesc = 2131363432;
+			
+			public const int txtViewBlOffDescElevator = 2131363433;
+			
+			public const int txtViewBlOffElevator = 2131363434;
+			
+			public const int txtViewBleLogs = 2131363435;
+			
+			public const int txtViewCount = 2131363436;
+			
+			public const int txtViewCountOfficial = 2131363437;
+			
+			public const int txtViewDoorOpen = 2131363438;
+			
+			public const int txtViewDoorSensitivity = 2131363439;
+			
+			public const int txtViewForgotPin = 2131363440;
+			
+			public const int txtViewHdnReaderId = 2131363441;
+			
+			public const int txtViewLocationCaption = 2131363442;
+			
+			public const int txtViewNameCaption = 2131363443;
+			
+			public const int txtViewNoAccess = 2131363444;
+			
+			public const int txtViewNoAccess2 = 2131363445;
+			
+			public const int txtViewNoDoor = 2131363446;
+			
+			public const int txtViewNoDoorDesc = 2131363447;
+			
+			public const int txtViewNoElevatorDesc = 2131363448;
+			
+			public const int txtViewReaderNameCenter = 2131363449;
+			
+			public const int txtViewReaderNameCenterFailed = 2131363450;
+			
+			public const int txtViewReaderNameLeft = 2131363451;
+			
+			public const int txtViewReaderNameRight = 2131363452;
+			
+			public const int txtViewUserFirstName = 2131363453;
+			
+			public const int txtViewUserName = 2131363454;
+			
+			public const int txtWed = 2131363455;
+			
+			public const int txtWorkDays = 2131363456;
+			
+			public const int txtWorkHours = 2131363457;
+			
+			public const int txtYouNotify = 2131363458;
+			
+			public const int txtYourClientServiceTeam = 2131363459;
+			
+			public const int txt_LastUpdated = 2131363460;
+			
+			public const int txt_count = 2131363461;
+			
+			public const int txt_date = 2131363462;
+			
+			public const int txt_fitness_center = 2131363463;
+			
+			public const int txt_msg = 2131363464;
+			
+			public const int txttemporary_PIN = 2131363483;
+			
+			public const int txtupdate_Phone = 2131363484;
+			
+			public const int @unchecked = 2131363485;
+			
+			public const int underlineViewforgot = 2131363486;
+			
+			public const int UndoImg = 2131361863;
+			
+			public const int UndoText = 2131361864;
+			
+			public const int uniform = 2131363487;
+			
+			public const int unlabeled = 2131363488;
+			
+			public const int unlockDoor = 2131363489;
+			
+			public const int up = 2131363490;
+			
+			public const int UPBackground = 2131361860;
+			
+			public const int UPSBackground = 2131361861;
+			
+			public const int updateSuccessIcon = 2131363491;
+			
+			public const int useLogo = 2131363492;
+			
+			public const int use_fingerprint_in_future_check = 2131363493;
+			
+			public const int UVBackground = 2131361862;
+			
+			public const int vAll = 2131363494;
+			
+			public const int vDoors = 2131363495;
+			
+			public const int vElevators = 2131363496;
+			
+			public const int vFav = 2131363497;
+			
+			public const int vOfficial = 2131363498;
+			
+			public const int vSpaces = 2131363499;
+			
+			public const int vertical_only = 2131363502;
+			
+			public const int verifyImageLayout = 2131363500;
+			
+			public const int verticalSeperator = 2131363501;
+			
+			public const int VideoBackground = 2131361865;
+			
+			public const int videoList = 2131363503;
+			
+			public const int view = 2131363504;
+			
+			public const int view1 = 2131363505;
+			
+			public const int view2 = 2131363506;
+			
+			public const int viewEdi = 2131363507;
+			
+			public const int viewEdi2 = 2131363508;
+			
+			public const int viewEdit = 2131363509;
+			
+			public const int viewEdit2 = 2131363510;
+			
+			public const int viewMock = 2131363511;
+			
+			public const int viewPager = 2131363512;
+			
+			public const int view_offset_helper = 2131363513;
+			
+			public const int view_transition = 2131363514;
+			
+			public const int view_tree_lifecycle_owner = 2131363515;
+			
+			public const int view_tree_saved_state_registry_owner = 2131363516;
+			
+			public const int view_tree_view_model_store_owner = 2131363517;
+			
+			public const int visible = 2131363518;
+			
+			public const int visible_removing_fragment_view_tag = 2131363519;
+			
+			public const int vwtxtYourClientServiceTeam = 2131363520;
+			
+			public const int webViewMyGaldarix = 2131363521;
+			
+			public const int webviewlayout = 2131363522;
+			
+			public const int west = 2131363523;
+			
+			public const int wide = 2131363524;
+			
+			public const int widgetBackground = 2131363525;
+			
+			public const int widget_headerName = 2131363526;
+			
+			public const int widget_lock = 2131363527;
+			
+			public const int widget_logo = 2131363528;
+			
+			public const int widget_noReader = 2131363529;
+			
+			public const int withinBounds = 2131363531;
+			
+			public const int withText = 2131363530;
+			
+			public const int wrap = 2131363532;
+			
+			public const int wrap_content = 2131363533;
+			
+			public const int wrap_content_constrained = 2131363534;
+			
+			public const int x_left = 2131363535;
+			
+			public const int x_right = 2131363536;
+			
+			public const int zero_corner_chip = 2131363537;
+			
+			public const int _txtHintMsg = 2131363538;
+			
+			public const int ab_back_imgBtnClose = 2131363539;
+			
+			public const int ab_back_toolbar_title = 2131363540;
+			
+			public const int access_status_layout = 2131363541;
+			
+			public const int accessBannerLayout = 2131363542;
+			
+			public const int action_bar_title_tv = 2131363543;
+			
+			public const int actionbar_textview = 2131363544;
+			
+			public const int activity_regi_cont_Button = 2131363545;
+			
+			public const int activity_regi_Error_TextView = 2131363546;
+			
+			public const int activity_regi_main_LinearLayout = 2131363547;
+			
+			public const int activity_regi_register_ImageView = 2131363548;
+			
+			public const int activity_regi_tempPIN_EditText = 2131363549;
+			
+			public const int activity_regi_title_TextView = 2131363550;
+			
+			public const int activity_regi_top_LinearLayout = 2131363551;
+			
+			public const int add_new_digital_key = 2131363552;
+			
+			public const int addFavoriteText = 2131363553;
+			
+			public const int address_tile = 2131363554;
+			
+			public const int alertDialogClose = 2131363555;
+			
+			public const int alertMessage = 2131363556;
+			
+			public const int AlertSuccessToolbar = 2131363557;
+			
+			public const int alertTypeImage = 2131363558;
+			
+			public const int alertTypeLocation = 2131363559;
+			
+			public const int alertTypeText = 2131363560;
+			
+			public const int all_users = 2131363561;
+			
+			public const int approve_alert_textview = 2131363562;
+			
+			public const int attack_edittext = 2131363563;
+			
+			public const int bannerImgClose = 2131363564;
+			
+			public const int BannerLayout = 2131363565;
+			
+			public const int bannerText = 2131363566;
+			
+			public const int bleLogsToolbar = 2131363567;
+			
+			public const int btn1 = 2131363568;
+			
+			public const int btn2 = 2131363569;
+			
+			public const int btn_Agree = 2131363570;
+			
+			public const int btn_cancel = 2131363571;
+			
+			public const int btn_continue = 2131363572;
+			
+			public const int btn_lock_all_doors = 2131363573;
+			
+			public const int btn_need_help = 2131363574;
+			
+			public const int btn_need_help2 = 2131363575;
+			
+			public const int btn_no = 2131363576;
+			
+			public const int btn_ok = 2131363577;
+			
+			public const int btn_register = 2131363578;
+			
+			public const int btn_resolve_emergency = 2131363579;
+			
+			public const int btn_safe = 2131363580;
+			
+			public const int btn_unlock_all_doors = 2131363581;
+			
+			public const int btn_yes = 2131363582;
+			
+			public const int btn_YesNo_no = 2131363583;
+			
+			public const int btn_YesNo_yes = 2131363584;
+			
+			public const int btnAddFav = 2131363585;
+			
+			public const int btnAddFavourite = 2131363586;
+			
+			public const int btncancel = 2131363587;
+			
+			public const int btnChnagebuildingBack = 2131363588;
+			
+			public const int btnChoice1 = 2131363589;
+			
+			public const int btnChoice1ToTurnOffBtnBOTTOM = 2131363590;
+			
+			public const int btnChoice1ToTurnOffBtnTOP = 2131363591;
+			
+			public const int btnChoice2 = 2131363592;
+			
+			public const int btnChoice2ToRetryBtnBOTTOM = 2131363593;
+			
+			public const int btnChoice2ToRetryBtnTOP = 2131363594;
+			
+			public const int btnChoice3 = 2131363595;
+			
+			public const int btncontinue = 2131363596;
+			
+			public const int btndemoenterbuilding = 2131363597;
+			
+			public const int btndone = 2131363598;
+			
+			public const int btnDoor = 2131363599;
+			
+			public const int btnFavourites = 2131363600;
+			
+			public const int btnForgotPassword = 2131363601;
+			
+			public const int btnNegative = 2131363602;
+			
+			public const int btnNo = 2131363603;
+			
+			public const int btnOk = 2131363604;
+			
+			public const int btnok = 2131363605;
+			
+			public const int btnpopuPIcon = 2131363606;
+			
+			public const int btnPositive = 2131363607;
+			
+			public const int btnPrimary = 2131363608;
+			
+			public const int btnRefresh = 2131363609;
+			
+			public const int btnsaves = 2131363610;
+			
+			public const int btnSecondary = 2131363611;
+			
+			public const int btnSpace = 2131363612;
+			
+			public const int btntabAll = 2131363613;
+			
+			public const int btntabOffical = 2131363614;
+			
+			public const int BTNtakePhoto = 2131363615;
+			
+			public const int btnUpdate = 2131363616;
+			
+			public const int BTNuploadImg = 2131363617;
+			
+			public const int btnVerifyOtp = 2131363618;
+			
+			public const int building_searchView = 2131363619;
+			
+			public const int buildingpickerlayout = 2131363620;
+			
+			public const int button7 = 2131363621;
+			
+			public const int button_continuewithout_calling = 2131363622;
+			
+			public const int button_emergency_rejected_call = 2131363623;
+			
+			public const int button_emergency_rejected_done = 2131363624;
+			
+			public const int Button_Layout = 2131363625;
+			
+			public const int button_layout = 2131363626;
+			
+			public const int button_onalert_call = 2131363627;
+			
+			public const int button_resolve_emergency_ok = 2131363628;
+			
+			public const int buttonClearLogs = 2131363629;
+			
+			public const int buttonEmailLogs = 2131363630;
+			
+			public const int buttonImpDocument = 2131363631;
+			
+			public const int buttonLayout1 = 2131363632;
+			
+			public const int buttonLayout2 = 2131363633;
+			
+			public const int buttonliveupdate = 2131363634;
+			
+			public const int buttonOccuantStatus = 2131363635;
+			
+			public const int buttonSafetyStatus = 2131363636;
+			
+			public const int buttonSeeDetails = 2131363637;
+			
+			public const int buttonShowLogs = 2131363638;
+			
+			public const int buttonTools = 2131363639;
+			
+			public const int ButtonTryAgain = 2131363640;
+			
+			public const int Call911 = 2131363641;
+			
+			public const int cancel_new_label = 2131363642;
+			
+			public const int cancelTextView = 2131363643;
+			
+			public const int ChangeBuilding = 2131363644;
+			
+			public const int chkTc = 2131363645;
+			
+			public const int chkterms = 2131363646;
+			
+			public const int contentFrame = 2131363647;
+			
+			public const int ContentLL = 2131363648;
+			
+			public const int contentWithBG = 2131363649;
+			
+			public const int CountryCode = 2131363650;
+			
+			public const int countryCodeDropdown = 2131363651;
+			
+			public const int countryCodeListView = 2131363652;
+			
+			public const int countryDropdown = 2131363653;
+			
+			public const int countryListView = 2131363654;
+			
+			public const int CountryName = 2131363655;
+			
+			public const int crUserId_Layout = 2131363656;
+			
+			public const int customactivityindicator_left_btn = 2131363657;
+			
+			public const int customactivityindicator_message_lbl = 2131363658;
+			
+			public const int customactivityindicator_right_btn = 2131363659;
+			
+			public const int customactivityindicator_title_lbl = 2131363660;
+			
+			public const int CustumDialogMessage = 2131363661;
+			
+			public const int defualt_enterprise_toolbar_title = 2131363662;
+			
+			public const int defualt_enterprise_toolbarImageView = 2131363663;
+			
+			public const int DialCode = 2131363664;
+			
+			public const int dialog_ok = 2131363665;
+			
+			public const int dialogMessage = 2131363666;
+			
+			public const int dialogNChanges_cancelButton = 2131363667;
+			
+			public const int dialogNChanges_OKButton = 2131363668;
+			
+			public const int dialogNChanges_OKButton1 = 2131363669;
+			
+			public const int dialogTitleMessage = 2131363670;
+			
+			public const int DisagreeResponse = 2131363671;
+			
+			public const int DisagreeResponseScroll = 2131363672;
+			
+			public const int divLine = 2131363673;
+			
+			public const int drawer = 2131363674;
+			
+			public const int drawer_layout = 2131363675;
+			
+			public const int edit_txt_confirm_pin = 2131363676;
+			
+			public const int edit_txt_new_pin = 2131363677;
+			
+			public const int editShareInfo = 2131363678;
+			
+			public const int editText6 = 2131363679;
+			
+			public const int edittext_register_alertpin = 2131363680;
+			
+			public const int edittext_temppin = 2131363681;
+			
+			public const int editTextConfirmPassword = 2131363682;
+			
+			public const int editTextPINConfirm = 2131363683;
+			
+			public const int editTextPinLayoutPrimary = 2131363684;
+			
+			public const int editTextPinLayoutSecondary = 2131363685;
+			
+			public const int editTextSecondaryLayout = 2131363686;
+			
+			public const int edittextSecondTempPin = 2131363687;
+			
+			public const int edittxt_phone = 2131363688;
+			
+			public const int edittxtCurrentPin = 2131363689;
+			
+			public const int edittxtEmail = 2131363690;
+			
+			public const int edittxtEnterNewNo = 2131363691;
+			
+			public const int edittxtFindNearByBuilding = 2131363692;
+			
+			public const int edittxtLayout = 2131363693;
+			
+			public const int edittxtMobileNumber = 2131363694;
+			
+			public const int edt_send_Message = 2131363695;
+			
+			public const int edtCaption = 2131363696;
+			
+			public const int edtOthers = 2131363697;
+			
+			public const int elevatorpref = 2131363698;
+			
+			public const int emergency_title = 2131363699;
+			
+			public const int emergencyLayout = 2131363700;
+			
+			public const int EnableEnabledHandsFreeAccessSwitch = 2131363701;
+			
+			public const int EnableLowPowerModeSwitch = 2131363702;
+			
+			public const int enterOTP = 2131363703;
+			
+			public const int enterpriseLogo = 2131363704;
+			
+			public const int error_message = 2131363705;
+			
+			public const int error_title = 2131363706;
+			
+			public const int etEnterPin = 2131363707;
+			
+			public const int ExtendedFilterLayout = 2131363708;
+			
+			public const int FilteredBuildingLV = 2131363709;
+			
+			public const int fingerPrintIcon = 2131363710;
+			
+			public const int fl_main_container = 2131363711;
+			
+			public const int flitemLayout = 2131363712;
+			
+			public const int floorpicker = 2131363713;
+			
+			public const int FooterLayout = 2131363714;
+			
+			public const int frame = 2131363715;
+			
+			public const int frame_container = 2131363716;
+			
+			public const int FrameContainer = 2131363717;
+			
+			public const int frameLayout1 = 2131363718;
+			
+			public const int frameLayoutEmergency = 2131363719;
+			
+			public const int frameLayoutEmergencyApproval = 2131363720;
+			
+			public const int frameLayoutFragment = 2131363721;
+			
+			public const int frameScreenContainer = 2131363722;
+			
+			public const int frameUpdateScreenContainer = 2131363723;
+			
+			public const int FrmEmergenctContainer = 2131363724;
+			
+			public const int frmEmergencyConfirmedContainer = 2131363725;
+			
+			public const int GenericToolbar = 2131363726;
+			
+			public const int headerLayout = 2131363727;
+			
+			public const int home_header_access_imageView_access_Status = 2131363728;
+			
+			public const int home_header_access_Layout = 2131363729;
+			
+			public const int HomeContainer = 2131363730;
+			
+			public const int horizontalline = 2131363731;
+			
+			public const int ibGlimpse = 2131363732;
+			
+			public const int ibHomeGaldarixPresence = 2131363733;
+			
+			public const int ibHomeMyGaldarix = 2131363734;
+			
+			public const int iHaveRead = 2131363735;
+			
+			public const int image_flag_name = 2131363736;
+			
+			public const int image_reject_emergencytype = 2131363737;
+			
+			public const int imageActiveAlert = 2131363738;
+			
+			public const int imageflag = 2131363739;
+			
+			public const int ImagePopView = 2131363740;
+			
+			public const int imageView = 2131363741;
+			
+			public const int imageView15 = 2131363742;
+			
+			public const int imageView16 = 2131363743;
+			
+			public const int imageview_emergency_sent_alert = 2131363744;
+			
+			public const int imageViewelevator = 2131363745;
+			
+			public const int img_camera = 2131363746;
+			
+			public const int img_emergency = 2131363747;
+			
+			public const int img_important_emergency = 2131363748;
+			
+			public const int img_info_lock = 2131363749;
+			
+			public const int img_send_message_btn = 2131363750;
+			
+			public const int imgAdvanceSettings = 2131363751;
+			
+			public const int imgBack = 2131363752;
+			
+			public const int imgBtnClose = 2131363753;
+			
+			public const int imgbtnNeedHelp = 2131363754;
+			
+			public const int imgbtnsafe = 2131363755;
+			
+			public const int imgCall_User = 2131363756;
+			
+			public const int imgDigitalKey = 2131363757;
+			
+			public const int imgDocuments = 2131363758;
+			
+			public const int imgdoor1 = 2131363759;
+			
+			public const int imgdoor2 = 2131363760;
+			
+			public const int imgdoor3 = 2131363761;
+			
+			public const int imgdoor4 = 2131363762;
+			
+			public const int imgdoor5 = 2131363763;
+			
+			public const int imgdoor6 = 2131363764;
+			
+			public const int imgdoorbackbutton = 2131363765;
+			
+			public const int imgEditProfile = 2131363766;
+			
+			public const int imgEmail_User = 2131363767;
+			
+			public const int imgFav = 2131363768;
+			
+			public const int imggaragedoor1 = 2131363769;
+			
+			public const int imggaragedoor2 = 2131363770;
+			
+			public const int imgGlimpseBtn = 2131363771;
+			
+			public const int imgHomeBtn = 2131363772;
+			
+			public const int imgLeftPoint = 2131363773;
+			
+			public const int imglobbydoor4 = 2131363774;
+			
+			public const int imglobbydoor5 = 2131363775;
+			
+			public const int imglobbydoor6 = 2131363776;
+			
+			public const int imglobbydoor7 = 2131363777;
+			
+			public const int imgLogo = 2131363778;
+			
+			public const int imgLogoHeader = 2131363779;
+			
+			public const int imgMenuItem = 2131363780;
+			
+			public const int imgMessage_User = 2131363781;
+			
+			public const int imgNextColor = 2131363782;
+			
+			public const int ImgPopUpView = 2131363783;
+			
+			public const int imgPrevious = 2131363784;
+			
+			public const int imgProfileImage = 2131363785;
+			
+			public const int imgRegister = 2131363786;
+			
+			public const int imgreloadSend = 2131363787;
+			
+			public const int imgRightArrow = 2131363788;
+			
+			public const int imgRightPoint = 2131363789;
+			
+			public const int imgSharedMedia = 2131363790;
+			
+			public const int imgSideMenuArrow = 2131363791;
+			
+			public const int imgSplashLogo = 2131363792;
+			
+			public const int imgTCHeader = 2131363793;
+			
+			public const int imgTutHomeGaldarix = 2131363794;
+			
+			public const int imgtutorials1 = 2131363795;
+			
+			public const int imgtutorials2 = 2131363796;
+			
+			public const int imgtutorials3 = 2131363797;
+			
+			public const int imgUpdateWhitelist = 2131363798;
+			
+			public const int imgUserProfile = 2131363799;
+			
+			public const int imgViewAlertRegisterMain = 2131363800;
+			
+			public const int important_emergency_title = 2131363801;
+			
+			public const int info_alert_textview = 2131363802;
+			
+			public const int initiator_details_textview = 2131363803;
+			
+			public const int InstallNowLayout = 2131363804;
+			
+			public const int is_test_user_layout = 2131363805;
+			
+			public const int IsAgree = 2131363806;
+			
+			public const int iv_close_btn = 2131363807;
+			
+			public const int ivAlertImage = 2131363808;
+			
+			public const int ivBack = 2131363809;
+			
+			public const int ivCaptureImage = 2131363810;
+			
+			public const int ivClose = 2131363811;
+			
+			public const int ivPOPUPicon = 2131363812;
+			
+			public const int ivPopupImage = 2131363813;
+			
+			public const int jbgview = 2131363814;
+			
+			public const int keyboard = 2131363815;
+			
+			public const int layout_cancel = 2131363816;
+			
+			public const int layout_continue = 2131363817;
+			
+			public const int layout_main_image = 2131363818;
+			
+			public const int layout_send_message = 2131363819;
+			
+			public const int LayoutToolbar = 2131363820;
+			
+			public const int linear_emergency = 2131363821;
+			
+			public const int linear_important_emergency = 2131363822;
+			
+			public const int linearerrorOccupancyMessage = 2131363823;
+			
+			public const int linearLayout9 = 2131363824;
+			
+			public const int linearlayoutclick = 2131363825;
+			
+			public const int linearLayoutInside = 2131363826;
+			
+			public const int linearMobNo15 = 2131363827;
+			
+			public const int linearMobNo159 = 2131363828;
+			
+			public const int linearMobNo16 = 2131363829;
+			
+			public const int linearSetting = 2131363830;
+			
+			public const int linearTxtRegisteredNo = 2131363831;
+			
+			public const int listView1 = 2131363832;
+			
+			public const int listViewCardHolder = 2131363833;
+			
+			public const int ll_notification = 2131363834;
+			
+			public const int lLayout_Dropdown = 2131363835;
+			
+			public const int lLayoutEmail = 2131363836;
+			
+			public const int lLayoutMobile = 2131363837;
+			
+			public const int llayoutScreenWrapper = 2131363838;
+			
+			public const int llchoice1choice2 = 2131363839;
+			
+			public const int llchoice1ToTurnOffBtn = 2131363840;
+			
+			public const int LLFav = 2131363841;
+			
+			public const int lLinearLayout_id = 2131363842;
+			
+			public const int llName = 2131363843;
+			
+			public const int llNoFavourite = 2131363844;
+			
+			public const int llPopupContainer = 2131363845;
+			
+			public const int llSideMenuChild = 2131363846;
+			
+			public const int llSkipTut = 2131363847;
+			
+			public const int LlSpaces = 2131363848;
+			
+			public const int lockbtndata1 = 2131363849;
+			
+			public const int lockbtndata2 = 2131363850;
+			
+			public const int lockbtndata3 = 2131363851;
+			
+			public const int lockbtndata4 = 2131363852;
+			
+			public const int lockbtndata5 = 2131363853;
+			
+			public const int lockbtndata6 = 2131363854;
+			
+			public const int lockbtndata7 = 2131363855;
+			
+			public const int lockbtndata8 = 2131363856;
+			
+			public const int LogInBtn = 2131363857;
+			
+			public const int lv_account = 2131363858;
+			
+			public const int lvHowToVideos = 2131363859;
+			
+			public const int lyt_bixby_right_frame = 2131363860;
+			
+			public const int lyt_root = 2131363861;
+			
+			public const int LytGlimpse = 2131363862;
+			
+			public const int LytXamEmergencyReportApproval = 2131363863;
+			
+			public const int main_content = 2131363864;
+			
+			public const int main_Form = 2131363865;
+			
+			public const int main_fragment_container = 2131363866;
+			
+			public const int main_frame = 2131363867;
+			
+			public const int main_screen_1 = 2131363868;
+			
+			public const int mainbg1 = 2131363869;
+			
+			public const int mainimagelayout = 2131363870;
+			
+			public const int MainImageViewRegister = 2131363871;
+			
+			public const int mainLayout = 2131363872;
+			
+			public const int mainLayout3 = 2131363873;
+			
+			public const int mContent = 2131363874;
+			
+			public const int message_frame = 2131363875;
+			
+			public const int messageicon = 2131363876;
+			
+			public const int messagelayout = 2131363877;
+			
+			public const int messages_container = 2131363878;
+			
+			public const int messageTextView = 2131363879;
+			
+			public const int msgLayout = 2131363880;
+			
+			public const int multi_screen_1 = 2131363881;
+			
+			public const int my_recyclerview = 2131363882;
+			
+			public const int myGaldarixWebView = 2131363883;
+			
+			public const int nav_action = 2131363884;
+			
+			public const int nav_host_fragment = 2131363885;
+			
+			public const int nav_Icon = 2131363886;
+			
+			public const int nav_title = 2131363887;
+			
+			public const int negativeButton = 2131363888;
+			
+			public const int NewGlimpeListView = 2131363889;
+			
+			public const int newglimpse_swiperefreshLayout = 2131363890;
+			
+			public const int others_textview = 2131363891;
+			
+			public const int parent_layout = 2131363892;
+			
+			public const int parentLayout = 2131363893;
+			
+			public const int parentRLayout = 2131363894;
+			
+			public const int persoanl_screen_1 = 2131363895;
+			
+			public const int phoneLayout = 2131363896;
+			
+			public const int phoneNumberLayout = 2131363897;
+			
+			public const int pickerlayout = 2131363898;
+			
+			public const int pleaseReview = 2131363899;
+			
+			public const int PlotViewModel = 2131363900;
+			
+			public const int popup_icon = 2131363901;
+			
+			public const int popup_Title_TextView = 2131363902;
+			
+			public const int popUpError = 2131363903;
+			
+			public const int PopUpIcon = 2131363904;
+			
+			public const int popUpIcon = 2131363905;
+			
+			public const int popupIcon = 2131363906;
+			
+			public const int positiveButton = 2131363907;
+			
+			public const int pp_webview = 2131363908;
+			
+			public const int progressBar = 2131363909;
+			
+			public const int r_layout_main_emergancy_sent = 2131363910;
+			
+			public const int readerName = 2131363911;
+			
+			public const int recycler_unlatch_doors = 2131363912;
+			
+			public const int recyclerview_notification = 2131363913;
+			
+			public const int rel_in_one_hour = 2131363914;
+			
+			public const int rel_next_week = 2131363915;
+			
+			public const int rel_tomorrow = 2131363916;
+			
+			public const int relativeLayout_building = 2131363917;
+			
+			public const int relativeLayout_BuildingList = 2131363918;
+			
+			public const int relativeLayout_CardHolder = 2131363919;
+			
+			public const int relativeLayout_Occupant_No = 2131363920;
+			
+			public const int relativeLayout_Seen_users = 2131363921;
+			
+			public const int relativeLayout_Unseen_users = 2131363922;
+			
+			public const int relativeLayoutA = 2131363923;
+			
+			public const int relativeLayoutB = 2131363924;
+			
+			public const int relativeLayoutCancel = 2131363925;
+			
+			public const int relativeLayoutImage = 2131363926;
+			
+			public const int relLyt = 2131363927;
+			
+			public const int relRV = 2131363928;
+			
+			public const int resendPinCardHolderLayout = 2131363929;
+			
+			public const int rightpointer = 2131363930;
+			
+			public const int rl_build_alert = 2131363931;
+			
+			public const int rl_building_lockdown = 2131363932;
+			
+			public const int rl_emergency_resolution = 2131363933;
+			
+			public const int RlActiveShooterAlertLayout = 2131363934;
+			
+			public const int rLayout_statusbar = 2131363935;
+			
+			public const int rLayoutMail = 2131363936;
+			
+			public const int RLayoutMain = 2131363937;
+			
+			public const int rLayoutOccupantLayout = 2131363938;
+			
+			public const int rLayoutStatusUpdate = 2131363939;
+			
+			public const int rLayoutStatusVerify = 2131363940;
+			
+			public const int RlBulidngListLayout = 2131363941;
+			
+			public const int RlEmergencyImageMainLayout = 2131363942;
+			
+			public const int rlImage = 2131363943;
+			
+			public const int rlList = 2131363944;
+			
+			public const int RLListLayout = 2131363945;
+			
+			public const int rlLocationNotification = 2131363946;
+			
+			public const int rlMainAlertInitiate = 2131363947;
+			
+			public const int rlMainHowToVideo = 2131363948;
+			
+			public const int RLOccupantDetails = 2131363949;
+			
+			public const int rlRV = 2131363950;
+			
+			public const int rlSideMenuHeader = 2131363951;
+			
+			public const int rlSpace = 2131363952;
+			
+			public const int rltLDoorControl = 2131363953;
+			
+			public const int rlyt_alt_action = 2131363954;
+			
+			public const int rLytMain = 2131363955;
+			
+			public const int root = 2131363956;
+			
+			public const int root_frame_layout = 2131363957;
+			
+			public const int rvDigitalKeyCollection = 2131363958;
+			
+			public const int safeimage = 2131363959;
+			
+			public const int search_view_card_holder = 2131363960;
+			
+			public const int Searchicon = 2131363961;
+			
+			public const int searchView = 2131363962;
+			
+			public const int seek_bar = 2131363963;
+			
+			public const int seekBar = 2131363964;
+			
+			public const int Seen_Count = 2131363965;
+			
+			public const int Seen_users = 2131363966;
+			
+			public const int SelectBuildingLayout = 2131363967;
+			
+			public const int selected_country_code = 2131363968;
+			
+			public const int selectFloor2 = 2131363969;
+			
+			public const int SelectFloorLayout = 2131363970;
+			
+			public const int selects = 2131363971;
+			
+			public const int sensitivitySeekBar = 2131363972;
+			
+			public const int svBuildings = 2131363973;
+			
+			public const int switchIC = 2131363974;
+			
+			public const int switchMrngNotification = 2131363975;
+			
+			public const int switchSoundNotification = 2131363976;
+			
+			public const int switchVibrate = 2131363977;
+			
+			public const int tabBuildingLockdown = 2131363978;
+			
+			public const int tabImportantDocuments = 2131363979;
+			
+			public const int tableRow1 = 2131363980;
+			
+			public const int tempPin = 2131363981;
+			
+			public const int tempPinTitle = 2131363982;
+			
+			public const int text_center_status = 2131363983;
+			
+			public const int text_left_status = 2131363984;
+			
+			public const int text_left_status_verify = 2131363985;
+			
+			public const int text_number = 2131363986;
+			
+			public const int text_right_status = 2131363987;
+			
+			public const int text_right_status_verify = 2131363988;
+			
+			public const int textelevatorprefer = 2131363989;
+			
+			public const int textFar = 2131363990;
+			
+			public const int textLocation = 2131363991;
+			
+			public const int textNear = 2131363992;
+			
+			public const int textNormal = 2131363993;
+			
+			public const int textTitle = 2131363994;
+			
+			public const int textView29 = 2131363995;
+			
+			public const int textView30 = 2131363996;
+			
+			public const int textview_appropriate_action = 2131363997;
+			
+			public const int textView_as = 2131363998;
+			
+			public const int textView_BuildingName = 2131363999;
+			
+			public const int textview_emergency_sent_or = 2131364000;
+			
+			public const int textview_emergency_view_location = 2131364001;
+			
+			public const int textview_emergency_view_locationshare = 2131364002;
+			
+			public const int textView_Logs = 2131364003;
+			
+			public const int textView_Occupant_No = 2131364004;
+			
+			public const int textview_testing_emergency_bottom1 = 2131364005;
+			
+			public const int textview_testing_emergency_bottom2 = 2131364006;
+			
+			public const int textview_testing_emergency_bottom3 = 2131364007;
+			
+			public const int textview_testing_emergency_bottom4 = 2131364008;
+			
+			public const int textviewLayout = 2131364009;
+			
+			public const int titleTextView = 2131364010;
+			
+			public const int toolbar_how_to_top = 2131364011;
+			
+			public const int toolbar_notification_top = 2131364012;
+			
+			public const int toolbar_title = 2131364013;
+			
+			public const int toolbarCallNum = 2131364014;
+			
+			public const int ToolbarEmerencyTitle = 2131364015;
+			
+			public const int ToolbarGenericTitle = 2131364016;
+			
+			public const int toolbarLayout = 2131364017;
+			
+			public const int ToolbarSettingTittle = 2131364018;
+			
+			public const int toolbarTitle = 2131364019;
+			
+			public const int toolbartitle = 2131364020;
+			
+			public const int topRelative = 2131364021;
+			
+			public const int tv_test_user_layout = 2131364022;
+			
+			public const int tvBalloonText = 2131364023;
+			
+			public const int tVBottomMsg4 = 2131364024;
+			
+			public const int tvDECclose = 2131364025;
+			
+			public const int tvDescription = 2131364026;
+			
+			public const int tvheader_title = 2131364027;
+			
+			public const int tvLS1A = 2131364028;
+			
+			public const int tvLS1Ans1 = 2131364029;
+			
+			public const int tvLS1Ans2 = 2131364030;
+			
+			public const int tvLS1Q = 2131364031;
+			
+			public const int tvLS2A = 2131364032;
+			
+			public const int tvLS2Ans1 = 2131364033;
+			
+			public const int tvLS2Ans2 = 2131364034;
+			
+			public const int tvLS2Q = 2131364035;
+			
+			public const int tvLS3A = 2131364036;
+			
+			public const int tvLS3Ans1 = 2131364037;
+			
+			public const int tvLS3Ans2 = 2131364038;
+			
+			public const int tvLS3Ans3 = 2131364039;
+			
+			public const int tvLS3Q = 2131364040;
+			
+			public const int tvLS4Q = 2131364041;
+			
+			public const int tvMessage = 2131364042;
+			
+			public const int tvMessageText = 2131364043;
+			
+			public const int tvmessageText = 2131364044;
+			
+			public const int tvMyGaldarixCaption = 2131364045;
+			
+			public const int tvPopUpDescriptionPart1 = 2131364046;
+			
+			public const int tvSideMenuChild = 2131364047;
+			
+			public const int tvSideMenuTitle = 2131364048;
+			
+			public const int tvSorryAboutThat = 2131364049;
+			
+			public const int tvSpinnerItem = 2131364050;
+			
+			public const int tvTitle = 2131364051;
+			
+			public const int tvtxtforgot = 2131364052;
+			
+			public const int tvUnlatchHeader = 2131364053;
+			
+			public const int tvUnlatchName = 2131364054;
+			
+			public const int tvUnlatchStatus = 2131364055;
+			
+			public const int txt_alert_body = 2131364056;
+			
+			public const int txt_alert_title = 2131364057;
+			
+			public const int txt_building_name = 2131364058;
+			
+			public const int txt_cancel = 2131364059;
+			
+			public const int txt_cancel_verification = 2131364060;
+			
+			public const int txt_cardholder_image = 2131364061;
+			
+			public const int txt_cardholder_name = 2131364062;
+			
+			public const int txt_chooseBuilding = 2131364063;
+			
+			public const int txt_confirm_pin = 2131364064;
+			
+			public const int txt_dia_message = 2131364065;
+			
+			public const int txt_dia_title = 2131364066;
+			
+			public const int txt_enter_pin = 2131364067;
+			
+			public const int txt_evlt = 2131364068;
+			
+			public const int txt_fitness = 2131364069;
+			
+			public const int txt_header = 2131364070;
+			
+			public const int txt_i_have_read = 2131364071;
+			
+			public const int txt_in_one_hour = 2131364072;
+			
+			public const int txt_lastUpdated = 2131364073;
+			
+			public const int txt_manage_pin_airport_reg = 2131364074;
+			
+			public const int txt_message = 2131364075;
+			
+			public const int txt_next_week = 2131364076;
+			
+			public const int txt_OccupantContact = 2131364077;
+			
+			public const int txt_OccupantName = 2131364078;
+			
+			public const int txt_positivebuttonmsg = 2131364079;
+			
+			public const int txt_Questionnumber = 2131364080;
+			
+			public const int txt_Questiontext = 2131364081;
+			
+			public const int txt_remind_you_again = 2131364082;
+			
+			public const int txt_resendpin = 2131364083;
+			
+			public const int txt_space = 2131364084;
+			
+			public const int txt_spacedetail = 2131364085;
+			
+			public const int txt_tempcount = 2131364086;
+			
+			public const int txt_temporary_alert = 2131364087;
+			
+			public const int txt_temporary_confirm_pin_alert = 2131364088;
+			
+			public const int txt_temporary_PIN = 2131364089;
+			
+			public const int txt_tomorrow = 2131364090;
+			
+			public const int txt_toolbarReminder = 2131364091;
+			
+			public const int txt_YesNo_message = 2131364092;
+			
+			public const int txt_YesNo_title = 2131364093;
+			
+			public const int txtAlertRegisterMessage = 2131364094;
+			
+			public const int txtBeta = 2131364095;
+			
+			public const int txtBuilding = 2131364096;
+			
+			public const int txtBuildingfirst = 2131364097;
+			
+			public const int txtBuildingLocation = 2131364098;
+			
+			public const int txtBuildingLockDown = 2131364099;
+			
+			public const int txtcancel_arrow = 2131364100;
+			
+			public const int txtClearAll = 2131364101;
+			
+			public const int txtconfirmlayout = 2131364102;
+			
+			public const int txtconfirmpin = 2131364103;
+			
+			public const int txtCountryCode = 2131364104;
+			
+			public const int txtcountryCode = 2131364105;
+			
+			public const int txtDailogMessage = 2131364106;
+			
+			public const int txtDescription = 2131364107;
+			
+			public const int txtDialogMsg = 2131364108;
+			
+			public const int txtDialogMsg1 = 2131364109;
+			
+			public const int txtDialogTitle = 2131364110;
+			
+			public const int txtDoorsDescriptionColor = 2131364111;
+			
+			public const int txtEditProfileEmail = 2131364112;
+			
+			public const int txtEditProfileName = 2131364113;
+			
+			public const int txtEmcResolveMsg = 2131364114;
+			
+			public const int txtEmergencyMsg = 2131364115;
+			
+			public const int txtEmergencyResolutionTitle = 2131364116;
+			
+			public const int txtEmergencyType = 2131364117;
+			
+			public const int txtEmergencyType1 = 2131364118;
+			
+			public const int txtEndTutorial = 2131364119;
+			
+			public const int txtenterpin = 2131364120;
+			
+			public const int txtErrorMessage = 2131364121;
+			
+			public const int txtErrorMsgAlert = 2131364122;
+			
+			public const int txtFilter = 2131364123;
+			
+			public const int txtfirstAlphabet = 2131364124;
+			
+			public const int txtFloor = 2131364125;
+			
+			public const int txtForgotPin = 2131364126;
+			
+			public const int txtHomePageName = 2131364127;
+			
+			public const int txtInitiatingAlertMessage = 2131364128;
+			
+			public const int txtLeftStatus = 2131364129;
+			
+			public const int txtMaxMinute = 2131364130;
+			
+			public const int txtmessage = 2131364131;
+			
+			public const int txtMinute = 2131364132;
+			
+			public const int txtMobileLayout = 2131364133;
+			
+			public const int txtnewpin = 2131364134;
+			
+			public const int txtnoFavourite = 2131364135;
+			
+			public const int txtNotification = 2131364136;
+			
+			public const int txtNotReceiveOtp = 2131364137;
+			
+			public const int txtOccupancy = 2131364138;
+			
+			public const int txtOR = 2131364139;
+			
+			public const int txtRegisterCancelAlert = 2131364140;
+			
+			public const int txtRegisteredNo_Layout = 2131364141;
+			
+			public const int txtSafetyStatusMessage = 2131364142;
+			
+			public const int txtSearchBar = 2131364143;
+			
+			public const int txtselectBuilding = 2131364144;
+			
+			public const int txtSelectBuildingText = 2131364145;
+			
+			public const int txtSelectFloor = 2131364146;
+			
+			public const int txtSelectFloorText = 2131364147;
+			
+			public const int txtsend_arrow = 2131364148;
+			
+			public const int txtShareMoreInfo = 2131364149;
+			
+			public const int txtSkiptut = 2131364150;
+			
+			public const int txtSpaceName = 2131364151;
+			
+			public const int txtTemp = 2131364152;
+			
+			public const int txttemporaryPin = 2131364153;
+			
+			public const int txttemporarypin = 2131364154;
+			
+			public const int txtTitle = 2131364155;
+			
+			public const int txtUpdatePhoneMsg = 2131364156;
+			
+			public const int txtUseDefault = 2131364157;
+			
+			public const int txtversion = 2131364158;
+			
+			public const int txtVersionNmbr = 2131364159;
+			
+			public const int txtVibrate = 2131364160;
+			
+			public const int txtview_emergency_alert = 2131364161;
+			
+			public const int txtview_emergency_rejectmsg = 2131364162;
+			
+			public const int txtview_emergency_resolved_top = 2131364163;
+			
+			public const int txtview_emergency_sent = 2131364164;
+			
+			public const int txtViewCountAll = 2131364165;
+			
+			public const int txtViewImportantdocuments = 2131364166;
+			
+			public const int txtViewSound = 2131364167;
+			
+			public const int txtWhiteListLastUpdated = 2131364168;
+			
+			public const int underInformation_layout = 2131364169;
+			
+			public const int unlatch_search_view = 2131364170;
+			
+			public const int Unseen_Count = 2131364171;
+			
+			public const int Unseen_users = 2131364172;
+			
+			public const int update_phone_layout = 2131364173;
+			
+			public const int verify_phone_layout = 2131364174;
+			
+			public const int videoTick = 2131364175;
+			
+			public const int VideoViewDemo = 2131364176;
+			
+			public const int viewAssetListDivider = 2131364177;
+			
+			public const int viewDoor = 2131364178;
+			
+			public const int viewElevator = 2131364179;
+			
+			public const int viewelevator = 2131364180;
+			
+			public const int viewFav = 2131364181;
+			
+			public const int viewSideMenuChildDivider = 2131364182;
+			
+			public const int viewSideMenuHeader = 2131364183;
+			
+			public const int vspace = 2131364184;
+			
+			public const int web_view_terms_and_condition = 2131364185;
+			
+			public const int webview = 2131364186;
+			
+			public const int webView_pdf_viewer = 2131364187;
+			
+			public const int webViewQriginal = 2131364188;
+		}
+		
+		public partial class Layout {
+			
+			public const int about_fragment = 2131558400;
+			
+			public const int active_shooter = 2131558401;
+			
+			public const int active_shooter_alert_confirmed_view = 2131558402;
+			
+			public const int ActiveShooter_RejectAlertFragment = 2131558403;
+			
+			public const int ActiveShooter_ReportInfoFragment = 2131558404;
+			
+			public const int activity_alert_cancel_messages = 2131558405;
+			
+			public const int activity_alert_initiate = 2131558406;
+			
+			public const int activity_alert_register = 2131558407;
+			
+			public const int activity_emergency_screen = 2131558408;
+			
+			public const int activity_forgot_pin_confirm = 2131558409;
+			
+			public const int activity_howto = 2131558410;
+			
+			public const int activity_important_document = 2131558411;
+			
+			public const int activity_registerauthorizer = 2131558412;
+			
+			public const int activity_registration_demo = 2131558413;
+			
+			public const int activity_terms_conditions_new = 2131558414;
+			
+			public const int activity_video_view = 2131558415;
+			
+			public const int advance_settings = 2131558416;
+			
+			public const int alert_box_new = 2131558417;
+			
+			public const int alert_box_New1 = 2131558418;
+			
+			public const int alert_box_new_3_button = 2131558419;
+			
+			public const int alert_dialog_unlatch = 2131558420;
+			
+			public const int alert_layout = 2131558421;
+			
+			public const int Alertbox_Withimage = 2131558422;
+			
+			public const int AlertSuccessLayout = 2131558423;
+			
+			public const int alertview = 2131558424;
+			
+			public const int Alterbox = 2131558425;
+			
+			public const int approve_alert = 2131558426;
+			
+			public const int asalert_layout = 2131558427;
+			
+			public const int asalertinitiated_layout = 2131558428;
+			
+			public const int ble_logs = 2131558429;
+			
+			public const int building_screen = 2131558430;
+			
+			public const int BuildingLayout = 2131558431;
+			
+			public const int BuildingSelection_layout = 2131558432;
+			
+			public const int captured_image_fragment_layout = 2131558433;
+			
+			public const int CardhoslderLayout = 2131558434;
+			
+			public const int CardItemNotificationLayout = 2131558435;
+			
+			public const int cell_occupants = 2131558436;
+			
+			public const int cell_videos = 2131558437;
+			
+			public const int CoachMarksLayout_1 = 2131558438;
+			
+			public const int CoachMarksLayout_2 = 2131558439;
+			
+			public const int CountryCodeListViewItem = 2131558440;
+			
+			public const int CovidContenttLayout = 2131558441;
+			
+			public const int current_pin_screen = 2131558442;
+			
+			public const int custom_alert = 2131558443;
+			
+			public const int custom_authorize_design = 2131558444;
+			
+			public const int custom_pop_message_layout = 2131558445;
+			
+			public const int custom_sidemenu_child_item = 2131558446;
+			
+			public const int custom_sidemenu_headeritem = 2131558447;
+			
+			public const int custom_spinner_item = 2131558448;
+			
+			public const int customactivityindicator = 2131558449;
+			
+			public const int CustomDialogLayout = 2131558450;
+			
+			public const int DemoBuilding_Fragment = 2131558451;
+			
+			public const int dialog_alert_tap_reader_layout = 2131558452;
+			
+			public const int dialog_base = 2131558453;
+			
+			public const int digital_key_last_layout = 2131558454;
+			
+			public const int digital_key_manage_screen = 2131558455;
+			
+			public const int directory_source_fragment_layout = 2131558456;
+			
+			public const int door_detail = 2131558457;
+			
+			public const int DrawerLayout = 2131558458;
+			
+			public const int EditProfileLayout = 2131558459;
+			
+			public const int emergency_approval_alert = 2131558460;
+			
+			public const int emergency_rejected = 2131558461;
+			
+			public const int emergency_resolved = 2131558462;
+			
+			public const int emergency_sent = 2131558463;
+			
+			public const int EmergencyInitiateFragment = 2131558464;
+			
+			public const int EmergencyLayout = 2131558465;
+			
+			public const int EmergencyReportApprovalActivity = 2131558466;
+			
+			public const int EmergencyReportedActivity = 2131558467;
+			
+			public const int faq_main = 2131558468;
+			
+			public const int floor_selectors = 2131558469;
+			
+			public const int Fragment2 = 2131558470;
+			
+			public const int Fragment3 = 2131558471;
+			
+			public const int Fragment4 = 2131558472;
+			
+			public const int Fragment5 = 2131558473;
+			
+			public const int fragment_alert_sent = 2131558474;
+			
+			public const int fragment_CardHolderStatus = 2131558475;
+			
+			public const int fragment_ContactUs = 2131558476;
+			
+			public const int fragment_elevatorFloorpreference = 2131558477;
+			
+			public const int fragment_enterotp = 2131558478;
+			
+			public const int fragment_forgot_pin = 2131558479;
+			
+			public const int fragment_galdarix_service = 2131558480;
+			
+			public const int fragment_gate_details2 = 2131558481;
+			
+			public const int fragment_gate_details3 = 2131558482;
+			
+			public const int fragment_home_nonble = 2131558483;
+			
+			public const int fragment_important_document = 2131558484;
+			
+			public const int fragment_my_galdarix = 2131558485;
+			
+			public const int fragment_occupant_details = 2131558486;
+			
+			public const int fragment_settings = 2131558487;
+			
+			public const int fragment_update_number_success = 2131558488;
+			
+			public const int fragment_update_phone_verify = 2131558489;
+			
+			public const int fragment_verify_otp_status = 2131558490;
+			
+			public const int fragmentEmergencyApproveDetails = 2131558491;
+			
+			public const int GlimpseActivity = 2131558492;
+			
+			public const int GlimpseLayout = 2131558493;
+			
+			public const int header_unlatch = 2131558494;
+			
+			public const int ic_popup = 2131558495;
+			
+			public const int ICEmergencyInitiated = 2131558496;
+			
+			public const int impDocument = 2131558497;
+			
+			public const int ImportantDocumentsItem = 2131558498;
+			
+			public const int installalert = 2131558499;
+			
+			public const int ItemCommonAlert = 2131558500;
+			
+			public const int labelAlert = 2131558501;
+			
+			public const int layout_error_alertdialog = 2131558502;
+			
+			public const int listview_header = 2131558503;
+			
+			public const int live_updates_append_messages = 2131558504;
+			
+			public const int live_updates_screen = 2131558505;
+			
+			public const int LoadingLayout = 2131558506;
+			
+			public const int my_dialog = 2131558507;
+			
+			public const int MyGaldarix = 2131558508;
+			
+			public const int MyGaldarixWebviewFragment = 2131558509;
+			
+			public const int newfragment_glimpse = 2131558510;
+			
+			public const int newUpdateVersion = 2131558511;
+			
+			public const int notification_activity = 2131558512;
+			
+			public const int Notification_Fragment = 2131558513;
+			
+			public const int NotificationsPopup = 2131558514;
+			
+			public const int occupant_user_details = 2131558515;
+			
+			public const int OccupantStatus = 2131558516;
+			
+			public const int picker_dialog = 2131558517;
+			
+			public const int PINConfirmationLayout = 2131558518;
+			
+			public const int privacy_policy_fragment = 2131558519;
+			
+			public const int QickReferenceGuideFragment = 2131558520;
+			
+			public const int register_succes = 2131558521;
+			
+			public const int RegisterCardholderLayout = 2131558522;
+			
+			public const int row_unlatch = 2131558523;
+			
+			public const int saftey_status = 2131558524;
+			
+			public const int SimpleListItem1 = 2131558525;
+			
+			public const int splash = 2131558526;
+			
+			public const int tapRdr_with_pin = 2131558527;
+			
+			public const int TermsAndConditions = 2131558528;
+			
+			public const int toolbar_framelayout = 2131558529;
+			
+			public const int tools_action_message_fragment = 2131558530;
+			
+			public const int toolsFragment = 2131558531;
+			
+			public const int Tutorial = 2131558532;
+			
+			public const int UnlatchDoorsLayout = 2131558533;
+			
+			public const int update_phone = 2131558534;
+			
+			public const int ValidateUser = 2131558535;
+			
+			public const int verify_phone_reminder = 2131558536;
+			
+			public const int webViewPdf = 2131558537;
+			
+			public const int YesNo_popup = 2131558538;
+		}
+		
+		public partial class Menu {
+			
+			public const int menu_deepsea_new_hasemergency = 2131623936;
+			
+			public const int menu_deepsea_new_hasemergency_withOldIcon = 2131623937;
+		}
+		
+		public partial class Mipmap {
+			
+			public const int unlocker = 2131689472;
+			
+			public const int unlockopen = 2131689473;
+		}
+		
+		public partial class Raw {
+			
+			public const int action_failure = 2131755008;
+			
+			public const int action_forced = 2131755009;
+			
+			public const int action_lockout = 2131755010;
+			
+			public const int action_lockout_hb = 2131755011;
+		}
+		
+		public class String {
+			
+			public const int abc_action_bar_home_description = 2131820639;
+			
+			public const int abc_action_bar_up_description = 2131820640;
+			
+			public const int abc_action_menu_overflow_description = 2131820641;
+			
+			public const int abc_action_mode_done = 2131820642;
+			
+			public const int abc_activitychooserview_choose_application = 2131820644;
+			
+			public const int abc_activity_chooser_view_see_all = 2131820643;
+			
+			public const int abc_capital_off = 2131820645;
+			
+			public const int abc_capital_on = 2131820646;
+			
+			public const int abc_menu_alt_shortcut_label = 2131820647;
+			
+			public const int abc_menu_ctrl_shortcut_label = 2131820648;
+			
+			public const int abc_menu_delete_shortcut_label = 2131820649;
+			
+			public const int abc_menu_enter_shortcut_label = 2131820650;
+			
+			public const int abc_menu_function_shortcut_label = 2131820651;
+			
+			public const int abc_menu_meta_shortcut_label = 2131820652;
+			
+			public const int abc_menu_shift_shortcut_label = 2131820653;
+			
+			public const int abc_menu_space_shortcut_label = 2131820654;
+			
+			public const int abc_menu_sym_shortcut_label = 2131820655;
+			
+			public const int abc_prepend_shortcut_label = 2131820656;
+			
+			public const int abc_search_hint = 2131820657;
+			
+			public const int abc_searchview_description_clear = 2131820658;
+			
+			public const int abc_searchview_description_query = 2131820659;
+			
+			public const int abc_searchview_description_search = 2131820660;
+			
+			public const int abc_searchview_description_submit = 2131820661;
+			
+			public const int abc_searchview_description_voice = 2131820662;
+			
+			public const int abc_shareactionprovider_share_with = 2131820663;
+			
+			public const int abc_shareactionprovider_share_with_application = 2131820664;
+			
+			public const int abc_toolbar_collapse_description = 2131820665;
+			
+			public const int AboutPage = 2131820544;
+			
+			public const int acceptTC = 2131820666;
+			
+			public const int accessible_doors = 2131820668;
+			
+			public const int accessible_doors_desc = 2131820669;
+			
+			public const int accessible_doors_reg = 2131820670;
+			
+			public const int access_denie = 2131820667;
+			
+			public const int action_settings = 2131820671;
+			
+			public const int activate_kastlealerts = 2131820672;
+			
+			public const int active_on_another_device = 2131820673;
+			
+			public const int active_on_another_device_dual = 2131820674;
+			
+			public const int active_shooter_alert = 2131820675;
+			
+			public const int active_shooter_inprogress = 2131820676;
+			
+			public const int ActivityRecognitionMessage = 2131820545;
+			
+			public const int addFavourites = 2131820677;
+			
+			public const int add_doors = 2131820678;
+			
+			public const int added = 2131820679;
+			
+			public const int AdvancedSettings = 2131820546;
+			
+			public const int agree = 2131820680;
+			
+			public const int agree_text = 2131820681;
+			
+			public const int agree_text_TORRAVIO = 2131820682;
+			
+			public const int Alert = 2131820547;
+			
+			public const int alertError = 2131820683;
+			
+			public const int alertMessage = 2131820684;
+			
+			public const int AlertSent = 2131820548;
+			
+			public const int alert_cancel = 2131820685;
+			
+			public const int alert_canceled_network = 2131820686;
+			
+			public const int alert_point_1 = 2131820687;
+			
+			public const int alert_point_2 = 2131820688;
+			
+			public const int alert_sent = 2131820689;
+			
+			public const int alert_sent_in = 2131820690;
+			
+			public const int all_buildings = 2131820691;
+			
+			public const int all_done = 2131820692;
+			
+			public const int all_done_torravio = 2131820693;
+			
+			public const int all_floor = 2131820694;
+			
+			public const int allspaces = 2131820695;
+			
+			public const int Appactivation = 2131820549;
+			
+			public const int appUpdated = 2131820696;
+			
+			public const int ApplicationName = 2131820550;
+			
+			public const int ApplicationName_torravio = 2131820551;
+			
+			public const int app_description = 2131820697;
+			
+			public const int appbar_scrolling_view_behavior = 2131820698;
+			
+			public const int as_alert_initited = 2131820699;
+			
+			public const int authrizerTxtMsg = 2131820700;
+			
+			public const int available = 2131820702;
+			
+			public const int avail_elevators_text = 2131820701;
+			
+			public const int BackgroundLocationMsg = 2131820554;
+			
+			public const int begin_tutorial = 2131820703;
+			
+			public const int bld_unlock_state_msg = 2131820704;
+			
+			public const int ble_not_supported = 2131820705;
+			
+			public const int BluetoothMessage = 2131820555;
+			
+			public const int bluetooth_off = 2131820706;
+			
+			public const int bluetooth_offElev = 2131820707;
+			
+			public const int bluetooth_turned = 2131820708;
+			
+			public const int bottom_sheet_behavior = 2131820709;
+			
+			public const int bottomsheet_action_expand_halfway = 2131820710;
+			
+			public const int BT_Registration_Failed = 2131820552;
+			
+			public const int BT_Restart = 2131820553;
+			
+			public const int building = 2131820711;
+			
+			public const int building_name = 2131820712;
+			
+			public const int call_911 = 2131820713;
+			
+			public const int call_authorities = 2131820714;
+			
+			public const int call_elevator = 2131820715;
+			
+			public const int call_us = 2131820716;
+			
+			public const int CameraPermissionMsg = 2131820556;
+			
+			public const int cancel = 2131820717;
+			
+			public const int cancelVerification = 2131820718;
+			
+			public const int cancelalertregistration = 2131820719;
+			
+			public const int CardHolderTxtMsg = 2131820557;
+			
+			public const int cardholder_directory = 2131820720;
+			
+			public const int change_pin = 2131820721;
+			
+			public const int character_counter_content_description = 2131820722;
+			
+			public const int character_counter_overflowed_content_description = 2131820723;
+			
+			public const int character_counter_pattern = 2131820724;
+			
+			public const int check_for_updates = 2131820725;
+			
+			public const int check_your_email = 2131820726;
+			
+			public const int chip_text = 2131820727;
+			
+			public const int choose_building = 2131820728;
+			
+			public const int clear_text_end_icon_content_description = 2131820729;
+			
+			public const int client_service_team = 2131820730;
+			
+			public const int clluser = 2131820731;
+			
+			public const int close = 2131820732;
+			
+			public const int code_expired_retry = 2131820733;
+			
+			public const int code_not_matched_remaining = 2131820734;
+			
+			public const int code_sent_via_text = 2131820735;
+			
+			public const int common_google_play_services_enable_button = 2131820736;
+			
+			public const int common_google_play_services_enable_text = 2131820737;
+			
+			public const int common_google_play_services_enable_title = 2131820738;
+			
+			public const int common_google_play_services_install_button = 2131820739;
+			
+			public const int common_google_play_services_install_text = 2131820740;
+			
+			public const int common_google_play_services_install_title = 2131820741;
+			
+			public const int common_google_play_services_notification_channel_name = 2131820742;
+			
+			public const int common_google_play_services_notification_ticker = 2131820743;
+			
+			public const int common_google_play_services_unknown_issue = 2131820744;
+			
+			public const int common_google_play_services_unsupported_text = 2131820745;
+			
+			public const int common_google_play_services_update_button = 2131820746;
+			
+			public const int common_google_play_services_update_text = 2131820747;
+			
+			public const int common_google_play_services_update_title = 2131820748;
+			
+			public const int common_google_play_services_updating_text = 2131820749;
+			
+			public const int common_google_play_services_wear_update_text = 2131820750;
+			
+			public const int common_open_on_phone = 2131820751;
+			
+			public const int common_signin_button_text = 2131820752;
+			
+			public const int common_signin_button_text_long = 2131820753;
+			
+			public const int confirm = 2131820754;
+			
+			public const int confirm_device_credential_password = 2131820755;
+			
+			public const int confirm_new_pin = 2131820756;
+			
+			public const int contact_client_svc_team = 2131820757;
+			
+			public const int contact_galdarix = 2131820758;
+			
+			public const int contact_via_email = 2131820759;
+			
+			public const int contact_via_phone = 2131820760;
+			
+			public const int contact_via_phone_button_text = 2131820761;
+			
+			public const int copy = 2131820762;
+			
+			public const int copy_toast_msg = 2131820763;
+			
+			public const int correctAlertPin = 2131820764;
+			
+			public const int correctTempPIN = 2131820765;
+			
+			public const int covid19 = 2131820766;
+			
+			public const int covidquestionnaire = 2131820767;
+			
+			public const int current_floor = 2131820768;
+			
+			public const int current_pin = 2131820769;
+			
+			public const int default_error_msg = 2131820770;
+			
+			public const int default_web_client_id = 2131820771;
+			
+			public const int dest_select_non_dispatch = 2131820772;
+			
+			public const int destination_floor = 2131820773;
+			
+			public const int Details = 2131820558;
+			
+			public const int disagree = 2131820774;
+			
+			public const int do_not_switch_off = 2131820775;
+			
+			public const int do_not_turn_off = 2131820776;
+			
+			public const int done = 2131820777;
+			
+			public const int dont_close_app = 2131820778;
+			
+			public const int DoorPermission = 2131820559;
+			
+			public const int door_access = 2131820779;
+			
+			public const int door_out_of_range = 2131820780;
+			
+			public const int doors_description = 2131820781;
+			
+			public const int doors_description_torravio = 2131820782;
+			
+			public const int doors_will_simply = 2131820783;
+			
+			public const int drag = 2131820784;
+			
+			public const int drawer_close = 2131820785;
+			
+			public const int drawer_open = 2131820786;
+			
+			public const int edit_info = 2131820787;
+			
+			public const int edit_parking = 2131820788;
+			
+			public const int elevat_alt_text = 2131820789;
+			
+			public const int elevator_button_on = 2131820790;
+			
+			public const int elevator_help = 2131820791;
+			
+			public const int elevator_out_of_range = 2131820792;
+			
+			public const int elevator_pref = 2131820793;
+			
+			public const int email_Address = 2131820794;
+			
+			public const int emergency_already_initiated = 2131820795;
+			
+			public const int EmergencyMode = 2131820560;
+			
+			public const int EmergencyResolved = 2131820561;
+			
+			public const int EnableDisableHandsFree = 2131820562;
+			
+			public const int end_tutorial = 2131820796;
+			
+			public const int enterCorrectPin_count = 2131820797;
+			
+			public const int enterSixDigitNew = 2131820798;
+			
+			public const int enterSixDigitTemp = 2131820799;
+			
+			public const int enterTempPin = 2131820800;
+			
+			public const int enter_4_digit_code = 2131820801;
+			
+			public const int enter_Second_pin = 2131820802;
+			
+			public const int enter_alert = 2131820803;
+			
+			public const int enter_alert_pin = 2131820804;
+			
+			public const int enter_code = 2131820805;
+			
+			public const int enter_company = 2131820806;
+			
+			public const int enter_correct_PIN = 2131820807;
+			
+			public const int enter_digit_pin = 2131820808;
+			
+			public const int enter_newNumber_forTempPin = 2131820809;
+			
+			public const int enter_new_pin = 2131820810;
+			
+			public const int enter_phone = 2131820811;
+			
+			public const int enter_phone_number = 2131820812;
+			
+			public const int enter_pin = 2131820813;
+			
+			public const int enter_pin_cancel_alert = 2131820814;
+			
+			public const int enter_tendigit_phone = 2131820815;
+			
+			public const int enterphone_number = 2131820816;
+			
+			public const int EntranceMain = 2131820563;
+			
+			public const int errorNewPIN = 2131820817;
+			
+			public const int errorPIN = 2131820818;
+			
+			public const int errorTempNewPIN = 2131820819;
+			
+			public const int errorTempPIN = 2131820820;
+			
+			public const int errorTime = 2131820821;
+			
+			public const int errorWorkDays = 2131820822;
+			
+			public const int error_icon_content_description = 2131820823;
+			
+			public const int exit_text = 2131820824;
+			
+			public const int exit_text2 = 2131820825;
+			
+			public const int exit_text2_torravio = 2131820826;
+			
+			public const int exit_text_torravio = 2131820827;
+			
+			public const int exiting_will_stop = 2131820828;
+			
+			public const int exiting_will_stop2 = 2131820829;
+			
+			public const int expand_button_title = 2131820830;
+			
+			public const int exposed_dropdown_menu_content_description = 2131820831;
+			
+			public const int fab_transformation_scrim_behavior = 2131820832;
+			
+			public const int fab_transformation_sheet_behavior = 2131820833;
+			
+			public const int fallback_menu_item_copy_link = 2131820834;
+			
+			public const int fallback_menu_item_open_in_browser = 2131820835;
+			
+			public const int fallback_menu_item_share_link = 2131820836;
+			
+			public const int far = 2131820837;
+			
+			public const int fav = 2131820838;
+			
+			public const int fcm_fallback_notification_channel_label = 2131820839;
+			
+			public const int filter = 2131820840;
+			
+			public const int filter_view_http_galdarix = 2131820841;
+			
+			public const int fingerprint_description = 2131820842;
+			
+			public const int fingerprint_dialog_touch_sensor = 2131820843;
+			
+			public const int fingerprint_error_hw_not_available = 2131820844;
+			
+			public const int fingerprint_error_hw_not_present = 2131820845;
+			
+			public const int fingerprint_error_lockout = 2131820846;
+			
+			public const int fingerprint_error_no_fingerprints = 2131820847;
+			
+			public const int fingerprint_error_user_canceled = 2131820848;
+			
+			public const int fingerprint_hint = 2131820849;
+			
+			public const int fingerprint_not_recognized = 2131820850;
+			
+			public const int fingerprint_success = 2131820851;
+			
+			public const int finish = 2131820852;
+			
+			public const int firebase_database_url = 2131820853;
+			
+			public const int floor = 2131820854;
+			
+			public const int forgot_description = 2131820855;
+			
+			public const int forgot_pin = 2131820856;
+			
+			public const int Fri = 2131820564;
+			
+			public const int gcm_defaultSenderId = 2131820857;
+			
+			public const int generic_error_no_device_credential = 2131820858;
+			
+			public const int generic_error_no_keyguard = 2131820859;
+			
+			public const int generic_error_user_canceled = 2131820860;
+			
+			public const int get_close_to_unlock = 2131820861;
+			
+			public const int glimpse = 2131820862;
+			
+			public const int go_back = 2131820863;
+			
+			public const int google_api_key = 2131820864;
+			
+			public const int google_app_id = 2131820865;
+			
+			public const int google_crash_reporting_api_key = 2131820866;
+			
+			public const int google_storage_bucket = 2131820867;
+			
+			public const int Glimpse_Title_Text = 2131820565;
+			
+			public const int hands_free = 2131820868;
+			
+			public const int hands_free_access_enable = 2131820869;
+			
+			public const int hide_bottom_view_on_scroll_behavior = 2131820870;
+			
+			public const int how_to = 2131820871;
+			
+			public const int i_am_safe = 2131820872;
+			
+			public const int i_have_read_and_agree = 2131820873;
+			
+			public const int i_have_read_and_agree_terms_condition = 2131820874;
+			
+			public const int i_need_help = 2131820875;
+			
+			public const int IA1 = 2131820566;
+			
+			public const int IA2 = 2131820567;
+			
+			public const int IA3 = 2131820568;
+			
+			public const int IA4 = 2131820569;
+			
+			public const int IA5 = 2131820570;
+			
+			public const int IA6 = 2131820571;
+			
+			public const int IA7 = 2131820572;
+			
+			public const int icon_content_description = 2131820876;
+			
+			public const int if_there_are = 2131820877;
+			
+			public const int if_your_elevators = 2131820878;
+			
+			public const int image_not_post = 2131820879;
+			
+			public const int ImpDocuments = 2131820580;
+			
+			public const int Intime = 2131820581;
+			
+			public const int IQ1 = 2131820573;
+			
+			public const int IQ2 = 2131820574;
+			
+			public const int IQ3 = 2131820575;
+			
+			public const int IQ4 = 2131820576;
+			
+			public const int IQ5 = 2131820577;
+			
+			public const int IQ6 = 2131820578;
+			
+			public const int IQ7 = 2131820579;
+			
+			public const int item_description = 2131820880;
+			
+			public const int item_price = 2131820881;
+			
+			public const int item_title = 2131820882;
+			
+			public const int item_view_role_description = 2131820883;
+			
+			public const int just_choos_your = 2131820884;
+			
+			public const int galdarix_alert = 2131820885;
+			
+			public const int galdarix_email_id = 2131820886;
+			
+			public const int galdarix_nonble_homescreen_message1 = 2131820887;
+			
+			public const int galdarix_nonble_homescreen_message2 = 2131820888;
+			
+			public const int galdarix_services_text = 2131820889;
+			
+			public const int galdarix_services_text_torravio = 2131820890;
+			
+			public const int kastlepresence = 2131820891;
+			
+			public const int kastlepresence_torravio = 2131820892;
+			
+			public const int KA1 = 2131820582;
+			
+			public const int KA2 = 2131820583;
+			
+			public const int KA3 = 2131820584;
+			
+			public const int KA4 = 2131820585;
+			
+			public const int KA5 = 2131820586;
+			
+			public const int KA6 = 2131820587;
+			
+			public const int KA7 = 2131820588;
+			
+			public const int KQ1 = 2131820589;
+			
+			public const int KQ2 = 2131820590;
+			
+			public const int KQ3 = 2131820591;
+			
+			public const int KQ4 = 2131820592;
+			
+			public const int KQ5 = 2131820593;
+			
+			public const int KQ6 = 2131820594;
+			
+			public const int KQ7 = 2131820595;
+			
+			public const int lable_access_message = 2131820893;
+			
+			public const int lable_header_access = 2131820894;
+			
+			public const int lable_header_no_access = 2131820895;
+			
+			public const int lable_no_access_message = 2131820896;
+			
+			public const int last_updatd_on = 2131820897;
+			
+			public const int Last_updated = 2131820596;
+			
+			public const int library_name = 2131820898;
+			
+			public const int LiveUpdates = 2131820597;
+			
+			public const int liveupdates = 2131820899;
+			
+			public const int lobby = 2131820900;
+			
+			public const int LocationMsgFor12 = 2131820598;
+			
+			public const int LocationMsgForQ = 2131820599;
+			
+			public const int LocationMsgLessThanQ = 2131820600;
+			
+			public const int loc_send = 2131820901;
+			
+			public const int login_to_mykastle = 2131820902;
+			
+			public const int logout = 2131820903;
+			
+			public const int low_power_mode = 2131820904;
+			
+			public const int mail_us = 2131820905;
+			
+			public const int Mon = 2131820601;
+			
+			public const int material_clock_display_divider = 2131820906;
+			
+			public const int material_clock_toggle_content_description = 2131820907;
+			
+			public const int material_hour_selection = 2131820908;
+			
+			public const int material_hour_suffix = 2131820909;
+			
+			public const int material_minute_selection = 2131820910;
+			
+			public const int material_minute_suffix = 2131820911;
+			
+			public const int material_motion_easing_accelerated = 2131820912;
+			
+			public const int material_motion_easing_decelerated = 2131820913;
+			
+			public const int material_motion_easing_emphasized = 2131820914;
+			
+			public const int material_motion_easing_linear = 2131820915;
+			
+			public const int material_motion_easing_standard = 2131820916;
+			
+			public const int material_slider_range_end = 2131820917;
+			
+			public const int material_slider_range_start = 2131820918;
+			
+			public const int material_timepicker_am = 2131820919;
+			
+			public const int material_timepicker_clock_mode_description = 2131820920;
+			
+			public const int material_timepicker_hour = 2131820921;
+			
+			public const int material_timepicker_minute = 2131820922;
+			
+			public const int material_timepicker_pm = 2131820923;
+			
+			public const int material_timepicker_select_time = 2131820924;
+			
+			public const int material_timepicker_text_input_mode_description = 2131820925;
+			
+			public const int mrng_notifications = 2131820926;
+			
+			public const int mssguser = 2131820927;
+			
+			public const int mtrl_badge_numberless_content_description = 2131820928;
+			
+			public const int mtrl_chip_close_icon_content_description = 2131820929;
+			
+			public const int mtrl_exceed_max_badge_number_content_description = 2131820930;
+			
+			public const int mtrl_exceed_max_badge_number_suffix = 2131820931;
+			
+			public const int mtrl_picker_a11y_next_month = 2131820932;
+			
+			public const int mtrl_picker_a11y_prev_month = 2131820933;
+			
+			public const int mtrl_picker_announce_current_selection = 2131820934;
+			
+			public const int mtrl_picker_cancel = 2131820935;
+			
+			public const int mtrl_picker_confirm = 2131820936;
+			
+			public const int mtrl_picker_date_header_selected = 2131820937;
+			
+			public const int mtrl_picker_date_header_title = 2131820938;
+			
+			public const int mtrl_picker_date_header_unselected = 2131820939;
+			
+			public const int mtrl_picker_day_of_week_column_header = 2131820940;
+			
+			public const int mtrl_picker_invalid_format = 2131820941;
+			
+			public const int mtrl_picker_invalid_format_example = 2131820942;
+			
+			public const int mtrl_picker_invalid_format_use = 2131820943;
+			
+			public const int mtrl_picker_invalid_range = 2131820944;
+			
+			public const int mtrl_picker_navigate_to_year_description = 2131820945;
+			
+			public const int mtrl_picker_out_of_range = 2131820946;
+			
+			public const int mtrl_picker_range_header_only_end_selected = 2131820947;
+			
+			public const int mtrl_picker_range_header_only_start_selected = 2131820948;
+			
+			public const int mtrl_picker_range_header_selected = 2131820949;
+			
+			public const int mtrl_picker_range_header_title = 2131820950;
+			
+			public const int mtrl_picker_range_header_unselected = 2131820951;
+			
+			public const int mtrl_picker_save = 2131820952;
+			
+			public const int mtrl_picker_text_input_date_hint = 2131820953;
+			
+			public const int mtrl_picker_text_input_date_range_end_hint = 2131820954;
+			
+			public const int mtrl_picker_text_input_date_range_start_hint = 2131820955;
+			
+			public const int mtrl_picker_text_input_day_abbr = 2131820956;
+			
+			public const int mtrl_picker_text_input_month_abbr = 2131820957;
+			
+			public const int mtrl_picker_text_input_year_abbr = 2131820958;
+			
+			public const int mtrl_picker_toggle_to_calendar_input_mode = 2131820959;
+			
+			public const int mtrl_picker_toggle_to_day_selection = 2131820960;
+			
+			public const int mtrl_picker_toggle_to_text_input_mode = 2131820961;
+			
+			public const int mtrl_picker_toggle_to_year_selection = 2131820962;
+			
+			public const int myGaldarix_app = 2131820963;
+			
+			public const int nav_app_bar_navigate_up_description = 2131820964;
+			
+			public const int nav_app_bar_open_drawer_description = 2131820965;
+			
+			public const int near = 2131820966;
+			
+			public const int near_range_reader = 2131820967;
+			
+			public const int need_alert_pin = 2131820968;
+			
+			public const int need_elevator_help = 2131820969;
+			
+			public const int need_help = 2131820970;
+			
+			public const int network_conn_for_glimpse = 2131820971;
+			
+			public const int network_conn_unavailable = 2131820972;
+			
+			public const int network_connection_unavailable = 2131820973;
+			
+			public const int new_code = 2131820974;
+			
+			public const int new_fingerprint_enrolled_description = 2131820975;
+			
+			public const int new_temp_ping = 2131820976;
+			
+			public const int new_temp_ping_dual = 2131820977;
+			
+			public const int new_temporary_pin = 2131820978;
+			
+			public const int new_version_kp = 2131820979;
+			
+			public const int new_version_kp_torravio = 2131820980;
+			
+			public const int NoFloorAvailable = 2131820602;
+			
+			public const int NonDestinationStep1 = 2131820603;
+			
+			public const int NonDestinationStep2 = 2131820604;
+			
+			public const int NonDestinationStep3 = 2131820605;
+			
+			public const int NonDestinationStep4 = 2131820606;
+			
+			public const int NonDestinationStep5 = 2131820607;
+			
+			public const int no_email_client_installed = 2131820981;
+			
+			public const int no_space_available = 2131820982;
+			
+			public const int normal = 2131820983;
+			
+			public const int not_authorized_msg = 2131820984;
+			
+			public const int not_set = 2131820985;
+			
+			public const int notification_text = 2131820986;
+			
+			public const int notifications = 2131820987;
+			
+			public const int NotificationMsg = 2131820609;
+			
+			public const int NotResponded = 2131820608;
+			
+			public const int now_you_are_ready = 2131820988;
+			
+			public const int occupancy = 2131820989;
+			
+			public const int OccupantsStatus = 2131820610;
+			
+			public const int office_floor = 2131820990;
+			
+			public const int ok = 2131820991;
+			
+			public const int ok_got_it = 2131820992;
+			
+			public const int okay = 2131820993;
+			
+			public const int on_locationsvc_for_hand_free = 2131820994;
+			
+			public const int onedt = 2131820995;
+			
+			public const int only_one_device = 2131820996;
+			
+			public const int open_door = 2131820997;
+			
+			public const int open_door_alt_text = 2131820998;
+			
+			public const int otp_message = 2131820999;
+			
+			public const int outTime = 2131821000;
+			
+			public const int out_of_range_text = 2131821002;
+			
+			public const int out_of_range_desc_text = 2131821001;
+			
+			public const int overflow_tab_title = 2131821003;
+			
+			public const int parking_profile = 2131821004;
+			
+			public const int password = 2131821005;
+			
+			public const int password_description = 2131821006;
+			
+			public const int password_toggle_content_description = 2131821007;
+			
+			public const int path_password_eye = 2131821008;
+			
+			public const int path_password_eye_mask_strike_through = 2131821009;
+			
+			public const int path_password_eye_mask_visible = 2131821010;
+			
+			public const int path_password_strike_through = 2131821011;
+			
+			public const int phone_enable = 2131821012;
+			
+			public const int phone_number = 2131821013;
+			
+			public const int phone_updated_message = 2131821014;
+			
+			public const int pin = 2131821015;
+			
+			public const int pin_already_extsts = 2131821016;
+			
+			public const int pin_assisstance = 2131821017;
+			
+			public const int pin_to_access_mykastle = 2131821018;
+			
+			public const int pins_do_not_match = 2131821019;
+			
+			public const int play_video = 2131821020;
+			
+			public const int please_change = 2131821021;
+			
+			public const int please_choose_one = 2131821022;
+			
+			public const int please_review = 2131821023;
+			
+			public const int please_share_your_safety_status = 2131821024;
+			
+			public const int point1 = 2131821025;
+			
+			public const int point2 = 2131821026;
+			
+			public const int point3 = 2131821027;
+			
+			public const int points_to_remember = 2131821028;
+			
+			public const int PreciseLocationMsg = 2131820611;
+			
+			public const int preference_copied = 2131821029;
+			
+			public const int privacy1 = 2131821030;
+			
+			public const int privacy10 = 2131821031;
+			
+			public const int privacy11 = 2131821032;
+			
+			public const int privacy12 = 2131821033;
+			
+			public const int privacy13 = 2131821034;
+			
+			public const int privacy14 = 2131821035;
+			
+			public const int privacy15 = 2131821036;
+			
+			public const int privacy16 = 2131821037;
+			
+			public const int privacy17 = 2131821038;
+			
+			public const int privacy18 = 2131821039;
+			
+			public const int privacy19 = 2131821040;
+			
+			public const int privacy2 = 2131821041;
+			
+			public const int privacy20 = 2131821042;
+			
+			public const int privacy21 = 2131821043;
+			
+			public const int privacy3 = 2131821044;
+			
+			public const int privacy4 = 2131821045;
+			
+			public const int privacy5 = 2131821046;
+			
+			public const int privacy6 = 2131821047;
+			
+			public const int privacy7 = 2131821048;
+			
+			public const int privacy8 = 2131821049;
+			
+			public const int privacy9 = 2131821050;
+			
+			public const int privacy_policy = 2131821051;
+			
+			public const int project_id = 2131821052;
+			
+			public const int purchase = 2131821053;
+			
+			public const int purchase_done = 2131821054;
+			
+			public const int question_mark = 2131821055;
+			
+			public const int questionnairecomplete = 2131821056;
+			
+			public const int raise_alarm = 2131821057;
+			
+			public const int raise_alarm_obvemex = 2131821058;
+			
+			public const int ReadPhoneStateMsg = 2131820612;
+			
+			public const int re_register_using_sameemail = 2131821059;
+			
+			public const int ref_on = 2131821060;
+			
+			public const int register = 2131821061;
+			
+			public const int register_alert_later = 2131821062;
+			
+			public const int registered_phone_message = 2131821063;
+			
+			public const int Registration = 2131820613;
+			
+			public const int remember_your_pin = 2131821064;
+			
+			public const int reminder_screen_msg = 2131821065;
+			
+			public const int request_not_go_through = 2131821066;
+			
+			public const int resend_otp = 2131821067;
+			
+			public const int reset_pin = 2131821068;
+			
+			public const int resolve_emergency_message = 2131821069;
+			
+			public const int ResponseMsg = 2131820614;
+			
+			public const int ResponseTitle = 2131820615;
+			
+			public const int restart_bt = 2131821070;
+			
+			public const int restart_service = 2131821071;
+			
+			public const int restart_timestamp_service_button_text = 2131821072;
+			
+			public const int running_version = 2131821073;
+			
+			public const int SafetyStatus = 2131820616;
+			
+			public const int samefloor_errormsg = 2131821074;
+			
+			public const int Sat = 2131820617;
+			
+			public const int save = 2131821075;
+			
+			public const int Savebattery = 2131820618;
+			
+			public const int saved_success = 2131821076;
+			
+			public const int search = 2131821077;
+			
+			public const int search_menu_title = 2131821078;
+			
+			public const int search_space_name = 2131821079;
+			
+			public const int seconds = 2131821080;
+			
+			public const int select_building = 2131821081;
+			
+			public const int select_country_code = 2131821082;
+			
+			public const int select_curr_floor = 2131821083;
+			
+			public const int select_dest = 2131821085;
+			
+			public const int select_dest_floor = 2131821086;
+			
+			public const int select_default_floor = 2131821084;
+			
+			public const int select_floor = 2131821087;
+			
+			public const int send_galdarix_alert = 2131821088;
+			
+			public const int send_now = 2131821089;
+			
+			public const int send_the_truble_shooting_report = 2131821090;
+			
+			public const int service_started = 2131821091;
+			
+			public const int set_elevator_preference = 2131821092;
+			
+			public const int set_favourite = 2131821093;
+			
+			public const int set_pin = 2131821094;
+			
+			public const int set_pin_message = 2131821095;
+			
+			public const int setdigital = 2131821096;
+			
+			public const int share_safety_status = 2131821097;
+			
+			public const int shooter_inside = 2131821098;
+			
+			public const int shooter_outside = 2131821099;
+			
+			public const int sign_in = 2131821100;
+			
+			public const int skip_tutorial = 2131821101;
+			
+			public const int sound = 2131821102;
+			
+			public const int spacename = 2131821103;
+			
+			public const int start = 2131821104;
+			
+			public const int start_over = 2131821105;
+			
+			public const int status_bar_notification_info_overflow = 2131821106;
+			
+			public const int Step1 = 2131820619;
+			
+			public const int step1_message = 2131821107;
+			
+			public const int step1_new_number = 2131821108;
+			
+			public const int Step2 = 2131820620;
+			
+			public const int step2_message = 2131821109;
+			
+			public const int Step3 = 2131820621;
+			
+			public const int stop_service = 2131821110;
+			
+			public const int stop_timestamp_service_button_text = 2131821111;
+			
+			public const int summary_collapsed_preference_list = 2131821112;
+			
+			public const int Sun = 2131820622;
+			
+			public const int swipe = 2131821113;
+			
+			public const int switch_mobile_bluetooth = 2131821114;
+			
+			public const int switch_mobile_bluetooth_elev = 2131821115;
+			
+			public const int system_administrator_access = 2131821116;
+			
+			public const int take_elevator = 2131821117;
+			
+			public const int tap_door_settings = 2131821120;
+			
+			public const int tap_to_menu = 2131821121;
+			
+			public const int tap_to_refresh = 2131821122;
+			
+			public const int tapServic = 2131821118;
+			
+			public const int tapToUnlock = 2131821119;
+			
+			public const int temp_pin_expired = 2131821123;
+			
+			public const int temp_pin_expired_Dual = 2131821124;
+			
+			public const int temp_pin_for_this_email = 2131821125;
+			
+			public const int temp_pin_not_matched_remaining = 2131821126;
+			
+			public const int temp_pin_not_matched_remaining_WithDual = 2131821127;
+			
+			public const int temp_pin_sent_to_email = 2131821128;
+			
+			public const int temporary_PIN = 2131821129;
+			
+			public const int temporary_pin_doesnt_match = 2131821130;
+			
+			public const int terms_and_condition = 2131821131;
+			
+			public const int terms_conditions = 2131821132;
+			
+			public const int text = 2131821133;
+			
+			public const int Thanks_for = 2131820623;
+			
+			public const int Thanks_for_torravio = 2131820624;
+			
+			public const int threedt = 2131821134;
+			
+			public const int through_this_alert = 2131821135;
+			
+			public const int Thu = 2131820625;
+			
+			public const int timeZoneChangeMsg = 2131821136;
+			
+			public const int too_many_incorrect_attempts = 2131821137;
+			
+			public const int too_many_incorrect_attempts_rem = 2131821138;
+			
+			public const int too_many_incorrect_attempts_rem_dualPIN = 2131821139;
+			
+			public const int touch_continue = 2131821140;
+			
+			public const int touchless_elevator = 2131821141;
+			
+			public const int try_again = 2131821142;
+			
+			public const int Tue = 2131820626;
+			
+			public const int twentysix = 2131821143;
+			
+			public const int twodt = 2131821144;
+			
+			public const int txtEnter_Temporary_PIN = 2131821145;
+			
+			public const int txtNodigitalkeyinapp = 2131821146;
+			
+			public const int txtSettingCoach = 2131821147;
+			
+			public const int txtTemporary_Pin = 2131821148;
+			
+			public const int txtTerms = 2131821149;
+			
+			public const int txt_imp_document = 2131821150;
+			
+			public const int txt_imp_document1 = 2131821151;
+			
+			public const int txt_live_updates = 2131821152;
+			
+			public const int txtaddnewdigitalkeys = 2131821153;
+			
+			public const int txtbuildingaddress = 2131821154;
+			
+			public const int txtdigitalkeyinapp = 2131821155;
+			
+			public const int unlockDoor = 2131821156;
+			
+			public const int unlocking_door = 2131821157;
+			
+			public const int unregister_register_confirmation = 2131821158;
+			
+			public const int UpdatePhoneNo = 2131820627;
+			
+			public const int Updated_Eula_Text_header = 2131820628;
+			
+			public const int update_number = 2131821159;
+			
+			public const int update_phone_message = 2131821160;
+			
+			public const int update_readers = 2131821161;
+			
+			public const int UseDevice = 2131820629;
+			
+			public const int us_code = 2131821162;
+			
+			public const int use_fingerprint_in_future = 2131821163;
+			
+			public const int use_fingerprint_to_authenticate_key = 2131821164;
+			
+			public const int use_fingerprint_to_authenticate_title = 2131821165;
+			
+			public const int use_password = 2131821166;
+			
+			public const int use_this_for = 2131821167;
+			
+			public const int use_your_phone = 2131821168;
+			
+			public const int v7_preference_off = 2131821169;
+			
+			public const int v7_preference_on = 2131821170;
+			
+			public const int valid_otp_exists = 2131821171;
+			
+			public const int VerifyPhone = 2131820630;
+			
+			public const int version = 2131821172;
+			
+			public const int version_name = 2131821173;
+			
+			public const int vibrate = 2131821174;
+			
+			public const int video_title = 2131821175;
+			
+			public const int view_your_list = 2131821176;
+			
+			public const int Wed = 2131820631;
+			
+			public const int we_have_sent = 2131821177;
+			
+			public const int welcome = 2131821178;
+			
+			public const int workDays = 2131821179;
+			
+			public const int workHours = 2131821180;
+			
+			public const int you_can_view = 2131821181;
+			
+			public const int you_walk = 2131821182;
+			
+			public const int your_choice = 2131821183;
+			
+			public const int _back = 2131820632;
+			
+			public const int _continue = 2131820633;
+			
+			public const int _galdarix_systems = 2131820634;
+			
+			public const int _galdarix_systems_torravio = 2131820635;
+			
+			public const int _mobile = 2131820636;
+			
+			public const int _newdevice = 2131820637;
+			
+			public const int _pin = 2131820638;
+			
+			public const int Accept_T_C_TextID = 2131821184;
+			
+			public const int AccessStatusResponseDate = 2131821185;
+			
+			public const int account_deactivated_alert_string = 2131821186;
+			
+			public const int ActivityPopupMessage = 2131821187;
+			
+			public const int agreed_home_header = 2131821188;
+			
+			public const int alert_minmum_length_message_pin = 2131821189;
+			
+			public const int alert_noBuilding = 2131821190;
+			
+			public const int alert_suspendedaccount = 2131821191;
+			
+			public const int alert_title_sorry = 2131821192;
+			
+			public const int alertPinReq = 2131821193;
+			
+			public const int alertPinShort = 2131821194;
+			
+			public const int AlertsHeader_Emergency = 2131821195;
+			
+			public const int app_alert_no_network = 2131821196;
+			
+			public const int app_exit = 2131821197;
+			
+			public const int app_name = 2131821198;
+			
+			public const int app_text = 2131821199;
+			
+			public const int App_Title_GaldarixPresence = 2131821200;
+			
+			public const int appname = 2131821201;
+			
+			public const int available_to_you_now_string = 2131821202;
+			
+			public const int BackgroundLocationPopupMessage = 2131821203;
+			
+			public const int ble_feature_not_support_string = 2131821204;
+			
+			public const int ble_ForLocation = 2131821205;
+			
+			public const int BLEScanningFailure = 2131821206;
+			
+			public const int BlueToothPopUpMessage = 2131821207;
+			
+			public const int BTOff = 2131821208;
+			
+			public const int CALL = 2131821209;
+			
+			public const int CameraPermissionMessage = 2131821210;
+			
+			public const int CameraPopupMessage = 2131821211;
+			
+			public const int CancelAuthRegisterMessage = 2131821212;
+			
+			public const int chat = 2131821213;
+			
+			public const int chat_failure_retry = 2131821214;
+			
+			public const int CheckInternetConnection = 2131821215;
+			
+			public const int close_kpp_service = 2131821216;
+			
+			public const int Common_InternetNo_Message = 2131821217;
+			
+			public const int Common_InternetNo_Title = 2131821218;
+			
+			public const int Common_UserNo_Title = 2131821219;
+			
+			public const int Confirming_pin_popup = 2131821220;
+			
+			public const int ConfirmTempPIN = 2131821221;
+			
+			public const int connection_alert_message = 2131821222;
+			
+			public const int connection_alert_title = 2131821223;
+			
+			public const int connection_error_message = 2131821224;
+			
+			public const int Connection_Failed = 2131821225;
+			
+			public const int Contact = 2131821226;
+			
+			public const int ContactAdministrator = 2131821227;
+			
+			public const int copyright = 2131821228;
+			
+			public const int CREATE_NEW_CONTACT = 2131821229;
+			
+			public const int Current_Pin = 2131821230;
+			
+			public const int deactivated_title = 2131821231;
+			
+			public const int deviceregister_descripton = 2131821232;
+			
+			public const int deviceregister_select_descripton = 2131821233;
+			
+			public const int deviceregister_tempinpin_error = 2131821234;
+			
+			public const int deviceregister_tempinpin_error_multi = 2131821235;
+			
+			public const int digitalKeyOnApp = 2131821236;
+			
+			public const int digitalKeysOnApp = 2131821237;
+			
+			public const int disagreed_home_header = 2131821238;
+			
+			public const int elevator_floor_preferences = 2131821239;
+			
+			public const int emergency_Alert_Fail = 2131821240;
+			
+			public const int EmergencyReportSuccessMessageAHAB = 2131821241;
+			
+			public const int Enter_4Digit_PIN = 2131821242;
+			
+			public const int enterpriseAppCredentialRegisterDevice = 2131821243;
+			
+			public const int error_message = 2131821244;
+			
+			public const int error_no_network = 2131821245;
+			
+			public const int Errormesage = 2131821246;
+			
+			public const int Forget_PIN = 2131821247;
+			
+			public const int Galdarix = 2131821248;
+			
+			public const int galdarix_ms_App_Name = 2131821249;
+			
+			public const int galdarix_services_tittle = 2131821250;
+			
+			public const int GaldarixBle = 2131821251;
+			
+			public const int Glimpse_Header = 2131821252;
+			
+			public const int GLOBAL_MODE = 2131821253;
+			
+			public const int global_no_internet = 2131821254;
+			
+			public const int global_server_error = 2131821255;
+			
+			public const int gps_disable = 2131821256;
+			
+			public const int headingDoors = 2131821257;
+			
+			public const int InternerDown = 2131821258;
+			
+			public const int internet_error_retry = 2131821259;
+			
+			public const int interrnetmessage = 2131821260;
+			
+			public const int invalidPin = 2131821261;
+			
+			public const int InvalidTempPIN = 2131821262;
+			
+			public const int InvalidTempPIN_Dual = 2131821263;
+			
+			public const int InvalidTempPINValidationLimi = 2131821264;
+			
+			public const int InvalidTempPINValidationLimitDual = 2131821265;
+			
+			public const int kastlebrand = 2131821266;
+			
+			public const int keyping_tvLS1A = 2131821267;
+			
+			public const int keyping_tvLS1Ans1 = 2131821268;
+			
+			public const int keyping_tvLS1Ans2 = 2131821269;
+			
+			public const int keyping_tvLS1Q = 2131821270;
+			
+			public const int keyping_tvLS2A = 2131821271;
+			
+			public const int keyping_tvLS2Ans1 = 2131821272;
+			
+			public const int keyping_tvLS2Ans2 = 2131821273;
+			
+			public const int keyping_tvLS2Q = 2131821274;
+			
+			public const int keyping_tvLS3A = 2131821275;
+			
+			public const int keyping_tvLS3Ans1 = 2131821276;
+			
+			public const int keyping_tvLS3Ans2 = 2131821277;
+			
+			public const int keyping_tvLS3Ans3 = 2131821278;
+			
+			public const int keyping_tvLS3Q = 2131821279;
+			
+			public const int keyping_tvLS4Q = 2131821280;
+			
+			public const int label_alert = 2131821281;
+			
+			public const int label_alertElevatorNan = 2131821282;
+			
+			public const int labelCurrentPin = 2131821283;
+			
+			public const int lblDoorsDescription = 2131821284;
+			
+			public const int Live_Updates = 2131821285;
+			
+			public const int loaderTextMessage2 = 2131821286;
+			
+			public const int LocationPopupMessage = 2131821287;
+			
+			public const int LocationPopupMessage38 = 2131821288;
+			
+			public const int LocationPopupMessageMLessThanQ = 2131821289;
+			
+			public const int login_incorrect_pin = 2131821290;
+			
+			public const int Message_AssociatedWithOtherDevice = 2131821291;
+			
+			public const int Message_Error_Connection = 2131821292;
+			
+			public const int message_NoInternetConnection = 2131821293;
+			
+			public const int message_NoZonesFound = 2131821294;
+			
+			public const int Message_TempPin_Sent = 2131821295;
+			
+			public const int MethodCall_Login_Failed_Empty_Details = 2131821296;
+			
+			public const int mkhome_creatpintitle = 2131821297;
+			
+			public const int mkmobile_creatpintitle = 2131821298;
+			
+			public const int mkMobile_EnterPin = 2131821299;
+			
+			public const int MKMobile_InternetError = 2131821300;
+			
+			public const int mkmobile_register_suspended = 2131821301;
+			
+			public const int moduleTitle = 2131821302;
+			
+			public const int msg_TutorialActionTitle = 2131821303;
+			
+			public const int msgCurrentPinHint = 2131821304;
+			
+			public const int msginternetempty = 2131821305;
+			
+			public const int MyAccessStatus = 2131821306;
+			
+			public const int MyGaldarix_ForgotPin = 2131821307;
+			
+			public const int MyGaldarix_Message = 2131821308;
+			
+			public const int MyGaldarix_Notice = 2131821309;
+			
+			public const int MyGaldarix_Title = 2131821310;
+			
+			public const int net = 2131821311;
+			
+			public const int network = 2131821312;
+			
+			public const int network_connection_error = 2131821313;
+			
+			public const int Network_connection_unavailable = 2131821314;
+			
+			public const int network_error = 2131821315;
+			
+			public const int network_error_message = 2131821316;
+			
+			public const int network_registeWir_failure = 2131821317;
+			
+			public const int network_validatuser_failure = 2131821318;
+			
+			public const int networkMessage = 2131821319;
+			
+			public const int New_Pin = 2131821320;
+			
+			public const int no_network = 2131821321;
+			
+			public const int no_network_exception_message = 2131821322;
+			
+			public const int NoInternet = 2131821323;
+			
+			public const int NoInternetTitle = 2131821324;
+			
+			public const int Nonetwork = 2131821325;
+			
+			public const int nonetwork_available = 2131821326;
+			
+			public const int NoNetworkConnection_message = 2131821327;
+			
+			public const int noNetworkToast = 2131821328;
+			
+			public const int NotificationPopupMessage = 2131821329;
+			
+			public const int NoUserFound = 2131821330;
+			
+			public const int os_version_offline_exception = 2131821331;
+			
+			public const int otp_failed_message = 2131821332;
+			
+			public const int otp_failed_message_applicable = 2131821333;
+			
+			public const int PasswordResetMsg = 2131821334;
+			
+			public const int phone_number_popup_message = 2131821335;
+			
+			public const int Pin_did_not_match = 2131821336;
+			
+			public const int pin_expired_message = 2131821337;
+			
+			public const int PinMatch = 2131821338;
+			
+			public const int Please_connect_to_a_network = 2131821339;
+			
+			public const int Please_enter_the_code_you_received_via_email_SMS = 2131821340;
+			
+			public const int Please_enter_the_code_you_received_via_email_SMS_Dual = 2131821341;
+			
+			public const int Please_enter_your_temporary_PIN = 2131821342;
+			
+			public const int Please_enter_your_temporary_PINs = 2131821343;
+			
+			public const int PreciseLocationPopupMessage = 2131821344;
+			
+			public const int questionnaire_error = 2131821345;
+			
+			public const int ReadPhoneStatePopupMessage = 2131821346;
+			
+			public const int rentlink_tvLS1A = 2131821347;
+			
+			public const int rentlink_tvLS1Ans1 = 2131821348;
+			
+			public const int rentlink_tvLS1Ans2 = 2131821349;
+			
+			public const int rentlink_tvLS1Q = 2131821350;
+			
+			public const int rentlink_tvLS2A = 2131821351;
+			
+			public const int rentlink_tvLS2Ans1 = 2131821352;
+			
+			public const int rentlink_tvLS2Ans2 = 2131821353;
+			
+			public const int rentlink_tvLS2Q = 2131821354;
+			
+			public const int rentlink_tvLS3A = 2131821355;
+			
+			public const int rentlink_tvLS3Ans1 = 2131821356;
+			
+			public const int rentlink_tvLS3Ans2 = 2131821357;
+			
+			public const int rentlink_tvLS3Ans3 = 2131821358;
+			
+			public const int rentlink_tvLS3Q = 2131821359;
+			
+			public const int rentlink_tvLS4Q = 2131821360;
+			
+			public const int request_failed_tray_again = 2131821361;
+			
+			public const int Restart = 2131821362;
+			
+			public const int secure_my_elevator_txt = 2131821363;
+			
+			public const int secure_title = 2131821364;
+			
+			public const int SelectaPINToBeAdded_TitleID = 2131821365;
+			
+			public const int Server_Error_maximum_OTP_limit = 2131821366;
+			
+			public const int server_not_responding = 2131821367;
+			
+			public const int Settings_InOut_Limitation_alert_msg = 2131821368;
+			
+			public const int show_not_today = 2131821369;
+			
+			public const int show_today = 2131821370;
+			
+			public const int sign_out = 2131821371;
+			
+			public const int site_unreachable = 2131821372;
+			
+			public const int SomethingWentWrong = 2131821373;
+			
+			public const int StrCancel = 2131821374;
+			
+			public const int strEnterpriseUserSuspendedorDeactiveTitle = 2131821375;
+			
+			public const int string_too_many_requests_message = 2131821376;
+			
+			public const int temporayPin_empty = 2131821377;
+			
+			public const int TempPINExpired = 2131821378;
+			
+			public const int TempPINExpired_Dual = 2131821379;
+			
+			public const int terms_and_conditions_title = 2131821380;
+			
+			public const int text_SessionExpired = 2131821381;
+			
+			public const int thanks_for_registration_string = 2131821382;
+			
+			public const int title_alert = 2131821383;
+			
+			public const int title_error = 2131821384;
+			
+			public const int title_warning = 2131821385;
+			
+			public const int tutorial_raise_screen_message_IA = 2131821386;
+			
+			public const int tutorial_raise_screen_message_KMA = 2131821387;
+			
+			public const int tvalert = 2131821388;
+			
+			public const int tvlivecheck = 2131821389;
+			
+			public const int txt_error_occured = 2131821390;
+			
+			public const int txt_network_details = 2131821391;
+			
+			public const int txt_register_and_cancel_alert = 2131821392;
+			
+			public const int txtEnt_galdarixPresence = 2131821393;
+			
+			public const int txtPhotoUploadFromGallerry = 2131821394;
+			
+			public const int txtyouarenow = 2131821395;
+			
+			public const int Unavailable_Network = 2131821396;
+			
+			public const int uplodalarm_error = 2131821397;
+			
+			public const int youre_all_done_kastlebeta_string = 2131821398;
+			
+			static String() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String() {
+			}
+		}
+		
+		public partial class Style {
+			
+			public const int ThemeOverlay_AppCompat_Dialog_Alert = 2131886080;
+			
+			static Style() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+		public partial class Styleable
+		{
+			
+			/// <summary>
+			/// Private constructor keeps this class a pure holder of constants.
+			/// </summary>
+			private Styleable()
+			{
+			}
+		}
+		
+		public partial class Xml
+		{
+			
+			// aapt resource value: 0x7f140000
+			public const int appwidgetprovider = 2132017152;
+			
+			// aapt resource value: 0x7f140001
+			public const int filepaths = 2132017153;
+			
+			// aapt resource value: 0x7f140002
+			public const int image_share_filepaths = 2132017154;
+			
+			// aapt resource value: 0x7f140003
+			public const int searchable = 2132017155;
+			
+			// aapt resource value: 0x7f140004
+			public const int standalone_badge = 2132017156;
+			
+			// aapt resource value: 0x7f140005
+			public const int standalone_badge_gravity_bottom_end = 2132017157;
+			
+			// aapt resource value: 0x7f140006
+			public const int standalone_badge_gravity_bottom_start = 2132017158;
+			
+			// aapt resource value: 0x7f140007
+			public const int standalone_badge_gravity_top_start = 2132017159;
+			
+			// aapt resource value: 0x7f140008
+			public const int standalone_badge_offset = 2132017160;
+			
+			// aapt resource value: 0x7f140009
+			public const int xamarin_essentials_fileprovider_file_paths = 2132017161;
+			
+			// aapt resource value: 0x7f14000a
+			public const int pad_item = 2132017162;
+			
+			/// <summary>
+			/// Runs once, before any member of this class is first read.
+			/// </summary>
+			static Xml()
+			{
+				// The generated IDs can shift when resources from libraries are merged at run
+				// time, so this rewrites the constants before first use.
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Xml()
+			{
+			}
+		}
 	}
 }
 #pragma warning restore 1591
