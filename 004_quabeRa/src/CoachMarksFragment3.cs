@@ -6,7 +6,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 
 using Galdarix.Ble.DataContracts;
-using Galdarix.BLL.Stateless;
 
 using Microsoft.AppCenter.Analytics;
 using alraVo.Common;

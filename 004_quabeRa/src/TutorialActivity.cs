@@ -16,7 +16,6 @@ using PerpetualEngine.Storage;
 using quabeRa.Helper;
 using quabeRa.Model;
 using Galdarix.Ble.DataContracts;
-using Galdarix.BLL.Stateless;
 using alraVo.Common;
 using Microsoft.AppCenter.Analytics;
 using AndroidX.Core.View;

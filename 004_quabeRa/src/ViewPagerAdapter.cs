@@ -1,6 +1,7 @@
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.ViewPager2.Adapter;
+using quabeRa.Fragments;
 
 namespace quabeRa
 {

@@ -18,7 +18,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Xamarin.Forms.Platform.Android;
 using quabeRa.Model;
-using quabeRa.Constants;
 using Microsoft.AppCenter.Analytics;
 
 namespace quabeRa.Activities

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using alraVo.Common.Helpers;
 using quabeRa.Base;
 using quabeRa.BleHelper;
 using quabeRa.Fragments;

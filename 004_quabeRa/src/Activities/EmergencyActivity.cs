@@ -15,7 +15,6 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
-using Common;
 using Java.IO;
 using Galdarix.Ble.DataContracts;
 using Newtonsoft.Json;

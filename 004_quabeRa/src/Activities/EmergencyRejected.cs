@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
-using Common;
 using Microsoft.AppCenter.Crashes;
 using quabeRa.Base;
 using quabeRa.Helper;

@@ -10,7 +10,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
 using quabeRa.Base;
 using Essentials = Xamarin.Essentials;
-using quabeRa.Dependency;
 using AndroidX.RecyclerView.Widget;
 using quabeRa.Helper;
 using quabeRa.Model;

@@ -12,7 +12,6 @@ using AndroidX.RecyclerView.Widget;
 using Galdarix.Ble.DataContracts;
 using quabeRa.Base;
 using quabeRa.Helper;
-using quabeRa.ItemClickListener;
 using quabeRa.Model;
 using Newtonsoft.Json;
 using Plugin.Connectivity;

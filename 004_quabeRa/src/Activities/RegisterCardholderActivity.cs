@@ -10,7 +10,6 @@ using Galdarix.Ble.DataContracts;
 using Microsoft.AppCenter.Analytics;
 using quabeRa.Base;
 using quabeRa.Helper;
-using quabeRa.Interface;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 

@@ -10,7 +10,6 @@ using AndroidX.AppCompat.Widget;
 using Android.Graphics;
 using quabeRa.Base;
 using Xamarin.Essentials;
-using quabeRa.Dependency;
 using Android.Webkit;
 using System.Threading.Tasks;
 using quabeRa.Helper;

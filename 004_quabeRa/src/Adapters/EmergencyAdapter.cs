@@ -13,7 +13,6 @@ using quabeRa.Fragments;
 using PerpetualEngine.Storage;
 using quabeRa.Model;
 using System.Security.Cryptography;
-using static quabeRa.Adapters.NotificationAdapter;
 using Android.App;
 using quabeRa.Activities;
 using AndroidX.Core.Widget;

@@ -14,7 +14,6 @@ using quabeRa.Fragments;
 using PerpetualEngine.Storage;
 using quabeRa.Model;
 using System.Security.Cryptography;
-using static quabeRa.Adapters.NotificationAdapter;
 using Android.App;
 using AndroidX.Core.Widget;
 using Java.Security;

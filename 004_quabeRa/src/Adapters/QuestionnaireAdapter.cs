@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using alraVo.Common.Helper;
 using quabeRa.Helper;
 using quabeRa.Model;
 

@@ -10,7 +10,6 @@ using Android.Content;
 using alraVo.Common;
 using quabeRa.Model;
 using quabeRa.Base;
-using alraVo.Common.Crypto;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;

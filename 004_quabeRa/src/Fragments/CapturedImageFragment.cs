@@ -6,7 +6,6 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Galdarix.Ble.DataContracts;
 using quabeRa.Activities;
-using quabeRa.TaskHandler;
 using Newtonsoft.Json;
 using System;
 using System.Linq;

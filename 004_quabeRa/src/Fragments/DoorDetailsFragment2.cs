@@ -26,7 +26,6 @@ using Android.Graphics.Pdf;
 using System.IO;
 using System.Net.Security;
 using AndroidX.Annotations;
-using quabeRa.Common.Models;
 
 namespace quabeRa.Fragments
 {

@@ -7,8 +7,6 @@ using AndroidHUD;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using quabeRa.Activities;
-using quabeRa.Common.Models;
-using quabeRa.Fragments.SubFragments;
 using quabeRa.Helper;
 using quabeRa.Model;
 using PerpetualEngine.Storage;

@@ -14,7 +14,6 @@ using Java.Nio.Channels;
 using Galdarix.Ble.DataContracts;
 using Galdarix.Ble.DataContracts.Request;
 using Newtonsoft.Json;
-using quabeRa.Enums;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 using System;

@@ -6,7 +6,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Galdarix.Ble.DataContracts;
 using quabeRa.Helper;
-using static Galdarix.Ble.DataContracts.Constants;
 using quabeRa.Model;
 using quabeRa.Activities;
 using Android.App;

@@ -15,7 +15,6 @@ using quabeRa.Helper;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 using static Android.Widget.ImageView;
-using SharedHelper = mKMobileCommon.Helper;
 
 namespace quabeRa.Fragments
 {

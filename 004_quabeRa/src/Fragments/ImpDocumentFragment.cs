@@ -9,9 +9,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
-using mKMobile_Admin.Droid.Model;
 using quabeRa.Activities;
-using quabeRa.Classes;
 using quabeRa.Helper;
 using System;
 

@@ -10,9 +10,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using quabeRa.Activities;
-using quabeRa.Adapter;
 using quabeRa.Helper;
-using mKMobileCommon;
 using System;
 
 namespace quabeRa.Fragments

@@ -12,7 +12,6 @@ using AndroidX.Fragment.App;
 using quabeRa.Activities;
 using quabeRa.Helper;
 using quabeRa.Model;
-using quabeRa.Service;
 using PerpetualEngine.Storage;
 
 namespace quabeRa.Fragments

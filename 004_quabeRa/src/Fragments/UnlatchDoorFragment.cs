@@ -20,7 +20,6 @@ using LocationManager = Android.Locations.LocationManager;
 using AlertDialog = Android.App.AlertDialog;
 using SearchView = AndroidX.AppCompat.Widget.SearchView;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
-using quabeRa.Global;
 using quabeRa.Activities;
 using quabeRa.Adapters;
 using alraVo.Common;

@@ -11,7 +11,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using quabeRa.Activities;
 using quabeRa.Helper;
-using quabeRa.Interfaces;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 using System;

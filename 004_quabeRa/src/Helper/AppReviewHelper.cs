@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using alraVo.Common;
-using quabeRa.Implementation;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 

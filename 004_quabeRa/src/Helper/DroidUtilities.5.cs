@@ -13,8 +13,6 @@ using Java.Lang;
 using Galdarix.Ble.DataContracts;
 using Galdarix.Ble.DataContracts.Request;
 using Galdarix.Ble.DataContracts.Response;
-using Galdarix.Ble.DataContracts.Response.Community;
-using GaldarixTablet;
 using Microsoft.AppCenter.Crashes;
 using alraVo.Common;
 using quabeRa.BroadcastReceivers;

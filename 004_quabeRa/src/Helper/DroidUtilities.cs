@@ -12,19 +12,14 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Text;
-using Mk.Contracts.DataContracts;
 using alraVo.Common;
 using quabeRa.Base;
 using quabeRa.BleHelper;
-using quabeRa.Fonts;
-using quabeRa.Mkmwebservice;
 using quabeRa.Model;
-using quabeRa.StartUp;
 using PerpetualEngine.Storage;
 using Square.Picasso;
 using static Android.Views.ViewGroup;
 using static quabeRa.Helper.Constants;
-using static quabeRa.Mkmwebservice.WSGaldarixWebservice.WS_Returns;
 
 namespace quabeRa.Helper
 {

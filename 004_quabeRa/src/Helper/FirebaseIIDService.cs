@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Util;
 using Firebase.Iid;
-using Galdarix.Ble.Mobile.Infrastructure;
 using PerpetualEngine.Storage;
 
 namespace quabeRa.Helper

@@ -32,7 +32,6 @@ namespace quabeRa.Helper
 
     using alraVo.Common;
 
-    using quabeRa.DependencyServices;
     using quabeRa.Model;
 
     using PerpetualEngine.Storage;

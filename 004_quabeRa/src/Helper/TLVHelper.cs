@@ -6,12 +6,9 @@ using System.Linq;
 #if __ANDROID__
 using Android.Content;
 using Android.OS;
-using BioKeyPresenceHelper.Common;
 using Java.Security;
 using Java.Security.Spec;
 using Javax.Crypto;
-using mKMobile.KeyPresenceOCC.Common;
-using mKMobile.MS;
 using quabeRa.Model;
 using Newtonsoft.Json;
 using PerpetualEngine.Storage;

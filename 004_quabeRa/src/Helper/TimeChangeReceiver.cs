@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content;
 using alraVo.Common;
+using quabeRa.Model;
 
 namespace quabeRa.Helper
 {
