@@ -13,6 +13,7 @@ using quabeRa.Helper;
 using Android.Runtime;
 using Galdarix.Ble.DataContracts;
 using System.Threading.Tasks;
+using EnterpriseSubscription = quabeRa.Model.EnterpriseSubscription;
 
 namespace quabeRa.Activities
 {

@@ -20,6 +20,7 @@ using Xamarin.Essentials;
 using Galdarix.Ble.DataContracts;
 using Square.Picasso;
 using System.Timers;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Fragments
 {

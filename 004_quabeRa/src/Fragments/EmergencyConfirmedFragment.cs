@@ -11,6 +11,7 @@ using quabeRa.Activities;
 using Android.App;
 using Android.Util;
 using Android.Content;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Fragments
 {

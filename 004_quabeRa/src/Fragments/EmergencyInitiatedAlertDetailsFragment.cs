@@ -22,6 +22,7 @@ namespace quabeRa.Fragments
     using System.Text;
     using System.Threading.Tasks;
     using Environment = System.Environment;
+    using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
     public class EmergencyInitiatedAlertDetailsFragment : AndroidX.Fragment.App.Fragment
     {

@@ -31,6 +31,7 @@ using BuildingsDetail = quabeRa.Model.BuildingsDetail;
 using FloorsDetail = quabeRa.Model.FloorsDetail;
 using ZonesOccupancy = quabeRa.Model.ZonesOccupancy;
 using ZoneFloorDetails = quabeRa.Model.ZoneFloorDetails;
+using ZonesDetail = quabeRa.Model.ZonesDetail;
 
 namespace quabeRa.Fragments
 {

@@ -13,6 +13,7 @@ using quabeRa.Activities;
 using quabeRa.Helper;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Fragments
 {

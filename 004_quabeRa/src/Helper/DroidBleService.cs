@@ -31,6 +31,8 @@ using Java.Util;
 using Timer = System.Threading.Timer;
 using Xamarin.Essentials;
 using System.Threading;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
+using EncryptionGuid = quabeRa.Model.EncryptionGuid;
 
 
 namespace quabeRa.Helper

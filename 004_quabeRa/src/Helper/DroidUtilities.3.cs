@@ -14,6 +14,7 @@ using System.Linq;
 using Application = Android.App.Application;
 using String = System.String;
 using Galdarix.Ble.DataContracts;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper
 {

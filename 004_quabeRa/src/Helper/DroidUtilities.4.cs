@@ -33,6 +33,7 @@ using quabeRa.Fragments;
 using quabeRa.Model;
 using static Android.App.ActivityManager;
 using Android.Media;
+using Activity = Android.App.Activity;
 
 namespace quabeRa.Helper
 {

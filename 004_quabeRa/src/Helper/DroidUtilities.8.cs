@@ -28,6 +28,7 @@ using quabeRa.Fragments;
 using Newtonsoft.Json;
 using PerpetualEngine.Storage;
 using Log = Android.Util.Log;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper
 {

@@ -41,6 +41,7 @@ namespace quabeRa.Helper
 
     using Common = alraVo.Common.Common;
     using Feature = alraVo.Common.Feature;
+    using ZonesDetail = quabeRa.Model.ZonesDetail;
 
     /// <summary>
     /// Static wrappers around the backend service managers. Most wrappers call the manager, pass

@@ -29,6 +29,7 @@ using Android.Views;
 using Square.Picasso;
 using Context = Android.Content.Context;
 using View = Android.Views.View;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper.Concrete
 {
