@@ -148,7 +148,7 @@ namespace quabeRa.Activities
                         if (!dontRemindBluetoothPermission || !locationPermissionDontRemind || !dontRemindActivityRecognitionPermission ||
                           !dontRemindReadPhoneStatePermission || !dontRemindBackgroundPermission || !preciseLocationDontRemind || !notificationDontRemind || !alertInstallPopup)
                         {
-                            _ = PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
+                            PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                 dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), GetMainActivityPermission(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                       dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), null, "");
                         }

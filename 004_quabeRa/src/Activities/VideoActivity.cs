@@ -219,9 +219,9 @@ namespace quabeRa.Activities
                     break;
                 case 2:
                     {
-                        // The loading indicator is shown with a 30 second delay while the stream
+                        // The loading indicator is shown for up to 30 seconds while the stream
                         // prepares in the background.
-                        DroidUtilities.ShowLoading(this, delay: TimeSpan.FromSeconds(30));
+                        DroidUtilities.ShowLoading(this, timeSpan: TimeSpan.FromSeconds(30));
                         _toolbarTitle.Text = "Video";
                         if (mediaPlayer == null)
                         {

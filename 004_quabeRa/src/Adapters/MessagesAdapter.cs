@@ -479,7 +479,7 @@ namespace quabeRa.Adapters
             }
             catch (Exception ex)
             {
-                DroidUtilities.LogAnalytics(method_name: nameof(ImgRepost_Click), ex.Message, LogType.Exception);
+                DroidUtilities.LogAnalytics(methodName: nameof(ImgRepost_Click), ex.Message, LogType.Exception);
             }
         }
 
@@ -521,14 +521,14 @@ namespace quabeRa.Adapters
                     }
                     catch (Exception ex)
                     {
-                        DroidUtilities.LogAnalytics(method_name: nameof(ViewImg_Click)+ "-RunOnUIThread", ex.Message, LogType.Exception);
+                        DroidUtilities.LogAnalytics(methodName: nameof(ViewImg_Click)+ "-RunOnUIThread", ex.Message, LogType.Exception);
                     }
                 });
             }
             catch (Exception ex)
             {
                 Log.Debug("Error :", ex.Message);
-                DroidUtilities.LogAnalytics(method_name: nameof(ViewImg_Click), ex.Message, LogType.Exception);
+                DroidUtilities.LogAnalytics(methodName: nameof(ViewImg_Click), ex.Message, LogType.Exception);
             }
         }
 
@@ -574,7 +574,7 @@ namespace quabeRa.Adapters
             }
             catch (Exception ex)
             {
-                DroidUtilities.LogAnalytics(method_name: nameof(SetMessageAlignment), ex.Message, LogType.Exception);
+                DroidUtilities.LogAnalytics(methodName: nameof(SetMessageAlignment), ex.Message, LogType.Exception);
             }
         }
 
@@ -616,7 +616,7 @@ namespace quabeRa.Adapters
             }
             catch (Exception ex)
             {
-                DroidUtilities.LogAnalytics(method_name: nameof(MessageRepost), ex.Message, LogType.Exception);
+                DroidUtilities.LogAnalytics(methodName: nameof(MessageRepost), ex.Message, LogType.Exception);
             }
         }
 

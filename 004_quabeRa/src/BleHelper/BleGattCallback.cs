@@ -193,7 +193,7 @@ namespace quabeRa.BleHelper
                             DroidUtilities.LogAnalytics(DroidLogMethod.ONCONNECTIONSTATECHANGE, DroidLogMessages.GATTNULLSTARTSCN, LogType.Info);
                             // Without a gatt there is nothing to disconnect, so scanning and door
                             // processing are rescheduled here directly.
-                            DroidBleService.SetScanTimer(10);
+                            DroidBleService.SetScanTimer(10, -1);
                             DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                            
                         }
@@ -244,7 +244,7 @@ namespace quabeRa.BleHelper
                     finally
                     {
                         DroidUtilities.LogAnalytics(DroidLogMethod.DISCONNECTGATTS, DroidLogMessages.STARTSCN, LogType.Info);
-                        DroidBleService.SetScanTimer(100);
+                        DroidBleService.SetScanTimer(100, -1);
                         DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                     }
 

@@ -161,7 +161,7 @@ namespace quabeRa.Fragments
 
 				// The loading dialog has to be hidden on every exit path below, including the
 				// early returns and the outer catch.
-				DroidUtilities.ShowLoading(Activity, timeout: TimeSpan.FromSeconds(10));
+				DroidUtilities.ShowLoading(Activity, timeSpan: TimeSpan.FromSeconds(10));
 
 				// Both the connectivity check and the reachability check show the same retry
 				// message when they fail.
@@ -300,7 +300,7 @@ namespace quabeRa.Fragments
 								emergencyInfo.EmergencyStatus = (int)EmergencyStatus.Notified;
 								SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", emergencyInfo);
 
-								DroidUtilities.ShowLoading(Activity, timeout: TimeSpan.FromSeconds(10));
+								DroidUtilities.ShowLoading(Activity, timeSpan: TimeSpan.FromSeconds(10));
 								EmergencyInitiatorDetailsRequest emergencyInitiatorRequest = new EmergencyInitiatorDetailsRequest
 								{
 									EmergencyId = _ecGuid

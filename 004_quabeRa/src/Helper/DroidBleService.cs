@@ -1080,22 +1080,22 @@ namespace quabeRa.Helper
 
                     if (EMCBeaconDetails.Any(x => x.ReaderId == CurrentReader.ReaderId))
                     {
-                        foreach (var beacon in EMCBeaconDetails.Where(x => x.ReaderId == CurrentReader.ReaderId))
+                        foreach (var beacon1 in EMCBeaconDetails.Where(x => x.ReaderId == CurrentReader.ReaderId))
                         {
-                            beacon.DateTime = DateTime.Now;
+                            beacon1.DateTime = DateTime.Now;
                             RssiValue = CurrentReader.ActionRssi;
-                            Major = beacon.Major;
-                            Minor = beacon.Minor;
+                            Major = beacon1.Major;
+                            Minor = beacon1.Minor;
                         }
-                        var OrderedBeaconList = EMCBeaconDetails.OrderByDescending(x => x.DateTime).Take(10);
-                        var orderedBeaconCollection = new BlockingCollection<BeaconDetails>();
-                        foreach (var item in OrderedBeaconList)
+                        var OrderedBeaconList1 = EMCBeaconDetails.OrderByDescending(x => x.DateTime).Take(10);
+                        var orderedBeaconCollection1 = new BlockingCollection<BeaconDetails>();
+                        foreach (var item in OrderedBeaconList1)
                         {
-                            orderedBeaconCollection.Add(item);
+                            orderedBeaconCollection1.Add(item);
                         }
                         // The trimmed collection replaces the old one rather than being changed in
                         // place.
-                        EMCBeaconDetails = orderedBeaconCollection;
+                        EMCBeaconDetails = orderedBeaconCollection1;
                         return;
                     }
                     uint vObjectId = 0;

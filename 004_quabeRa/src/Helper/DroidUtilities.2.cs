@@ -132,9 +132,9 @@ namespace quabeRa.Helper
                 // still report a network connection.
                 if (ApplicationStartup.objNetworkHelper.IsNetworkConnected() && ((await ApplicationStartup.objNetworkHelper.IsSiteReachable()) || CurrentEnvironment.GetCurrentEnvironment() == EnvironmentType.Dev))
                 {
-                    // Passing null asks the server for the current questionnaire instead of
-                    // submitting answers.
-                    var response = ServiceHelper.SetQuestionaireRequest(Application.Context, null);
+                    // The caller's questionnaire is sent as not agreed (false); the user agrees
+                    // later from the questionnaire popup.
+                    var response = ServiceHelper.SetQuestionaireRequest(Application.Context, questionnaireDetails, false);
                     if (response != null && response.IsSuccess)
                     {
                         // A fresh server fetch resets the agreed flag, so the access status stays
@@ -145,7 +145,7 @@ namespace quabeRa.Helper
                         // setAccessStatusData reads this key, not the instance the caller passed
                         // in.
                         SimpleStorage.EditGroup("MkMobileStorage").Put("QuestionnaireDetails", response.Data);
-                        QuestionnaireDetails reportedDetails = response.Data;
+                        QuestionnaireDetails reportedDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<QuestionnaireDetails>("QuestionnaireDetails");
                         if (reportedDetails != null)
                         {
                             // When the server copy equals the one passed in, the caller's instance

@@ -734,7 +734,7 @@ namespace quabeRa.Helper
                         {
                             if (bleReaderDetail.ITappedToOpen || bleReaderDetail.IsIntentGiven)
                             {
-                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte();
+                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte(false);
                             }
                             else
                             {

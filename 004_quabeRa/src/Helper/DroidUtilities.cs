@@ -33,7 +33,6 @@ namespace quabeRa.Helper
         /// Package Name for Galdarix Alert
         /// </summary>
 		public const string ALERT_PACKAGE_NAME = "com.galdarix.galdarixAlert";
-		static AlertDialog alertDialog = null;
 		/// <summary>
 		/// Dismisses only the dialog last stored in the shared field, which the callback overload
 		/// of ShowAlertBox sets.

@@ -331,7 +331,7 @@ namespace quabeRa.Helper
             var apiResponse = new ServiceResponse<ValidateUserResponse>();
             try
             {
-                apiResponse = ApplicationStartup.objServiceManager.GenerateTempPin(generateTempPinRequest);
+                apiResponse = ApplicationStartup.objServiceManager.GenerateTempPin(generateTempPinRequest, GetSecurityParameters(context));
                 IsTerminatedUser(apiResponse);
             }
             catch (Exception ex)
@@ -645,7 +645,7 @@ namespace quabeRa.Helper
 
                     if (!string.IsNullOrEmpty(apiResponse.Data.CardholderDetails.ProfileImageUrl))
                     {
-                        DroidUtilities.GetImageBitmapFromUrl(context: context, profileImageUrl: apiResponse.Data.CardholderDetails.ProfileImageUrl.Trim());
+                        DroidUtilities.GetImageBitmapFromUrl(context: context, strurl: apiResponse.Data.CardholderDetails.ProfileImageUrl.Trim());
                     }
 
                     var deviceattr = new List<DeviceAttribute>();
