@@ -1,6 +1,7 @@
 using Galdarix.Ble.DataContracts;
 using System;
 using System.Net.Http;
+using System.Net.Http.Formatting;
 using System.Threading;
 
 namespace alraVo.Common
@@ -130,6 +131,79 @@ namespace alraVo.Common
                 }
             }
             return result;
+        }
+    }
+
+    /// <summary>
+    /// Sends one request with a body to the service and returns its parsed response, as
+    /// ProcessRequest of one type does for requests without a body.
+    /// </summary>
+    public class ProcessRequest<RequestObjectType, ResponseObjectType>
+    {
+        /// <summary>
+        /// Sends the body as JSON with the method given (a GET sends no body) and returns the
+        /// parsed response. Returns null when the call fails or the server answers with any error
+        /// other than BadRequest; a BadRequest becomes a TokenInvalid result.
+        /// </summary>
+        public static ServiceResponse<ResponseObjectType> Process(RequestObjectType body, Common.SecurityParameters securityParameters, string operation, int timeOut = 10, ClientMethodType MethodType = ClientMethodType.PostAsJsonAsync)
+        {
+            var method = MethodType == ClientMethodType.GetAsync ? HttpMethod.Get : MethodType == ClientMethodType.PutAysnc ? HttpMethod.Put : MethodType == ClientMethodType.DeleteAsync ? HttpMethod.Delete : HttpMethod.Post;
+            using (var timeout = new HTTPClientTimeOut())
+            using (var client = Utilities.HttpClientValue(Constants.isSysdevLocal))
+            using (var request = new HttpRequestMessage(method, $"https://ble.example/BleService/API/{operation}"))
+            {
+                try
+                {
+                    timeout.CustomTimeout(client);
+                    if (timeOut > 0)
+                    {
+                        client.Timeout = TimeSpan.FromSeconds(timeOut);
+                    }
+                    if (!string.IsNullOrWhiteSpace(securityParameters?.SecurityToken))
+                    {
+                        request.Headers.Add("SecurityToken", securityParameters.SecurityToken);
+                    }
+                    if (!string.IsNullOrWhiteSpace(securityParameters?.Nonce))
+                    {
+                        request.Headers.Add("Nonce", securityParameters.Nonce);
+                    }
+                    if (!string.IsNullOrWhiteSpace(securityParameters?.DigitalSignature))
+                    {
+                        request.Headers.Add("DigitalSignature", securityParameters.DigitalSignature);
+                    }
+                    request.Headers.Add("Authorization", "Basic <BASIC_AUTH_CREDENTIALS>");
+                    if (method != HttpMethod.Get)
+                    {
+                        // Form data (a report with its image) is sent as it is; anything else as JSON.
+                        request.Content = body as HttpContent ?? new ObjectContent<RequestObjectType>(body, new JsonMediaTypeFormatter());
+                    }
+                    using (var m = client.SendAsync(request).Result)
+                    {
+                        if (m.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                        {
+                            return new ServiceResponse<ResponseObjectType>
+                            {
+                                TokenStatus = Galdarix.Ble.DataContracts.TokenStatus.TokenInvalid,
+                                Message = "You are not authorized to use the app on this device"
+                            };
+                        }
+                        m.EnsureSuccessStatusCode();
+                        return m.Content.ReadAsAsync<ServiceResponse<ResponseObjectType>>().Result;
+                    }
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Posts the body as JSON and returns the parsed response, as Process does.
+        /// </summary>
+        public static ServiceResponse<ResponseObjectType> ProcessPost(RequestObjectType body, Common.SecurityParameters securityParameters, string operation, int timeOut = 10, ClientMethodType MethodType = ClientMethodType.PostAsJsonAsync)
+        {
+            return Process(body, securityParameters, operation, timeOut, ClientMethodType.PostAsJsonAsync);
         }
     }
 

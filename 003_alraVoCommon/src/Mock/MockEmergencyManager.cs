@@ -359,5 +359,24 @@ namespace alraVo.Common.Mock
             // Callers get null here, not an empty response, and must check for it.
             return null;
         }
+
+        public ServiceResponse<GetBuildingLockdownStatusResponse> GetBuildingLockDownStatus(SecurityParameters securityParameters, GetBuildingLockdownStatusRequest getBuildingLockdownStatusRequest)
+        {
+            var response = new ServiceResponse<GetBuildingLockdownStatusResponse>
+            {
+                IsSuccess = true
+            };
+            return response;
+        }
+
+        public ServiceResponse<bool> PostTestGroupResponse(SecurityParameters securityParameters, TestUserGroupOperationsRequest testUserGroupOperationsRequest)
+        {
+            var response = new ServiceResponse<bool>
+            {
+                IsSuccess = true,
+                Data = true
+            };
+            return response;
+        }
     }
 }
