@@ -30,6 +30,7 @@ using Square.Picasso;
 using Context = Android.Content.Context;
 using View = Android.Views.View;
 using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
+using Feature = alraVo.Common.Feature;
 
 namespace quabeRa.Helper.Concrete
 {
