@@ -29,6 +29,8 @@ using Android.Views;
 using Square.Picasso;
 using Context = Android.Content.Context;
 using View = Android.Views.View;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
+using Feature = alraVo.Common.Feature;
 
 namespace quabeRa.Helper.Concrete
 {
