@@ -10,7 +10,6 @@ using Android.Content;
 using alraVo.Common;
 using quabeRa.Model;
 using quabeRa.Base;
-using alraVo.Common.Crypto;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;
@@ -194,7 +193,7 @@ namespace quabeRa.BleHelper
                             DroidUtilities.LogAnalytics(DroidLogMethod.ONCONNECTIONSTATECHANGE, DroidLogMessages.GATTNULLSTARTSCN, LogType.Info);
                             // Without a gatt there is nothing to disconnect, so scanning and door
                             // processing are rescheduled here directly.
-                            DroidBleService.SetScanTimer(10);
+                            DroidBleService.SetScanTimer(10, -1);
                             DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                            
                         }
@@ -245,7 +244,7 @@ namespace quabeRa.BleHelper
                     finally
                     {
                         DroidUtilities.LogAnalytics(DroidLogMethod.DISCONNECTGATTS, DroidLogMessages.STARTSCN, LogType.Info);
-                        DroidBleService.SetScanTimer(100);
+                        DroidBleService.SetScanTimer(100, -1);
                         DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                     }
 

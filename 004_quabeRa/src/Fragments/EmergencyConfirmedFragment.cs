@@ -6,12 +6,12 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Galdarix.Ble.DataContracts;
 using quabeRa.Helper;
-using static Galdarix.Ble.DataContracts.Constants;
 using quabeRa.Model;
 using quabeRa.Activities;
 using Android.App;
 using Android.Util;
 using Android.Content;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Fragments
 {

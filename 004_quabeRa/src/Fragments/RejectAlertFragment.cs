@@ -13,6 +13,7 @@ using quabeRa.Activities;
 using quabeRa.Helper;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Fragments
 {
@@ -160,7 +161,7 @@ namespace quabeRa.Fragments
 
 				// The loading dialog has to be hidden on every exit path below, including the
 				// early returns and the outer catch.
-				DroidUtilities.ShowLoading(Activity, timeout: TimeSpan.FromSeconds(10));
+				DroidUtilities.ShowLoading(Activity, timeSpan: TimeSpan.FromSeconds(10));
 
 				// Both the connectivity check and the reachability check show the same retry
 				// message when they fail.
@@ -299,7 +300,7 @@ namespace quabeRa.Fragments
 								emergencyInfo.EmergencyStatus = (int)EmergencyStatus.Notified;
 								SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", emergencyInfo);
 
-								DroidUtilities.ShowLoading(Activity, timeout: TimeSpan.FromSeconds(10));
+								DroidUtilities.ShowLoading(Activity, timeSpan: TimeSpan.FromSeconds(10));
 								EmergencyInitiatorDetailsRequest emergencyInitiatorRequest = new EmergencyInitiatorDetailsRequest
 								{
 									EmergencyId = _ecGuid
