@@ -290,6 +290,10 @@ namespace Android.StandIn
                     foreach (Type kindType in holder.GetNestedTypes())
                     {
                         string kind = kindType.Name.ToLowerInvariant();
+                        if (kind == "styleable")
+                        {
+                            continue;
+                        }
                         if (!byKind.TryGetValue(kind, out var names))
                         {
                             names = new Dictionary<string, int>();

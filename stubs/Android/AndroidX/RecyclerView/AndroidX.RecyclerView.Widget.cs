@@ -217,6 +217,60 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         /// <summary>
+        /// Creates and binds holders for items inserted at the position.
+        /// </summary>
+        internal void Insert(int positionStart, int itemCount)
+        {
+            if (adapter == null || positionStart < 0 || positionStart > holders.Count)
+            {
+                Rebind();
+                return;
+            }
+            for (int i = positionStart; i < positionStart + itemCount; i++)
+            {
+                int type = adapter.GetItemViewType(i);
+                ViewHolder holder = adapter.OnCreateViewHolder(this, type);
+                holder.ItemViewType = type;
+                holder.Owner = this;
+                holders.Insert(i, holder);
+                AddView(holder.ItemView, i);
+            }
+            Renumber();
+            for (int i = positionStart; i < positionStart + itemCount; i++)
+            {
+                adapter.OnBindViewHolder(holders[i], i);
+            }
+        }
+
+        /// <summary>
+        /// Drops the holders of items removed at the position.
+        /// </summary>
+        internal void Remove(int positionStart, int itemCount)
+        {
+            if (positionStart < 0 || positionStart + itemCount > holders.Count)
+            {
+                Rebind();
+                return;
+            }
+            for (int i = 0; i < itemCount; i++)
+            {
+                ViewHolder gone = holders[positionStart];
+                holders.RemoveAt(positionStart);
+                RemoveView(gone.ItemView);
+                gone.Position = NoPosition;
+            }
+            Renumber();
+        }
+
+        private void Renumber()
+        {
+            for (int i = 0; i < holders.Count; i++)
+            {
+                holders[i].Position = i;
+            }
+        }
+
+        /// <summary>
         /// Binds the holder at the position again.
         /// </summary>
         internal void RebindAt(int position)
@@ -315,35 +369,43 @@ namespace AndroidX.RecyclerView.Widget
             }
 
             /// <summary>
-            /// An item was inserted at the position: the items are rebound.
+            /// An item was inserted at the position: a holder is created and bound for it; the
+            /// items after it move down without being rebound.
             /// </summary>
             public void NotifyItemInserted(int position)
             {
-                NotifyDataSetChanged();
+                NotifyItemRangeInserted(position, 1);
             }
 
             /// <summary>
-            /// Items were inserted: the items are rebound.
+            /// Items were inserted: holders are created and bound for them.
             /// </summary>
             public void NotifyItemRangeInserted(int positionStart, int itemCount)
             {
-                NotifyDataSetChanged();
+                foreach (RecyclerView v in Views.ToList())
+                {
+                    v.Insert(positionStart, itemCount);
+                }
             }
 
             /// <summary>
-            /// The item at the position was removed: the items are rebound.
+            /// The item at the position was removed: its holder goes; the items after it move up
+            /// without being rebound.
             /// </summary>
             public void NotifyItemRemoved(int position)
             {
-                NotifyDataSetChanged();
+                NotifyItemRangeRemoved(position, 1);
             }
 
             /// <summary>
-            /// Items were removed: the items are rebound.
+            /// Items were removed: their holders go.
             /// </summary>
             public void NotifyItemRangeRemoved(int positionStart, int itemCount)
             {
-                NotifyDataSetChanged();
+                foreach (RecyclerView v in Views.ToList())
+                {
+                    v.Remove(positionStart, itemCount);
+                }
             }
 
             /// <summary>
