@@ -76,10 +76,6 @@ namespace Android.StandIn
                         return;
                 }
             }
-            if (!view.Enabled)
-            {
-                return;
-            }
             if (view is AndroidX.AppCompat.Widget.Toolbar toolbar && toolbar.HasNavigationListener)
             {
                 toolbar.PerformNavigationClick();
@@ -95,15 +91,31 @@ namespace Android.StandIn
                     return;
                 }
             }
-            bool touched = view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, 0, 0));
-            touched |= view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, 0, 0));
-            if (!touched)
+            // As on a phone, the touch goes to the innermost view that takes touches (clickable
+            // or with a touch listener); a row of a list that doesn't take it is the list's item click.
+            View target = view;
+            while (target != null && !target.Clickable && !target.HasTouchListener)
             {
-                if (view.Focusable && view.FocusableInTouchMode)
+                if (target.Parent is AdapterView list && !(list is AbsSpinner))
                 {
-                    view.RequestFocus();
+                    list.TapRow(list.IndexOfChild(target));
+                    return;
                 }
-                view.PerformClick();
+                target = target.Parent as View;
+            }
+            if (target == null || !target.Enabled)
+            {
+                return;
+            }
+            if (target.Focusable && target.FocusableInTouchMode)
+            {
+                target.RequestFocus();
+            }
+            bool consumed = target.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, 0, 0));
+            consumed |= target.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, 0, 0));
+            if (!consumed && target.Clickable)
+            {
+                target.PerformClick();
             }
         }
 

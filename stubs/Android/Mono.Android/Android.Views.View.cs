@@ -281,7 +281,11 @@ namespace Android.Views
         /// </summary>
         public event EventHandler Click
         {
-            add => Slot<ClickImplementor, IOnClickListener>(ref clickListener).Handler += value;
+            add
+            {
+                Slot<ClickImplementor, IOnClickListener>(ref clickListener).Handler += value;
+                Clickable = true;
+            }
             remove => Unslot<ClickImplementor, IOnClickListener>(ref clickListener, c => c.Handler -= value, c => c.Handler == null);
         }
 
@@ -290,7 +294,11 @@ namespace Android.Views
         /// </summary>
         public event EventHandler<LongClickEventArgs> LongClick
         {
-            add => Slot<LongClickImplementor, IOnLongClickListener>(ref longClickListener).Handler += value;
+            add
+            {
+                Slot<LongClickImplementor, IOnLongClickListener>(ref longClickListener).Handler += value;
+                LongClickable = true;
+            }
             remove => Unslot<LongClickImplementor, IOnLongClickListener>(ref longClickListener, c => c.Handler -= value, c => c.Handler == null);
         }
 
@@ -336,6 +344,11 @@ namespace Android.Views
         }
 
         /// <summary>
+        /// Whether a touch listener or Touch handler is set.
+        /// </summary>
+        public bool HasTouchListener => touchListener != null;
+
+        /// <summary>
         /// Whether a click listener or Click handler is set.
         /// </summary>
         public bool HasOnClickListeners => clickListener != null;
@@ -358,6 +371,10 @@ namespace Android.Views
         public void SetOnLongClickListener(IOnLongClickListener l)
         {
             longClickListener = l;
+            if (l != null)
+            {
+                LongClickable = true;
+            }
         }
 
         /// <summary>

@@ -551,6 +551,7 @@ namespace Android.Widget
         /// </summary>
         public EditText(Context context) : base(context)
         {
+            Clickable = true;
             Focusable = true;
             FocusableInTouchMode = true;
         }
