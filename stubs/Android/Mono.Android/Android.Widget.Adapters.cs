@@ -578,6 +578,11 @@ namespace Android.Widget
         public virtual void TapRow(int index)
         {
             View row = GetChildAt(index);
+            int i = index - Headers.Count;
+            if (RawAdapter is IListAdapter list && i >= 0 && i < list.Count && !list.IsEnabled(i))
+            {
+                return;
+            }
             PerformItemClick(row, index, GetItemIdAtPosition(index));
         }
 
@@ -1114,7 +1119,7 @@ namespace Android.Widget
                     ExpandGroup(group);
                 }
             }
-            else
+            else if (expandableAdapter.IsChildSelectable(group, child))
             {
                 ChildClick?.Invoke(this, new ChildClickEventArgs(true, this, row, group, child, expandableAdapter.GetChildId(group, child)));
             }
