@@ -79,7 +79,8 @@ namespace AndroidX.DrawerLayout.Widget
         /// </summary>
         public void OpenDrawer(View drawerView)
         {
-            if (open.Add(drawerView))
+            drawerView = DrawerOf(drawerView);
+            if (drawerView != null && open.Add(drawerView))
             {
                 foreach (IDrawerListener l in listeners.ToList())
                 {
@@ -106,7 +107,8 @@ namespace AndroidX.DrawerLayout.Widget
         /// </summary>
         public void CloseDrawer(View drawerView)
         {
-            if (open.Remove(drawerView))
+            drawerView = DrawerOf(drawerView);
+            if (drawerView != null && open.Remove(drawerView))
             {
                 foreach (IDrawerListener l in listeners.ToList())
                 {
@@ -141,7 +143,16 @@ namespace AndroidX.DrawerLayout.Widget
         /// </summary>
         public bool IsDrawerOpen(View drawer)
         {
-            return open.Contains(drawer);
+            return open.Contains(DrawerOf(drawer));
+        }
+
+        private View DrawerOf(View v)
+        {
+            while (v != null && v.Parent != this)
+            {
+                v = v.Parent as View;
+            }
+            return v != null && IsDrawerView(v) ? v : null;
         }
 
         /// <summary>
