@@ -187,7 +187,7 @@ namespace Android.StandIn
         /// </summary>
         public static string IdName(View view)
         {
-            return view.Id == 0 ? "-" : AppResources.GetName(view.Id) ?? "#" + view.Id;
+            return view.Id == 0 ? "-" : AppResources.GetName(view.Id) ?? "-";
         }
 
         private static bool Shown(View v)
