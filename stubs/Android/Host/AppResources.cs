@@ -220,7 +220,10 @@ namespace Android.StandIn
         {
             d = d.Trim();
             string number = new string(d.TakeWhile(ch => char.IsDigit(ch) || ch == '.' || ch == '-').ToArray());
-            float v = float.Parse(number, System.Globalization.CultureInfo.InvariantCulture);
+            if (!float.TryParse(number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v))
+            {
+                return 0;
+            }
             string unit = d.Substring(number.Length);
             return unit switch
             {

@@ -322,7 +322,7 @@ namespace Android.StandIn
             {
                 return;
             }
-            if (v.Id != 0 && IdName(v) == idName)
+            if (v.Id != 0 && IdName(v) != "-" && IdName(v) == idName)
             {
                 found.Add(v);
             }

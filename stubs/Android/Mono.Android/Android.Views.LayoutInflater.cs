@@ -73,6 +73,10 @@ namespace Android.Views
                 return root;
             }
             View view = Build(xml);
+            if (root != null && !attachToRoot && view.LayoutParameters != null)
+            {
+                view.LayoutParameters = root.CheckLayoutParams(view.LayoutParameters) ? view.LayoutParameters : root.GenerateLayoutParams(view.LayoutParameters);
+            }
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
@@ -225,6 +229,16 @@ namespace Android.Views
                     view.Visibility = ViewStates.Visible;
                     break;
             }
+            string width = AppResources.Attr(e, "layout_width");
+            string height = AppResources.Attr(e, "layout_height");
+            if (width != null || height != null)
+            {
+                var lp = new ViewGroup.MarginLayoutParams(Size(width), Size(height));
+                string margin = AppResources.Attr(e, "layout_margin");
+                int all = margin != null ? Dimension(margin) : 0;
+                lp.SetMargins(Margin(e, "layout_marginLeft", all), Margin(e, "layout_marginTop", all), Margin(e, "layout_marginRight", all), Margin(e, "layout_marginBottom", all));
+                view.LayoutParameters = lp;
+            }
             string enabled = AppResources.Attr(e, "enabled");
             if (enabled != null)
             {
@@ -269,6 +283,36 @@ namespace Android.Views
                     image.SetImageResource(AppResources.ResolveReference(src));
                 }
             }
+        }
+
+        private static int Size(string value)
+        {
+            switch (value)
+            {
+                case null:
+                case "wrap_content":
+                    return ViewGroup.LayoutParams.WrapContent;
+                case "match_parent":
+                case "fill_parent":
+                    return ViewGroup.LayoutParams.MatchParent;
+                default:
+                    return Dimension(value);
+            }
+        }
+
+        private static int Margin(XElement e, string name, int fallback)
+        {
+            string value = AppResources.Attr(e, name);
+            return value == null ? fallback : Dimension(value);
+        }
+
+        private static int Dimension(string value)
+        {
+            if (value.StartsWith("@"))
+            {
+                return (int)AppResources.GetDimension(AppResources.ResolveReference(value), Android.Util.DisplayMetrics.Screen);
+            }
+            return value.StartsWith("?") ? 0 : (int)AppResources.ParseDimension(value, Android.Util.DisplayMetrics.Screen);
         }
 
         /// <summary>

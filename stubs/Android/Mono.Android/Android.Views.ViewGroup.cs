@@ -119,7 +119,8 @@ namespace Android.Views
             {
                 throw new System.InvalidOperationException("The specified child already has a parent. You must call removeView() on the child's parent first.");
             }
-            child.LayoutParameters = @params ?? child.LayoutParameters ?? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+            LayoutParams p = @params ?? child.LayoutParameters ?? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+            child.LayoutParameters = CheckLayoutParams(p) ? p : GenerateLayoutParams(p);
             child.Parent = this;
             if (index < 0 || index > children.Count)
             {
@@ -160,6 +161,22 @@ namespace Android.Views
                 child.Parent = null;
             }
             children.Clear();
+        }
+
+        /// <summary>
+        /// Whether the parameters are of this group's kind.
+        /// </summary>
+        internal virtual bool CheckLayoutParams(LayoutParams p)
+        {
+            return p != null;
+        }
+
+        /// <summary>
+        /// Parameters of this group's kind made from other parameters.
+        /// </summary>
+        internal virtual LayoutParams GenerateLayoutParams(LayoutParams p)
+        {
+            return p;
         }
 
         /// <summary>

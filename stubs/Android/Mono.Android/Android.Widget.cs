@@ -163,6 +163,16 @@ namespace Android.Widget
         {
         }
 
+        internal override bool CheckLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return p is LayoutParams;
+        }
+
+        internal override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return new LayoutParams(p);
+        }
+
         /// <summary>
         /// Layout parameters of a frame layout's children.
         /// </summary>
@@ -172,6 +182,13 @@ namespace Android.Widget
             /// Creates parameters of the given size.
             /// </summary>
             public LayoutParams(int width, int height) : base(width, height)
+            {
+            }
+
+            /// <summary>
+            /// Creates a copy of the given parameters.
+            /// </summary>
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
             {
             }
 
@@ -206,6 +223,16 @@ namespace Android.Widget
         /// </summary>
         public void SetGravity(GravityFlags gravity)
         {
+        }
+
+        internal override bool CheckLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return p is LayoutParams;
+        }
+
+        internal override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return new LayoutParams(p);
         }
 
         /// <summary>
@@ -271,6 +298,16 @@ namespace Android.Widget
         /// </summary>
         public void SetGravity(GravityFlags gravity)
         {
+        }
+
+        internal override bool CheckLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return p is LayoutParams;
+        }
+
+        internal override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p)
+        {
+            return new LayoutParams(p);
         }
 
         /// <summary>
