@@ -33,7 +33,8 @@ namespace alraVo.Common
         /// </summary>
         public static bool EvaluateFeatureFlag(List<Feature> features, FeatureFlagName featureFlagName, int enterpriseId)
         {
-            var feature = features?.FirstOrDefault(x => string.Equals(x.FeatureFlagName, featureFlagName.ToString(), StringComparison.OrdinalIgnoreCase));
+            // Several names stand for one flag, so names are compared by the flag they name.
+            var feature = features?.FirstOrDefault(x => Enum.TryParse(x.FeatureFlagName, true, out FeatureFlagName name) && name == featureFlagName);
             return feature != null && (feature.EnterpriseIds == null || feature.EnterpriseIds.Contains(enterpriseId.ToString(CultureInfo.InvariantCulture)));
         }
 
