@@ -16,6 +16,7 @@ using quabeRa.Model;
 using quabeRa.Helper;
 using quabeRa.Fragments;
 using alraVo.Common;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.Activities
 {

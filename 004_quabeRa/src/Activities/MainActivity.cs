@@ -33,6 +33,7 @@ using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 using GlimpseData = quabeRa.Helper.GlimpseData;
 using GlimpseInfo = quabeRa.Helper.GlimpseInfo;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.Activities
 {

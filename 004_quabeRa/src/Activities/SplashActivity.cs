@@ -12,6 +12,7 @@ using Android.Widget;
 using System.Timers;
 using System.Threading.Tasks;
 using Android.Runtime;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.Activities
 {

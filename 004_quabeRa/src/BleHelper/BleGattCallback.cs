@@ -14,6 +14,7 @@ using alraVo.Common.Crypto;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper
 {

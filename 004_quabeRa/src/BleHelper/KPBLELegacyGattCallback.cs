@@ -6,6 +6,7 @@ using Java.Util;
 using System;
 using static quabeRa.Helper.DroidBleService;
 using static quabeRa.Helper.DroidUtilities;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper
 {

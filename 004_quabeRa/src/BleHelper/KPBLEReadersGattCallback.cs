@@ -4,6 +4,7 @@ using quabeRa.Helper;
 using quabeRa.Model;
 using System;
 using System.Threading.Tasks;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper
 {

@@ -12,6 +12,7 @@ using PerpetualEngine.Storage;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BroadcastReceivers
 {

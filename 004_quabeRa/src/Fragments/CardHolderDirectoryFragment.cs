@@ -16,6 +16,7 @@ using System.Linq;
 using Android.Content;
 using quabeRa.Model;
 using quabeRa.Helper;
+using Constants = alraVo.Common.Constants;
 namespace quabeRa.Fragments
 {
 

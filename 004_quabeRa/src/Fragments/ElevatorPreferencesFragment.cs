@@ -16,6 +16,7 @@ using Newtonsoft.Json;
 using PerpetualEngine.Storage;
 using SoftInput = Android.Views.SoftInput;
 using Dialog = Android.App.Dialog;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.Fragments
 {

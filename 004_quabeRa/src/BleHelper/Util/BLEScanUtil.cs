@@ -7,6 +7,7 @@ using Android.Content;
 using Android.OS;
 using alraVo.Common;
 using quabeRa.Helper;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper.Util
 {
