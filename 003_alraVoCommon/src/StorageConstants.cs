@@ -144,6 +144,15 @@ namespace alraVo.Common
         public const string LoginAttemptCount = "LoginAttemptCount";
         public const string LoginPin = "LoginPin";
         public const string MkMobileStorage = "MkMobileStorage";
+        /// <summary>
+        /// The second storage group; the app keeps some of the same keys here as in MkMobileStorage.
+        /// </summary>
+        public const string AlraVoStorage = "AlraVoStorage";
+        /// <summary>
+        /// The storage group of the registration screen; it reads the keys that validation writes
+        /// to MkMobileStorage, so it names that group.
+        /// </summary>
+        public const string SecuredDataKeyName = MkMobileStorage;
         public const string MobileNumber = "MobileNumber";
         public const string MobileVerified = "MobileVerified";
         public const string NotificationList = "NotificationList";

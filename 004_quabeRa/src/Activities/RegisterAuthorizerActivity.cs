@@ -14,6 +14,7 @@ using quabeRa.Model;
 using PerpetualEngine.Storage;
 using Debug = System.Diagnostics.Debug;
 using Timer = System.Threading.Timer;
+using DroidConstants = alraVo.Common.StorageConstants;
 
 namespace quabeRa.Activities
 {

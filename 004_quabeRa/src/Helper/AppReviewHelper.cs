@@ -13,6 +13,12 @@ namespace quabeRa.Helper;
 public class AppReviewHelper
 {
     /// <summary>
+    /// The storage group of the review settings and of the session count that the application
+    /// class keeps in "AlraVoStorage".
+    /// </summary>
+    const string userStorage = StorageConstants.AlraVoStorage;
+
+    /// <summary>
     /// Stores the app review settings to the device.
     /// </summary>
     /// <param name="appReviewApiResponse">The API response containing the app review settings.</param>

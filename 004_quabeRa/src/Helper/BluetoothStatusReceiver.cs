@@ -8,6 +8,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using alraVo.Common;
+using CommonConstants = alraVo.Common.StorageConstants;
 
 namespace quabeRa.Helper
 {

@@ -6,6 +6,7 @@ using System;
 using System.Linq;
 using Xamarin.Essentials;
 using alraVo.Common;
+using CommonConstants = alraVo.Common.StorageConstants;
 
 namespace quabeRa.Helper
 {

@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using Android.Util;
 using Galdarix.Ble.DataContracts;
 using alraVo.Common;
-using alraVo.Common.Constants;
+using StorageConstant = alraVo.Common.StorageConstants;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using quabeRa.Activities;

@@ -19,6 +19,10 @@ namespace quabeRa.Helper
         public const string EndAction = "com.galdarix.ScheduleDailyEndReceiver";
         public const int RequestCodeEnd = 300876;
         public static bool isReschedule = false;
+        /// <summary>
+        /// The storage group of the registration state, token and preferences read here.
+        /// </summary>
+        const string userStorage = StorageConstants.MkMobileStorage;
 
         public override void OnReceive(Context context, Intent intent)
         {

@@ -11,6 +11,10 @@ namespace quabeRa.Helper
         public const int RequestCode = 3008; //Any Unique Code
         public const string Action = "com.galdarix.StartBleServiceReceiver";
         private static readonly object _lockObject = new object();
+        /// <summary>
+        /// The storage group of the security token.
+        /// </summary>
+        const string userStorage = alraVo.Common.StorageConstants.MkMobileStorage;
 
         public override void OnReceive(Context context, Intent intent)
         {
