@@ -172,7 +172,7 @@ namespace quabeRa.Helper
         /// values with no enum member, fall to the enterprise-specific text. If that lookup throws,
         /// the empty string is returned.
         /// </summary>
-        public static string GetEmergencyName(int emergencyTypeId)
+        public static string GetEmergencyName(this int emergencyTypeId)
         {
             var emergencyActivityText = string.Empty;
             try

@@ -205,6 +205,14 @@ namespace quabeRa.Helper
         }
 
         /// <summary>
+        /// True when the reader's config type marks an overlay reader.
+        /// </summary>
+        public static bool IsConfigReaderTypeOverlay(this int configType)
+        {
+            return CommonHelper.IsConfigReaderTypeOverlay(configType);
+        }
+
+        /// <summary>
         /// Gets all the available readers for remote unlock
         /// </summary>
         /// <returns>Returns readers</returns>

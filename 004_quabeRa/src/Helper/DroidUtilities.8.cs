@@ -968,7 +968,7 @@ namespace quabeRa.Helper
         /// </summary>
         /// <returns>The emergency resolved message.</returns>
         /// <param name="emcType">Emc type.</param>
-        public static string GetEmergencyResolvedMessage(int emcType)
+        public static string GetEmergencyResolvedMessage(this int emcType)
         {
             // Method gets the emergency resolved text
             string message = string.Empty;
