@@ -58,6 +58,10 @@ namespace quabeRa.Activities
         private static FrameLayout _frameLayout;
         public Android.Views.IMenu Menu { get; private set; }
         public static Toolbar _toolbar;
+        /// <summary>
+        /// The storage group of the user's token, e-mail and PIN.
+        /// </summary>
+        public static string MkMobileStorageId = StorageConstants.MkMobileStorage;
         private static float _lastTranslate = 0.0f;
         private long _backPressed;
         private bool _isForgotPin;

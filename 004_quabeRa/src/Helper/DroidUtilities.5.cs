@@ -697,7 +697,11 @@ namespace quabeRa.Helper
             Eddystone,
             OverlayGarageBeacon,
             DontHaveAccess,
-            NotABeaconOrEddystone
+            NotABeaconOrEddystone,
+            /// <summary>
+            /// An authorised Eddystone beacon, as ScanEddystone with beacon details reports it.
+            /// </summary>
+            HaveAccess = Eddystone
         }
         /// <summary>
         /// Scan data

@@ -30,6 +30,11 @@ namespace quabeRa.Helper
     public static partial class DroidUtilities
     {
         /// <summary>
+        /// The address of the app's service.
+        /// </summary>
+        const string galdarixBle_Url = "https://ble.example/BleService/API/";
+
+        /// <summary>
         /// Cancel alarm
         /// </summary>
         public static void CancelDailyAlarm(Context context, string action)
@@ -268,6 +273,14 @@ namespace quabeRa.Helper
         public static string GetObvemexDomainFromManifest(Context context)
         {
             return context.PackageManager.GetApplicationInfo(context.PackageName, PackageInfoFlags.MetaData).MetaData.GetString("ObvemexCom");
+        }
+
+        /// <summary>
+        /// The e-mail domain of the Irvine enterprise, from the manifest's "IrvineCom" meta-data.
+        /// </summary>
+        public static string GetIrvineDomainFromManifest(Context context)
+        {
+            return context.PackageManager.GetApplicationInfo(context.PackageName, PackageInfoFlags.MetaData).MetaData.GetString("IrvineCom");
         }
 
         public static bool ElevatorOperation(BleReaderDetails blereaderdetail, ScanRecord scanRecord)

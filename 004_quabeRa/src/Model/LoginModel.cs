@@ -29,6 +29,10 @@ namespace quabeRa.Model
     {
         Agreed,
         Disagreed,
-        Exempted
+        Exempted,
+        /// <summary>
+        /// The questionnaire was agreed: access is open.
+        /// </summary>
+        Green = Agreed
     }
 }
