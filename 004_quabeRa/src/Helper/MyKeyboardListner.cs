@@ -4,7 +4,7 @@ using Android.InputMethodServices;
 using Android.Views;
 using Java.Lang;
 
-namespace quabeRa
+namespace quabeRa.Helper
 {
     /// <summary>
     /// Listens to the on-screen PIN pad and raises Key for every key pressed.
@@ -31,7 +31,7 @@ namespace quabeRa
         /// </summary>
         public void OnKey(Keycode primaryCode, Keycode[] keyCodes)
         {
-            Key?.Invoke(this, new KeyboardOnKeyEventArgs(primaryCode, keyCodes));
+            Key?.Invoke(this, new KeyboardOnKeyEventArgs { PrimaryCode = primaryCode, KeyCodes = keyCodes });
         }
 
         /// <summary>
