@@ -34,6 +34,7 @@ using GlimpseData = quabeRa.Helper.GlimpseData;
 using GlimpseInfo = quabeRa.Helper.GlimpseInfo;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 using Constants = quabeRa.Helper.Constants;
+using Feature = alraVo.Common.Feature;
 
 namespace quabeRa.Activities
 {
@@ -153,7 +154,7 @@ namespace quabeRa.Activities
                         if (!dontRemindBluetoothPermission || !locationPermissionDontRemind || !dontRemindActivityRecognitionPermission ||
                           !dontRemindReadPhoneStatePermission || !dontRemindBackgroundPermission || !preciseLocationDontRemind || !notificationDontRemind || !alertInstallPopup)
                         {
-                            _ = PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
+                            PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                 dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), GetMainActivityPermission(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                       dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), null, "");
                         }

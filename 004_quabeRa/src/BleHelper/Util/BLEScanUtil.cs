@@ -8,6 +8,7 @@ using Android.OS;
 using alraVo.Common;
 using quabeRa.Helper;
 using Constants = quabeRa.Helper.Constants;
+using quabeRa.Model;
 
 namespace quabeRa.BleHelper.Util
 {
