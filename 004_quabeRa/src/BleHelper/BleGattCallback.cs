@@ -13,6 +13,7 @@ using quabeRa.Base;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper
 {
