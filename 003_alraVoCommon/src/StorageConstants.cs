@@ -145,9 +145,10 @@ namespace alraVo.Common
         public const string LoginPin = "LoginPin";
         public const string MkMobileStorage = "MkMobileStorage";
         /// <summary>
-        /// The second storage group; the app keeps some of the same keys here as in MkMobileStorage.
+        /// The app's storage group under its other name: the same keys are written under one name
+        /// and read under the other, so both name one group.
         /// </summary>
-        public const string AlraVoStorage = "AlraVoStorage";
+        public const string AlraVoStorage = MkMobileStorage;
         /// <summary>
         /// The storage group of the registration screen; it reads the keys that validation writes
         /// to MkMobileStorage, so it names that group.

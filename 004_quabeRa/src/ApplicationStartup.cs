@@ -164,8 +164,8 @@ namespace quabeRa
                 {
                     // The storage context must be set before EditGroup reads any value.
                     SimpleStorage.SetContext(this);
-                    var mIsValidated = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsValidated", false);
-                    var mIsRegisterd = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsRegistered", false);
+                    var mIsValidated = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsValidated", false);
+                    var mIsRegisterd = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsRegistered", false);
 
                     // Both flags default to false when missing, so scanning only starts for a user
                     // who is both registered and validated.
@@ -187,8 +187,8 @@ namespace quabeRa
         {
             try
             {
-                var isValidated = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsValidated", false);
-                var isRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsRegistered", false);
+                var isValidated = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsValidated", false);
+                var isRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsRegistered", false);
 
                 if (!isValidated || !isRegistered)
                 {
@@ -196,11 +196,11 @@ namespace quabeRa
                 }
 
                 SimpleStorage.SetContext(Android.App.Application.Context);
-                var lastAppSessionCount = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("AppSessionCount", 0);
+                var lastAppSessionCount = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("AppSessionCount", 0);
                 // This is a read, increment and write. A missing key reads as 0, so the first
                 // counted session stores 1, and a stored 4 becomes 5.
                 lastAppSessionCount++;
-                SimpleStorage.EditGroup("AlraVoStorage").Put<int>("AppSessionCount", lastAppSessionCount);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<int>("AppSessionCount", lastAppSessionCount);
             }
             catch (Exception e)
             {

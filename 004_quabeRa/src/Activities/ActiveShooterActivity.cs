@@ -108,7 +108,7 @@ namespace quabeRa.Activities
 
                 // The role flag is read from shared storage each time it is needed; it defaults to
                 // false, which selects the non-IC layout when the key has never been written.
-                bool isIC = SimpleStorage.EditGroup("AlraVoStorage")
+                bool isIC = SimpleStorage.EditGroup("MkMobileStorage")
                                              .Get("IsIC", false);
                 var IsToSafetyStatus = Intent.GetStringExtra("IsTransferToSafetyStatus");
 
@@ -412,7 +412,7 @@ namespace quabeRa.Activities
             SimpleStorage.SetContext(this);
             base.OnBackPressed();
 
-            bool isIC = SimpleStorage.EditGroup("AlraVoStorage")
+            bool isIC = SimpleStorage.EditGroup("MkMobileStorage")
                                              .Get("IsIC", false);
 
             if (ImageViewMainLayout.IsShown)
@@ -512,7 +512,7 @@ namespace quabeRa.Activities
         public void OnClick(View v)
         {
             SimpleStorage.SetContext(this);
-            bool isIC = SimpleStorage.EditGroup("AlraVoStorage")
+            bool isIC = SimpleStorage.EditGroup("MkMobileStorage")
                                       .Get("IsIC", false);
             if (v == tabImpDocument)
             {

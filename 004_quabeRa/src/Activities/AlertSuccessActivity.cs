@@ -141,9 +141,9 @@ namespace quabeRa.Activities
             //Set context
             SimpleStorage.SetContext(Android.App.Application.Context);
 
-            SimpleStorage.EditGroup("AlraVoStorage").Put("BeaconList", new System.Collections.Generic.List<BeaconDetails>());
+            SimpleStorage.EditGroup("MkMobileStorage").Put("BeaconList", new System.Collections.Generic.List<BeaconDetails>());
             //Reset the BeaconList to prevent duplicate add to BeaconList
-            SimpleStorage.EditGroup("AlraVoStorage").Put("IsBeaconOrReaderDescription", false);
+            SimpleStorage.EditGroup("MkMobileStorage").Put("IsBeaconOrReaderDescription", false);
         }
 
         private void SetViewTypeFace()

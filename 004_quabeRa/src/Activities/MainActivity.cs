@@ -90,9 +90,9 @@ namespace quabeRa.Activities
                 SetContentView(Resource.Layout.DrawerLayout);
                 _context = this;
                 SimpleStorage.SetContext(this);
-                _userType = SimpleStorage.EditGroup("AlraVoStorage").Get<UserType>(Constants.UserType);
-                var isIC = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsIC, false);
-                emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+                _userType = SimpleStorage.EditGroup("MkMobileStorage").Get<UserType>(Constants.UserType);
+                var isIC = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsIC, false);
+                emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
                 _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
                 SetSupportActionBar(_toolbar);
                 SupportActionBar.SetIcon(null);
@@ -130,7 +130,7 @@ namespace quabeRa.Activities
                 if (!DroidUtilities.IsNonBLEUser())
                 {
                     DroidUtilities.UpdatePermissionFlags();
-                    ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("AlraVoStorage")
+                    ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("MkMobileStorage")
                       .Get<PermissionsSimpleStorage>("PermissionsSimpleStorage", new PermissionsSimpleStorage());
 
                     var shouldShowLocationRationale = ShouldShowRequestPermissionRationale(Android.Manifest.Permission.AccessCoarseLocation) ||
@@ -361,8 +361,8 @@ namespace quabeRa.Activities
                     Fragment myGaldarix = null;
                     FragmentManager fragMngr = SupportFragmentManager;
 
-                    _isForgotPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsForgotPin, false);
-                    _isSetNewPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsSetNewForgotPin, false);
+                    _isForgotPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsForgotPin, false);
+                    _isSetNewPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsSetNewForgotPin, false);
                     if (_isForgotPin)
                     {
                         myGaldarix = new ForgotPinFragment();
@@ -445,8 +445,8 @@ namespace quabeRa.Activities
                 Fragment myKatlemenu = null;
                 FragmentManager fragMngr = SupportFragmentManager;
 
-                _isForgotPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsForgotPin, false);
-                _isSetNewPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsSetNewForgotPin, false);
+                _isForgotPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsForgotPin, false);
+                _isSetNewPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsSetNewForgotPin, false);
                 if (_isForgotPin)
                 {
                     myKatlemenu = new ForgotPinFragment();
@@ -592,7 +592,7 @@ namespace quabeRa.Activities
                 }
 
                 DroidUtilities.ShowLoading(this, TimeSpan.FromSeconds(10), null);
-                var pin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.AlertPin, string.Empty);
+                var pin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.AlertPin, string.Empty);
                 var response = ServiceHelper.MyGaldarixToken(global::Android.App.Application.Context, pin);
                 DroidUtilities.HideCurrentDialog(this);
                 if (response == null)
@@ -867,7 +867,7 @@ namespace quabeRa.Activities
             base.OnResume();
             ApplicationStartup.IsShowPopUp = true;
             SimpleStorage.SetContext(global::Android.App.Application.Context);
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
             ShowNotificationCount();
             ApplicationStartup.objMainActivity.ValidateAppState(this);
             DismissKeyboard();
@@ -886,9 +886,9 @@ namespace quabeRa.Activities
                  try
                  {
                      SimpleStorage.SetContext(global::Android.App.Application.Context);
-                     var isValidated = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsValidated, false);
-                     var IsRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsRegistered, false);
-                     var securityToken = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SecurityToken, string.Empty);
+                     var isValidated = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsValidated, false);
+                     var IsRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsRegistered, false);
+                     var securityToken = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SecurityToken, string.Empty);
 
                      if (!isValidated || !IsRegistered || string.IsNullOrWhiteSpace(securityToken))
                      {
@@ -911,7 +911,7 @@ namespace quabeRa.Activities
                          PKOC = DroidUtilities.GetPKOC()
                      };
 
-                     if (SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.NeeToUpdatePK, false))
+                     if (SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.NeeToUpdatePK, false))
                      {
                          var response = ServiceHelper.UpdatePKOCRequest(global::Android.App.Application.Context, pkocRequest, true);
                          if (response?.IsSuccess == false)
@@ -970,11 +970,11 @@ namespace quabeRa.Activities
         {
             var inflater = MenuInflater;
             Menu = menu;
-            var isIC = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsIC, false);
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
-            int eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+            var isIC = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsIC, false);
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+            int eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
             if (!isIC && emergencyDetails != null && emergencyDetails.IsEmergencyInitiatedByMe && emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Initiated)
             {
                 var alertInstalled = DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this);
@@ -1246,7 +1246,7 @@ namespace quabeRa.Activities
                 DismissKeyboard();
                 var currentFragmentName = GetCurrentFragmentName();
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                var emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+                var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
                 if (currentFragmentName.Equals("Privacy Policy"))
                 {
                     var startMainFragment = new AboutFragment();
@@ -1342,9 +1342,9 @@ namespace quabeRa.Activities
                              !string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
                               emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && currentFragmentName.Equals("Exit"))
                         {
-                            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-                            var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+                            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+                            var eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
                             if (DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this) && GaldarixAlertFlag)
                             {
                                 DroidUtilities.DeepLinkingtoGaldarixAlert(this);
@@ -1376,9 +1376,9 @@ namespace quabeRa.Activities
                         if (!string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
                               emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && DroidUtilities.ISLIVEUPDATESHOWING)
                         {
-                            var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-                            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+                            var eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+                            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
                             if (DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this) && GaldarixAlertFlag)
                             {
                                 DroidUtilities.DeepLinkingtoGaldarixAlert(this);
@@ -1405,7 +1405,7 @@ namespace quabeRa.Activities
         {
             if (ApplicationStartup.IsShowLocationPopup && !PermissionHelper.HasForegroundLocationPermission())
             {
-                ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("AlraVoStorage")
+                ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("MkMobileStorage")
                   .Get<PermissionsSimpleStorage>("PermissionsSimpleStorage", new PermissionsSimpleStorage());
                 var locationPermissionDontRemind = !ShouldShowRequestPermissionRationale(Android.Manifest.Permission.AccessCoarseLocation) &&
                                                    ApplicationStartup.PermissionsSimpleStorage.LocationPopupShown;
@@ -1429,7 +1429,7 @@ namespace quabeRa.Activities
             {
                 if (ApplicationStartup.objNetworkHelper.IsNetworkConnected())
                 {
-                    glimpseReaders = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.GlimpseReaders, new List<GlimpseReader>());
+                    glimpseReaders = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.GlimpseReaders, new List<GlimpseReader>());
                     if (glimpseReaders.Count != 0)
                     {
                         List<int> vObjectIds = glimpseReaders.Select(x => x.vObjectID.HasValue ? x.vObjectID.Value : 0).ToList();
@@ -1557,7 +1557,7 @@ namespace quabeRa.Activities
         {
             base.OnDestroy();
             SimpleStorage.SetContext(global::Android.App.Application.Context);
-            SimpleStorage.EditGroup("AlraVoStorage").Put("IsDestroyCall", false);
+            SimpleStorage.EditGroup("MkMobileStorage").Put("IsDestroyCall", false);
             DroidUtilities.DismissAlertDialog(PermissionHelper.BaseAlertDialog);
 
         }
@@ -1568,7 +1568,7 @@ namespace quabeRa.Activities
             {
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
                 SettingsFragment.LocalSaveAppPreferences();
-                SimpleStorage.EditGroup("AlraVoStorage").Put("IsLocalSaveAppPreferences", true);
+                SimpleStorage.EditGroup("MkMobileStorage").Put("IsLocalSaveAppPreferences", true);
 
                 if (!SettingsFragment.IsSoundSwitch && !SettingsFragment.IsVibrateSwitch && !SettingsFragment.IsMrgNotificationSwitch && !SettingsFragment.IsDoorAdjustBarchange && !AdvanceSettingsFragment.IsDirty)
                 {
@@ -1584,7 +1584,7 @@ namespace quabeRa.Activities
                 }
 
                 var userPrefernces = new List<UserPreferences>();
-                foreach (var pre in SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.UserPreferences, new List<AppPreferences>()))
+                foreach (var pre in SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.UserPreferences, new List<AppPreferences>()))
                 {
                     UserPreferences userPreference = new()
                     {
@@ -1615,7 +1615,7 @@ namespace quabeRa.Activities
                     }
                     else if (response != null && response.IsSuccess)
                     {
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("IsLocalSaveAppPreferences", false);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("IsLocalSaveAppPreferences", false);
                     }
                 });
             }
@@ -1629,7 +1629,7 @@ namespace quabeRa.Activities
         {
             SimpleStorage.SetContext(this);
 
-            var prefList = SimpleStorage.EditGroup("AlraVoStorage").Get("NotificationList", new List<NotificationData>());
+            var prefList = SimpleStorage.EditGroup("MkMobileStorage").Get("NotificationList", new List<NotificationData>());
 
             int unReadNotificationCount = prefList.Where(x => !x.IsRead).Count();
         }
@@ -1755,15 +1755,15 @@ namespace quabeRa.Activities
                                 if (!string.IsNullOrEmpty(response.Data.EmailId))
                                 {
                                     SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                    SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactEmailId, response.Data.EmailId);
+                                    SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactEmailId, response.Data.EmailId);
                                 }
                                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, response.Data.MobileNumber);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, response.Data.MobileNumber);
                             }
                             else
                             {
                                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, string.Empty);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, string.Empty);
                             }
                         });
                     }
@@ -1772,7 +1772,7 @@ namespace quabeRa.Activities
             catch (Exception ex)
             {
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, string.Empty);
+                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, string.Empty);
                 DroidUtilities.LogAnalytics(nameof(GetContactDetails), ex.Message, LogType.Exception);
 
             }
@@ -1897,7 +1897,7 @@ namespace quabeRa.Activities
                         try
                         {
                             SimpleStorage.SetContext(global::Android.App.Application.Context);
-                            var prefList = SimpleStorage.EditGroup("AlraVoStorage").Get("NotificationList", new List<NotificationData>());
+                            var prefList = SimpleStorage.EditGroup("MkMobileStorage").Get("NotificationList", new List<NotificationData>());
 
                             int unReadNotificationCount = prefList.Where(x => !x.IsRead).Count();
 

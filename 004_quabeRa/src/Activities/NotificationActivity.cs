@@ -102,13 +102,13 @@ namespace quabeRa.Activities
 
             // If nothing is stored under "NotificationList", an empty list is returned and an
             // empty list is written back.
-            List<NotificationData> serveyDataDev = SimpleStorage.EditGroup("AlraVoStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
+            List<NotificationData> serveyDataDev = SimpleStorage.EditGroup("MkMobileStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
             // The lambda is used for its assignment: it sets IsRead on each stored item. The list
             // ConvertAll returns is discarded.
             serveyDataDev.ConvertAll(x => x.IsRead = true);
             // The read flags are saved before the list is shown, so the next read from storage
             // sees every item as read.
-            SimpleStorage.EditGroup("AlraVoStorage").Put("NotificationList", serveyDataDev);
+            SimpleStorage.EditGroup("MkMobileStorage").Put("NotificationList", serveyDataDev);
 
             _adapter = new NotificationsAdapter(this, serveyDataDev);
             _recyclerView.SetAdapter(_adapter);

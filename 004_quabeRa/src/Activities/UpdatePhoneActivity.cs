@@ -63,7 +63,7 @@ namespace quabeRa.Activities
                 SimpleStorage.SetContext(this);
                 // This is read once at creation, so a verification completed later in this
                 // activity does not change the back or navigation branches.
-                IsNumberVerified = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("MobileVerified", false);
+                IsNumberVerified = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("MobileVerified", false);
 
                 if (!IsNumberVerified)
                 {

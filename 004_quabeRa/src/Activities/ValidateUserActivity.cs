@@ -262,7 +262,7 @@ namespace quabeRa.Activities
             _edittxtPhone.ClearFocus();
             // DateTime.MinValue is the default when no failure is stored, so the 15-minute window
             // check below is false.
-            _failedRegisterTime = SimpleStorage.EditGroup("AlraVoStorage").Get<DateTime>("FailedRegisterTime", DateTime.MinValue);
+            _failedRegisterTime = SimpleStorage.EditGroup("MkMobileStorage").Get<DateTime>("FailedRegisterTime", DateTime.MinValue);
             // A failed registration within the last 15 minutes keeps the message visible after
             // returning to the screen.
             if (DateTime.Now < _failedRegisterTime.AddMinutes(15))
@@ -477,8 +477,8 @@ namespace quabeRa.Activities
                 CountryId = 2;
                 phoneNumLength = 10;
                 // Resets the stored length so a value left from an earlier session is not used.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<int>("PhoneNumberLength", 10);
-                  bool IsAgreeMentReviewed = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsAgreeMentReviewed", false);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<int>("PhoneNumberLength", 10);
+                  bool IsAgreeMentReviewed = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsAgreeMentReviewed", false);
 
                 alraVo.Common.Common.CountryInfoResponse countryinfo = ServiceHelper.CountryInfo(this);
 
@@ -884,8 +884,8 @@ namespace quabeRa.Activities
                 phone = phone.Replace("-", "");
                 // The stored dial code and length are reset before every attempt and written back
                 // only on success, so a failed attempt never leaves the previous country stored.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<string>("CountryDialCode", string.Empty);
-                SimpleStorage.EditGroup("AlraVoStorage").Put<int>("PhoneNumberLength", 10);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<string>("CountryDialCode", string.Empty);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<int>("PhoneNumberLength", 10);
 
                 if (!ApplicationStartup.objNetworkHelper.IsNetworkConnected())
                 {
@@ -918,9 +918,9 @@ namespace quabeRa.Activities
 
                 // The number is stored before the request, so it is kept even when validation
                 // fails.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<string>("MobileNumber", phone);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<string>("MobileNumber", phone);
                 // Stays false until the server confirms a user type other than None.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsValidated", false);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsValidated", false);
                    await Task.Factory.StartNew(() =>
                  {
                      try
@@ -945,23 +945,23 @@ namespace quabeRa.Activities
                              // the type instead of continuing.
                              if (response.Data != null && response.Data.UserType != Galdarix.Ble.DataContracts.UserType.None)
                              {
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsValidated", true);
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<int>("FailedRegisterCount", 0);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsValidated", true);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<int>("FailedRegisterCount", 0);
                                  // The enterprise is picked by whether the email contains the
                                  // domain read from the manifest; any other address gets the
                                  // default enterprise.
                                  if (!email.Contains(DroidUtilities.GetIrvineDomainFromManifest(Android.App.Application.Context)))
-                                     SimpleStorage.EditGroup("AlraVoStorage").Put<int>("CurrentEnterprise", (int)EnterpriseType.Manhattan);
-                                 else SimpleStorage.EditGroup("AlraVoStorage").Put<int>("CurrentEnterprise", (int)EnterpriseType.Irvine);
+                                     SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)EnterpriseType.Manhattan);
+                                 else SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CurrentEnterprise", (int)EnterpriseType.Irvine);
                                  // Static, so the success time outlives this activity instance.
                                  _successRegisterTime = DateTime.Now;
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<DateTime>("SuccesloginTime", DateTime.Now);
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsDualPin", response.Data.IsDualPinSubscribed);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<DateTime>("SuccesloginTime", DateTime.Now);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsDualPin", response.Data.IsDualPinSubscribed);
                                  // Country settings are persisted only here, after the server has
                                  // accepted the user.
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<string>("CountryDialCode", CountryDialCode);
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<int>("PhoneNumberLength", phoneNumLength);
-                                 SimpleStorage.EditGroup("AlraVoStorage").Put<int>("CountryId", CountryId);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<string>("CountryDialCode", CountryDialCode);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<int>("PhoneNumberLength", phoneNumLength);
+                                 SimpleStorage.EditGroup("MkMobileStorage").Put<int>("CountryId", CountryId);
                                  DroidUtilities.StartActivity(this, typeof(RegisterAuthorizerActivity));
                              }
                              else

@@ -41,7 +41,7 @@ namespace quabeRa.Adapters
             recyclerView = _recyclerView;
             this.gridLayoutManager = gridLayoutManager;
             // Read once at construction; later storage changes are not seen by this adapter.
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
         }
 
 

@@ -90,8 +90,8 @@ namespace quabeRa.Adapters
             // SimpleStorage needs a context before EditGroup can be used. The names it reads are
             // used later by isSender to match messages to the current user.
             PerpetualEngine.Storage.SimpleStorage.SetContext(_context);
-            firstName = PerpetualEngine.Storage.SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserFirstName", string.Empty);
-            lastName = PerpetualEngine.Storage.SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserLastName", string.Empty);
+            firstName = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserFirstName", string.Empty);
+            lastName = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserLastName", string.Empty);
         }
 
         /// <summary>

@@ -425,7 +425,7 @@ namespace quabeRa.BleHelper
                 // before a restart so it survives the process being killed.
                 var tempLog = DroidBleService.logQueue != null ? DroidBleService.logQueue : new FixedSizedQueue<LogInfo>(500);
 
-                SimpleStorage.EditGroup("AlraVoStorage")
+                SimpleStorage.EditGroup("MkMobileStorage")
                 .Put("Log", tempLog);
 
                 if (DroidBleService.IsScreenOn)

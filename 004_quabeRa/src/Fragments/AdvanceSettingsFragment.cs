@@ -141,8 +141,8 @@ namespace quabeRa.Fragments
             SimpleStorage.SetContext(Application.Context);
             // Falls back to an empty list when nothing is stored, so _appPreferences is not null
             // from here on.
-            _appPreferences = SimpleStorage.EditGroup("AlraVoStorage").Get<List<AppPreferences>>("UserPreferences", new List<AppPreferences>());
-            modeOfOperation = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("ModeOfOperation", 0);
+            _appPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get<List<AppPreferences>>("UserPreferences", new List<AppPreferences>());
+            modeOfOperation = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("ModeOfOperation", 0);
             // Must run after _appPreferences and modeOfOperation are loaded, because
             // SetDefaultValues reads both.
             InitilizeView(view);
@@ -753,7 +753,7 @@ namespace quabeRa.Fragments
                         }
                         // Stored locally before the server call, so the device keeps the choices
                         // even if the request fails.
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("UserPreferences", _appPreferences);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("UserPreferences", _appPreferences);
                         DroidUtilities.CancelDailySchedule(Application.Context);
                         // The service is stopped only when the active state changed. The branches
                         // below then start it again, so it restarts under the new setting.

@@ -216,8 +216,8 @@ namespace quabeRa.Fragments
                     // back through RunOnUiThread because views may only be touched there.
                     await Task.Factory.StartNew(() =>
                     {
-                        int EnterpriseId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("EnterpriseId", 0);
-                        Model.EmergencyDetails objEMC = SimpleStorage.EditGroup("AlraVoStorage").Get<Model.EmergencyDetails>("EmergencyDetails", null);
+                        int EnterpriseId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("EnterpriseId", 0);
+                        Model.EmergencyDetails objEMC = SimpleStorage.EditGroup("MkMobileStorage").Get<Model.EmergencyDetails>("EmergencyDetails", null);
                         // Without a stored emergency there is no building to ask about. The
                         // loading dialog is closed and the box keeps its current text.
                         if (objEMC == null)
@@ -383,7 +383,7 @@ namespace quabeRa.Fragments
                     {
                         return;
                     }
-                    Model.EmergencyDetails objEMC = SimpleStorage.EditGroup("AlraVoStorage").Get<Model.EmergencyDetails>("EmergencyDetails", null);
+                    Model.EmergencyDetails objEMC = SimpleStorage.EditGroup("MkMobileStorage").Get<Model.EmergencyDetails>("EmergencyDetails", null);
                     // Guard against alerting twice. A stored emergency with a nonzero status has
                     // already been acted on. If it is Resolving, jump straight to the live screen.
                     // Any other status shows "already taken" and returns to the main screen, so no
@@ -423,22 +423,22 @@ namespace quabeRa.Fragments
                     // task starts. The worker then only reads locals and does not touch
                     // SimpleStorage concurrently.
                     SimpleStorage.SetContext(Android.App.Application.Context);
-                    string FirstName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserFirstName", string.Empty);
-                    string BuildingNumber = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("BuildingNumber", string.Empty);
-                    int buildingId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("DefaultBuildingId", 0);
-                    string LastName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserLastName", string.Empty);
-                    int InstId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("InstId", 0);
-                    string ExternalNumber = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("ExternalNumber", string.Empty);
-                    string CardID = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("CardID", string.Empty);
-                    string VirtualCard = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("VirtualCard", string.Empty);
+                    string FirstName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserFirstName", string.Empty);
+                    string BuildingNumber = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("BuildingNumber", string.Empty);
+                    int buildingId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("DefaultBuildingId", 0);
+                    string LastName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserLastName", string.Empty);
+                    int InstId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("InstId", 0);
+                    string ExternalNumber = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("ExternalNumber", string.Empty);
+                    string CardID = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("CardID", string.Empty);
+                    string VirtualCard = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("VirtualCard", string.Empty);
                     // GetUtcOffset gives local minus UTC. Negating it gives minutes to add to
                     // local time to reach UTC. For example, UTC+5:30 gives -330. The cast to int
                     // applies before the multiply, and whole-minute offsets are unaffected.
                     int offset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes * (-1); //in minutes
                     string mobileNo = SimpleStorage.EditGroup("MobileNumber").Get<string>("MobileNumber", string.Empty);
                     string emailId = SimpleStorage.EditGroup("MobileNumber").Get<string>("EmailId", string.Empty);
-                    int enterpriseId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("EnterpriseId", 0);
-                    bool IsIc = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsIC", false);
+                    int enterpriseId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("EnterpriseId", 0);
+                    bool IsIc = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsIC", false);
 
                     var major = DroidBleService.Major;
                     var minor = DroidBleService.Minor;
@@ -524,7 +524,7 @@ namespace quabeRa.Fragments
                                     {
                                         objEMC.AdditionalInfo = request.AdditionalInfo;
                                         objEMC.EmergencyStatus = (int)request.EmergencyStatus;
-                                        SimpleStorage.EditGroup("AlraVoStorage").Put<Model.EmergencyDetails>("EmergencyDetails", objEMC);
+                                        SimpleStorage.EditGroup("MkMobileStorage").Put<Model.EmergencyDetails>("EmergencyDetails", objEMC);
                                     }
                                     StartActiveShooterActivity();
                                 }
@@ -543,7 +543,7 @@ namespace quabeRa.Fragments
                                 // failure message is dropped with no alert.
                                 if (response.Message.Equals("Emergency Communication has been restored.") || response.Message.Equals("Emergency Communication has been Rejected."))
                                 {
-                                    SimpleStorage.EditGroup("AlraVoStorage").Put<Model.EmergencyDetails>("EmergencyDetails", new Model.EmergencyDetails());
+                                    SimpleStorage.EditGroup("MkMobileStorage").Put<Model.EmergencyDetails>("EmergencyDetails", new Model.EmergencyDetails());
                                     Activity.RunOnUiThread(() => DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.server_not_responding), "Action has been already taken for this request", StartMainActivity));
                                 }
                             }

@@ -80,7 +80,7 @@ namespace quabeRa.Fragments
             _edittxtCurrentPin.FocusChange += _edittxtCurrentPin_FocusChange;
              // The stored PIN is read once when the events are wired, so a PIN changed while this
              // screen stays open is not seen by the Continue handler.
-             string currentPin = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("AlertPin");
+             string currentPin = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("AlertPin");
             // The HasOnClickListeners guards keep handlers from stacking if InitializeEvents runs
             // again on the same views; each tap would otherwise fire ChangePin more than once.
             if (!_btnContinue.HasOnClickListeners)

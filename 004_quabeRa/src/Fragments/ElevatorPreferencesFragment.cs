@@ -85,7 +85,7 @@ namespace quabeRa.Fragments
         private void InitilizeView(View view)
         {
             currentBuildingId = DroidUtilities.GetCurrentBuilding();
-            buildingLocations = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingLocations>>("BuildingLocations");
+            buildingLocations = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingLocations>>("BuildingLocations");
             PickerDialogCalled = view.FindViewById<LinearLayout>(Resource.Id.pickerlayout);
             bannerText = view.FindViewById<TextView>(Resource.Id.bannerText);
             bannerText.Text = "Your Preferences have been saved";
@@ -105,8 +105,8 @@ namespace quabeRa.Fragments
             txtPreferredDestinationFloor = view.FindViewById<TextView>(Resource.Id.txtSelectFloor);
             txtChooseBuilding = view.FindViewById<TextView>(Resource.Id.txt_chooseBuilding);
             ReaderInstModeSubscription = DroidBleService.ReaderInstModeSubscription;
-            elevatorDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<List<ElevatorDetails>>("ElevatorDetailsList", new List<ElevatorDetails>());
-            buildingFloor = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingFloor>>("DefaultFloorsList", new List<BuildingFloor>());
+            elevatorDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<List<ElevatorDetails>>("ElevatorDetailsList", new List<ElevatorDetails>());
+            buildingFloor = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingFloor>>("DefaultFloorsList", new List<BuildingFloor>());
 
             // The current building is shown only when the user has a subscription for it and
             // elevator details exist for it. Otherwise the static SelectedBuilding from an earlier
@@ -260,7 +260,7 @@ namespace quabeRa.Fragments
                         // both updated from the same list object, so the two stay in step.
                         DroidBleService.DefaultFloors = buildingFloor;
 
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<List<BuildingFloor>>("DefaultFloorsList", buildingFloor);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<List<BuildingFloor>>("DefaultFloorsList", buildingFloor);
                         Activity.RunOnUiThread(() =>
                         {
                             bannerLayout.Visibility = ViewStates.Visible;
@@ -539,7 +539,7 @@ namespace quabeRa.Fragments
                 SimpleStorage.SetContext(Android.App.Application.Context);
                 // The default floor list is reloaded from storage so a building switch sees the
                 // latest saved defaults.
-                buildingFloor = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingFloor>>("DefaultFloorsList", new List<BuildingFloor>());
+                buildingFloor = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingFloor>>("DefaultFloorsList", new List<BuildingFloor>());
                 // The picker value is a direct index into finalBuidingAddresses, which matches the
                 // order of the displayed names.
                 SelectedBuilding = finalBuidingAddresses[buildingSelect.Value].BuildingAddress;
@@ -565,7 +565,7 @@ namespace quabeRa.Fragments
                 }
                 // The chosen building's display text is persisted under "SelectedBuilding". Only
                 // the floor save goes to the server.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<string>("SelectedBuilding", SelectedBuilding);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<string>("SelectedBuilding", SelectedBuilding);
                 popupDialog?.Dismiss();
             }
             catch (System.Exception exception)

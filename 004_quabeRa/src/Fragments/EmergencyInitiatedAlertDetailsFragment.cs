@@ -604,9 +604,9 @@ namespace quabeRa.Fragments
 
         private void ActionTakenAfterInitiated()
         {
-            // Reads the last stored emergency from the shared "AlraVoStorage" group, not the one
+            // Reads the last stored emergency from the shared "MkMobileStorage" group, not the one
             // passed to this fragment.
-            var emergency = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails");
+            var emergency = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails");
 
             // A missing entry, a null EcGuid or an Ignored status means no action has been taken,
             // so no notice appears.

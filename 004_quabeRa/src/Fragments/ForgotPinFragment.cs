@@ -321,8 +321,8 @@ namespace quabeRa.Fragments
                                 // Both flags are written before navigating so the confirm screen
                                 // can tell that the forgot-PIN step is done and a new PIN is to be
                                 // set.
-                                SimpleStorage.EditGroup("AlraVoStorage").Put("IsForgotPin", false);
-                                SimpleStorage.EditGroup("AlraVoStorage").Put("IsSetNewForgotPin", true);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put("IsForgotPin", false);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put("IsSetNewForgotPin", true);
                                 // CommitAllowingStateLoss lets the transaction go through even if
                                 // the activity already saved its state while the request was in
                                 // flight.

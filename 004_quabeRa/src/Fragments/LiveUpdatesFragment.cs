@@ -176,7 +176,7 @@ namespace quabeRa.Fragments
             SimpleStorage.SetContext(Activity);
             // The user's role decides the adapter mode, the occupant-detail tap, repost handling
             // and the virtual room fetch.
-            isIC = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsIC", false);
+            isIC = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsIC", false);
 
             View view = inflater.Inflate(Resource.Layout.live_updates_screen, container, false);
             ActiveShooterActivity.SetLightBg(true);
@@ -251,7 +251,7 @@ namespace quabeRa.Fragments
             txtViewCountOfficial.Visibility = ViewStates.Gone;
             txtViewCountAll.Visibility = ViewStates.Gone;
             BindEvent();
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
             // Without stored emergency details this screen cannot work, so the user is sent back
             // to MainActivity.
             if (emergencyDetails == null)
@@ -281,9 +281,9 @@ namespace quabeRa.Fragments
         {
             // With two-way chat enabled nothing is hidden. Otherwise occupants also lose the send
             // box, while incident commanders keep it and only the tabs are hidden.
-            var is2wayComEnabled = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsTwoWayCommunication", false);
+            var is2wayComEnabled = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsTwoWayCommunication", false);
             if (is2wayComEnabled) return;
-            if (!SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsIC", false))
+            if (!SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsIC", false))
             {
                 HideTabs();
             }
@@ -403,7 +403,7 @@ namespace quabeRa.Fragments
                     // flag and saves again once it is displayed.
                     if (emergencyDetails?.IsNeedToShowEmergencyDetailPopup == true)
                     {
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", emergencyDetails);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", emergencyDetails);
                         ShowEmergencyApprovalPopup(emergencyDetails.AdditionalInfo);
                     }
                     else
@@ -448,7 +448,7 @@ namespace quabeRa.Fragments
                     emergencyAlertDialog = alert.Create();
 
                     SimpleStorage.SetContext(Android.App.Application.Context);
-                    var savedBuildingInfo = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingLocations>>("BuildingLocations", new List<BuildingLocations>());
+                    var savedBuildingInfo = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingLocations>>("BuildingLocations", new List<BuildingLocations>());
                     // Without a matching building the method returns before Show and before the
                     // flag is cleared, so a later poll tries again.
                     if (savedBuildingInfo == null)
@@ -483,7 +483,7 @@ namespace quabeRa.Fragments
                     // The flag is cleared and saved once the popup is shown, so a restart does not
                     // show it again.
                     emergencyDetails.IsNeedToShowEmergencyDetailPopup = false;
-                    SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", emergencyDetails);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", emergencyDetails);
 
                 }
                 catch (Exception ex)
@@ -658,9 +658,9 @@ namespace quabeRa.Fragments
                     if (string.IsNullOrWhiteSpace(message))
                         return;
 
-                    string firstName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserFirstName", string.Empty);
-                    string lastName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserLastName", string.Empty);
-                    EmergencyDetails emg = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+                    string firstName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserFirstName", string.Empty);
+                    string lastName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserLastName", string.Empty);
+                    EmergencyDetails emg = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
                     string ecGuid = string.Empty;
                     if (emg != null)
                     {
@@ -989,7 +989,7 @@ namespace quabeRa.Fragments
         private void ActiveShooterReportInfoOneWayCommunicationCheck(ServiceResponse<GetEmergencyInfoResponse> response)
         {
             var isLiveUpdatesEnabled= alraVo.Common.Utilities.EmergencyLiveUpdatesPermission(response.Data.EnableLiveUpdatesForCardHolder, alraVo.Common.EmergencyLiveUpdatePermission.Instant);
-            SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsTwoWayCommunication", isLiveUpdatesEnabled);
+            SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsTwoWayCommunication", isLiveUpdatesEnabled);
             ShowHideForOneWayCommunication();
         }
 
@@ -1423,11 +1423,11 @@ namespace quabeRa.Fragments
         {
             try
             {
-                emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+                emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
                 // Unless the stored emergency is already Resolved, it is replaced with an empty
                 // EmergencyDetails. Later checks then see no guid and stop polling.
                 if (emergencyDetails?.EmergencyStatus != (int)EmergencyStatus.Resolved)
-                    SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", new EmergencyDetails());
+                    SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", new EmergencyDetails());
 
                 Activity.RunOnUiThread(() =>
                 {
@@ -1453,7 +1453,7 @@ namespace quabeRa.Fragments
                         {
                             DismissAlertDialog(alertDialog);
                             SimpleStorage.SetContext(context);
-                            SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", new EmergencyDetails());
+                            SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", new EmergencyDetails());
                             if (getDataTimer != null) { getDataTimer.Change(-1, -1); };
                             DroidUtilities.StartActivity(context, typeof(MainActivity));
                         };
@@ -1484,7 +1484,7 @@ namespace quabeRa.Fragments
                 // means there is no card holder to look up.
                 if (ReportedBy == 0 || !isIC)
                     return;
-                var emcDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+                var emcDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
                 // The card holder list is fetched once and kept in a static field for later taps,
                 // even across emergencies.
                 if (getAllCardHolderResponse == null)
@@ -1513,11 +1513,11 @@ namespace quabeRa.Fragments
                         return;
                     }
 
-                    var enterpriseId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("EnterpriseId", 0);
-                    var InstId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("InstId", 0);
+                    var enterpriseId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("EnterpriseId", 0);
+                    var InstId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("InstId", 0);
 
-                    var BuildingNumber = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("BuildingNumber", string.Empty);
-                    var ecDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+                    var BuildingNumber = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("BuildingNumber", string.Empty);
+                    var ecDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
                     await Task.Factory.StartNew(() =>
                     {
                         var allCardHolderRequest = new GetAllCardHolderRequest
@@ -1775,7 +1775,7 @@ namespace quabeRa.Fragments
                     if (response != null && (!response.IsSuccess || response.Data == null))
                     {
                         SimpleStorage.SetContext(Activity);
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("VirtualRoomResponse", string.Empty);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("VirtualRoomResponse", string.Empty);
                     }
                 }
                 catch (Exception ex)

@@ -52,7 +52,7 @@ namespace quabeRa.Fragments
             lLayoutDigitalKeys.Visibility = ViewStates.Visible;
             // Stored keys may be missing; a null list is replaced by an empty one so the adapter
             // and the header count check always get a list.
-            List<BuildingDetails> _buildingDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingDetails>>("BuildingDetails");
+            List<BuildingDetails> _buildingDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingDetails>>("BuildingDetails");
             if (_buildingDetailsList == null)
             {
                 _buildingDetailsList = new List<BuildingDetails>();

@@ -97,7 +97,7 @@ namespace quabeRa.Fragments
                 // The unfavourite IDs are loaded once per created view. AddDeleteFavorites changes
                 // this list in place and writes it back, so it has to be non-null for star changes
                 // to be saved.
-                unfavZonesID = SimpleStorage.EditGroup("AlraVoStorage").Get("UnfavoriteZone", new List<int>());
+                unfavZonesID = SimpleStorage.EditGroup("MkMobileStorage").Get("UnfavoriteZone", new List<int>());
                 MainActivity.SetLightBg(true);
                 MainActivity.HomeOrServiceSelcetion(2);
                 MainActivity.SetIconToolbar(1);
@@ -208,7 +208,7 @@ namespace quabeRa.Fragments
                 // Occupancy is only requested directly when zones are already cached.
                 // getZoneDetails below fetches it anyway when the zone set changed, so a first
                 // launch does not ask for occupancy against an empty zone list.
-                var itemlist = SimpleStorage.EditGroup("AlraVoStorage").Get<List<ZonesDetail>>("ZoneDetails", new List<ZonesDetail>());
+                var itemlist = SimpleStorage.EditGroup("MkMobileStorage").Get<List<ZonesDetail>>("ZoneDetails", new List<ZonesDetail>());
                 if (itemlist != null && itemlist.Count > 0)
                 {
                     // Both loads are posted separately and are not awaited, so occupancy and zone
@@ -415,7 +415,7 @@ namespace quabeRa.Fragments
             {
                 initializeBuildingsData();
                 allZonesList = new List<GlimpseDetails>();
-                zoneDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<ZonesDetail>>("ZoneDetails");
+                zoneDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<ZonesDetail>>("ZoneDetails");
                 if (zoneDetailsList != null && zoneDetailsList.Count > 0)
                 {
                     if (zonesOccupancy != null)
@@ -579,9 +579,9 @@ namespace quabeRa.Fragments
                     DroidUtilities.HideCurrentDialog(Activity);
                     // The previous zone set has to be read before the Put calls below overwrite
                     // "ZoneDetails". Otherwise the comparison would always find no change.
-                    var zoneIDListSaved = SimpleStorage.EditGroup("AlraVoStorage").Get("ZoneDetails", new List<ZonesDetail>())?.Select(x => x.NCZoneID)?.ToList();
+                    var zoneIDListSaved = SimpleStorage.EditGroup("MkMobileStorage").Get("ZoneDetails", new List<ZonesDetail>())?.Select(x => x.NCZoneID)?.ToList();
                     var zonedata = zoneDetailsList?.Select(x => x.NCZoneID)?.ToList();
-                    var savedZonesOccupancy = SimpleStorage.EditGroup("AlraVoStorage").Get<List<ZonesOccupancy>>("ZonesOccupancyList");
+                    var savedZonesOccupancy = SimpleStorage.EditGroup("MkMobileStorage").Get<List<ZonesOccupancy>>("ZonesOccupancyList");
                     // list1 holds the zone IDs that were stored but are no longer returned, and
                     // list2 holds the IDs that are new in the response. For example, with stored
                     // {1,2,3} and fetched {2,3,4}, list1 is {1} and list2 is {4}. Either one being
@@ -589,9 +589,9 @@ namespace quabeRa.Fragments
                     var list1 = zoneIDListSaved != null ? zoneIDListSaved.Except(zonedata).ToList() : null;
                     var list2 = zonedata != null ? zonedata.Except(zoneIDListSaved).ToList() : null;
 
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<ZonesDetail>>("ZoneDetails", zoneDetailsList);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<BuildingsDetail>>("BuildingDetailsList", buildingDetailsList);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<FloorsDetail>>("FloorDetailsList", floorDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<ZonesDetail>>("ZoneDetails", zoneDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<BuildingsDetail>>("BuildingDetailsList", buildingDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<FloorsDetail>>("FloorDetailsList", floorDetailsList);
 
                     // Occupancy is fetched again when the set of zones changed or when no
                     // occupancy is stored. Otherwise the occupancy held in memory from the last
@@ -617,9 +617,9 @@ namespace quabeRa.Fragments
                     // buildings and floors, so the next refresh starts without cached zones.
                     zonesOccupancy = null;
                     DroidUtilities.LogAnalytics("GetZoneDetails", "The request did not go through. Please try again.", LogType.Info);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<ZonesDetail>>("ZoneDetails", zoneDetailsList);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<BuildingsDetail>>("BuildingDetailsList", buildingDetailsList);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<List<FloorsDetail>>("FloorDetailsList", floorDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<ZonesDetail>>("ZoneDetails", zoneDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<BuildingsDetail>>("BuildingDetailsList", buildingDetailsList);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<List<FloorsDetail>>("FloorDetailsList", floorDetailsList);
                     if (!bannerLayout.IsShown)
                     {
                         bannerLayout.Visibility = ViewStates.Visible;
@@ -740,7 +740,7 @@ namespace quabeRa.Fragments
                 settingData(zonesOccupancy);
                 // The occupancy list is cached after it is applied. A null from a failed call is
                 // stored too, and that makes the next zone refresh fetch occupancy again.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<List<ZonesOccupancy>>("ZonesOccupancyList", zonesOccupancy);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<List<ZonesOccupancy>>("ZonesOccupancyList", zonesOccupancy);
                 DroidUtilities.HideCurrentDialog(Activity);
                 // The rating prompt is only offered once a full occupancy load has finished with
                 // the app in the foreground.
@@ -877,7 +877,7 @@ namespace quabeRa.Fragments
                             // The whole unfavourite list is written back after each toggle, so
                             // this stored list is what marks zones as unfavourite on the next
                             // settingData.
-                            SimpleStorage.EditGroup("AlraVoStorage").Put<List<int>>("UnfavoriteZone", unfavZonesID);
+                            SimpleStorage.EditGroup("MkMobileStorage").Put<List<int>>("UnfavoriteZone", unfavZonesID);
                         }
                         catch (Exception ex)
                         {
@@ -916,7 +916,7 @@ namespace quabeRa.Fragments
                 DroidUtilities.OverrideFontsToAvenir(Application.Context, AvenirFontSize.Heavy, done);
 
                 this.selectedBuildingObj = this.finalBuidingAddresses?.Where(x => x.BuildingAddress == SelectedBuilding).FirstOrDefault();
-                floorDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<FloorsDetail>>("FloorDetailsList");
+                floorDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<FloorsDetail>>("FloorDetailsList");
                 // selectedBuildingObj comes from SelectedBuilding, which only buildingdone_Click
                 // sets. If no building has been picked, it is null and this line throws. Floors
                 // are listed from the highest floorNumber down.
@@ -1089,7 +1089,7 @@ namespace quabeRa.Fragments
                 // building number in brackets. A label that no longer exists falls back to All
                 // Buildings / All Floors below.
                 var filterBuildingObj = this.finalBuidingAddresses?.Find(x => x.BuildingAddress == selectBuildingText.Text);
-                floorDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<FloorsDetail>>("FloorDetailsList");
+                floorDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<FloorsDetail>>("FloorDetailsList");
                 var floorFilterObj = floorDetailsList?.FindAll(x => x.BuildingId == filterBuildingObj?.BuildingId)?.Where(x => x.FloorDesc == selectFloorText.Text)?.FirstOrDefault();
                 if (floorFilterObj == null)
                 {
@@ -1196,7 +1196,7 @@ namespace quabeRa.Fragments
                 };
                 this.finalBuidingAddresses = new List<ElevatorBuildingAddress>();
                 this.finalBuidingAddresses.Add(tempBuildingAddress);
-                buildingDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<BuildingsDetail>>("BuildingDetailsList", new List<BuildingsDetail>());
+                buildingDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BuildingsDetail>>("BuildingDetailsList", new List<BuildingsDetail>());
                 if (buildingDetailsList != null && buildingDetailsList.Count > 0)
                 {
                     // Distinct uses the default equality of BuildingsDetail, so duplicates are
@@ -1259,7 +1259,7 @@ namespace quabeRa.Fragments
                     // search only looks inside the current building and floor.
                     if (this.selectBuildingText.Text != "All Buildings")
                     {
-                        floorDetailsList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<FloorsDetail>>("FloorDetailsList");
+                        floorDetailsList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<FloorsDetail>>("FloorDetailsList");
                         var filterBuildingObj = this.finalBuidingAddresses?.Find(x => x.BuildingAddress == selectBuildingText.Text);
                         searchItems = searchItems?.FindAll(x => x.BuildingID == filterBuildingObj?.BuildingId);
                         if (this.selectFloorText.Text != "All Floors")

@@ -123,11 +123,11 @@ namespace quabeRa.Fragments
 
                 // An empty list is the default when nothing is stored yet, so first use shows an
                 // empty screen instead of failing.
-                var notificationList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
+                var notificationList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
                 //mark all reads to notification identity data
                 notificationList.ConvertAll(x => x.IsRead = true);
 
-                SimpleStorage.EditGroup("AlraVoStorage").Put("NotificationList", notificationList);
+                SimpleStorage.EditGroup("MkMobileStorage").Put("NotificationList", notificationList);
 
                 _adapter = new NotificationsAdapter(Activity, notificationList);
 
@@ -173,12 +173,12 @@ namespace quabeRa.Fragments
                                         // The list is read again from storage instead of from the
                                         // response. The fetch is expected to have stored new
                                         // entries, and those are marked read the same way.
-                                        var storedList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
+                                        var storedList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
 
                                         //mark all reads to notification identity data
                                         storedList.ConvertAll(x => x.IsRead = true);
 
-                                        SimpleStorage.EditGroup("AlraVoStorage").Put("NotificationList", storedList);
+                                        SimpleStorage.EditGroup("MkMobileStorage").Put("NotificationList", storedList);
 
                                         _adapter = new NotificationsAdapter(Activity, storedList);
                                         _recyclerView.SetAdapter(_adapter);

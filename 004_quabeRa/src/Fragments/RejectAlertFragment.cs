@@ -137,7 +137,7 @@ namespace quabeRa.Fragments
 				// A locally stored status means this emergency was already handled. Notified shows
 				// the "already taken" alert, any other non-zero status goes straight to the main
 				// screen, and the server is never contacted in either case.
-				var emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+				var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
 				if (emergencyDetails != null)
 				{
 					if (emergencyDetails.EcGuid != null && emergencyDetails.EmergencyStatus != 0)
@@ -186,22 +186,22 @@ namespace quabeRa.Fragments
 				}
 
 				SimpleStorage.SetContext(Android.App.Application.Context);
-				var FirstName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserFirstName", string.Empty);
-				var BuildingNumber = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("BuildingNumber", string.Empty);
-				var buildingId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("BuildingId", 0);
-				var LastName = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("UserLastName", string.Empty);
-				var InstId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("InstId", 0);
-				var ExternalNumber = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("ExternalNumber", string.Empty);
-				var CardID = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("CardID", string.Empty);
-				var VirtualCard = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("VirtualCard", string.Empty);
+				var FirstName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserFirstName", string.Empty);
+				var BuildingNumber = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("BuildingNumber", string.Empty);
+				var buildingId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("BuildingId", 0);
+				var LastName = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("UserLastName", string.Empty);
+				var InstId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("InstId", 0);
+				var ExternalNumber = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("ExternalNumber", string.Empty);
+				var CardID = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("CardID", string.Empty);
+				var VirtualCard = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("VirtualCard", string.Empty);
 
 				// Offset in minutes with the sign flipped, so local time ahead of UTC gives a
 				// negative number. For example, UTC+5:30 gives -330 and UTC-4 gives 240.
 				int offset = (int)System.TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes * -1;
 				string mobileNo = SimpleStorage.EditGroup("MobileNumber").Get<string>("MobileNumber", string.Empty);
 				string emailId = SimpleStorage.EditGroup("MobileNumber").Get<string>("EmailId", string.Empty);
-				var enterpriseId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("EnterpriseId", 0);
-				bool IsIc = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsIC", false);
+				var enterpriseId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("EnterpriseId", 0);
+				bool IsIc = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsIC", false);
 
 				var major = DroidBleService.Major;
 				var minor = DroidBleService.Minor;
@@ -296,9 +296,9 @@ namespace quabeRa.Fragments
 							// the local check above and the server is not called again.
 							try
 							{
-								var emergencyInfo = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", new EmergencyDetails());
+								var emergencyInfo = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", new EmergencyDetails());
 								emergencyInfo.EmergencyStatus = (int)EmergencyStatus.Notified;
-								SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", emergencyInfo);
+								SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", emergencyInfo);
 
 								DroidUtilities.ShowLoading(Activity, timeSpan: TimeSpan.FromSeconds(10));
 								EmergencyInitiatorDetailsRequest emergencyInitiatorRequest = new EmergencyInitiatorDetailsRequest
@@ -330,7 +330,7 @@ namespace quabeRa.Fragments
 							if (response.Message.Equals("Emergency Communication has been restored.") ||
 								response.Message.Equals("Emergency Communication has been Rejected."))
 							{
-								SimpleStorage.EditGroup("AlraVoStorage").Put("EmergencyDetails", new EmergencyDetails());
+								SimpleStorage.EditGroup("MkMobileStorage").Put("EmergencyDetails", new EmergencyDetails());
 								Activity.RunOnUiThread(() =>
 								{
 									DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.galdarix_ms_App_Name), "Action has been already taken for this request", StartMainActivity);

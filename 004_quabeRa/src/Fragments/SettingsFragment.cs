@@ -98,8 +98,8 @@ namespace quabeRa.Fragments
             SimpleStorage.SetContext(Android.App.Application.Context);
             // All settings and tokens live in the same storage group, which this screen and the
             // save method share.
-            _securityToken = SimpleStorage.EditGroup("AlraVoStorage").Get("SecurityToken", string.Empty);
-            _appPreferences = SimpleStorage.EditGroup("AlraVoStorage").Get("UserPreferences", new List<AppPreferences>());
+            _securityToken = SimpleStorage.EditGroup("MkMobileStorage").Get("SecurityToken", string.Empty);
+            _appPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get("UserPreferences", new List<AppPreferences>());
             _txtNotifications = view.FindViewById<TextView>(Resource.Id.txtNotifications);
             _txtViewSound = view.FindViewById<TextView>(Resource.Id.txtViewSound);
             _txtVibrate = view.FindViewById<TextView>(Resource.Id.txtVibrate);
@@ -372,7 +372,7 @@ namespace quabeRa.Fragments
         {
             // A list that was never refreshed reads DateTime.MinValue, which displays as
             // "01-01-0001, 12:00:00 AM".
-            _txtWhiteListLastUpdated.Text = SimpleStorage.EditGroup("AlraVoStorage").Get<DateTime>("ReaderListUpdateTime", DateTime.MinValue).ToString(dateFormat, CultureInfo.InvariantCulture);
+            _txtWhiteListLastUpdated.Text = SimpleStorage.EditGroup("MkMobileStorage").Get<DateTime>("ReaderListUpdateTime", DateTime.MinValue).ToString(dateFormat, CultureInfo.InvariantCulture);
             string[] dates = ConvertLongToDateTime();
             _txtAppLastUpdate.Text = dates[0];
             _txtAppLastUpdateTime.Text = dates[1];
@@ -519,7 +519,7 @@ namespace quabeRa.Fragments
             }
 
             var response = new ServiceResponse<AuthorizedReadersResponse>();
-            bool isAssignedPKOC = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("NeeToUpdatePK");
+            bool isAssignedPKOC = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("NeeToUpdatePK");
             ServiceResponse<UpdatePKOCResponse> responsePK = new ServiceResponse<UpdatePKOCResponse>();
             // When the stored flag is set, the PKOC update is sent first. Only the reader-list
             // response decides the result.
@@ -588,7 +588,7 @@ namespace quabeRa.Fragments
                     {
                         try
                         {
-                            _txtWhiteListLastUpdated.Text = SimpleStorage.EditGroup("AlraVoStorage").Get<DateTime>("ReaderListUpdateTime", DateTime.MinValue).ToString(dateFormat, CultureInfo.InvariantCulture);
+                            _txtWhiteListLastUpdated.Text = SimpleStorage.EditGroup("MkMobileStorage").Get<DateTime>("ReaderListUpdateTime", DateTime.MinValue).ToString(dateFormat, CultureInfo.InvariantCulture);
                             Toast.MakeText(Android.App.Application.Context, "Reader List Updated.", ToastLength.Short).Show();
                             // Menu entries are rebuilt from the refreshed reader list, so items
                             // can appear or disappear after a refresh.
@@ -645,7 +645,7 @@ namespace quabeRa.Fragments
             List<AppPreferences> _appPreferences = null;
             try
             {
-                _appPreferences = SimpleStorage.EditGroup("AlraVoStorage").Get("UserPreferences", new List<AppPreferences>());
+                _appPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get("UserPreferences", new List<AppPreferences>());
                 // When the account is suspended or deactivated nothing is written, and the list
                 // read from storage is returned as it is.
                 if (!ApplicationStartup.IsSuspendedorDeactivated)
@@ -699,7 +699,7 @@ namespace quabeRa.Fragments
                             door.Value = Convert.ToInt32(Convert.ToInt32(_seekBar.Progress - 4));
                         }
                     }
-                    SimpleStorage.EditGroup("AlraVoStorage").Put("UserPreferences", _appPreferences);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put("UserPreferences", _appPreferences);
                 }
             }
             catch (Exception ex)

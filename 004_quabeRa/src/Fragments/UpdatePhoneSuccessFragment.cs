@@ -55,7 +55,7 @@ namespace quabeRa.Fragments
 
             SimpleStorage.SetContext(Activity);
             // Missing key reads as false, so a number with no stored state counts as unverified.
-            IsVerified = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("MobileVerified", false);
+            IsVerified = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("MobileVerified", false);
             _txtleftStatus = view.FindViewById<TextView>(Resource.Id.txtleftStatus);
             _txtCenterStatus = view.FindViewById<TextView>(Resource.Id.txtCenterStatus);
             _txtRightStatus = view.FindViewById<TextView>(Resource.Id.txtRightStatus);
@@ -116,14 +116,14 @@ namespace quabeRa.Fragments
            
            
           
-            var countryCode = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("CountryDialCode", string.Empty);
+            var countryCode = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("CountryDialCode", string.Empty);
             // An empty or missing dial code falls back to "+91", matching UpdateVerifyFragment. A
             // stored "+1" with number 5551234 shows "+1 5551234".
             if (String.IsNullOrEmpty(countryCode))
                 countryCode = "+91";
             // Unlike UpdateVerifyFragment, no default is passed for MobileNumber, so a missing key
             // shows whatever Get returns after the code and space.
-            _txtUpdatedNumber.Text = countryCode + " " + SimpleStorage.EditGroup("AlraVoStorage").Get<string>("MobileNumber");
+            _txtUpdatedNumber.Text = countryCode + " " + SimpleStorage.EditGroup("MkMobileStorage").Get<string>("MobileNumber");
 
             _txtUpdatedNumber.SetTextColor(Android.Graphics.Color.Black);
 

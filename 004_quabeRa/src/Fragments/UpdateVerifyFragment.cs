@@ -54,7 +54,7 @@ namespace quabeRa.Fragments
 
             // Uses the application context, unlike the success screen which passes the Activity.
             SimpleStorage.SetContext(global::Android.App.Application.Context);
-            bool MobVerified = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("MobileVerified", false);
+            bool MobVerified = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("MobileVerified", false);
             // Only the stored flag decides the status text; with no stored value the number is
             // shown as unverified.
             if (MobVerified)
@@ -62,12 +62,12 @@ namespace quabeRa.Fragments
             else
                 verify = "is unverified.";
 
-            countryCode = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("CountryDialCode", string.Empty);
+            countryCode = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("CountryDialCode", string.Empty);
             // Same "+91" fallback as the success screen, applied to an empty or missing dial code.
             if (String.IsNullOrEmpty(countryCode))
                 countryCode = "+91";
             
-            _txtMobNumber.Text = countryCode + " " + SimpleStorage.EditGroup("AlraVoStorage").Get<string>("MobileNumber", string.Empty);
+            _txtMobNumber.Text = countryCode + " " + SimpleStorage.EditGroup("MkMobileStorage").Get<string>("MobileNumber", string.Empty);
             _txtMobNumber1.Text = verify;
             SetViewTypeFace();
             return view;

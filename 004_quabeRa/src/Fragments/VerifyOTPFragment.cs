@@ -69,7 +69,7 @@ namespace quabeRa.Fragments
             // Storage is pointed at the hosting activity before the verified flag is read, because
             // the send and verify paths choose the phone number from it.
             SimpleStorage.SetContext(Activity);
-            var mobileStorageGroup = SimpleStorage.EditGroup("AlraVoStorage");
+            var mobileStorageGroup = SimpleStorage.EditGroup("MkMobileStorage");
             IsVerified = mobileStorageGroup.Get<bool>("MobileVerified", false);
             MainActivity.SetLightBg(true);
             // Converts pixels to density-independent units. For example, 1920 px at a density of
@@ -142,7 +142,7 @@ namespace quabeRa.Fragments
         {
             base.OnResume();
             SimpleStorage.SetContext(Android.App.Application.Context);
-            var mobileStorageGroup = SimpleStorage.EditGroup("AlraVoStorage");
+            var mobileStorageGroup = SimpleStorage.EditGroup("MkMobileStorage");
             // DateTime.MinValue means no lockout has been recorded. The stored value is read on
             // every resume, so a lockout survives leaving and returning to the screen.
             _failedTime = mobileStorageGroup.Get<DateTime>("FailedRegisterTime", DateTime.MinValue);
@@ -286,13 +286,13 @@ namespace quabeRa.Fragments
                 await Task.Factory.StartNew(() =>
                 {
                     SimpleStorage.SetContext(Activity);
-                    var countryId = SimpleStorage.EditGroup("AlraVoStorage").Get<int>("CountryId", 2);
+                    var countryId = SimpleStorage.EditGroup("MkMobileStorage").Get<int>("CountryId", 2);
                     // Before the first verification, and when the update screen did not lead here,
                     // the stored number is used; otherwise the number entered on the update screen
                     // is used. VerifyNumber applies the same rule, so the code is checked against
                     // the number it was sent to.
                     var mobileNumber = !IsVerified && !UpdatePhoneFragment.FromUpdatePhoneScreen
-                                        ? SimpleStorage.EditGroup("AlraVoStorage").Get<string>("MobileNumber", string.Empty)
+                                        ? SimpleStorage.EditGroup("MkMobileStorage").Get<string>("MobileNumber", string.Empty)
                                         : UpdatePhoneFragment.MobileNumber;
                     var request = new VerifyOTPRequest
                     {
@@ -326,9 +326,9 @@ namespace quabeRa.Fragments
                             SimpleStorage.SetContext(this.Activity);
                             // The Replace call does nothing here because the literal key has no
                             // dashes; the number is stored unchanged under "MobileNumber".
-                            SimpleStorage.EditGroup("AlraVoStorage").Put<string>("MobileNumber".Replace("-", ""), mobileNumber);
-                            SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("MobileVerified", true);
-                            SimpleStorage.EditGroup("AlraVoStorage").Put<string>("CountryDialCode", UpdatePhoneFragment.CountryDialCode);
+                            SimpleStorage.EditGroup("MkMobileStorage").Put<string>("MobileNumber".Replace("-", ""), mobileNumber);
+                            SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("MobileVerified", true);
+                            SimpleStorage.EditGroup("MkMobileStorage").Put<string>("CountryDialCode", UpdatePhoneFragment.CountryDialCode);
 
                             // Commit allowing state loss, because this runs on a background task
                             // after a network call and the fragment's state may already have been
@@ -372,7 +372,7 @@ namespace quabeRa.Fragments
                                             _txtResendPin.Clickable = false;
                                             _txtMessage.Text = GetString(Resource.String.string_too_many_requests_message);
                                             SimpleStorage.SetContext(Android.App.Application.Context);
-                                            var mobileStorageGroup = SimpleStorage.EditGroup("AlraVoStorage");
+                                            var mobileStorageGroup = SimpleStorage.EditGroup("MkMobileStorage");
                                             // Persists the lockout time so OnResume can restore
                                             // the lock and measure the four minutes after the
                                             // screen is recreated.
@@ -487,11 +487,11 @@ namespace quabeRa.Fragments
                 await Task.Factory.StartNew(() =>
                 {
                     SimpleStorage.SetContext(Activity);
-                    var mobileStorageGroup = SimpleStorage.EditGroup("AlraVoStorage");
+                    var mobileStorageGroup = SimpleStorage.EditGroup("MkMobileStorage");
                     var mobileNumber = !IsVerified && !UpdatePhoneFragment.FromUpdatePhoneScreen
                                         ? mobileStorageGroup.Get<string>("MobileNumber", string.Empty)
                                         : UpdatePhoneFragment.MobileNumber;
-                    string dialCode = SimpleStorage.EditGroup("AlraVoStorage").Get<string>
+                    string dialCode = SimpleStorage.EditGroup("MkMobileStorage").Get<string>
                         ("CountryDialCode", string.Empty);
                     // An empty stored dial code falls back to "+1".
                     if (string.IsNullOrEmpty(dialCode))

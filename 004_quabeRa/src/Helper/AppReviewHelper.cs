@@ -13,7 +13,7 @@ public class AppReviewHelper
 {
     /// <summary>
     /// The storage group of the review settings and of the session count that the application
-    /// class keeps in "AlraVoStorage".
+    /// class keeps in "MkMobileStorage".
     /// </summary>
     const string userStorage = StorageConstants.AlraVoStorage;
 

@@ -83,9 +83,9 @@ namespace quabeRa.Helper
 
                     SimpleStorage.SetContext(Application.Context);
 
-                    var oldGeofenceBuildingIds = SimpleStorage.EditGroup("AlraVoStorage").Get("GeofenceBldgIds", new List<int> { });
+                    var oldGeofenceBuildingIds = SimpleStorage.EditGroup("MkMobileStorage").Get("GeofenceBldgIds", new List<int> { });
 
-                    var buildings = SimpleStorage.EditGroup("AlraVoStorage").Get("BuildingLocations", new List<BuildingLocations>());
+                    var buildings = SimpleStorage.EditGroup("MkMobileStorage").Get("BuildingLocations", new List<BuildingLocations>());
 
                     var whiteList = DroidBleService.CustomReaderWhiteList;
 
@@ -96,7 +96,7 @@ namespace quabeRa.Helper
                     List<int> bldgIdsWithFrequentPing = whiteList?.OrderBy(x => x.DoorOpenTime).Select(x => x.BuildingId).Distinct().Take(9).ToList();
 
 
-                    var defaultBuildingId = SimpleStorage.EditGroup("AlraVoStorage").Get("DefaultBuildingId", 0);
+                    var defaultBuildingId = SimpleStorage.EditGroup("MkMobileStorage").Get("DefaultBuildingId", 0);
 
                     bldgIdsWithFrequentPing = bldgIdsWithFrequentPing ?? new List<int>();
 
@@ -132,7 +132,7 @@ namespace quabeRa.Helper
 
                     var newGeofenceBuildingIds = tempBuildings?.Select(x => x.BuildingId).ToList();
 
-                    var oldAppVersion = SimpleStorage.EditGroup("AlraVoStorage").Get("GeofenceAddedVersion", string.Empty);
+                    var oldAppVersion = SimpleStorage.EditGroup("MkMobileStorage").Get("GeofenceAddedVersion", string.Empty);
 
                     var deviceInfo = DroidUtilities.GetDeviceInfo();
 
@@ -140,18 +140,18 @@ namespace quabeRa.Helper
                     // registered again after an upgrade even when the building set is the same.
                     if (string.IsNullOrEmpty(oldAppVersion) || !oldAppVersion.Equals(deviceInfo?.AppVersion))
                     {
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("GeofenceAdded", false);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("GeofenceAdded", false);
                     }
 
                     // if newGeofenceBuildingIds and oldGeofenceBuildingIds have different items, need to remove existing geofences
                     if (newGeofenceBuildingIds.Except(oldGeofenceBuildingIds).Any() || oldGeofenceBuildingIds.Except(newGeofenceBuildingIds).Any())
                     {
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("GeofenceAdded", false);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("GeofenceAdded", false);
                     }
 
                     // GeofenceAdded becomes true only in the Add completion callback. A failed add
                     // therefore leaves it false, and the next call tries again.
-                    var IsCreated = SimpleStorage.EditGroup("AlraVoStorage").Get("GeofenceAdded", false);
+                    var IsCreated = SimpleStorage.EditGroup("MkMobileStorage").Get("GeofenceAdded", false);
 
                     if (IsCreated || !IsGooglePlayServicesAvailable)
                     {
@@ -328,11 +328,11 @@ namespace quabeRa.Helper
                                 {
                                     // When the id list is null, the previous id list stays in
                                     // storage while GeofenceAdded is still set to true.
-                                    SimpleStorage.EditGroup("AlraVoStorage").Put("GeofenceBldgIds", Ids);
+                                    SimpleStorage.EditGroup("MkMobileStorage").Put("GeofenceBldgIds", Ids);
                                 }
-                                SimpleStorage.EditGroup("AlraVoStorage").Put("GeofenceAdded", true);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put("GeofenceAdded", true);
                                 var info = DroidUtilities.GetDeviceInfo();
-                                SimpleStorage.EditGroup("AlraVoStorage").Put("GeofenceAddedVersion", info.AppVersion);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put("GeofenceAddedVersion", info.AppVersion);
                                 break;
                             case TaskType.Remove:
                                 DroidUtilities.LogAnalytics("Geofence", "Geofence removed", quabeRa.Model.LogType.Info);

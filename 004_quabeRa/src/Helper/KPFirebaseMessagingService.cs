@@ -65,9 +65,9 @@ namespace quabeRa.Helper
                 SimpleStorage.SetContext(Android.App.Application.Context);
                 // Saved before the registration check, so a user who is still setting up keeps the
                 // newest token.
-                SimpleStorage.EditGroup("AlraVoStorage").Put<string>("DeviceRegistrationID", token);
-                var isRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsRegistered", false);
-                var isNewPinSet = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsNewPinSet", false);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<string>("DeviceRegistrationID", token);
+                var isRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsRegistered", false);
+                var isNewPinSet = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsNewPinSet", false);
                 if(!isRegistered || !isNewPinSet)
                 {
                     return;
@@ -92,8 +92,8 @@ namespace quabeRa.Helper
             {
                 string registartionId = string.Empty;
                 SimpleStorage.SetContext(Android.App.Application.Context);
-                bool isRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsRegistered", false);
-                bool isNewPasSet = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsNewPinSet", false);
+                bool isRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsRegistered", false);
+                bool isNewPasSet = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsNewPinSet", false);
                 if (!isRegistered || !isNewPasSet)
                 {
                     return;
@@ -132,7 +132,7 @@ namespace quabeRa.Helper
                 {
                     int.TryParse( parms["EnableLiveUpdates"],out badgeStr);
                     bool isTwoWayCommunication = alraVo.Common.Utilities.EmergencyLiveUpdatesPermission(badgeStr, EmergencyLiveUpdatePermission.Third);
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsTwoWayCommunication", isTwoWayCommunication);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsTwoWayCommunication", isTwoWayCommunication);
                 }
                 // Only "1" turns test mode on. Any other value turns both flags off, and a missing
                 // key leaves them as stored.
@@ -140,14 +140,14 @@ namespace quabeRa.Helper
                     if (parms["IsTestMoadEnable"] == "1")
                     {
                         isTestMoadEnable = true;
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsEMCTestUser", true);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsEMCTestUser", true);
                     }
                     else
                     {
                         isTestMoadEnable = false;
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsEMCTestUser", false);   
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsEMCTestUser", false);   
                     }
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsTestGroupEnable", isTestMoadEnable); 
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsTestGroupEnable", isTestMoadEnable); 
                 }
                 var actionTakenBy = string.Empty;
                 if(parms != null && parms.ContainsKey("ActionTakenBy"))
@@ -162,7 +162,7 @@ namespace quabeRa.Helper
                 }
 
                 // Badge "13" is dropped unless IsIC is stored as true.
-                if (!SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsIC", false) && !string.IsNullOrWhiteSpace(badge) && badge == "13")
+                if (!SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsIC", false) && !string.IsNullOrWhiteSpace(badge) && badge == "13")
                     return;
 
                 // TryParse always writes its out value. This replaces the number parsed from
@@ -176,8 +176,8 @@ namespace quabeRa.Helper
                 // Checked only after the switch. Badge side effects such as storage writes,
                 // dialogs and the reader-list job still run without a token, but the visible
                 // notification and list update do not.
-                registartionId = SimpleStorage.EditGroup("AlraVoStorage").Get<string>("DeviceRegistrationID", string.Empty);
-                var isExitedApp = SimpleStorage.EditGroup("AlraVoStorage").Get<bool>("IsExitedApp", false);
+                registartionId = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("DeviceRegistrationID", string.Empty);
+                var isExitedApp = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", false);
                 switch (badgeStr)
                 {
                     case (int)Constants.NoticationBadge.ClearingBluetooth:
@@ -195,10 +195,10 @@ namespace quabeRa.Helper
                         // May show the Bluetooth or location reminder. The alert flag is set
                         // either way.
                         doSilentJob(sound, title, message1, badgeStr, videoURL, data, isExitedApp);
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsGaldarixAlertRegistered", true);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsGaldarixAlertRegistered", true);
                         break;
                     case 40:
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsGaldarixAlertRegistered", true);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsGaldarixAlertRegistered", true);
 
                         break;
                     case (int)Constants.NoticationBadge.EmergencyReported:
@@ -243,7 +243,7 @@ namespace quabeRa.Helper
                         return;
 
                     SimpleStorage.SetContext(this);
-                    var notificationList = SimpleStorage.EditGroup("AlraVoStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
+                    var notificationList = SimpleStorage.EditGroup("MkMobileStorage").Get<List<NotificationData>>("NotificationList", new List<NotificationData>());
                     // While the notice screen is open, badge 10 reloads notices from the server
                     // instead of adding one locally.
                     if (NotificationFragment.IsShowing && badgeStr.Equals(10))
@@ -344,7 +344,7 @@ namespace quabeRa.Helper
                 notificationList = DroidUtilities.GetManagedNotiFicationList(notificationList);
 
                 SimpleStorage.SetContext(this);
-                SimpleStorage.EditGroup("AlraVoStorage").Put<List<NotificationData>>("NotificationList", notificationList);
+                SimpleStorage.EditGroup("MkMobileStorage").Put<List<NotificationData>>("NotificationList", notificationList);
             }
             catch (System.Exception ex)
             {
@@ -372,7 +372,7 @@ namespace quabeRa.Helper
             try
             {
                 SimpleStorage.SetContext(Android.App.Application.Context);
-                var emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get("EmergencyDetails", (EmergencyDetails)null);
+                var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("EmergencyDetails", (EmergencyDetails)null);
                 var emergencyGuid = emergencyDetails != null && emergencyDetails.IsFromNotification ? emergencyDetails.EcGuid : string.Empty;
                 Intent resultIntent = new Intent();
                 var notificationEntity = new NotificationEntity
@@ -498,7 +498,7 @@ namespace quabeRa.Helper
                     resultIntent.PutExtra("IncidentUrl", videoURL);
                     break;
                 case 40:
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<bool>("IsGaldarixAlertRegistered", true);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("IsGaldarixAlertRegistered", true);
                     resultIntent = new Intent(this, typeof(MainActivity));
                     resultIntent.PutExtra("IsForNotificationFragment", "");
                     break;
@@ -542,7 +542,7 @@ namespace quabeRa.Helper
                 return;
 
             // The stored state from the previous message decides whether a popup is new.
-            EmergencyDetails emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get("EmergencyDetails", (EmergencyDetails)null);
+            EmergencyDetails emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("EmergencyDetails", (EmergencyDetails)null);
             EmergencyDetails emergencyDetailsEntity;
             switch (badge)
             {
@@ -615,12 +615,12 @@ namespace quabeRa.Helper
                             emergencyDetailsEntity.BuildingId = bldgId;
                         }
 
-                        SimpleStorage.EditGroup("AlraVoStorage").Put<EmergencyDetails>("EmergencyDetails", emergencyDetailsEntity);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put<EmergencyDetails>("EmergencyDetails", emergencyDetailsEntity);
                     }
 
                     // Cleared whether or not the guid matched.
                     LiveUpdatesFragment.messageListData = null;
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<string>("VirtualRoomResponse", string.Empty);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<string>("VirtualRoomResponse", string.Empty);
 
                     //don't show popup if emergency already resolved
                     if (DroidBleService.IsScreenOn && isShowEmergencPopup)
@@ -642,7 +642,7 @@ namespace quabeRa.Helper
                         emergencyDetailsEntity.BuildingId = bldgId;
                     }
 
-                    SimpleStorage.EditGroup("AlraVoStorage").Put<EmergencyDetails>("EmergencyDetails", emergencyDetailsEntity);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put<EmergencyDetails>("EmergencyDetails", emergencyDetailsEntity);
 
                     // Set to an empty list rather than null, unlike the resolved case.
                     LiveUpdatesFragment.messageListData = new List<Galdarix.Ble.DataContracts.GetEmergencyReportInfo>();
