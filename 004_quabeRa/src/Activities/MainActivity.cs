@@ -33,6 +33,7 @@ using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 using GlimpseData = quabeRa.Helper.GlimpseData;
 using GlimpseInfo = quabeRa.Helper.GlimpseInfo;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+using Constants = quabeRa.Helper.Constants;
 using Feature = alraVo.Common.Feature;
 
 namespace quabeRa.Activities
@@ -58,6 +59,10 @@ namespace quabeRa.Activities
         private static FrameLayout _frameLayout;
         public Android.Views.IMenu Menu { get; private set; }
         public static Toolbar _toolbar;
+        /// <summary>
+        /// The storage group of the user's token, e-mail and PIN.
+        /// </summary>
+        public static string MkMobileStorageId = StorageConstants.MkMobileStorage;
         private static float _lastTranslate = 0.0f;
         private long _backPressed;
         private bool _isForgotPin;
@@ -85,9 +90,9 @@ namespace quabeRa.Activities
                 SetContentView(Resource.Layout.DrawerLayout);
                 _context = this;
                 SimpleStorage.SetContext(this);
-                _userType = SimpleStorage.EditGroup("AlraVoStorage").Get<UserType>(Constants.UserType);
-                var isIC = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsIC, false);
-                emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+                _userType = SimpleStorage.EditGroup("MkMobileStorage").Get<UserType>(Constants.UserType);
+                var isIC = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsIC, false);
+                emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
                 _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
                 SetSupportActionBar(_toolbar);
                 SupportActionBar.SetIcon(null);
@@ -125,7 +130,7 @@ namespace quabeRa.Activities
                 if (!DroidUtilities.IsNonBLEUser())
                 {
                     DroidUtilities.UpdatePermissionFlags();
-                    ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("AlraVoStorage")
+                    ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("MkMobileStorage")
                       .Get<PermissionsSimpleStorage>("PermissionsSimpleStorage", new PermissionsSimpleStorage());
 
                     var shouldShowLocationRationale = ShouldShowRequestPermissionRationale(Android.Manifest.Permission.AccessCoarseLocation) ||
@@ -356,8 +361,8 @@ namespace quabeRa.Activities
                     Fragment myGaldarix = null;
                     FragmentManager fragMngr = SupportFragmentManager;
 
-                    _isForgotPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsForgotPin, false);
-                    _isSetNewPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsSetNewForgotPin, false);
+                    _isForgotPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsForgotPin, false);
+                    _isSetNewPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsSetNewForgotPin, false);
                     if (_isForgotPin)
                     {
                         myGaldarix = new ForgotPinFragment();
@@ -440,8 +445,8 @@ namespace quabeRa.Activities
                 Fragment myKatlemenu = null;
                 FragmentManager fragMngr = SupportFragmentManager;
 
-                _isForgotPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsForgotPin, false);
-                _isSetNewPin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsSetNewForgotPin, false);
+                _isForgotPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsForgotPin, false);
+                _isSetNewPin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsSetNewForgotPin, false);
                 if (_isForgotPin)
                 {
                     myKatlemenu = new ForgotPinFragment();
@@ -587,7 +592,7 @@ namespace quabeRa.Activities
                 }
 
                 DroidUtilities.ShowLoading(this, TimeSpan.FromSeconds(10), null);
-                var pin = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.AlertPin, string.Empty);
+                var pin = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.AlertPin, string.Empty);
                 var response = ServiceHelper.MyGaldarixToken(global::Android.App.Application.Context, pin);
                 DroidUtilities.HideCurrentDialog(this);
                 if (response == null)
@@ -862,7 +867,7 @@ namespace quabeRa.Activities
             base.OnResume();
             ApplicationStartup.IsShowPopUp = true;
             SimpleStorage.SetContext(global::Android.App.Application.Context);
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
             ShowNotificationCount();
             ApplicationStartup.objMainActivity.ValidateAppState(this);
             DismissKeyboard();
@@ -881,9 +886,9 @@ namespace quabeRa.Activities
                  try
                  {
                      SimpleStorage.SetContext(global::Android.App.Application.Context);
-                     var isValidated = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsValidated, false);
-                     var IsRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsRegistered, false);
-                     var securityToken = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SecurityToken, string.Empty);
+                     var isValidated = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsValidated, false);
+                     var IsRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsRegistered, false);
+                     var securityToken = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SecurityToken, string.Empty);
 
                      if (!isValidated || !IsRegistered || string.IsNullOrWhiteSpace(securityToken))
                      {
@@ -906,7 +911,7 @@ namespace quabeRa.Activities
                          PKOC = DroidUtilities.GetPKOC()
                      };
 
-                     if (SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.NeeToUpdatePK, false))
+                     if (SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.NeeToUpdatePK, false))
                      {
                          var response = ServiceHelper.UpdatePKOCRequest(global::Android.App.Application.Context, pkocRequest, true);
                          if (response?.IsSuccess == false)
@@ -965,12 +970,12 @@ namespace quabeRa.Activities
         {
             var inflater = MenuInflater;
             Menu = menu;
-            var isIC = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsIC, false);
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
-            int eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
-            if (!isIC && emergencyDetails != null && emergencyDetails.IsEmergencyInitiatedByMe && emergencyDetails.EmergencyStatus == EmergencyStatus.Initiated)
+            var isIC = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsIC, false);
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+            int eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+            if (!isIC && emergencyDetails != null && emergencyDetails.IsEmergencyInitiatedByMe && emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Initiated)
             {
                 var alertInstalled = DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this);
                 if (alertInstalled && GaldarixAlertFlag && isAlertRegistered)
@@ -978,7 +983,7 @@ namespace quabeRa.Activities
                 else
                     inflater.Inflate(Resource.Menu.menu_deepsea_new_hasemergency_withOldIcon, menu);
             }
-            else if (isIC && emergencyDetails != null && emergencyDetails.EmergencyStatus == EmergencyStatus.Initiated)
+            else if (isIC && emergencyDetails != null && emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Initiated)
             {
                 var alertInstalled = DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this);
                 if (alertInstalled && GaldarixAlertFlag && isAlertRegistered)
@@ -1241,7 +1246,7 @@ namespace quabeRa.Activities
                 DismissKeyboard();
                 var currentFragmentName = GetCurrentFragmentName();
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                var emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
+                var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EmergencyDetails, default(EmergencyDetails));
                 if (currentFragmentName.Equals("Privacy Policy"))
                 {
                     var startMainFragment = new AboutFragment();
@@ -1335,11 +1340,11 @@ namespace quabeRa.Activities
                         bundle.PutBoolean("isExit", false);
                         if (emergencyDetails != null &&
                              !string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
-                              emergencyDetails.EmergencyStatus == EmergencyStatus.Live && currentFragmentName.Equals("Exit"))
+                              emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && currentFragmentName.Equals("Exit"))
                         {
-                            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-                            var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+                            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+                            var eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
                             if (DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this) && GaldarixAlertFlag)
                             {
                                 DroidUtilities.DeepLinkingtoGaldarixAlert(this);
@@ -1369,11 +1374,11 @@ namespace quabeRa.Activities
                     else if (emergencyDetails != null)
                     {
                         if (!string.IsNullOrEmpty(emergencyDetails.EcGuid) &&
-                              emergencyDetails.EmergencyStatus == EmergencyStatus.Live && DroidUtilities.ISLIVEUPDATESHOWING)
+                              emergencyDetails.EmergencyStatus == (int)EmergencyStatus.Live && DroidUtilities.ISLIVEUPDATESHOWING)
                         {
-                            var eId = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.EnterpriseId, 0);
-                            var isAlertRegistered = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.IsGaldarixAlertRegistered, true);
-                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
+                            var eId = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.EnterpriseId, 0);
+                            var isAlertRegistered = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.IsGaldarixAlertRegistered, true);
+                            var GaldarixAlertFlag = Utilities.EvaluateFeatureFlag(SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.SupportedFeatures, new List<Feature>()), FeatureFlagName.KPActiveShooterAlert, eId);
                             if (DroidUtilities.isAlertPackageInstalledOnThisDevice("com.galdarix.galdarixAlert", this) && GaldarixAlertFlag)
                             {
                                 DroidUtilities.DeepLinkingtoGaldarixAlert(this);
@@ -1400,7 +1405,7 @@ namespace quabeRa.Activities
         {
             if (ApplicationStartup.IsShowLocationPopup && !PermissionHelper.HasForegroundLocationPermission())
             {
-                ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("AlraVoStorage")
+                ApplicationStartup.PermissionsSimpleStorage = SimpleStorage.EditGroup("MkMobileStorage")
                   .Get<PermissionsSimpleStorage>("PermissionsSimpleStorage", new PermissionsSimpleStorage());
                 var locationPermissionDontRemind = !ShouldShowRequestPermissionRationale(Android.Manifest.Permission.AccessCoarseLocation) &&
                                                    ApplicationStartup.PermissionsSimpleStorage.LocationPopupShown;
@@ -1424,7 +1429,7 @@ namespace quabeRa.Activities
             {
                 if (ApplicationStartup.objNetworkHelper.IsNetworkConnected())
                 {
-                    glimpseReaders = SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.GlimpseReaders, new List<GlimpseReader>());
+                    glimpseReaders = SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.GlimpseReaders, new List<GlimpseReader>());
                     if (glimpseReaders.Count != 0)
                     {
                         List<int> vObjectIds = glimpseReaders.Select(x => x.vObjectID.HasValue ? x.vObjectID.Value : 0).ToList();
@@ -1552,7 +1557,7 @@ namespace quabeRa.Activities
         {
             base.OnDestroy();
             SimpleStorage.SetContext(global::Android.App.Application.Context);
-            SimpleStorage.EditGroup("AlraVoStorage").Put("IsDestroyCall", false);
+            SimpleStorage.EditGroup("MkMobileStorage").Put("IsDestroyCall", false);
             DroidUtilities.DismissAlertDialog(PermissionHelper.BaseAlertDialog);
 
         }
@@ -1563,7 +1568,7 @@ namespace quabeRa.Activities
             {
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
                 SettingsFragment.LocalSaveAppPreferences();
-                SimpleStorage.EditGroup("AlraVoStorage").Put("IsLocalSaveAppPreferences", true);
+                SimpleStorage.EditGroup("MkMobileStorage").Put("IsLocalSaveAppPreferences", true);
 
                 if (!SettingsFragment.IsSoundSwitch && !SettingsFragment.IsVibrateSwitch && !SettingsFragment.IsMrgNotificationSwitch && !SettingsFragment.IsDoorAdjustBarchange && !AdvanceSettingsFragment.IsDirty)
                 {
@@ -1579,7 +1584,7 @@ namespace quabeRa.Activities
                 }
 
                 var userPrefernces = new List<UserPreferences>();
-                foreach (var pre in SimpleStorage.EditGroup("AlraVoStorage").Get(Constants.UserPreferences, new List<AppPreferences>()))
+                foreach (var pre in SimpleStorage.EditGroup("MkMobileStorage").Get(Constants.UserPreferences, new List<AppPreferences>()))
                 {
                     UserPreferences userPreference = new()
                     {
@@ -1610,7 +1615,7 @@ namespace quabeRa.Activities
                     }
                     else if (response != null && response.IsSuccess)
                     {
-                        SimpleStorage.EditGroup("AlraVoStorage").Put("IsLocalSaveAppPreferences", false);
+                        SimpleStorage.EditGroup("MkMobileStorage").Put("IsLocalSaveAppPreferences", false);
                     }
                 });
             }
@@ -1624,7 +1629,7 @@ namespace quabeRa.Activities
         {
             SimpleStorage.SetContext(this);
 
-            var prefList = SimpleStorage.EditGroup("AlraVoStorage").Get("NotificationList", new List<NotificationData>());
+            var prefList = SimpleStorage.EditGroup("MkMobileStorage").Get("NotificationList", new List<NotificationData>());
 
             int unReadNotificationCount = prefList.Where(x => !x.IsRead).Count();
         }
@@ -1750,15 +1755,15 @@ namespace quabeRa.Activities
                                 if (!string.IsNullOrEmpty(response.Data.EmailId))
                                 {
                                     SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                    SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactEmailId, response.Data.EmailId);
+                                    SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactEmailId, response.Data.EmailId);
                                 }
                                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, response.Data.MobileNumber);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, response.Data.MobileNumber);
                             }
                             else
                             {
                                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, string.Empty);
+                                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, string.Empty);
                             }
                         });
                     }
@@ -1767,7 +1772,7 @@ namespace quabeRa.Activities
             catch (Exception ex)
             {
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                SimpleStorage.EditGroup("AlraVoStorage").Put(Constants.ContactPhone, string.Empty);
+                SimpleStorage.EditGroup("MkMobileStorage").Put(Constants.ContactPhone, string.Empty);
                 DroidUtilities.LogAnalytics(nameof(GetContactDetails), ex.Message, LogType.Exception);
 
             }
@@ -1892,7 +1897,7 @@ namespace quabeRa.Activities
                         try
                         {
                             SimpleStorage.SetContext(global::Android.App.Application.Context);
-                            var prefList = SimpleStorage.EditGroup("AlraVoStorage").Get("NotificationList", new List<NotificationData>());
+                            var prefList = SimpleStorage.EditGroup("MkMobileStorage").Get("NotificationList", new List<NotificationData>());
 
                             int unReadNotificationCount = prefList.Where(x => !x.IsRead).Count();
 

@@ -203,6 +203,14 @@ namespace quabeRa.Helper
         }
 
         /// <summary>
+        /// True when the reader's config type marks an overlay reader.
+        /// </summary>
+        public static bool IsConfigReaderTypeOverlay(this int configType)
+        {
+            return CommonHelper.IsConfigReaderTypeOverlay(configType);
+        }
+
+        /// <summary>
         /// Gets all the available readers for remote unlock
         /// </summary>
         /// <returns>Returns readers</returns>
@@ -687,7 +695,11 @@ namespace quabeRa.Helper
             Eddystone,
             OverlayGarageBeacon,
             DontHaveAccess,
-            NotABeaconOrEddystone
+            NotABeaconOrEddystone,
+            /// <summary>
+            /// An authorised Eddystone beacon, as ScanEddystone with beacon details reports it.
+            /// </summary>
+            HaveAccess = Eddystone
         }
         /// <summary>
         /// Scan data
