@@ -31,6 +31,9 @@ namespace StandIn.Server
         private const string WrongPin = "Please enter correct PIN.";
         private const string NotAuthorized = "You are not authorized to perform this operation.";
 
+        // Badges of push messages (the app's Constants.NoticationBadge).
+        private const int EmergencyReported = 11, EmergencyResolved = 12, ReportWaitsForApproval = 13, EmergencyRejected = 14, RespondingToEmergency = 15;
+
         // The app appends " or <support address>" and links characters 98 to 116, so this text
         // has 94 characters.
         private const string UnknownEmail = "Invalid email ID. The e-mail address is not registered with us. Please contact your authorizer";
@@ -239,7 +242,7 @@ namespace StandIn.Server
             Map<BeaconDetail>(api, "POST", "BeaconDescription", Access.User, s, (req, user, _) =>
             {
                 var reader = s.FindReader(req.Major, req.Minor);
-                s.Journal(user, "BeaconDescription", reader, $"RSSI {req.RSSIValue}");
+                s.Journal(user, "BeaconDescription", reader, $"RSSI {req.RSSIValue}", reader != null ? true : null);
                 return Ok(new BeaconDescriptionResponse { Beacons = reader == null ? new List<Beacon>() : new List<Beacon> { Beacon(s, reader) } });
             });
             Map<NoBody>(api, "GET", "Preferences", Access.User, s, (_, user, _) => Ok(new GetPreferencesResponse { UserPreferences = user.Preferences }));
@@ -367,7 +370,7 @@ namespace StandIn.Server
             {
                 var reader = s.FindReader(req.ReaderDesignator) ?? s.FindReader(req.Major, req.Minor);
                 bool granted = req.EntryLockoutCode == EntryLockoutCode.NA;
-                s.Journal(user, "ReportOfflineAccess", granted ? reader : null, $"{reader?.ReaderDesignator ?? req.ReaderDesignator}: {(granted ? "granted" : "denied, " + req.EntryLockoutCode)}", buildingId: reader?.BuildingId);
+                s.Journal(user, "ReportOfflineAccess", granted ? reader : null, $"{reader?.ReaderDesignator ?? req.ReaderDesignator}: {(granted ? "granted" : "denied, code " + (int)req.EntryLockoutCode)}", granted && reader != null ? true : null, reader?.BuildingId);
                 return Ok(new ResponseBase { IsSuccess = true, Message = "Recorded.", TokenStatus = TokenStatus.Valid });
             });
             Map<PresenceRequest>(api, "POST", "Presence", Access.User, s, (req, user, _) =>
@@ -377,7 +380,7 @@ namespace StandIn.Server
                     var reader = s.FindReader(beacon.Major, beacon.Minor);
                     if (reader != null && user.ReaderIds.Contains(reader.ReaderId))
                     {
-                        s.Journal(user, "Presence", reader, $"RSSI {beacon.RSSIValue}");
+                        s.Journal(user, "Presence", reader, $"RSSI {beacon.RSSIValue}", true);
                     }
                 }
                 return Ok("Presence recorded.");
@@ -400,8 +403,8 @@ namespace StandIn.Server
             Map<AlertRequest>(api, "POST", "Alert", Access.User, s, (req, user, _) =>
             {
                 var reader = s.FindReader(req.Major, req.Minor);
-                s.Journal(user, "Alert", reader, $"{req.EntryLockoutCode} at {req.DeviceTime}");
-                Console.WriteLine($"ALERT from {user.Name}: {req.EntryLockoutCode}{(reader == null ? string.Empty : " near " + reader.Description)}");
+                s.Journal(user, "Alert", reader, $"code {(int)req.EntryLockoutCode} at {req.DeviceTime}");
+                Console.WriteLine($"ALERT from {user.Name}: code {(int)req.EntryLockoutCode}{(reader == null ? string.Empty : " near " + reader.Description)}");
                 return Ok(new SendAlertResponse());
             });
             Map<AppAwakeRequest>(api, "POST", "AppAwake", Access.User, s, (_, user, _) =>
@@ -467,7 +470,7 @@ namespace StandIn.Server
                     return Fail("There is no active emergency.");
                 }
                 emergency.Safety[user.CardholderId] = new SafetyAnswer { Status = req.SafetyStatus, Time = DateTime.UtcNow };
-                s.Journal(user, "SafetyStatus", s.FindReader(req.Major, req.Minor), req.SafetyStatus.ToString());
+                s.Journal(user, "SafetyStatus", s.FindReader(req.Major, req.Minor), req.SafetyStatus == SafetyStatus.NeedHelp ? "needs help" : "safe");
                 return Ok(req.SafetyStatus == SafetyStatus.NeedHelp ? "Help is on the way." : "You are marked safe.");
             });
             Map<VirtualRoomRequest>(api, "POST", "VirtualRoom", Access.User, s, (req, _, _) =>
@@ -482,7 +485,8 @@ namespace StandIn.Server
                     return Fail(NotAuthorized);
                 }
                 var to = (req.CardHolders ?? new List<int>()).Where(id => s.FindCardholder(id) != null).ToList();
-                Notify(s, to, "Safety check", $"{user.Name} asks you to report whether you are safe.");
+                var emergency = s.Emergencies.LastOrDefault(e => IsOpen(e) && e.BuildingId == req.BuildingId);
+                Notify(s, to, "Safety check", $"{user.Name} asks you to report whether you are safe.", RespondingToEmergency, emergency);
                 return Ok($"{to.Count} cardholders notified.");
             });
             Map<EmergencyInitiatorDetailsRequest>(api, "POST", "EmergencyInitiatorDetails", Access.User, s, (req, _, _) =>
@@ -1013,8 +1017,8 @@ namespace StandIn.Server
         /// </summary>
         private static bool InBuilding(ServiceState s, Cardholder c, int buildingId)
         {
-            var last = s.Events.LastOrDefault(x => x.CardholderId == c.CardholderId && x.BuildingId != null);
-            return last != null && last.Inside && last.BuildingId == buildingId;
+            var last = s.Events.LastOrDefault(x => x.CardholderId == c.CardholderId && x.Inside != null && x.BuildingId != null);
+            return last != null && last.Inside == true && last.BuildingId == buildingId;
         }
 
         /// <summary>
@@ -1035,7 +1039,7 @@ namespace StandIn.Server
                     for (var from = start; from < end; from = from.AddMinutes(interval))
                     {
                         var to = from.AddMinutes(interval);
-                        infos.Add(new GlimpseInfo { StartTime = from, EndTime = to, UserCount = reader == null ? 0 : s.Events.Where(e => e.ReaderId == reader.ReaderId && e.Time >= from && e.Time < to).Select(e => e.CardholderId).Distinct().Count() });
+                        infos.Add(new GlimpseInfo { StartTime = from, EndTime = to, UserCount = reader == null ? 0 : s.Events.Where(e => e.Inside == true && e.ReaderId == reader.ReaderId && e.Time >= from && e.Time < to).Select(e => e.CardholderId).Distinct().Count() });
                     }
                     return new GlimpseData { vObjectId = v, GlimpseInfoList = infos };
                 }).ToList()
@@ -1121,7 +1125,7 @@ namespace StandIn.Server
         private static object Emergency(ServiceState s, Cardholder user, EmergencyRequest req, HttpContext http)
         {
             var now = DateTime.UtcNow;
-            var holders = s.Site.Cardholders.Select(c => c.CardholderId).ToList();
+            var holders = s.Site.Cardholders.Where(c => !c.Suspended).Select(c => c.CardholderId).ToList();
             var commanders = s.Site.Cardholders.Where(c => c.IsIc).Select(c => c.CardholderId).ToList();
             Emergency e;
             if (req.EcGuid == Guid.Empty)
@@ -1163,15 +1167,15 @@ namespace StandIn.Server
                     }
                 }
                 s.Emergencies.Add(e);
-                s.Journal(user, "Emergency", null, $"{e.Type} raised", buildingId: e.BuildingId);
+                s.Journal(user, "Emergency", null, $"type {(int)e.Type} raised", buildingId: e.BuildingId);
                 var type = TypeOf(s, e.Type);
                 if (user.IsIc)
                 {
-                    Notify(s, holders, type?.Subject ?? e.Type.ToString(), type?.Body ?? e.AdditionalInfo, e);
+                    Notify(s, holders, type?.Subject ?? "Emergency", type?.Body ?? e.AdditionalInfo, EmergencyReported, e);
                 }
                 else
                 {
-                    Notify(s, commanders, "Approval needed", $"{user.Name} reports: {type?.Subject ?? e.Type.ToString()}. {e.AdditionalInfo}", e);
+                    Notify(s, commanders, "Approval needed", $"{user.Name} reports: {type?.Subject ?? "an emergency"}. {e.AdditionalInfo}", ReportWaitsForApproval, e);
                 }
                 return Ok(EmergencyReply(e, true));
             }
@@ -1202,7 +1206,7 @@ namespace StandIn.Server
                     e.Status = EmergencyStatus.Approved;
                     e.IsIcApprovalRequired = false;
                     e.AdditionalInfo = string.IsNullOrWhiteSpace(req.AdditionalInfo) ? e.AdditionalInfo : req.AdditionalInfo;
-                    Notify(s, holders, TypeOf(s, e.Type)?.Subject ?? e.Type.ToString(), e.AdditionalInfo ?? TypeOf(s, e.Type)?.Body, e);
+                    Notify(s, holders, TypeOf(s, e.Type)?.Subject ?? "Emergency", e.AdditionalInfo ?? TypeOf(s, e.Type)?.Body, EmergencyReported, e);
                     break;
                 case EmergencyStatus.Rejected:
                     if (e.Status == EmergencyStatus.Approved)
@@ -1210,19 +1214,19 @@ namespace StandIn.Server
                         return Fail("Emergency Communication already notified by other user");
                     }
                     e.Status = EmergencyStatus.Rejected;
-                    Notify(s, new List<int> { e.InitiatedBy }, "Report rejected", string.IsNullOrWhiteSpace(req.AdditionalInfo) ? "Your emergency report was not confirmed." : req.AdditionalInfo, e);
+                    Notify(s, new List<int> { e.InitiatedBy }, "Report rejected", string.IsNullOrWhiteSpace(req.AdditionalInfo) ? "Your emergency report was not confirmed." : req.AdditionalInfo, EmergencyRejected, e);
                     break;
                 case EmergencyStatus.Restored:
                     e.Status = EmergencyStatus.Restored;
                     e.ResolvedMessage = string.IsNullOrWhiteSpace(req.AdditionalInfo) ? "The emergency has been resolved." : req.AdditionalInfo;
-                    Notify(s, holders, "Emergency resolved", e.ResolvedMessage, e);
+                    Notify(s, holders, "Emergency resolved", e.ResolvedMessage, EmergencyResolved, e);
                     break;
                 default:
                     return Fail($"The status {req.EmergencyStatus} cannot be set.");
             }
             e.ApprovedBy = user.CardholderId;
             e.LastUpdate = now;
-            s.Journal(user, "Emergency", null, $"{e.Type} {e.Status}", buildingId: e.BuildingId);
+            s.Journal(user, "Emergency", null, $"type {(int)e.Type} status {(int)e.Status}", buildingId: e.BuildingId);
             return Ok(EmergencyReply(e, false));
         }
 
@@ -1281,10 +1285,6 @@ namespace StandIn.Server
             }
             report.Status = user.IsIc ? EmergencyReportStatus.Approved : EmergencyReportStatus.UnApproved;
             report.LastUpdate = DateTime.UtcNow;
-            if (!user.IsIc)
-            {
-                Notify(s, s.Site.Cardholders.Where(c => c.IsIc).Select(c => c.CardholderId).ToList(), "New report", $"{user.Name}: {report.TextMessage}", e);
-            }
             return Ok(new EmergencyReportInfoResponse { EmergencyReportedID = report.EmergencyReportId, EcGuid = e.EcGuid, EnterpriseID = e.EnterpriseId, BuildingID = e.BuildingId, EmergencyImageWithPath = report.Url });
         }
 
@@ -1310,14 +1310,25 @@ namespace StandIn.Server
 
         /// <summary>
         /// Keeps a notification for the cardholders (MissingNotification hands it out) and prints
-        /// the push message the real service would send.
+        /// the push message the real service would send, as the data the app's messaging service
+        /// reads: "default" = {Title, Alert, Badge, Sound, EnableLiveUpdates, Data}.
         /// </summary>
-        private static void Notify(ServiceState s, List<int> to, string subject, string body, Emergency e = null)
+        private static void Notify(ServiceState s, List<int> to, string subject, string body, int badge, Emergency e)
         {
             var detail = new NotificationDetail { MessageId = s.Notifications.Select(n => n.Detail.MessageId).DefaultIfEmpty(0).Max() + 1, Subject = subject, Body = body, MessageDate = Time(DateTime.UtcNow) };
             s.Notifications.Add(new Notice { Detail = detail, To = to });
+            var data = new Dictionary<string, string> { ["MessageId"] = detail.MessageId.ToString(CultureInfo.InvariantCulture) };
+            if (e != null)
+            {
+                data["EcGuid"] = e.EcGuid.ToString();
+                data["EmcType"] = ((int)e.Type).ToString(CultureInfo.InvariantCulture);
+                data["BldgId"] = e.BuildingId.ToString(CultureInfo.InvariantCulture);
+                data["IsDrill"] = e.IsDrill ? "1" : "0";
+                data["EnableLiveUpdates"] = e.EnableLiveUpdates.ToString(CultureInfo.InvariantCulture);
+            }
+            string push = JsonConvert.SerializeObject(new { Title = subject, Alert = body, Badge = badge, Sound = "default", EnableLiveUpdates = e?.EnableLiveUpdates ?? 0, Data = data });
             string names = string.Join(", ", to.Select(s.FindCardholder).Where(c => c != null).Select(c => c.EmailId));
-            Console.WriteLine($"PUSH to {names}: {subject}: {body}{(e == null ? string.Empty : $" (EcGuid {e.EcGuid}, status {e.Status})")}");
+            Console.WriteLine($"PUSH to {names}: default={push}");
         }
     }
 }

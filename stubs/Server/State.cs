@@ -440,8 +440,9 @@ namespace StandIn.Server
         /// <summary>The building, when known.</summary>
         public int? BuildingId { get; set; }
 
-        /// <summary>False for an exit.</summary>
-        public bool Inside { get; set; } = true;
+        /// <summary>Where it puts the cardholder: true inside (at the reader, when known), false
+        /// outside (an exit), null nowhere (not a location event).</summary>
+        public bool? Inside { get; set; }
 
         /// <summary>What was granted or reported.</summary>
         public string Detail { get; set; }
@@ -710,19 +711,19 @@ namespace StandIn.Server
         /// <summary>
         /// Adds an entry to the event journal.
         /// </summary>
-        public void Journal(Cardholder user, string kind, SiteReader reader, string detail, bool inside = true, int? buildingId = null)
+        public void Journal(Cardholder user, string kind, SiteReader reader, string detail, bool? inside = null, int? buildingId = null)
         {
             Events.Add(new JournalEvent { Time = DateTime.UtcNow, CardholderId = user?.CardholderId ?? 0, Kind = kind, ReaderId = reader?.ReaderId, BuildingId = reader?.BuildingId ?? buildingId, Inside = inside, Detail = detail });
         }
 
         /// <summary>
-        /// The zone a cardholder was last seen in (by the journal), or null when the last event
-        /// is an exit or no reader event exists.
+        /// The zone a cardholder was last seen in (by the journal's location events), or null
+        /// when the last one is an exit or names no reader.
         /// </summary>
         public SiteZone LastZone(int cardholderId)
         {
-            var last = Events.LastOrDefault(x => x.CardholderId == cardholderId && (x.ReaderId != null || !x.Inside));
-            if (last == null || !last.Inside)
+            var last = Events.LastOrDefault(x => x.CardholderId == cardholderId && x.Inside != null);
+            if (last == null || last.Inside != true || last.ReaderId == null)
             {
                 return null;
             }
