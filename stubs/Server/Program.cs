@@ -16,7 +16,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
+using System.Security.Cryptography;
 
 namespace StandIn.Server
 {
@@ -149,8 +149,8 @@ namespace StandIn.Server
                 user.Pin = req.NewPin;
                 return Ok(new MyJalbevikPinResponse(), "Your PIN has been set.");
             });
-            Map<MyGaldarixTokenRequest>(api, "POST", "MyGaldarixToken", Access.User, s, (req, user, _) =>
-                user.Pin != null && req.AuthorizerPin == user.Pin ? Ok(s.NewToken(user, false)) : Fail(InvalidToken, TokenStatus.Invalid));
+            Map<MyGaldarixTokenRequest>(api, "POST", "MyGaldarixToken", Access.User, s, (req, user, http) =>
+                (object)SignatureRefusal(user, http) ?? (user.Pin != null && req.AuthorizerPin == user.Pin ? Ok(s.NewToken(user, false)) : Fail(InvalidToken, TokenStatus.Invalid)));
             Map<MyGaldarixUser>(api, "POST", "SecurityToken", Access.Anonymous, s, (req, _, _) =>
             {
                 var user = s.FindByEmail(req.EmailId);
@@ -167,6 +167,7 @@ namespace StandIn.Server
                     return Fail("The alert PIN must be digits.");
                 }
                 user.AlertPin = req.AlertPin;
+                user.AlertRegistrationTime = DateTime.UtcNow;
                 return Ok(new RegisterAlertResponse { AlertPin = user.AlertPin });
             });
             Map<UpdatePKOCRequest>(api, "PUT", "UpdatePKOC", Access.User, s, (req, user, _) =>
@@ -364,8 +365,10 @@ namespace StandIn.Server
             Map<NoBody>(api, "GET", "Heartbeat", Access.Anonymous, s, (_, _, _) => Ok(Time(DateTime.UtcNow)));
 
             // Doors, presence, logs.
-            Map<UnlatchDoorRequest>(api, "POST", "UnlatchDoor", Access.User, s, (req, user, _) => RemoteUnlock(s, user, s.FindReader(req.ReaderId) ?? s.FindReader(req.ReaderDesignator), "UnlatchDoor"));
-            Map<BLERemoteUnlockRequest>(api, "POST", "BLERemoteUnlock", Access.User, s, (req, user, _) => RemoteUnlock(s, user, s.FindReader(req.ReaderDesignator), "BLERemoteUnlock"));
+            Map<UnlatchDoorRequest>(api, "POST", "UnlatchDoor", Access.User, s, (req, user, http) =>
+                (object)SignatureRefusal(user, http) ?? RemoteUnlock(s, user, s.FindReader(req.ReaderId) ?? s.FindReader(req.ReaderDesignator), "UnlatchDoor"));
+            Map<BLERemoteUnlockRequest>(api, "POST", "BLERemoteUnlock", Access.User, s, (req, user, http) =>
+                (object)SignatureRefusal(user, http) ?? RemoteUnlock(s, user, s.FindReader(req.ReaderDesignator), "BLERemoteUnlock"));
             Map<ReportableRequest>(api, "POST", "ReportOfflineAccess", Access.User, s, (req, user, _) =>
             {
                 var reader = s.FindReader(req.ReaderDesignator) ?? s.FindReader(req.Major, req.Minor);
@@ -664,6 +667,40 @@ namespace StandIn.Server
         }
 
         /// <summary>
+        /// Checks a signed request (Nonce and DigitalSignature headers): the signature must be the
+        /// ECDSA P-256 signature (r‖s, hex) over SHA-256 of the UTF-8 nonce, hashed again, made
+        /// with the key the phone registered. Returns the ErrorCode 10001 refusal (the client then
+        /// uploads its key again) when it is not; unsigned requests pass.
+        /// </summary>
+        private static ServiceResponse<string> SignatureRefusal(Cardholder user, HttpContext http)
+        {
+            string nonce = http.Request.Headers["Nonce"], signature = http.Request.Headers["DigitalSignature"];
+            if (string.IsNullOrEmpty(nonce) || string.IsNullOrEmpty(signature))
+            {
+                return null;
+            }
+            bool valid = false;
+            try
+            {
+                byte[] key = Convert.FromHexString(user.PKOC ?? string.Empty), raw = Convert.FromHexString(signature);
+                if (key.Length == 65 && key[0] == 4 && raw.Length == 64)
+                {
+                    using (var ecdsa = ECDsa.Create(new ECParameters { Curve = ECCurve.NamedCurves.nistP256, Q = new ECPoint { X = key[1..33], Y = key[33..] } }))
+                    {
+                        valid = ecdsa.VerifyData(SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(nonce)), raw, HashAlgorithmName.SHA256, DSASignatureFormat.IeeeP1363FixedFieldConcatenation);
+                    }
+                }
+            }
+            catch (FormatException)
+            {
+            }
+            catch (CryptographicException)
+            {
+            }
+            return valid ? null : new ServiceResponse<string> { IsSuccess = false, Message = "The phone's key is not the one registered.", TokenStatus = TokenStatus.Valid, ErrorCode = 10001 };
+        }
+
+        /// <summary>
         /// Writes an envelope as JSON (PascalCase, numeric enums, DataMembers only).
         /// </summary>
         private static IResult Reply(object envelope)
@@ -752,7 +789,7 @@ namespace StandIn.Server
             {
                 return Fail("You have entered an invalid phone number.");
             }
-            if (mobile != user.MobileNumber && mobile != Digits(user.CountryCode) + user.MobileNumber)
+            if ((mobile != user.MobileNumber && mobile != Digits(user.CountryCode) + user.MobileNumber) || (!string.IsNullOrEmpty(Digits(req.CountryCode)) && Digits(req.CountryCode) != Digits(user.CountryCode)))
             {
                 return Fail("The phone number you entered does not match our records.");
             }
@@ -854,9 +891,19 @@ namespace StandIn.Server
             user.VirtualCard = Guid.NewGuid().ToString();
             user.DeviceRegistrationID = req.DeviceRegistrationID;
             user.Device = $"{req.DeviceManufacturer} {req.DeviceModel}, OS {req.DeviceOS}, app {req.AppVersion}";
+            user.PKOC = string.IsNullOrWhiteSpace(req.PKOC) ? null : req.PKOC.ToUpperInvariant();
             string token = s.NewToken(user, true);
-            Console.WriteLine($"REGISTERED {user.EmailId}: card {user.CardID}, virtual card {user.VirtualCard}");
-            return Ok(new RegisterResponse { SecurityToken = token, VirtualCard = user.VirtualCard, CardholderDetails = Details(s, user), AlertPin = user.AlertPin, CardDetails = Card(user) });
+            Console.WriteLine($"REGISTERED {user.EmailId}: card {user.CardID}, virtual card {user.VirtualCard}, PKOC key {(user.PKOC == null ? "none" : user.PKOC.Substring(0, Math.Min(16, user.PKOC.Length)) + "...")}");
+            return Ok(new RegisterResponse
+            {
+                SecurityToken = token,
+                VirtualCard = user.VirtualCard,
+                CardholderDetails = Details(s, user),
+                AlertPin = user.AlertPin,
+                CardDetails = Card(user),
+                CardDetailsList = new List<CardDetails> { Card(user), PkocCard(user) },
+                EnterpriseSubscriptions = Subscriptions(s)
+            });
         }
 
         /// <summary>
@@ -880,7 +927,13 @@ namespace StandIn.Server
                 AppLatestVersion = enterprise.AppLatestVersion,
                 EnterpriseID = enterprise.EnterpriseId,
                 EnterpriseName = enterprise.EnterpriseName,
-                LastUpdatedDate = Time(DateTime.UtcNow)
+                LastUpdatedDate = Time(DateTime.UtcNow),
+                BuildingId = user.BuildingId,
+                IsBleEnabledInst = true,
+                CountryCode = user.CountryCode,
+                UserType = (UserType)user.UserType,
+                GaldarixAlertRegistrationTime = user.AlertRegistrationTime == null ? null : Time(user.AlertRegistrationTime.Value),
+                CardHolderGUID = user.CardHolderGUID
             };
         }
 
@@ -889,7 +942,7 @@ namespace StandIn.Server
         /// </summary>
         private static CardDetails Card(Cardholder user)
         {
-            return new CardDetails { CardID = user.CardID, ExternalNumber = user.ExternalNumber, VirtualCard = user.VirtualCard };
+            return new CardDetails { CardID = user.CardID, ExternalNumber = user.ExternalNumber, VirtualCard = user.VirtualCard, CardFormatID = 32, CardNumber = int.Parse(user.ExternalNumber, CultureInfo.InvariantCulture), BitCount = 32 };
         }
 
         /// <summary>
@@ -897,7 +950,16 @@ namespace StandIn.Server
         /// </summary>
         private static CardDetails PkocCard(Cardholder user)
         {
-            return new CardDetails { CardID = user.PkocCardID, ExternalNumber = user.ExternalNumber, VirtualCard = user.VirtualCard };
+            return new CardDetails { CardID = user.PkocCardID, ExternalNumber = user.ExternalNumber, VirtualCard = user.VirtualCard, CardFormatID = 53, CardNumber = int.Parse(user.ExternalNumber, CultureInfo.InvariantCulture), BitCount = 64 };
+        }
+
+        /// <summary>
+        /// The enterprise's module subscriptions.
+        /// </summary>
+        private static List<EnterpriseSubscription> Subscriptions(ServiceState s)
+        {
+            var enterprise = s.Site.Enterprise;
+            return enterprise.Subscriptions.Select(x => new EnterpriseSubscription { EnterpriseId = enterprise.EnterpriseId, ModuleId = x.ModuleId, ModuleName = x.ModuleName, ModuleFlag = x.ModuleFlag }).ToList();
         }
 
         /// <summary>
@@ -922,7 +984,15 @@ namespace StandIn.Server
                 Description = r.Description,
                 ReaderDesignator = r.ReaderDesignator,
                 FloorDescription = building?.Floors.FirstOrDefault(f => f.FloorId == r.FloorId)?.Description,
-                IsRemoteUnlock = r.IsRemoteUnlock
+                IsRemoteUnlock = r.IsRemoteUnlock,
+                RemoteUnlock = r.IsRemoteUnlock ? 1 : 0,
+                ReaderNumber = r.ReaderDesignator,
+                OwnerInstID = s.Site.Enterprise.InstId,
+                EnterpriseId = s.Site.Enterprise.EnterpriseId,
+                PublicKey = r.PublicKey,
+                ManufacturerNumber = r.ManufacturerNumber,
+                ReaderConfigType = r.ReaderConfigType,
+                FloorId = r.FloorId
             };
         }
 
@@ -944,9 +1014,15 @@ namespace StandIn.Server
                 Pin = user.AlertPin,
                 InstId = enterprise.InstId,
                 BuildingLocations = Locations(s, BuildingsOf(s, user).Select(b => b.BuildingId)),
-                EnterpriseSubscriptions = enterprise.Subscriptions.Select(x => new EnterpriseSubscription { EnterpriseId = enterprise.EnterpriseId, ModuleId = x.ModuleId, ModuleName = x.ModuleName }).ToList(),
+                EnterpriseSubscriptions = Subscriptions(s),
                 EnterpriseConfiguration = enterprise.Configuration,
-                CardDetails = Card(user)
+                CardDetails = Card(user),
+                CardDetailsList = new List<CardDetails> { Card(user), PkocCard(user) },
+                EncryptionGuidList = readers.Where(r => r.SourceGuid != null).Select(r => new EncryptionGuid { Enterpriseid = enterprise.EnterpriseId, SourceGuid = r.SourceGuid, ObfuscatedGuid = r.ObfuscatedGuid }).ToList(),
+                ElevatorDetails = new List<ElevatorDetails>(),
+                DefaultFloors = user.DefaultFloors.Select(x => new BuildingFloor { BuildingId = x.Key, FloorId = x.Value, DefaultDownFloorId = x.Value }).ToList(),
+                ReaderInstSubscription = new List<InstitutionSubscription>(),
+                BuildingDetailsList = BuildingsOf(s, user).Select(b => new BuildingDetails { InstitutionId = enterprise.InstId, InstitutionName = enterprise.EnterpriseName, EnterpriseName = enterprise.EnterpriseName, BuildingId = b.BuildingId, BuildingAddress = b.BuildingAddress, BuildingNumber = b.BuildingNumber }).ToList()
             };
         }
 
@@ -1002,6 +1078,9 @@ namespace StandIn.Server
             var floor = building?.Floors.FirstOrDefault(f => f.FloorId == r.FloorId);
             return new Beacon
             {
+                FloorId = r.FloorId,
+                BuildingId = r.BuildingId,
+                FloorLabel = floor?.Description,
                 HotSpotId = r.ReaderId.ToString(CultureInfo.InvariantCulture),
                 Description = r.Description,
                 VObjectID = r.vObjectID,

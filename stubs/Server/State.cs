@@ -285,6 +285,9 @@ namespace StandIn.Server
         /// <summary>Cardholder id.</summary>
         public int CardholderId { get; set; }
 
+        /// <summary>The cardholder's GUID.</summary>
+        public string CardHolderGUID { get; set; }
+
         /// <summary>First name.</summary>
         public string FirstName { get; set; }
 
@@ -326,6 +329,9 @@ namespace StandIn.Server
 
         /// <summary>PIN for alerts and lockdown.</summary>
         public string AlertPin { get; set; }
+
+        /// <summary>When the cardholder registered for alerts (UTC), or null.</summary>
+        public DateTime? AlertRegistrationTime { get; set; }
 
         /// <summary>Registered on a phone.</summary>
         public bool Registered { get; set; }
