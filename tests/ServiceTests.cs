@@ -49,6 +49,7 @@ namespace quabeRa.Tests
         {
             Environment.SetEnvironmentVariable(Constants.LocalServerVariable, null);
             app.StopAsync().GetAwaiter().GetResult();
+            app.DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
 
         private static int FreePort()

@@ -348,7 +348,11 @@ namespace StandIn.Server
             });
             Map<CovidQuestionnaireRequest>(api, "GET", "CovidQuestionnaire", Access.User, s, (_, _, _) =>
                 Ok(new CovidQuestionnaireResponse { IsQuestionnaireSubscribed = false, Exempt = true, Questions = new List<Question>(), QuestionnaireModuleList = new List<QuestionnaireModule>() }));
-            Map<SetQuestionnaireRequest>(api, "POST", "SetquestionnaireRespone", Access.User, s, (_, _, _) => Fail("The questionnaire is not subscribed."));
+            Map<SetQuestionnaireRequest>(api, "POST", "SetquestionnaireRespone", Access.User, s, (req, user, _) =>
+            {
+                s.Journal(user, "Questionnaire", null, $"questionnaire {req.QuestionnaireID} v{req.VersionNumber}: {(req.QuestionnaireResponseFlag ? "agreed" : "disagreed")}");
+                return Ok(new SetQuestionnaireResponse());
+            });
             Map<MissingNotificationRequest>(api, "POST", "MissingNotification", Access.User, s, (req, user, _) =>
             {
                 var seen = req.MessageId ?? new List<int>();
