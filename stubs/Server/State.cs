@@ -706,11 +706,12 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// The reader's keys from yesterday to six days ahead (UTC dates).
+        /// The reader's keys from yesterday to six days ahead (UTC dates, written without a zone
+        /// so that no reader of the reply shifts them).
         /// </summary>
         public static List<ValidKey> ValidKeys(SiteReader reader)
         {
-            DateTime today = DateTime.UtcNow.Date;
+            DateTime today = DateTime.SpecifyKind(DateTime.UtcNow.Date, DateTimeKind.Unspecified);
             return Enumerable.Range(-1, 8).Select(d => new ValidKey { BleKey = BleKey(reader, today.AddDays(d)), ValidDate = today.AddDays(d) }).ToList();
         }
 
