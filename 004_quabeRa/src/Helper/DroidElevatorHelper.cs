@@ -167,10 +167,9 @@ namespace quabeRa.Helper
                 {
                     return;
                 }
-                DroidBleService.FirstSmartElevatorDataDetails = new FirstSmartElevatorData { FloorId = floorId, DetectedDateTime = DateTime.Now };
+                DroidBleService.FirstSmartElevatorDataDetails = new FirstSmartElevatorData { FloorId = floorId, ReaderId = readerId, DetectedDateTime = DateTime.Now };
                 SimpleStorage.SetContext(Application.Context);
                 SimpleStorage.EditGroup("MkMobileStorage").Put("FirstSmartElevatorDataDetails", DroidBleService.FirstSmartElevatorDataDetails);
-                DroidUtilities.LogAnalytics(nameof(SaveFirstElevatorData), $"reader {readerId} first floor {floorId}", LogType.Info);
             }
             catch (Exception ex)
             {
