@@ -437,12 +437,9 @@ namespace quabeRa.Fragments
                 switch (reader.ModeOfOperation)
                 {
                     case DoorModeOfOperation.TapWithPin:
-                    case DoorModeOfOperation.AppTapWithPIN:
-                        ShowTapReaderDialog(reader, DoorModeOfOperation.TapWithPin);
-                        break;
                     case DoorModeOfOperation.TapWithFingerprint:
-                    case DoorModeOfOperation.AppTapBiometric:
-                        ShowTapReaderDialog(reader, DoorModeOfOperation.Biometric1);
+                    case DoorModeOfOperation.Biometric1:
+                        ShowTapReaderDialog(reader);
                         break;
                     default:
                         RequestUnlock(reader);
@@ -455,9 +452,13 @@ namespace quabeRa.Fragments
             }
         }
 
-        private void ShowTapReaderDialog(BleReaderDetails reader, DoorModeOfOperation doorModeOfOperation)
+        /// <summary>
+        /// The dialog asks for what the reader's mode wants (PIN, fingerprint, or fingerprint with a
+        /// PIN fallback) and calls back once the user is verified.
+        /// </summary>
+        private void ShowTapReaderDialog(BleReaderDetails reader)
         {
-            var tapRdrWithPINFragment = new TapRdrWithPINFragment(reader, doorModeOfOperation);
+            var tapRdrWithPINFragment = new TapRdrWithPINFragment(reader, reader.ModeOfOperation);
             tapRdrWithPINFragment.OnVailidate += HomeFragment_OnVailidate;
             dialogFragment = tapRdrWithPINFragment;
             dialogFragment.Show(ParentFragmentManager, "fingerprint_auth_fragment");
