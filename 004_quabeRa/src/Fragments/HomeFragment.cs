@@ -188,8 +188,6 @@ namespace quabeRa.Fragments
                 lGaldarixAlert.Click += GaldarixAlert_Click;
             }
             ApplicationStartup.objHomeFragmentHelper.SetReaderTileClick(this);
-
-            questionnaireDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("QuestionnaireDetails", new QuestionnaireDetails());
             DroidUtilities.setAccessStatusData(this);
             return view;
         }
@@ -227,11 +225,17 @@ namespace quabeRa.Fragments
         }
 
         /// <summary>
-        /// Shows the stored questionnaire when one is due, as on the non-Bluetooth home screen.
+        /// Shows the questionnaire when one is due, as on the non-Bluetooth home screen; only for a
+        /// user whose enterprise subscribes to it.
         /// </summary>
         private void ShowQuestionnaire()
         {
             questionnaireDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("QuestionnaireDetails", new QuestionnaireDetails());
+            if (questionnaireDetails == null || !questionnaireDetails.IsQuestionnaireSubscribed)
+            {
+                return;
+            }
+            int screenHeight = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
             if (popupQuestionnaireDialog == null)
             {
                 popupQuestionnaireDialog = new Dialog(Activity);
@@ -239,15 +243,13 @@ namespace quabeRa.Fragments
                 popupQuestionnaireDialog.SetCancelable(false);
                 popupQuestionnaireDialog.Window.SetLayout(WindowManagerLayoutParams.WrapContent, WindowManagerLayoutParams.WrapContent);
                 popupQuestionnaireDialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
-                int screenHeight = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
                 DroidUtilities.homeHeaderAccess_Click(Activity, homeHeaderAccessLayout, questionnaireDetails, accessBannerLayout, popupQuestionnaireDialog, this, screenHeight);
             }
             if (popupQuestionnaireDialog.IsShowing)
             {
                 popupQuestionnaireDialog.Dismiss();
             }
-            int height = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
-            DroidUtilities.checkAndShowQuestionnaire(Activity, questionnaireDetails, homeHeaderAccessLayout, accessBannerLayout, popupQuestionnaireDialog, this, height);
+            DroidUtilities.checkAndShowQuestionnaire(Activity, questionnaireDetails, homeHeaderAccessLayout, accessBannerLayout, popupQuestionnaireDialog, this, screenHeight);
         }
 
         #region Tiles
