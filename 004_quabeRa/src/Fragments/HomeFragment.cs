@@ -121,7 +121,7 @@ namespace quabeRa.Fragments
         /// The home screen whose views the static members show, null before the first one is made.
         /// </summary>
         private static HomeFragment currentInstance;
-        private static DialogFragment dialogFragment;
+        private static AndroidX.Fragment.App.DialogFragment dialogFragment;
         private ServiceDataReceiver serviceDataReceiver;
         private iBeaconDataReceiver beaconDataReceiver;
         private AlertDialog locationAlertDialog;
