@@ -10,7 +10,6 @@ using Android.Content;
 using alraVo.Common;
 using quabeRa.Model;
 using quabeRa.Base;
-using alraVo.Common.Crypto;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;
@@ -195,7 +194,7 @@ namespace quabeRa.BleHelper
                             DroidUtilities.LogAnalytics(DroidLogMethod.ONCONNECTIONSTATECHANGE, DroidLogMessages.GATTNULLSTARTSCN, LogType.Info);
                             // Without a gatt there is nothing to disconnect, so scanning and door
                             // processing are rescheduled here directly.
-                            DroidBleService.SetScanTimer(10);
+                            DroidBleService.SetScanTimer(10, -1);
                             DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                            
                         }
@@ -246,7 +245,7 @@ namespace quabeRa.BleHelper
                     finally
                     {
                         DroidUtilities.LogAnalytics(DroidLogMethod.DISCONNECTGATTS, DroidLogMessages.STARTSCN, LogType.Info);
-                        DroidBleService.SetScanTimer(100);
+                        DroidBleService.SetScanTimer(100, -1);
                         DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                     }
 
@@ -426,7 +425,7 @@ namespace quabeRa.BleHelper
                 // before a restart so it survives the process being killed.
                 var tempLog = DroidBleService.logQueue != null ? DroidBleService.logQueue : new FixedSizedQueue<LogInfo>(500);
 
-                SimpleStorage.EditGroup("AlraVoStorage")
+                SimpleStorage.EditGroup("MkMobileStorage")
                 .Put("Log", tempLog);
 
                 if (DroidBleService.IsScreenOn)

@@ -22,6 +22,7 @@ namespace quabeRa.Fragments
     using System.Text;
     using System.Threading.Tasks;
     using Environment = System.Environment;
+    using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
     public class EmergencyInitiatedAlertDetailsFragment : AndroidX.Fragment.App.Fragment
     {
@@ -603,9 +604,9 @@ namespace quabeRa.Fragments
 
         private void ActionTakenAfterInitiated()
         {
-            // Reads the last stored emergency from the shared "AlraVoStorage" group, not the one
+            // Reads the last stored emergency from the shared "MkMobileStorage" group, not the one
             // passed to this fragment.
-            var emergency = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails");
+            var emergency = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails");
 
             // A missing entry, a null EcGuid or an Ignored status means no action has been taken,
             // so no notice appears.

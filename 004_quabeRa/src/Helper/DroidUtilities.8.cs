@@ -1,9 +1,6 @@
 using Android;
 using quabeRa.Base;
-using quabeRa.Constants;
 using quabeRa.Model;
-using quabeRa.SQlite;
-using quabeRa.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,13 +23,12 @@ using Galdarix.Ble.DataContracts.Request;
 using Galdarix.Ble.DataContracts.Response;
 using Microsoft.AppCenter.Crashes;
 using alraVo.Common;
-using mKMobile.DataContracts.PhoneApp;
 using quabeRa.Activities;
 using quabeRa.Fragments;
-using quabeRa.SimpleStorage;
 using Newtonsoft.Json;
 using PerpetualEngine.Storage;
 using Log = Android.Util.Log;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper
 {
@@ -968,7 +964,7 @@ namespace quabeRa.Helper
         /// </summary>
         /// <returns>The emergency resolved message.</returns>
         /// <param name="emcType">Emc type.</param>
-        public static string GetEmergencyResolvedMessage(int emcType)
+        public static string GetEmergencyResolvedMessage(this int emcType)
         {
             // Method gets the emergency resolved text
             string message = string.Empty;
