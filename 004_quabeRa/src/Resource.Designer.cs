@@ -8135,6 +8135,12 @@ namespace quabeRa {
 			public const int webViewPdf = 2131558537;
 			
 			public const int YesNo_popup = 2131558538;
+			
+			public const int fragment_home = 2131558539;
+			
+			public const int fragment_emergency = 2131558540;
+			
+			public const int activity_cardholders = 2131558541;
 		}
 		
 		public partial class Menu {
