@@ -298,6 +298,10 @@ namespace Android.StandIn
 
         private static string ShownText(TextView t)
         {
+            if (t.TransformationMethod == null && IsPassword(t.InputType) && t.Text.Length > 0)
+            {
+                return new string('\u2022', t.Text.Length);
+            }
             if (t.TransformationMethod == null || t.Text.Length == 0)
             {
                 return t.Text;
@@ -309,6 +313,14 @@ namespace Android.StandIn
                 sb.Append(shown.CharAt(i));
             }
             return sb.ToString();
+        }
+
+        private static bool IsPassword(Android.Text.InputTypes type)
+        {
+            var klass = (Android.Text.InputTypes)((int)type & 0xF);
+            var variation = (Android.Text.InputTypes)((int)type & 0xFF0);
+            return (klass == Android.Text.InputTypes.ClassText && variation == Android.Text.InputTypes.TextVariationPassword)
+                || (klass == Android.Text.InputTypes.ClassNumber && variation == Android.Text.InputTypes.NumberVariationPassword);
         }
 
         private static string Quote(string s)

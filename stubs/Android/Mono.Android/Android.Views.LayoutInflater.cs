@@ -266,6 +266,16 @@ namespace Android.Views
                 {
                     text.Hint = AppResources.ResolveText(Context, hint);
                 }
+                string maxLength = AppResources.Attr(e, "maxLength");
+                if (maxLength != null && int.TryParse(maxLength, out int max))
+                {
+                    text.SetFilters(new Android.Text.IInputFilter[] { new Android.Text.InputFilterLengthFilter(max) });
+                }
+                string inputType = AppResources.Attr(e, "inputType");
+                if (inputType != null)
+                {
+                    text.InputType = ParseInputType(inputType);
+                }
             }
             if (view is Android.Widget.CompoundButton compound)
             {
@@ -283,6 +293,39 @@ namespace Android.Views
                     image.SetImageResource(AppResources.ResolveReference(src));
                 }
             }
+        }
+
+        private static Android.Text.InputTypes ParseInputType(string value)
+        {
+            Android.Text.InputTypes type = 0;
+            foreach (string part in value.Split('|'))
+            {
+                switch (part.Trim())
+                {
+                    case "text":
+                        type |= Android.Text.InputTypes.ClassText;
+                        break;
+                    case "textPassword":
+                        type |= Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
+                        break;
+                    case "textVisiblePassword":
+                        type |= Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
+                        break;
+                    case "textEmailAddress":
+                        type |= Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress;
+                        break;
+                    case "number":
+                        type |= Android.Text.InputTypes.ClassNumber;
+                        break;
+                    case "numberPassword":
+                        type |= Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberVariationPassword;
+                        break;
+                    case "phone":
+                        type |= Android.Text.InputTypes.ClassPhone;
+                        break;
+                }
+            }
+            return type == 0 ? Android.Text.InputTypes.ClassText : type;
         }
 
         private static int Size(string value)
