@@ -183,6 +183,40 @@ namespace Android.StandIn
         }
 
         /// <summary>
+        /// The visible items of an options menu, one per line: `[idName] "title"`.
+        /// </summary>
+        public static string DescribeMenu(IMenu menu, string indent = "")
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; menu != null && i < menu.Size(); i++)
+            {
+                IMenuItem item = menu.GetItem(i);
+                if (item.IsVisible)
+                {
+                    sb.Append(indent).Append('[').Append(item.ItemId == 0 ? "-" : AppResources.GetName(item.ItemId) ?? "-").Append("] ")
+                        .Append(Quote(item.Title ?? "")).Append(item.IsEnabled ? "" : " (disabled)").Append('\n');
+                }
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// The visible menu item whose Resource.Id name (or title) is nameOrTitle, or null.
+        /// </summary>
+        public static IMenuItem FindMenuItem(IMenu menu, string nameOrTitle)
+        {
+            for (int i = 0; menu != null && i < menu.Size(); i++)
+            {
+                IMenuItem item = menu.GetItem(i);
+                if (item.IsVisible && (AppResources.GetName(item.ItemId) == nameOrTitle || item.Title == nameOrTitle))
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The Resource.Id name of the view's id, or "-".
         /// </summary>
         public static string IdName(View view)
