@@ -901,6 +901,13 @@ namespace Android.Widget
         public void SmoothScrollToPosition(int position)
         {
         }
+
+        /// <summary>
+        /// Scrolls to the position (in touch mode a list has no selection to tell of).
+        /// </summary>
+        public override void SetSelection(int position)
+        {
+        }
     }
 
     /// <summary>
