@@ -97,7 +97,7 @@ namespace alraVo.Common
                             }
                         }
                     }
-                    i = end + 1;
+                    i = end;
                 }
             }
             catch (Exception)
