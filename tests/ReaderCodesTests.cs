@@ -107,5 +107,25 @@ namespace quabeRa.Tests
             var truncated = new byte[] { (byte)GATTTypes.MyRed_Nonce, 10, 1, 2 };
             Assert.Throws<ArgumentException>(() => TLVDataHelper.GetValues(truncated));
         }
+
+        [Fact]
+        public void AdvertisementGivesTheReaderItsFlagsAndService()
+        {
+            var uuid = Guid.Parse("41fb60a1-d4d0-4ae9-8cbb-b62b5ae81810");
+            var advertisement = new byte[] { 0x02, 0x01, 0x06, 0x11, 0x07 }
+                .Concat(uuid.ToByteArray(true).Reverse())
+                .Concat(new byte[] { 0x0F, 0xFF, 0xFF, 0xFF, 0x05, 0x04, 0x65, 0x00, 0x00, 0x00, 0x04, 0x01, 0xC5, 0x06, 0x01, 0x05 }).ToArray();
+
+            var record = Utilities.ScanData(advertisement);
+
+            Assert.Equal(101, record.ReaderId);
+            Assert.Equal(uuid.ToString(), record.ServiceUUID);
+            Assert.Equal(-59, record.TxPower);
+            Assert.True(record.EPAckFlag);
+            Assert.False(record.REXFlag);
+            Assert.True(record.DPSFlag);
+            Assert.Equal(0, Utilities.ScanData(new byte[] { 0x02, 0x01, 0x06 }).ReaderId);
+            Assert.Null(Utilities.ScanData(new byte[] { 0x09, 0xFF, 0xFF, 0xFF, 0x05, 0x04, 0x65 }));
+        }
     }
 }
