@@ -181,7 +181,7 @@ namespace Android.Views
                 }
                 Type found = null;
                 var candidates = tag.Contains('.')
-                    ? new[] { tag, tag.StartsWith("com.") ? tag.Substring(4) : tag }
+                    ? new[] { tag, tag.StartsWith("com.") ? tag.Substring(4) : tag, tag.Replace("android.inputmethodservice.", "Android.InputMethodServices.") }
                     : new[] { "Android.Widget." + tag, "Android.Views." + tag, "Android.Webkit." + tag };
                 foreach (string name in candidates)
                 {
