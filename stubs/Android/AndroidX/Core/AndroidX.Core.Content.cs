@@ -1,0 +1,35 @@
+// Stand-in for Xamarin.AndroidX.Core's AndroidX.Core.Content: ContextCompat (permissions are
+// granted; GetColor/GetDrawable read resources and belong with them) and FileProvider.
+using Android.Content;
+using Android.Content.PM;
+
+namespace AndroidX.Core.Content
+{
+    /// <summary>
+    /// Context helpers that work on every Android version.
+    /// </summary>
+    public partial class ContextCompat : Java.Lang.Object
+    {
+        /// <summary>
+        /// Whether the app holds a permission: always granted in the stand-in.
+        /// </summary>
+        public static Permission CheckSelfPermission(Context context, string permission)
+        {
+            return Permission.Granted;
+        }
+    }
+
+    /// <summary>
+    /// Shares the app's files with other apps through content URIs.
+    /// </summary>
+    public partial class FileProvider : Java.Lang.Object
+    {
+        /// <summary>
+        /// A content URI for a file under the given authority.
+        /// </summary>
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+        {
+            return Android.Net.Uri.Parse("content://" + authority + "/root" + file.AbsolutePath);
+        }
+    }
+}

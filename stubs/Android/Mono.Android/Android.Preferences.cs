@@ -1,0 +1,10 @@
+// Stand-in for Mono.Android's Android.Preferences: the app only names the namespace in a using.
+namespace Android.Preferences
+{
+    /// <summary>
+    /// Keeps the namespace present in the stand-in assembly; the app uses nothing in it.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
