@@ -50,6 +50,8 @@ namespace Android.StandIn
         public static string SdkRelease { get; set; } = "14";
         /// <summary>Whether the screen is on.</summary>
         public static bool ScreenOn { get; set; } = true;
+        /// <summary>Whether battery saver is on.</summary>
+        public static bool PowerSaveMode { get; set; }
         /// <summary>Whether the app is exempt from battery optimisation.</summary>
         public static bool IgnoringBatteryOptimizations { get; set; } = true;
         /// <summary>Whether the phone has a screen lock.</summary>

@@ -286,12 +286,23 @@ namespace Android.Content
     }
 
     /// <summary>
-    /// Access to content providers (the stand-in has none of its own).
+    /// Access to content providers: the stand-in answers the phone's media store (images the host
+    /// added with HostState.AddMediaImage) and nothing else.
     /// </summary>
     public partial class ContentResolver : Java.Lang.Object
     {
         internal ContentResolver()
         {
+        }
+
+        /// <summary>
+        /// Queries a content URI: a media document URI gives its document_id; the images table
+        /// gives _id and _data (the file path) of the rows whose _id is the selection argument.
+        /// Null for other URIs.
+        /// </summary>
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+        {
+            return HostState.QueryMedia(uri?.ToString(), selection, selectionArgs);
         }
     }
 

@@ -398,6 +398,11 @@ namespace Android.OS
         public bool IsInteractive => HostState.ScreenOn;
 
         /// <summary>
+        /// Whether battery saver is on (set from the host console).
+        /// </summary>
+        public bool IsPowerSaveMode => HostState.PowerSaveMode;
+
+        /// <summary>
         /// Whether the app is exempt from battery optimisation (set from the host console).
         /// </summary>
         public bool IsIgnoringBatteryOptimizations(string packageName) => HostState.IgnoringBatteryOptimizations;

@@ -913,6 +913,7 @@ namespace AndroidX.Fragment.App
 
         private readonly FragmentManager manager;
         private readonly List<Op> ops = new List<Op>();
+        private readonly List<Java.Lang.IRunnable> onCommit = new List<Java.Lang.IRunnable>();
         private bool addToBackStack;
         private bool committed;
 
@@ -959,6 +960,13 @@ namespace AndroidX.Fragment.App
         {
             addToBackStack = true;
             Name = name;
+            return this;
+        }
+
+        /// <summary>Runs the runnable after the transaction has run.</summary>
+        public FragmentTransaction RunOnCommit(Java.Lang.IRunnable runnable)
+        {
+            onCommit.Add(runnable);
             return this;
         }
 
@@ -1057,6 +1065,10 @@ namespace AndroidX.Fragment.App
             if (addToBackStack)
             {
                 manager.PushBackStack(this);
+            }
+            foreach (var r in onCommit)
+            {
+                r.Run();
             }
         }
 

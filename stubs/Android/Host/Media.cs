@@ -1,0 +1,62 @@
+// Stand-in for the phone's media store: images the host console puts on the phone (e.g. to be
+// picked from the gallery) get a media id and a document URI, and ContentResolver queries find
+// their file paths as Android's MediaStore provider would.
+using System;
+using System.Collections.Generic;
+using Android.Database;
+
+namespace Android.StandIn
+{
+    public static partial class HostState
+    {
+        private const string MediaDocuments = "content://com.android.providers.media.documents/document/";
+        private static readonly List<string> mediaImages = new List<string>();
+
+        /// <summary>
+        /// Adds an image file to the phone's media store; returns its document URI, as a gallery
+        /// picker hands back in the result intent's data.
+        /// </summary>
+        public static string AddMediaImage(string path)
+        {
+            lock (mediaImages)
+            {
+                mediaImages.Add(path);
+                return MediaDocuments + Uri.EscapeDataString("image:" + mediaImages.Count);
+            }
+        }
+
+        /// <summary>
+        /// Answers a ContentResolver query of the media store, or null.
+        /// </summary>
+        internal static ICursor QueryMedia(string uri, string selection, string[] selectionArgs)
+        {
+            if (uri == null)
+            {
+                return null;
+            }
+            lock (mediaImages)
+            {
+                if (uri.StartsWith(MediaDocuments, StringComparison.Ordinal))
+                {
+                    var cursor = new MatrixCursor(new[] { "document_id" });
+                    cursor.AddRow(new[] { Uri.UnescapeDataString(uri.Substring(MediaDocuments.Length)) });
+                    return cursor;
+                }
+                if (uri.Contains("/images/media"))
+                {
+                    var cursor = new MatrixCursor(new[] { "_id", "_data" });
+                    for (int i = 0; i < mediaImages.Count; i++)
+                    {
+                        var id = (i + 1).ToString();
+                        if (selection == null || (selectionArgs != null && Array.IndexOf(selectionArgs, id) >= 0))
+                        {
+                            cursor.AddRow(new[] { id, mediaImages[i] });
+                        }
+                    }
+                    return cursor;
+                }
+            }
+            return null;
+        }
+    }
+}
