@@ -13,7 +13,6 @@ using quabeRa.Fragments;
 using PerpetualEngine.Storage;
 using quabeRa.Model;
 using System.Security.Cryptography;
-using static quabeRa.Adapters.NotificationAdapter;
 using Android.App;
 using quabeRa.Activities;
 using AndroidX.Core.Widget;
@@ -42,7 +41,7 @@ namespace quabeRa.Adapters
             recyclerView = _recyclerView;
             this.gridLayoutManager = gridLayoutManager;
             // Read once at construction; later storage changes are not seen by this adapter.
-            emergencyDetails = SimpleStorage.EditGroup("AlraVoStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+            emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
         }
 
 

@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using alraVo.Common;
-using quabeRa.Implementation;
 using quabeRa.Model;
 using PerpetualEngine.Storage;
 
@@ -12,6 +11,12 @@ namespace quabeRa.Helper;
 /// </summary>
 public class AppReviewHelper
 {
+    /// <summary>
+    /// The storage group of the review settings and of the session count that the application
+    /// class keeps in "MkMobileStorage".
+    /// </summary>
+    const string userStorage = StorageConstants.AlraVoStorage;
+
     /// <summary>
     /// Stores the app review settings to the device.
     /// </summary>

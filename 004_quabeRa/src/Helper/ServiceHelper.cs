@@ -32,7 +32,6 @@ namespace quabeRa.Helper
 
     using alraVo.Common;
 
-    using quabeRa.DependencyServices;
     using quabeRa.Model;
 
     using PerpetualEngine.Storage;
@@ -42,6 +41,7 @@ namespace quabeRa.Helper
 
     using Common = alraVo.Common.Common;
     using Feature = alraVo.Common.Feature;
+    using ZonesDetail = quabeRa.Model.ZonesDetail;
 
     /// <summary>
     /// Static wrappers around the backend service managers. Most wrappers call the manager, pass
@@ -331,7 +331,7 @@ namespace quabeRa.Helper
             var apiResponse = new ServiceResponse<ValidateUserResponse>();
             try
             {
-                apiResponse = ApplicationStartup.objServiceManager.GenerateTempPin(generateTempPinRequest);
+                apiResponse = ApplicationStartup.objServiceManager.GenerateTempPin(generateTempPinRequest, GetSecurityParameters(context));
                 IsTerminatedUser(apiResponse);
             }
             catch (Exception ex)
@@ -645,7 +645,7 @@ namespace quabeRa.Helper
 
                     if (!string.IsNullOrEmpty(apiResponse.Data.CardholderDetails.ProfileImageUrl))
                     {
-                        DroidUtilities.GetImageBitmapFromUrl(context: context, profileImageUrl: apiResponse.Data.CardholderDetails.ProfileImageUrl.Trim());
+                        DroidUtilities.GetImageBitmapFromUrl(context: context, strurl: apiResponse.Data.CardholderDetails.ProfileImageUrl.Trim());
                     }
 
                     var deviceattr = new List<DeviceAttribute>();
