@@ -271,9 +271,16 @@ namespace Android.StandIn
         /// Sends a pending intent: starts its activity (new task), sends its broadcast or starts its
         /// service.
         /// </summary>
-        internal static void SendPendingIntent(PendingIntent pi)
+        internal static void SendPendingIntent(PendingIntent pi, Intent fillIn)
         {
             var intent = new Intent(pi.Intent);
+            if (fillIn != null)
+            {
+                intent.Action = intent.Action ?? fillIn.Action;
+                intent.Data = intent.Data ?? fillIn.Data;
+                intent.Type = intent.Type ?? fillIn.Type;
+                intent.PutExtras(fillIn);
+            }
             switch (pi.Kind)
             {
                 case PendingKind.Activity:

@@ -26,6 +26,45 @@ namespace Android.StandIn
         }
 
         /// <summary>
+        /// The file a URI stands for: a file:// URI, a FileProvider URI (content://AUTHORITY/root/PATH)
+        /// or a media store image; null otherwise.
+        /// </summary>
+        internal static string FilePathOf(string uri)
+        {
+            if (uri == null)
+            {
+                return null;
+            }
+            if (uri.StartsWith("file://", StringComparison.Ordinal))
+            {
+                return Uri.UnescapeDataString(uri.Substring("file://".Length));
+            }
+            if (uri.StartsWith("/", StringComparison.Ordinal))
+            {
+                return uri;
+            }
+            lock (mediaImages)
+            {
+                if (uri.StartsWith(MediaDocuments, StringComparison.Ordinal))
+                {
+                    var id = Uri.UnescapeDataString(uri.Substring(MediaDocuments.Length));
+                    int n;
+                    if (id.StartsWith("image:", StringComparison.Ordinal) && int.TryParse(id.Substring(6), out n) && n >= 1 && n <= mediaImages.Count)
+                    {
+                        return mediaImages[n - 1];
+                    }
+                    return null;
+                }
+            }
+            int root = uri.IndexOf("/root/", StringComparison.Ordinal);
+            if (uri.StartsWith("content://", StringComparison.Ordinal) && root > 0)
+            {
+                return Uri.UnescapeDataString(uri.Substring(root + "/root".Length));
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Answers a ContentResolver query of the media store, or null.
         /// </summary>
         internal static ICursor QueryMedia(string uri, string selection, string[] selectionArgs)

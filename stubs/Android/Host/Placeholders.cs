@@ -19,6 +19,15 @@ namespace Android.Runtime
 
 namespace Java.Lang
 {
+    /// <summary>PLACEHOLDER (misc): the JNI constructor of the class root.</summary>
+    public partial class Object
+    {
+        /// <summary>Wraps a Java-side object.</summary>
+        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
+        {
+        }
+    }
+
     /// <summary>PLACEHOLDER (misc): something that can be run.</summary>
     public partial interface IRunnable : Android.Runtime.IJavaObject
     {
@@ -94,6 +103,12 @@ namespace Android.Content.Res
 
         /// <summary>A text resource.</summary>
         public string GetText(int id) => null;
+
+        /// <summary>A colour resource.</summary>
+        public Android.Graphics.Color GetColor(int id) => default(Android.Graphics.Color);
+
+        /// <summary>A drawable resource.</summary>
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => null;
     }
 
     /// <summary>PLACEHOLDER (views): the app's assets.</summary>
@@ -201,8 +216,31 @@ namespace Android.Widget
     }
 }
 
+namespace Android.Database
+{
+    /// <summary>PLACEHOLDER (misc): a query's rows.</summary>
+    public partial interface ICursor : Android.Runtime.IJavaObject, IDisposable
+    {
+        /// <summary>Moves to the first row.</summary>
+        bool MoveToFirst();
+
+        /// <summary>A column's index.</summary>
+        int GetColumnIndexOrThrow(string columnName);
+
+        /// <summary>A column's value.</summary>
+        string GetString(int columnIndex);
+    }
+}
+
 namespace Android.Graphics
 {
+    /// <summary>PLACEHOLDER (views): a colour.</summary>
+    public partial struct Color
+    {
+        /// <summary>The ARGB value.</summary>
+        public int ToArgb() => 0;
+    }
+
     /// <summary>PLACEHOLDER (views): a bitmap.</summary>
     public sealed partial class Bitmap
     {

@@ -328,7 +328,19 @@ namespace Android.App
         {
             if (!Cancelled)
             {
-                HostState.SendPendingIntent(this);
+                HostState.SendPendingIntent(this, null);
+            }
+        }
+
+        /// <summary>
+        /// Sends the intent with the extras (and unset fields) of fillInIntent merged in, as the
+        /// system does for results it delivers through a pending intent.
+        /// </summary>
+        public void Send(Context context, int code, Intent fillInIntent)
+        {
+            if (!Cancelled)
+            {
+                HostState.SendPendingIntent(this, fillInIntent);
             }
         }
     }

@@ -304,6 +304,16 @@ namespace Android.Content
         {
             return HostState.QueryMedia(uri?.ToString(), selection, selectionArgs);
         }
+
+        /// <summary>
+        /// Opens the content of a file URI, a FileProvider URI or a media store URI; null if it
+        /// names no file.
+        /// </summary>
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri)
+        {
+            var path = HostState.FilePathOf(uri?.ToString());
+            return path != null && System.IO.File.Exists(path) ? System.IO.File.OpenRead(path) : null;
+        }
     }
 
     /// <summary>

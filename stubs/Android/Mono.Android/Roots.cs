@@ -15,13 +15,6 @@ namespace Java.Lang
         }
 
         /// <summary>
-        /// Wraps a Java-side object (the stand-in has no Java side; the handle is not used here).
-        /// </summary>
-        public Object(global::System.IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer)
-        {
-        }
-
-        /// <summary>
         /// Releases nothing: the stand-in holds no native references.
         /// </summary>
         public void Dispose()

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.AndroidX.Core's AndroidX.Core.Content: ContextCompat (permissions are
-// granted; GetColor/GetDrawable read resources and belong with them) and FileProvider.
+// granted; colours and drawables come from the app's resources) and FileProvider.
 using Android.Content;
 using Android.Content.PM;
 
@@ -16,6 +16,22 @@ namespace AndroidX.Core.Content
         public static Permission CheckSelfPermission(Context context, string permission)
         {
             return Permission.Granted;
+        }
+
+        /// <summary>
+        /// A colour resource as ARGB.
+        /// </summary>
+        public static int GetColor(Context context, int id)
+        {
+            return context.Resources.GetColor(id).ToArgb();
+        }
+
+        /// <summary>
+        /// A drawable resource.
+        /// </summary>
+        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id)
+        {
+            return context.Resources.GetDrawable(id);
         }
     }
 
