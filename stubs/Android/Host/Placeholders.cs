@@ -216,22 +216,6 @@ namespace Android.Widget
     }
 }
 
-namespace Android.Database
-{
-    /// <summary>PLACEHOLDER (misc): a query's rows.</summary>
-    public partial interface ICursor : Android.Runtime.IJavaObject, IDisposable
-    {
-        /// <summary>Moves to the first row.</summary>
-        bool MoveToFirst();
-
-        /// <summary>A column's index.</summary>
-        int GetColumnIndexOrThrow(string columnName);
-
-        /// <summary>A column's value.</summary>
-        string GetString(int columnIndex);
-    }
-}
-
 namespace Android.Graphics
 {
     /// <summary>PLACEHOLDER (views): a colour.</summary>

@@ -161,13 +161,5 @@ namespace Android.App.Job
         {
             HostState.JobFinished(this, @params, wantsReschedule);
         }
-
-        /// <summary>
-        /// Job services are bound by the scheduler only.
-        /// </summary>
-        public override IBinder OnBind(Intent intent)
-        {
-            return null;
-        }
     }
 }

@@ -95,9 +95,12 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Called when a client binds.
+        /// Called when a client binds; null: the service can't be bound.
         /// </summary>
-        public abstract IBinder OnBind(Intent intent);
+        public virtual IBinder OnBind(Intent intent)
+        {
+            return null;
+        }
 
         /// <summary>
         /// Called when the service goes away.
@@ -182,14 +185,6 @@ namespace Android.App
                 }
             }
             return StartCommandResult.NotSticky;
-        }
-
-        /// <summary>
-        /// Intent services are not bound.
-        /// </summary>
-        public override IBinder OnBind(Intent intent)
-        {
-            return null;
         }
 
         private void Work()

@@ -337,14 +337,6 @@ namespace AndroidX.Core.App
         protected abstract void OnHandleWork(Intent work);
 
         /// <summary>
-        /// Job intent services are not bound by clients.
-        /// </summary>
-        public override Android.OS.IBinder OnBind(Intent intent)
-        {
-            return null;
-        }
-
-        /// <summary>
         /// Queues work for the service of the given class.
         /// </summary>
         public static void EnqueueWork(Context context, Java.Lang.Class cls, int jobId, Intent work)

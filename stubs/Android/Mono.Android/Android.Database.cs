@@ -1,10 +1,31 @@
-// Stand-in for Mono.Android's Android.Database.MatrixCursor (the in-memory cursor the stand-in's
-// ContentResolver queries return) and the Android.Database.Sqlite namespace the app only names.
+// Stand-in for Mono.Android's Android.Database: the cursor a ContentResolver query returns (a small
+// in-memory table, as Android's MatrixCursor), and the Sqlite namespace the app only names.
 using System;
 using System.Collections.Generic;
 
 namespace Android.Database
 {
+    /// <summary>
+    /// Rows returned by a query.
+    /// </summary>
+    public partial interface ICursor : Android.Runtime.IJavaObject, IDisposable
+    {
+        /// <summary>
+        /// Moves to the first row; false if there is none.
+        /// </summary>
+        bool MoveToFirst();
+
+        /// <summary>
+        /// The index of a column; throws if there is no such column.
+        /// </summary>
+        int GetColumnIndexOrThrow(string columnName);
+
+        /// <summary>
+        /// The value of a column of the current row.
+        /// </summary>
+        string GetString(int columnIndex);
+    }
+
     /// <summary>
     /// A cursor over rows held in memory.
     /// </summary>
