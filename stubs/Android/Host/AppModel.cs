@@ -25,7 +25,7 @@ namespace Android.StandIn
         private static Android.Content.Res.AssetManager assets;
         private static readonly PackageManager packageManager = new StandInPackageManager();
         private static readonly ContentResolver contentResolver = new ContentResolver();
-        private static readonly Dictionary<string, object> serviceInstances = new Dictionary<string, object>();
+        private static readonly Dictionary<string, Java.Lang.Object> serviceInstances = new Dictionary<string, Java.Lang.Object>();
 
         /// <summary>
         /// The app's assembly (where its activities, services and receivers are declared).
@@ -62,12 +62,14 @@ namespace Android.StandIn
         public static Dictionary<string, string> InstalledPackages { get; } = new Dictionary<string, string>();
 
         /// <summary>
-        /// Makers of the system services by name (Context.GetSystemService). The core services are
-        /// here from the start; other areas of the stand-in add theirs (Bluetooth, location…).
-        /// A service is made once per process.
+        /// Makers of the system services by name (Context.GetSystemService), made once per
+        /// process; names not here are asked of GetDeviceService (Bluetooth, location, sensors…).
         /// </summary>
-        public static Dictionary<string, Func<Context, object>> SystemServices { get; } = new Dictionary<string, Func<Context, object>>
+        public static Dictionary<string, Func<Context, Java.Lang.Object>> SystemServices { get; } = new Dictionary<string, Func<Context, Java.Lang.Object>>
         {
+            [Context.LayoutInflaterService] = c => Android.Views.LayoutInflater.From(c),
+            [Context.InputMethodService] = c => Android.Views.InputMethods.InputMethodManager.Instance,
+            [Context.AudioService] = c => new Android.Media.AudioManager(),
             [Context.NotificationService] = c => new NotificationManager(),
             [Context.AlarmService] = c => new AlarmManager(),
             [Context.JobSchedulerService] = c => new Android.App.Job.StandInJobScheduler(),
@@ -285,7 +287,7 @@ namespace Android.StandIn
         /// <summary>
         /// A system service by name, or null if the phone has none of that name.
         /// </summary>
-        internal static object GetSystemService(Context context, string name)
+        internal static Java.Lang.Object GetSystemService(Context context, string name)
         {
             if (name == null)
             {
@@ -297,11 +299,18 @@ namespace Android.StandIn
                 {
                     return made;
                 }
-                if (!SystemServices.TryGetValue(name, out var maker))
+                if (SystemServices.TryGetValue(name, out var maker))
+                {
+                    made = maker(context);
+                }
+                else
+                {
+                    made = GetDeviceService(name) as Java.Lang.Object;
+                }
+                if (made == null)
                 {
                     return null;
                 }
-                made = maker(context);
                 serviceInstances[name] = made;
                 return made;
             }

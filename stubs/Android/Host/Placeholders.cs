@@ -208,6 +208,37 @@ namespace Android.Views
     }
 }
 
+namespace Android.Views.InputMethods
+{
+    /// <summary>PLACEHOLDER (views): the keyboard service.</summary>
+    public sealed partial class InputMethodManager : Java.Lang.Object
+    {
+        /// <summary>The one instance.</summary>
+        public static InputMethodManager Instance => null;
+    }
+}
+
+namespace Android.Media
+{
+    /// <summary>PLACEHOLDER (misc): the audio service.</summary>
+    public partial class AudioManager : Java.Lang.Object
+    {
+        internal AudioManager()
+        {
+        }
+    }
+}
+
+namespace Android.StandIn
+{
+    /// <summary>PLACEHOLDER (ble).</summary>
+    public static partial class HostState
+    {
+        /// <summary>The Bluetooth, location, sensor, telephony and connectivity services.</summary>
+        public static object GetDeviceService(string name) => null;
+    }
+}
+
 namespace Android.Widget
 {
     /// <summary>PLACEHOLDER (views): a time picker.</summary>

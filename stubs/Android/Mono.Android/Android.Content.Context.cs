@@ -139,7 +139,7 @@ namespace Android.Content
         /// <summary>
         /// A system service by name (NotificationService, AlarmService…), or null.
         /// </summary>
-        public virtual object GetSystemService(string name) => HostState.GetSystemService(this, name);
+        public virtual Java.Lang.Object GetSystemService(string name) => HostState.GetSystemService(this, name);
 
         /// <summary>
         /// Whether the app holds a permission: always granted in the stand-in.

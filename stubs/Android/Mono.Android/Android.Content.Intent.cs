@@ -504,3 +504,13 @@ namespace Android.Content
         }
     }
 }
+
+namespace Android.Net
+{
+    /// <summary>
+    /// A URI can go into an intent as a parcelable extra (e.g. Intent.ExtraStream).
+    /// </summary>
+    public abstract partial class Uri : IParcelable
+    {
+    }
+}

@@ -487,6 +487,19 @@ namespace Android.OS
     /// </summary>
     public abstract partial class AsyncTask : Java.Lang.Object
     {
+        /// <summary>
+        /// Whether Cancel was called.
+        /// </summary>
+        public bool IsCancelled { get; private set; }
+
+        /// <summary>
+        /// Cancels the task: OnPostExecute is not called.
+        /// </summary>
+        public bool Cancel(bool mayInterruptIfRunning)
+        {
+            IsCancelled = true;
+            return true;
+        }
     }
 
     /// <summary>
@@ -522,7 +535,13 @@ namespace Android.OS
             Task.Run(() =>
             {
                 TResult result = RunInBackground(@params);
-                HostState.Post(() => OnPostExecute(result));
+                HostState.Post(() =>
+                {
+                    if (!IsCancelled)
+                    {
+                        OnPostExecute(result);
+                    }
+                });
             });
             return this;
         }

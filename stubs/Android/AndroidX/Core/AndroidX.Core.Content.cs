@@ -19,6 +19,24 @@ namespace AndroidX.Core.Content
         }
 
         /// <summary>
+        /// An executor that runs its work on the UI thread.
+        /// </summary>
+        public static Java.Util.Concurrent.IExecutor GetMainExecutor(Context context)
+        {
+            return MainExecutor.Instance;
+        }
+
+        private sealed class MainExecutor : Java.Lang.Object, Java.Util.Concurrent.IExecutor
+        {
+            public static readonly MainExecutor Instance = new MainExecutor();
+
+            public void Execute(Java.Lang.IRunnable command)
+            {
+                Android.StandIn.HostState.Post(command.Run);
+            }
+        }
+
+        /// <summary>
         /// A colour resource as ARGB.
         /// </summary>
         public static int GetColor(Context context, int id)
@@ -47,5 +65,19 @@ namespace AndroidX.Core.Content
         {
             return Android.Net.Uri.Parse("content://" + authority + "/root" + file.AbsolutePath);
         }
+    }
+}
+
+namespace Java.Util.Concurrent
+{
+    /// <summary>
+    /// Runs submitted work (ContextCompat.GetMainExecutor gives the UI thread's).
+    /// </summary>
+    public partial interface IExecutor : Android.Runtime.IJavaObject
+    {
+        /// <summary>
+        /// Runs the command some time.
+        /// </summary>
+        void Execute(Java.Lang.IRunnable command);
     }
 }

@@ -87,6 +87,8 @@ namespace AndroidX.Fragment.App
         public bool IsVisible => IsAdded && !IsHidden && view != null && Level >= FragmentLevel.Started;
         /// <summary>Whether it adds items to the options menu.</summary>
         public bool HasOptionsMenu { get; set; }
+        /// <summary>Whether it is kept across configuration changes (the stand-in has none).</summary>
+        public bool RetainInstance { get; set; }
         /// <summary>The manager it is added to; throws if it is not.</summary>
         public FragmentManager ParentFragmentManager => Manager ?? throw new InvalidOperationException("Fragment " + this + " not associated with a fragment manager.");
         /// <summary>The manager it is added to, or null.</summary>
@@ -128,6 +130,14 @@ namespace AndroidX.Fragment.App
         public void RequestPermissions(string[] permissions, int requestCode)
         {
             HostState.GrantPermissions(this, permissions, requestCode);
+        }
+
+        /// <summary>
+        /// Whether to explain why a permission is needed: never, as all are granted.
+        /// </summary>
+        public bool ShouldShowRequestPermissionRationale(string permission)
+        {
+            return false;
         }
 
         /// <summary>Called when attached to its activity.</summary>
