@@ -86,7 +86,7 @@ namespace Java.IO
 namespace Android.Net
 {
     /// <summary>PLACEHOLDER (misc): a URI.</summary>
-    public abstract partial class Uri : Java.Lang.Object
+    public partial class Uri : Java.Lang.Object
     {
         /// <summary>Parses a URI.</summary>
         public static Uri Parse(string uriString) => null;

@@ -510,7 +510,7 @@ namespace Android.Net
     /// <summary>
     /// A URI can go into an intent as a parcelable extra (e.g. Intent.ExtraStream).
     /// </summary>
-    public abstract partial class Uri : IParcelable
+    public partial class Uri : IParcelable
     {
     }
 }
