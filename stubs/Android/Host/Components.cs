@@ -151,6 +151,17 @@ namespace Android.StandIn
             return new ComponentName(PackageName, JavaName(type));
         }
 
+        /// <summary>
+        /// The app's service whose [IntentFilter] lists the action (e.g. the messaging service for
+        /// "com.google.firebase.MESSAGING_EVENT"), created and OnCreate'd on the UI thread if it is
+        /// not running; null if the app declares none.
+        /// </summary>
+        public static Service ServiceFor(string action)
+        {
+            var type = ComponentTypes<ServiceAttribute>().FirstOrDefault(t => FilterActions(t).Contains(action));
+            return type == null ? null : Invoke(() => EnsureService(type));
+        }
+
         private static Service EnsureService(Type type)
         {
             Service service;
