@@ -204,7 +204,7 @@ namespace Android.StandIn
             activity.PerformCreate(null);
             if (!activity.IsFinishing)
             {
-                activity.PerformStart(false);
+                activity.PerformStart();
                 activity.PerformPostCreate(null);
                 activity.PerformResume();
             }
@@ -242,7 +242,6 @@ namespace Android.StandIn
             {
                 activity.PerformPause();
             }
-            activity.PerformNewIntent(intent);
             BringUp(activity);
         }
 
@@ -253,7 +252,7 @@ namespace Android.StandIn
         {
             if (activity.State == ActivityState.Created)
             {
-                activity.PerformStart(true);
+                activity.PerformStart();
             }
             if (activity.State == ActivityState.Started)
             {
@@ -272,23 +271,6 @@ namespace Android.StandIn
             }
             activity.IsFinishing = true;
             Post(() => Teardown(activity, true));
-        }
-
-        /// <summary>
-        /// Finishes an activity and every one below it.
-        /// </summary>
-        internal static void FinishAffinity(Activity activity)
-        {
-            List<Activity> below;
-            lock (Activities)
-            {
-                int i = Activities.IndexOf(activity);
-                below = i < 0 ? new List<Activity> { activity } : Activities.Take(i + 1).ToList();
-            }
-            for (int i = below.Count - 1; i >= 0; i--)
-            {
-                FinishActivity(below[i]);
-            }
         }
 
         /// <summary>
@@ -319,7 +301,7 @@ namespace Android.StandIn
             {
                 if (wasTop && resumeBelow && below == target && target.State == ActivityState.Created)
                 {
-                    target.PerformStart(true);
+                    target.PerformStart();
                 }
                 DeliverResult(activity);
             }

@@ -135,7 +135,7 @@ namespace Android.StandIn
         internal static int ScheduleJob(JobInfo info)
         {
             CancelJob(info.Id);
-            long delay = info.IntervalMillis > 0 ? info.IntervalMillis : info.MinLatencyMillis;
+            long delay = info.MinLatencyMillis;
             var job = new ScheduledJob { Info = info, Due = DateTime.UtcNow.AddMilliseconds(delay) };
             job.Timer = new Timer(_ => Post(() => RunJob(job)), null, Clamp(delay), Timeout.Infinite);
             lock (Jobs)
@@ -200,9 +200,9 @@ namespace Android.StandIn
                 job.Running = false;
                 service = job.Service;
                 job.Service = null;
-                if (job.Info.IntervalMillis > 0 || reschedule)
+                if (reschedule)
                 {
-                    long delay = job.Info.IntervalMillis > 0 ? job.Info.IntervalMillis : 30000;
+                    long delay = 30000;
                     job.Due = DateTime.UtcNow.AddMilliseconds(delay);
                     job.Timer.Change(Clamp(delay), Timeout.Infinite);
                 }
@@ -223,17 +223,6 @@ namespace Android.StandIn
             lock (Jobs)
             {
                 return Jobs.FirstOrDefault(j => j.Info.Id == id)?.Info;
-            }
-        }
-
-        /// <summary>
-        /// The pending jobs.
-        /// </summary>
-        internal static IList<JobInfo> PendingJobs()
-        {
-            lock (Jobs)
-            {
-                return Jobs.Select(j => j.Info).ToList();
             }
         }
 

@@ -48,14 +48,8 @@ namespace Android.StandIn
         public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.UpsideDownCake;
         /// <summary>The Android version string.</summary>
         public static string SdkRelease { get; set; } = "14";
-        /// <summary>Whether the screen is on.</summary>
-        public static bool ScreenOn { get; set; } = true;
         /// <summary>Whether battery saver is on.</summary>
         public static bool PowerSaveMode { get; set; }
-        /// <summary>Whether the app is exempt from battery optimisation.</summary>
-        public static bool IgnoringBatteryOptimizations { get; set; } = true;
-        /// <summary>Whether the phone has a screen lock.</summary>
-        public static bool DeviceSecure { get; set; } = true;
         /// <summary>The phone's features (PackageManager.HasSystemFeature).</summary>
         public static HashSet<string> SystemFeatures { get; } = new HashSet<string> { PackageManager.FeatureBluetoothLe };
         /// <summary>Other packages installed on the phone, by name, with their version names.</summary>
@@ -279,7 +273,6 @@ namespace Android.StandIn
             return a.Action == b.Action
                 && Equals(a.Data?.ToString(), b.Data?.ToString())
                 && a.Type == b.Type
-                && a.Package == b.Package
                 && Equals(a.Component?.ClassName, b.Component?.ClassName)
                 && a.Categories.OrderBy(c => c).SequenceEqual(b.Categories.OrderBy(c => c));
         }

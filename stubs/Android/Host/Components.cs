@@ -220,21 +220,6 @@ namespace Android.StandIn
         }
 
         /// <summary>
-        /// Binding is not used by the app; the stand-in binds nothing.
-        /// </summary>
-        internal static bool BindService(Context context, Intent intent, IServiceConnection conn)
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Binding is not used by the app; nothing to unbind.
-        /// </summary>
-        internal static void UnbindService(IServiceConnection conn)
-        {
-        }
-
-        /// <summary>
         /// The running services for ActivityManager.GetRunningServices.
         /// </summary>
         internal static IList<ActivityManager.RunningServiceInfo> RunningServices(int max)

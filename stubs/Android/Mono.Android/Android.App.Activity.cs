@@ -141,13 +141,6 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Called when the activity comes back after being stopped.
-        /// </summary>
-        protected virtual void OnRestart()
-        {
-        }
-
-        /// <summary>
         /// Called when the activity is in front.
         /// </summary>
         protected virtual void OnResume()
@@ -172,13 +165,6 @@ namespace Android.App
         /// Called when the activity goes away.
         /// </summary>
         protected virtual void OnDestroy()
-        {
-        }
-
-        /// <summary>
-        /// Called when a started activity is started again with SingleTop or ClearTop.
-        /// </summary>
-        protected virtual void OnNewIntent(Intent intent)
         {
         }
 
@@ -297,14 +283,6 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Closes this activity and every one below it.
-        /// </summary>
-        public virtual void FinishAffinity()
-        {
-            HostState.FinishAffinity(this);
-        }
-
-        /// <summary>
         /// Sets the result handed back to the starting activity.
         /// </summary>
         public void SetResult(Result resultCode)
@@ -359,12 +337,8 @@ namespace Android.App
             OnCreate(savedInstanceState);
         }
 
-        internal void PerformStart(bool restart)
+        internal void PerformStart()
         {
-            if (restart)
-            {
-                OnRestart();
-            }
             OnStart();
             State = ActivityState.Started;
             DispatchFragments(ActivityState.Started);
@@ -404,11 +378,6 @@ namespace Android.App
             DispatchFragments(ActivityState.Destroyed);
             OnDestroy();
             State = ActivityState.Destroyed;
-        }
-
-        internal void PerformNewIntent(Intent intent)
-        {
-            OnNewIntent(intent);
         }
 
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data)

@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.App.Job: JobInfo(+Builder), JobScheduler, JobService and
 // JobParameters. The stand-in scheduler (Host/Alarms.cs) runs a job when its minimum latency (or
-// period) has passed, creating the job's service and calling OnStartJob on the UI thread.
+// deadline) has passed, creating the job's service and calling OnStartJob on the UI thread.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -26,8 +26,6 @@ namespace Android.App.Job
         public long MinLatencyMillis { get; private set; }
         /// <summary>The latest delay before it runs, in milliseconds (0: none).</summary>
         public long MaxExecutionDelayMillis { get; private set; }
-        /// <summary>The period of a periodic job, in milliseconds (0: runs once).</summary>
-        public long IntervalMillis { get; private set; }
         /// <summary>Whether the job survives a reboot.</summary>
         public bool IsPersisted { get; private set; }
 
@@ -58,13 +56,6 @@ namespace Android.App.Job
             public Builder SetOverrideDeadline(long maxExecutionDelayMillis)
             {
                 info.MaxExecutionDelayMillis = maxExecutionDelayMillis;
-                return this;
-            }
-
-            /// <summary>Makes the job repeat with the given period.</summary>
-            public Builder SetPeriodic(long intervalMillis)
-            {
-                info.IntervalMillis = intervalMillis;
                 return this;
             }
 
@@ -116,8 +107,6 @@ namespace Android.App.Job
         public virtual int Schedule(JobInfo job) => HostState.ScheduleJob(job);
         /// <summary>The pending job with that id, or null.</summary>
         public virtual JobInfo GetPendingJob(int jobId) => HostState.PendingJob(jobId);
-        /// <summary>The pending jobs.</summary>
-        public virtual IList<JobInfo> AllPendingJobs => HostState.PendingJobs();
         /// <summary>Cancels a job.</summary>
         public virtual void Cancel(int jobId) => HostState.CancelJob(jobId);
         /// <summary>Cancels all the app's jobs.</summary>

@@ -373,21 +373,13 @@ namespace Android.App
     {
         /// <summary>A day in milliseconds.</summary>
         public const long IntervalDay = 86400000L;
-        /// <summary>An hour in milliseconds.</summary>
-        public const long IntervalHour = 3600000L;
-        /// <summary>A quarter hour in milliseconds.</summary>
-        public const long IntervalFifteenMinutes = 900000L;
 
         internal AlarmManager()
         {
         }
 
-        /// <summary>Sets an alarm.</summary>
-        public void Set(AlarmType type, long triggerAtMillis, PendingIntent operation) => HostState.SetAlarm(type, triggerAtMillis, 0, operation);
         /// <summary>Sets an exact alarm.</summary>
         public void SetExact(AlarmType type, long triggerAtMillis, PendingIntent operation) => HostState.SetAlarm(type, triggerAtMillis, 0, operation);
-        /// <summary>Sets an alarm that also fires while the phone idles.</summary>
-        public void SetAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => HostState.SetAlarm(type, triggerAtMillis, 0, operation);
         /// <summary>Sets an exact alarm that also fires while the phone idles.</summary>
         public void SetExactAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => HostState.SetAlarm(type, triggerAtMillis, 0, operation);
         /// <summary>Sets a repeating alarm.</summary>
@@ -432,16 +424,6 @@ namespace Android.App
         internal KeyguardManager()
         {
         }
-
-        /// <summary>
-        /// Whether the phone is secured with a PIN, pattern or password (set from the host console).
-        /// </summary>
-        public bool IsDeviceSecure => HostState.DeviceSecure;
-
-        /// <summary>
-        /// Whether the lock screen is secured (set from the host console).
-        /// </summary>
-        public bool IsKeyguardSecure => HostState.DeviceSecure;
     }
 
     /// <summary>

@@ -9,28 +9,6 @@ using Android.StandIn;
 
 namespace Android.Content
 {
-    /// <summary>
-    /// How a file or preferences group is opened.
-    /// </summary>
-    [Flags]
-    public enum FileCreationMode
-    {
-        /// <summary>Only this app.</summary>
-        Private = 0,
-        /// <summary>Append to the file.</summary>
-        Append = 0x8000,
-    }
-
-    /// <summary>
-    /// How a service is bound.
-    /// </summary>
-    [Flags]
-    public enum Bind
-    {
-        /// <summary>Create the service if needed.</summary>
-        AutoCreate = 1,
-    }
-
     public abstract partial class Context
     {
         /// <summary>Name of the activity manager service.</summary>
@@ -178,19 +156,6 @@ namespace Android.Content
         public virtual bool StopService(Intent service) => HostState.StopService(service);
 
         /// <summary>
-        /// Binds to a service.
-        /// </summary>
-        public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => HostState.BindService(this, service, conn);
-
-        /// <summary>
-        /// Unbinds from a service.
-        /// </summary>
-        public virtual void UnbindService(IServiceConnection conn)
-        {
-            HostState.UnbindService(conn);
-        }
-
-        /// <summary>
         /// Sends a broadcast to registered receivers and the app's receivers whose filter matches.
         /// </summary>
         public virtual void SendBroadcast(Intent intent)
@@ -205,14 +170,6 @@ namespace Android.Content
         {
             HostState.RegisterReceiver(this, receiver, filter);
             return null;
-        }
-
-        /// <summary>
-        /// Registers a receiver with export flags (ignored).
-        /// </summary>
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, ActivityFlags flags)
-        {
-            return RegisterReceiver(receiver, filter);
         }
 
         /// <summary>
@@ -270,22 +227,6 @@ namespace Android.Content
     }
 
     /// <summary>
-    /// Told when a bound service connects or disconnects.
-    /// </summary>
-    public partial interface IServiceConnection : Android.Runtime.IJavaObject
-    {
-        /// <summary>
-        /// The service is bound.
-        /// </summary>
-        void OnServiceConnected(ComponentName name, IBinder service);
-
-        /// <summary>
-        /// The service went away.
-        /// </summary>
-        void OnServiceDisconnected(ComponentName name);
-    }
-
-    /// <summary>
     /// Access to content providers: the stand-in answers the phone's media store (images the host
     /// added with HostState.AddMediaImage) and nothing else.
     /// </summary>
@@ -314,19 +255,5 @@ namespace Android.Content
             var path = HostState.FilePathOf(uri?.ToString());
             return path != null && System.IO.File.Exists(path) ? System.IO.File.OpenRead(path) : null;
         }
-    }
-
-    /// <summary>
-    /// Told of configuration changes and memory pressure.
-    /// </summary>
-    public partial interface IComponentCallbacks : Android.Runtime.IJavaObject
-    {
-    }
-
-    /// <summary>
-    /// Told of configuration changes, memory pressure and trimming.
-    /// </summary>
-    public partial interface IComponentCallbacks2 : IComponentCallbacks
-    {
     }
 }

@@ -96,7 +96,6 @@ namespace Android.Content
             Data = o.Data;
             Type = o.Type;
             Flags = o.Flags;
-            Package = o.Package;
             categories.AddRange(o.categories);
             if (o.Extras != null)
             {
@@ -123,11 +122,6 @@ namespace Android.Content
         /// The MIME type.
         /// </summary>
         public virtual string Type { get; set; }
-
-        /// <summary>
-        /// The package the intent is limited to.
-        /// </summary>
-        public virtual string Package { get; set; }
 
         /// <summary>
         /// The flags.
@@ -201,24 +195,14 @@ namespace Android.Content
             return PutExtras(src?.Extras);
         }
 
-        /// <summary>Whether an extra of that name exists.</summary>
-        public virtual bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
         /// <summary>A string extra, or null.</summary>
         public virtual string GetStringExtra(string name) => Extras?.GetString(name);
-        /// <summary>A string array extra, or null.</summary>
-        public virtual string[] GetStringArrayExtra(string name) => Extras?.Get(name) as string[];
         /// <summary>A boolean extra, or the default.</summary>
         public virtual bool GetBooleanExtra(string name, bool defaultValue) => Extras == null ? defaultValue : Extras.GetBoolean(name, defaultValue);
         /// <summary>An int extra, or the default.</summary>
         public virtual int GetIntExtra(string name, int defaultValue) => Extras == null ? defaultValue : Extras.GetInt(name, defaultValue);
-        /// <summary>A long extra, or the default.</summary>
-        public virtual long GetLongExtra(string name, long defaultValue) => Extras == null ? defaultValue : Extras.GetLong(name, defaultValue);
-        /// <summary>A bundle extra, or null.</summary>
-        public virtual Bundle GetBundleExtra(string name) => Extras?.Get(name) as Bundle;
         /// <summary>A list of parcelables, or null.</summary>
         public virtual System.Collections.IList GetParcelableArrayListExtra(string name) => Extras?.Get(name) as System.Collections.IList;
-        /// <summary>A parcelable extra, or null.</summary>
-        public virtual Java.Lang.Object GetParcelableExtra(string name) => Extras?.Get(name) as Java.Lang.Object;
 
         /// <summary>
         /// Sets the action.
@@ -286,33 +270,6 @@ namespace Android.Content
             {
                 categories.Add(category);
             }
-            return this;
-        }
-
-        /// <summary>
-        /// Names the component class explicitly.
-        /// </summary>
-        public virtual Intent SetClass(Context packageContext, Type type)
-        {
-            Component = new ComponentName(packageContext, type);
-            return this;
-        }
-
-        /// <summary>
-        /// Names the component explicitly.
-        /// </summary>
-        public virtual Intent SetComponent(ComponentName component)
-        {
-            Component = component;
-            return this;
-        }
-
-        /// <summary>
-        /// Limits the intent to a package.
-        /// </summary>
-        public virtual Intent SetPackage(string packageName)
-        {
-            Package = packageName;
             return this;
         }
 

@@ -47,10 +47,6 @@ namespace Android.OS
         public virtual bool ContainsKey(string key) => map.ContainsKey(key);
         /// <summary>The number of keys.</summary>
         public virtual int Size() => map.Count;
-        /// <summary>The keys.</summary>
-        public virtual ICollection<string> KeySet() => map.Keys;
-        /// <summary>Removes a key.</summary>
-        public virtual void Remove(string key) => map.Remove(key);
 
         /// <summary>
         /// Copies all entries of another bundle.
@@ -118,16 +114,6 @@ namespace Android.OS
         /// The UI thread's looper.
         /// </summary>
         public static Looper MainLooper => main;
-
-        /// <summary>
-        /// The looper of the calling thread: the main looper on the UI thread, else null.
-        /// </summary>
-        public static Looper MyLooper() => HostState.IsUiThread ? main : null;
-
-        /// <summary>
-        /// The looper's thread.
-        /// </summary>
-        public System.Threading.Thread Thread => HostState.UiThread;
     }
 
     /// <summary>
@@ -135,16 +121,6 @@ namespace Android.OS
     /// </summary>
     public sealed partial class Message : Java.Lang.Object
     {
-        /// <summary>The user-defined code.</summary>
-        public int What { get; set; }
-        /// <summary>First int argument.</summary>
-        public int Arg1 { get; set; }
-        /// <summary>Second int argument.</summary>
-        public int Arg2 { get; set; }
-        /// <summary>An object argument.</summary>
-        public Java.Lang.Object Obj { get; set; }
-        /// <summary>The handler it goes to.</summary>
-        public Handler Target { get; set; }
     }
 
     /// <summary>
@@ -163,8 +139,6 @@ namespace Android.OS
             bool HandleMessage(Message msg);
         }
 
-        private readonly ICallback callback;
-
         /// <summary>
         /// A handler on the calling thread's looper (the UI thread's in the stand-in).
         /// </summary>
@@ -178,19 +152,6 @@ namespace Android.OS
         public Handler(Looper looper)
         {
         }
-
-        /// <summary>
-        /// A handler on the given looper whose messages go to callback.
-        /// </summary>
-        public Handler(Looper looper, ICallback callback)
-        {
-            this.callback = callback;
-        }
-
-        /// <summary>
-        /// The handler's looper.
-        /// </summary>
-        public Looper Looper => Looper.MainLooper;
 
         /// <summary>
         /// Runs the action on the UI thread soon.
@@ -237,64 +198,15 @@ namespace Android.OS
         }
 
         /// <summary>
-        /// Drops pending messages whose Obj is token (all pending posts and messages if token is
-        /// null); posted runnables carry no token.
+        /// Drops all pending posts when token is null; posted runnables carry no token, so a
+        /// non-null token (which only matches messages) drops nothing.
         /// </summary>
         public void RemoveCallbacksAndMessages(Java.Lang.Object token)
         {
-            HostState.Loop.Remove(this, (work, t) => token == null || (t is Message m && ReferenceEquals(m.Obj, token)));
-        }
-
-        /// <summary>
-        /// A message for this handler.
-        /// </summary>
-        public Message ObtainMessage(int what) => new Message { What = what, Target = this };
-
-        /// <summary>
-        /// Queues a message.
-        /// </summary>
-        public bool SendMessage(Message msg) => SendMessageDelayed(msg, 0);
-
-        /// <summary>
-        /// Queues a message to be handled after delayMillis.
-        /// </summary>
-        public bool SendMessageDelayed(Message msg, long delayMillis)
-        {
-            msg.Target = this;
-            HostState.Loop.Post(() => DispatchMessage(msg), delayMillis, this, msg);
-            return true;
-        }
-
-        /// <summary>
-        /// Queues an empty message.
-        /// </summary>
-        public bool SendEmptyMessage(int what) => SendMessage(ObtainMessage(what));
-
-        /// <summary>
-        /// Drops pending messages with the given code.
-        /// </summary>
-        public void RemoveMessages(int what)
-        {
-            HostState.Loop.Remove(this, (work, t) => t is Message m && m.What == what);
-        }
-
-        /// <summary>
-        /// Hands a message to the callback, else to HandleMessage.
-        /// </summary>
-        public void DispatchMessage(Message msg)
-        {
-            if (callback != null && callback.HandleMessage(msg))
+            if (token == null)
             {
-                return;
+                HostState.Loop.Remove(this, (work, t) => true);
             }
-            HandleMessage(msg);
-        }
-
-        /// <summary>
-        /// Handles a message (nothing by default).
-        /// </summary>
-        public virtual void HandleMessage(Message msg)
-        {
         }
     }
 
@@ -377,10 +289,6 @@ namespace Android.OS
     {
         /// <summary>The pictures folder's name.</summary>
         public static string DirectoryPictures => "Pictures";
-        /// <summary>The downloads folder's name.</summary>
-        public static string DirectoryDownloads => "Download";
-        /// <summary>The documents folder's name.</summary>
-        public static string DirectoryDocuments => "Documents";
     }
 
     /// <summary>
@@ -393,19 +301,9 @@ namespace Android.OS
         }
 
         /// <summary>
-        /// Whether the screen is on (set from the host console).
-        /// </summary>
-        public bool IsInteractive => HostState.ScreenOn;
-
-        /// <summary>
         /// Whether battery saver is on (set from the host console).
         /// </summary>
         public bool IsPowerSaveMode => HostState.PowerSaveMode;
-
-        /// <summary>
-        /// Whether the app is exempt from battery optimisation (set from the host console).
-        /// </summary>
-        public bool IsIgnoringBatteryOptimizations(string packageName) => HostState.IgnoringBatteryOptimizations;
     }
 
     /// <summary>
@@ -458,13 +356,6 @@ namespace Android.OS
         public void Vibrate(VibrationEffect vibe)
         {
             HostState.RecordVibration(vibe.Millis);
-        }
-
-        /// <summary>
-        /// Stops vibrating.
-        /// </summary>
-        public void Cancel()
-        {
         }
     }
 

@@ -66,14 +66,8 @@ namespace AndroidX.Core.App
     {
         /// <summary>Visibility: everything shows on the lock screen.</summary>
         public const int VisibilityPublic = 1;
-        /// <summary>Visibility: a redacted form shows.</summary>
-        public const int VisibilityPrivate = 0;
         /// <summary>Priority: highest.</summary>
         public const int PriorityMax = 2;
-        /// <summary>Priority: high.</summary>
-        public const int PriorityHigh = 1;
-        /// <summary>Priority: default.</summary>
-        public const int PriorityDefault = 0;
 
         /// <summary>
         /// A notification style.
@@ -310,9 +304,6 @@ namespace AndroidX.Core.App
 
         /// <summary>Removes all the app's notifications.</summary>
         public void CancelAll() => HostState.CancelAllNotifications();
-
-        /// <summary>Whether the user allows the app's notifications (always, in the stand-in).</summary>
-        public bool AreNotificationsEnabled() => true;
     }
 
     /// <summary>

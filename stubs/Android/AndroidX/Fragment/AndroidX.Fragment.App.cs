@@ -50,8 +50,6 @@ namespace AndroidX.Fragment.App
         internal FragmentLevel Level { get; set; }
         /// <summary>Whether it is added (and not removed).</summary>
         internal bool Added { get; set; }
-        /// <summary>Whether it is detached.</summary>
-        internal bool Detached { get; set; }
         /// <summary>Whether a back stack entry still holds it after removal.</summary>
         internal int BackStackNesting { get; set; }
         /// <summary>The container view's id (0: none).</summary>
@@ -77,12 +75,8 @@ namespace AndroidX.Fragment.App
         public bool IsAdded => Manager != null && Added;
         /// <summary>Whether it is hidden.</summary>
         public bool IsHidden { get; internal set; }
-        /// <summary>Whether it is detached.</summary>
-        public bool IsDetached => Detached;
         /// <summary>Whether it is being removed.</summary>
-        public bool IsRemoving { get; internal set; }
-        /// <summary>Whether it is resumed.</summary>
-        public bool IsResumed => Level == FragmentLevel.Resumed;
+        internal bool IsRemoving { get; set; }
         /// <summary>Whether it is added, shown and has a view that is on screen.</summary>
         public bool IsVisible => IsAdded && !IsHidden && view != null && Level >= FragmentLevel.Started;
         /// <summary>Whether it adds items to the options menu.</summary>
@@ -104,10 +98,6 @@ namespace AndroidX.Fragment.App
 
         /// <summary>The activity; throws if none.</summary>
         public FragmentActivity RequireActivity() => Activity ?? throw new InvalidOperationException("Fragment " + this + " not attached to an activity.");
-        /// <summary>The context; throws if none.</summary>
-        public Context RequireContext() => Context ?? throw new InvalidOperationException("Fragment " + this + " not attached to a context.");
-        /// <summary>The view; throws if none.</summary>
-        public View RequireView() => view ?? throw new InvalidOperationException("Fragment " + this + " did not return a View from onCreateView().");
         /// <summary>A string resource.</summary>
         public string GetString(int resId) => Resources.GetString(resId);
         /// <summary>A text resource.</summary>
@@ -408,8 +398,6 @@ namespace AndroidX.Fragment.App
         public Dialog Dialog { get; private set; }
         /// <summary>Whether Back cancels it.</summary>
         public bool Cancelable { get; set; } = true;
-        /// <summary>Whether it shows as a dialog.</summary>
-        public bool ShowsDialog { get; set; } = true;
 
         /// <summary>
         /// Creates the dialog (a plain Dialog by default).
@@ -436,14 +424,6 @@ namespace AndroidX.Fragment.App
             DismissInternal();
         }
 
-        /// <summary>
-        /// Closes the dialog and removes the fragment, even after the state was saved.
-        /// </summary>
-        public virtual void DismissAllowingStateLoss()
-        {
-            DismissInternal();
-        }
-
         internal void DismissInternal()
         {
             if (dismissed)
@@ -464,11 +444,6 @@ namespace AndroidX.Fragment.App
 
         internal override void PerformCreateView()
         {
-            if (!ShowsDialog)
-            {
-                base.PerformCreateView();
-                return;
-            }
             Dialog = OnCreateDialog(null);
             Dialog.Owner = this;
             Dialog.SetCancelable(Cancelable);
@@ -581,9 +556,6 @@ namespace AndroidX.Fragment.App
             string Name { get; }
         }
 
-        /// <summary>Pop flag: pop the named entry too.</summary>
-        public const int PopBackStackInclusive = 1;
-
         private readonly FragmentActivity activity;
         private readonly List<Fragment> added = new List<Fragment>();
         private readonly List<Fragment> active = new List<Fragment>();
@@ -654,36 +626,18 @@ namespace AndroidX.Fragment.App
             return added.LastOrDefault(f => f.Tag == tag) ?? active.LastOrDefault(f => f.Tag == tag);
         }
 
-        /// <summary>Runs the committed transactions now.</summary>
-        public bool ExecutePendingTransactions()
-        {
-            return ExecPending();
-        }
-
-        /// <summary>Pops the top back stack entry (soon, on the UI thread).</summary>
-        public void PopBackStack()
-        {
-            Enqueue(() => PopTo(null, 0));
-        }
-
-        /// <summary>Pops back to the named entry (and it too with PopBackStackInclusive).</summary>
-        public void PopBackStack(string name, int flags)
-        {
-            Enqueue(() => PopTo(name, flags));
-        }
-
-        /// <summary>Pops the top back stack entry now; false if there was none.</summary>
-        public bool PopBackStackImmediate()
+        /// <summary>Pops the top back stack entry now (Back); false if there was none.</summary>
+        internal bool PopBackStackImmediate()
         {
             ExecPending();
-            return PopTo(null, 0);
-        }
-
-        /// <summary>Pops back to the named entry now; false if nothing was popped.</summary>
-        public bool PopBackStackImmediate(string name, int flags)
-        {
-            ExecPending();
-            return PopTo(name, flags);
+            if (backStack.Count == 0)
+            {
+                return false;
+            }
+            var t = backStack[backStack.Count - 1];
+            backStack.RemoveAt(backStack.Count - 1);
+            t.Reverse();
+            return true;
         }
 
         internal int Enqueue(Action run)
@@ -748,35 +702,6 @@ namespace AndroidX.Fragment.App
             backStack.Add(t);
         }
 
-        private bool PopTo(string name, int flags)
-        {
-            if (backStack.Count == 0)
-            {
-                return false;
-            }
-            int stop = backStack.Count - 1;
-            if (name != null)
-            {
-                int i = backStack.FindLastIndex(t => t.Name == name);
-                if (i < 0)
-                {
-                    return false;
-                }
-                stop = (flags & PopBackStackInclusive) != 0 ? i : i + 1;
-                if (stop >= backStack.Count)
-                {
-                    return false;
-                }
-            }
-            for (int i = backStack.Count - 1; i >= stop; i--)
-            {
-                var t = backStack[i];
-                backStack.RemoveAt(i);
-                t.Reverse();
-            }
-            return true;
-        }
-
         /// <summary>Adds a fragment to the manager and brings it up to the host's level.</summary>
         internal void AddFragment(Fragment f)
         {
@@ -829,28 +754,14 @@ namespace AndroidX.Fragment.App
             f.OnHiddenChanged(hidden);
         }
 
-        internal void SetDetached(Fragment f, bool detached)
-        {
-            f.Detached = detached;
-            if (detached)
-            {
-                added.Remove(f);
-            }
-            else if (!added.Contains(f))
-            {
-                added.Add(f);
-            }
-            Settle(f);
-        }
-
         private FragmentLevel Max(Fragment f)
         {
             FragmentLevel max;
-            if (f.Added && !f.Detached)
+            if (f.Added)
             {
                 max = FragmentLevel.Resumed;
             }
-            else if (f.Detached || f.BackStackNesting > 0)
+            else if (f.BackStackNesting > 0)
             {
                 max = FragmentLevel.Created;
             }
@@ -905,13 +816,6 @@ namespace AndroidX.Fragment.App
     /// </summary>
     public partial class FragmentTransaction : Java.Lang.Object, FragmentManager.IBackStackEntry
     {
-        /// <summary>Transition: a fragment opens.</summary>
-        public const int TransitFragmentOpen = 4097;
-        /// <summary>Transition: a fragment closes.</summary>
-        public const int TransitFragmentClose = 8194;
-        /// <summary>Transition: a fragment fades.</summary>
-        public const int TransitFragmentFade = 4099;
-
         private sealed class Op
         {
             public string Kind;
@@ -960,9 +864,7 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Hide(Fragment fragment) => AddOp("hide", fragment, 0, null);
         /// <summary>Shows a hidden fragment's view.</summary>
         public FragmentTransaction Show(Fragment fragment) => AddOp("show", fragment, 0, null);
-        /// <summary>Detaches a fragment (its view is destroyed).</summary>
         public FragmentTransaction Detach(Fragment fragment) => AddOp("detach", fragment, 0, null);
-        /// <summary>Attaches a detached fragment again.</summary>
         public FragmentTransaction Attach(Fragment fragment) => AddOp("attach", fragment, 0, null);
 
         /// <summary>Puts the transaction on the back stack under a name.</summary>
@@ -980,9 +882,6 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        /// <summary>Sets the transition animation (the stand-in shows none).</summary>
-        public FragmentTransaction SetTransition(int transit) => this;
-
         /// <summary>Commits the transaction; it runs soon on the UI thread.</summary>
         public int Commit() => CommitInternal();
 
@@ -995,9 +894,6 @@ namespace AndroidX.Fragment.App
             CheckCommitted();
             HostState.Run(Execute);
         }
-
-        /// <summary>Commits and runs the transaction now, even after the state was saved.</summary>
-        public void CommitNowAllowingStateLoss() => CommitNow();
 
         private void CheckCommitted()
         {
@@ -1064,12 +960,6 @@ namespace AndroidX.Fragment.App
                     case "show":
                         manager.SetHidden(f, false);
                         break;
-                    case "detach":
-                        manager.SetDetached(f, true);
-                        break;
-                    case "attach":
-                        manager.SetDetached(f, false);
-                        break;
                 }
             }
             if (addToBackStack)
@@ -1112,12 +1002,6 @@ namespace AndroidX.Fragment.App
                         break;
                     case "show":
                         manager.SetHidden(f, true);
-                        break;
-                    case "detach":
-                        manager.SetDetached(f, false);
-                        break;
-                    case "attach":
-                        manager.SetDetached(f, true);
                         break;
                 }
             }
