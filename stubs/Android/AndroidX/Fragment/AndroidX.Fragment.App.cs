@@ -626,6 +626,12 @@ namespace AndroidX.Fragment.App
             return added.LastOrDefault(f => f.Tag == tag) ?? active.LastOrDefault(f => f.Tag == tag);
         }
 
+        /// <summary>Pops the top back stack entry (soon, on the UI thread).</summary>
+        public void PopBackStack()
+        {
+            Enqueue(() => PopBackStackImmediate());
+        }
+
         /// <summary>Pops the top back stack entry now (Back); false if there was none.</summary>
         internal bool PopBackStackImmediate()
         {
