@@ -1,0 +1,66 @@
+// Stand-in placeholders (area "ble"): bare declarations of types and members of other areas that the
+// Bluetooth/security/location stand-ins use before those areas land. Each goes when its owner's
+// declaration arrives.
+namespace Java.Util
+{
+    /// <summary>
+    /// An enumeration of objects (owned by "misc").
+    /// </summary>
+    public partial interface IEnumeration
+    {
+    }
+}
+
+namespace Android.Content
+{
+    /// <summary>
+    /// An intent (owned by "core").
+    /// </summary>
+    public partial class Intent : Java.Lang.Object
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public Intent(string action)
+        {
+        }
+
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public Intent PutExtra(string name, int value)
+        {
+            return this;
+        }
+    }
+
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public abstract partial class Context
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public virtual void SendBroadcast(Intent intent)
+        {
+        }
+    }
+}
+
+namespace Android.App
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial class Application
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public static Android.Content.Context Context
+        {
+            get { return null; }
+        }
+    }
+}
