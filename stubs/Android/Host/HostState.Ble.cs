@@ -15,6 +15,16 @@ namespace Android.StandIn
 
         private static readonly BluetoothManager bluetoothManager = new BluetoothManager();
 
+        private static readonly Android.Hardware.SensorManager sensorManager = new Android.Hardware.SensorManager();
+
+        private static readonly Android.Locations.LocationManager locationManager = new Android.Locations.LocationManager();
+
+        private static readonly Android.Telephony.TelephonyManager telephonyManager = new Android.Telephony.TelephonyManager();
+
+        private static readonly Android.Net.ConnectivityManager connectivityManager = new Android.Net.ConnectivityManager();
+
+        private static Android.Locations.Location currentLocation;
+
         /// <summary>
         /// Whether Bluetooth is on (it is at start).
         /// </summary>
@@ -47,6 +57,82 @@ namespace Android.StandIn
         }
 
         /// <summary>
+        /// Sends a sensor reading (e.g. SensorType.StepDetector, 1f) to the listeners registered for
+        /// that sensor type, on the UI thread as Android does; returns how many listen.
+        /// </summary>
+        public static int SendSensorEvent(Android.Hardware.SensorType type, params float[] values)
+        {
+            return Android.Hardware.SensorManager.Deliver(type, values);
+        }
+
+        /// <summary>
+        /// Whether location is on (it is at start).
+        /// </summary>
+        public static bool LocationOn { get; set; } = true;
+
+        /// <summary>
+        /// The phone's position, or null before the host sets one.
+        /// </summary>
+        public static Android.Locations.Location CurrentLocation
+        {
+            get { return currentLocation; }
+        }
+
+        /// <summary>
+        /// Moves the phone to the position (degrees): fused location listeners get the fix, and
+        /// geofences the phone enters or leaves send their transition to the app.
+        /// </summary>
+        public static void SetLocation(double latitude, double longitude, float accuracy = 10)
+        {
+            var location = new Android.Locations.Location("fused")
+            {
+                Latitude = latitude,
+                Longitude = longitude,
+                Accuracy = accuracy,
+                Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+            };
+            currentLocation = location;
+            if (LocationOn)
+            {
+                LocationHost.Moved(new Android.Locations.Location(location));
+            }
+        }
+
+        /// <summary>
+        /// Whether a biometric (fingerprint) is enrolled and recognised (true at start).
+        /// </summary>
+        public static bool Biometric { get; set; } = true;
+
+        /// <summary>
+        /// Transport of the active network (Wi-Fi at start), or null for no network.
+        /// </summary>
+        public static Android.Net.TransportType? NetworkTransport { get; set; } = Android.Net.TransportType.Wifi;
+
+        /// <summary>
+        /// Name of the mobile network operator.
+        /// </summary>
+        public static string NetworkOperatorName { get; set; } = "Stand-in Mobile";
+
+        /// <summary>
+        /// ISO country code of the network and SIM (lowercase).
+        /// </summary>
+        public static string CountryIso { get; set; } = "us";
+
+        /// <summary>
+        /// The phone's call state (idle at start).
+        /// </summary>
+        public static Android.Telephony.CallState CallState { get; private set; } = Android.Telephony.CallState.Idle;
+
+        /// <summary>
+        /// Changes the call state (a call rings, is taken, ends); call-state listeners are told.
+        /// </summary>
+        public static void SetCallState(Android.Telephony.CallState state)
+        {
+            CallState = state;
+            Android.Telephony.TelephonyManager.CallStateChanged(state);
+        }
+
+        /// <summary>
         /// The system service of this area with the name ("bluetooth", "sensor", "location",
         /// "phone", "connectivity"), or null: Context.GetSystemService asks here.
         /// </summary>
@@ -56,6 +142,14 @@ namespace Android.StandIn
             {
                 case "bluetooth":
                     return bluetoothManager;
+                case "sensor":
+                    return sensorManager;
+                case "location":
+                    return locationManager;
+                case "phone":
+                    return telephonyManager;
+                case "connectivity":
+                    return connectivityManager;
                 default:
                     return null;
             }

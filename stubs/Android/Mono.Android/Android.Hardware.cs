@@ -205,7 +205,7 @@ namespace Android.Hardware
         }
 
         /// <summary>
-        /// Delivers a reading to the listeners of that sensor type; returns how many got it.
+        /// Delivers a reading to the listeners of that sensor type on the UI thread; returns how many listen.
         /// </summary>
         internal static int Deliver(SensorType type, float[] values)
         {
@@ -216,7 +216,8 @@ namespace Android.Hardware
             }
             foreach (var target in targets)
             {
-                target.Listener.OnSensorChanged(new SensorEvent(target.Sensor, values));
+                var e = new SensorEvent(target.Sensor, values);
+                Android.StandIn.HostState.Post(() => target.Listener.OnSensorChanged(e));
             }
             return targets.Count;
         }

@@ -64,3 +64,88 @@ namespace Android.App
         }
     }
 }
+
+namespace Android.StandIn
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public static partial class HostState
+    {
+        /// <summary>
+        /// Placeholder: queues work on the UI thread.
+        /// </summary>
+        public static void Post(System.Action work)
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(_ => work());
+        }
+    }
+}
+
+namespace Android.Content
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial class Intent
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public Intent()
+        {
+        }
+
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public Intent PutExtra(string name, string value)
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public string GetStringExtra(string name)
+        {
+            return null;
+        }
+    }
+}
+
+namespace Android.App
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public sealed partial class PendingIntent : Java.Lang.Object
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public void Send(Android.Content.Context context, int code, Android.Content.Intent intent)
+        {
+        }
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial class Looper
+    {
+    }
+}
+
+namespace Java.Lang
+{
+    /// <summary>
+    /// Placeholder (owned by "misc").
+    /// </summary>
+    public partial interface ICharSequence
+    {
+    }
+}
