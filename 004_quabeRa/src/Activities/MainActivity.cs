@@ -33,6 +33,7 @@ using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 using GlimpseData = quabeRa.Helper.GlimpseData;
 using GlimpseInfo = quabeRa.Helper.GlimpseInfo;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+using Feature = alraVo.Common.Feature;
 
 namespace quabeRa.Activities
 {
@@ -148,7 +149,7 @@ namespace quabeRa.Activities
                         if (!dontRemindBluetoothPermission || !locationPermissionDontRemind || !dontRemindActivityRecognitionPermission ||
                           !dontRemindReadPhoneStatePermission || !dontRemindBackgroundPermission || !preciseLocationDontRemind || !notificationDontRemind || !alertInstallPopup)
                         {
-                            _ = PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
+                            PermissionHelper.PermissionPopup(this, GetRequestPermissionCode(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                 dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), GetMainActivityPermission(locationPermissionDontRemind, dontRemindActivityRecognitionPermission, dontRemindReadPhoneStatePermission,
                                       dontRemindBackgroundPermission, dontRemindBluetoothPermission, preciseLocationDontRemind, notificationDontRemind, alertInstallPopup), null, "");
                         }

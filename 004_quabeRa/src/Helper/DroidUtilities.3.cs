@@ -14,6 +14,7 @@ using System.Linq;
 using Application = Android.App.Application;
 using String = System.String;
 using Galdarix.Ble.DataContracts;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper
 {
@@ -733,7 +734,7 @@ namespace quabeRa.Helper
                         {
                             if (bleReaderDetail.ITappedToOpen || bleReaderDetail.IsIntentGiven)
                             {
-                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte();
+                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte(false);
                             }
                             else
                             {
