@@ -47,7 +47,8 @@ namespace Android.StandIn
         public abstract byte[] GetAdvertisement();
 
         /// <summary>
-        /// The GATT services it offers (discovery gives the phone copies of them).
+        /// The GATT services it offers, the same objects each time (discovery gives the phone copies
+        /// of them; OnRead/OnWrite get these).
         /// </summary>
         public abstract IList<BluetoothGattService> Services { get; }
 
