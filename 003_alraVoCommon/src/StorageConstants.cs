@@ -144,6 +144,16 @@ namespace alraVo.Common
         public const string LoginAttemptCount = "LoginAttemptCount";
         public const string LoginPin = "LoginPin";
         public const string MkMobileStorage = "MkMobileStorage";
+        /// <summary>
+        /// The app's storage group under its other name: the same keys are written under one name
+        /// and read under the other, so both name one group.
+        /// </summary>
+        public const string AlraVoStorage = MkMobileStorage;
+        /// <summary>
+        /// The storage group of the registration screen; it reads the keys that validation writes
+        /// to MkMobileStorage, so it names that group.
+        /// </summary>
+        public const string SecuredDataKeyName = MkMobileStorage;
         public const string MobileNumber = "MobileNumber";
         public const string MobileVerified = "MobileVerified";
         public const string NotificationList = "NotificationList";

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Application = Android.App.Application;
 using String = System.String;
+using ReaderType = alraVo.Common.ReaderType;
 using Galdarix.Ble.DataContracts;
 using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
@@ -173,7 +174,7 @@ namespace quabeRa.Helper
         /// values with no enum member, fall to the enterprise-specific text. If that lookup throws,
         /// the empty string is returned.
         /// </summary>
-        public static string GetEmergencyName(int emergencyTypeId)
+        public static string GetEmergencyName(this int emergencyTypeId)
         {
             var emergencyActivityText = string.Empty;
             try
