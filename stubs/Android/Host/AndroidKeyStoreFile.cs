@@ -11,8 +11,8 @@ using System.Text.Json;
 namespace Android.StandIn
 {
     /// <summary>
-    /// The Android key store's entries: EC private keys (PKCS#8, base64) by alias in
-    /// DataDir/androidkeystore.json.
+    /// The Android key store's entries by alias in DataDir/androidkeystore.json: EC private keys
+    /// (PKCS#8, base64) and secret keys ("AES:" and base64).
     /// </summary>
     internal static class AndroidKeyStoreFile
     {
@@ -55,14 +55,40 @@ namespace Android.StandIn
             }
         }
 
+        private const string SecretPrefix = "AES:";
+
         /// <summary>
-        /// The key pair under the alias, or null.
+        /// Whether an entry has the alias.
+        /// </summary>
+        internal static bool Contains(string alias)
+        {
+            lock (gate)
+            {
+                return alias != null && Read().ContainsKey(alias);
+            }
+        }
+
+        /// <summary>
+        /// Stores a secret key under the alias (replacing any entry).
+        /// </summary>
+        internal static void PutSecret(string alias, byte[] key)
+        {
+            lock (gate)
+            {
+                var entries = Read();
+                entries[alias] = SecretPrefix + Convert.ToBase64String(key);
+                Write(entries);
+            }
+        }
+
+        /// <summary>
+        /// The key pair under the alias, or null (also for a secret key).
         /// </summary>
         internal static ECParameters? Get(string alias)
         {
             lock (gate)
             {
-                if (alias == null || !Read().TryGetValue(alias, out var pkcs8))
+                if (alias == null || !Read().TryGetValue(alias, out var pkcs8) || pkcs8.StartsWith(SecretPrefix, StringComparison.Ordinal))
                 {
                     return null;
                 }

@@ -104,6 +104,11 @@ namespace Android.StandIn
         public static bool Biometric { get; set; } = true;
 
         /// <summary>
+        /// How long after a biometric prompt shows the stand-in user touches the sensor, in ms.
+        /// </summary>
+        public static int BiometricDelayMs { get; set; } = 300;
+
+        /// <summary>
         /// Transport of the active network (Wi-Fi at start), or null for no network.
         /// </summary>
         public static Android.Net.TransportType? NetworkTransport { get; set; } = Android.Net.TransportType.Wifi;

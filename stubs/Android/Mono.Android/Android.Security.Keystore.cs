@@ -1,5 +1,5 @@
-// Stand-in for Mono.Android's Android.Security.Keystore: the spec of a key pair to generate in the
-// Android key store (alias, purposes, curve) and its constants.
+// Stand-in for Mono.Android's Android.Security.Keystore: the spec of a key to generate in the
+// Android key store (alias, purposes, curve, block modes) and its constants.
 using System;
 
 namespace Android.Security.Keystore
@@ -35,9 +35,24 @@ namespace Android.Security.Keystore
         public const string KeyAlgorithmEc = "EC";
 
         /// <summary>
+        /// AES keys.
+        /// </summary>
+        public const string KeyAlgorithmAes = "AES";
+
+        /// <summary>
         /// SHA-256.
         /// </summary>
         public const string DigestSha256 = "SHA-256";
+
+        /// <summary>
+        /// Cipher block chaining.
+        /// </summary>
+        public const string BlockModeCbc = "CBC";
+
+        /// <summary>
+        /// PKCS#7 padding.
+        /// </summary>
+        public const string EncryptionPaddingPkcs7 = "PKCS7Padding";
     }
 
     /// <summary>
@@ -55,6 +70,8 @@ namespace Android.Security.Keystore
             IsUserAuthenticationRequired = builder.UserAuthentication;
             IsRandomizedEncryptionRequired = builder.RandomizedEncryption;
             Digests = builder.DigestNames;
+            BlockModes = builder.BlockModeNames;
+            EncryptionPaddings = builder.PaddingNames;
         }
 
         /// <summary>
@@ -98,6 +115,16 @@ namespace Android.Security.Keystore
         public string[] Digests { get; }
 
         /// <summary>
+        /// Block modes the key may be used with.
+        /// </summary>
+        public string[] BlockModes { get; }
+
+        /// <summary>
+        /// Encryption paddings the key may be used with.
+        /// </summary>
+        public string[] EncryptionPaddings { get; }
+
+        /// <summary>
         /// Builds a KeyGenParameterSpec.
         /// </summary>
         public sealed partial class Builder : Java.Lang.Object
@@ -117,6 +144,10 @@ namespace Android.Security.Keystore
             internal bool RandomizedEncryption = true;
 
             internal string[] DigestNames = new string[0];
+
+            internal string[] BlockModeNames = new string[0];
+
+            internal string[] PaddingNames = new string[0];
 
             /// <summary>
             /// A spec for a key under the alias with the purposes.
@@ -151,6 +182,24 @@ namespace Android.Security.Keystore
             public Builder SetDigests(params string[] digests)
             {
                 DigestNames = digests;
+                return this;
+            }
+
+            /// <summary>
+            /// The block modes the key may be used with.
+            /// </summary>
+            public Builder SetBlockModes(params string[] blockModes)
+            {
+                BlockModeNames = blockModes;
+                return this;
+            }
+
+            /// <summary>
+            /// The encryption paddings the key may be used with.
+            /// </summary>
+            public Builder SetEncryptionPaddings(params string[] paddings)
+            {
+                PaddingNames = paddings;
                 return this;
             }
 

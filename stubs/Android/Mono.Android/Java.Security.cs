@@ -487,7 +487,7 @@ namespace Java.Security
         /// </summary>
         public bool ContainsAlias(string alias)
         {
-            return AndroidKeyStoreFile.Get(alias) != null;
+            return AndroidKeyStoreFile.Contains(alias);
         }
 
         /// <summary>
@@ -499,7 +499,7 @@ namespace Java.Security
         }
 
         /// <summary>
-        /// The entry (a PrivateKeyEntry), or null.
+        /// The entry of a key pair (a PrivateKeyEntry), or null.
         /// </summary>
         public IEntry GetEntry(string alias, IProtectionParameter protParam)
         {

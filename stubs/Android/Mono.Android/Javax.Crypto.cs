@@ -1,5 +1,6 @@
 // Stand-in for Mono.Android's Javax.Crypto: "ECDH" key agreement (the raw shared x-coordinate, as
-// Java gives it), secret keys, and the cipher type and exceptions the app names.
+// Java gives it), secret keys, the "AES" key generator (also into the Android key store), the
+// cipher the app hands to a biometric prompt, and the exceptions the app names.
 using System;
 using System.Security.Cryptography;
 
@@ -94,10 +95,170 @@ namespace Javax.Crypto
     }
 
     /// <summary>
-    /// A cipher (only named: the app reads it from a biometric CryptoObject).
+    /// Generates secret keys ("AES"); with the "AndroidKeyStore" provider the key is stored in the
+    /// key store under the alias of the KeyGenParameterSpec and cannot be exported.
+    /// </summary>
+    public partial class KeyGenerator : Java.Lang.Object
+    {
+        private readonly bool androidKeyStore;
+
+        private int keySize = 256;
+
+        private string alias;
+
+        private KeyGenerator(string algorithm, bool androidKeyStore)
+        {
+            Algorithm = algorithm;
+            this.androidKeyStore = androidKeyStore;
+        }
+
+        /// <summary>
+        /// The algorithm.
+        /// </summary>
+        public string Algorithm { get; }
+
+        /// <summary>
+        /// A generator of the algorithm ("AES") from the provider ("AndroidKeyStore" keeps the keys).
+        /// </summary>
+        public static KeyGenerator GetInstance(string algorithm, string provider)
+        {
+            if (!string.Equals(algorithm, "AES", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new ArgumentException("no such algorithm: " + algorithm);
+            }
+            if (provider != null && provider != Android.StandIn.AndroidKeyStoreFile.ProviderName)
+            {
+                throw new ArgumentException("no such provider: " + provider);
+            }
+            return new KeyGenerator(algorithm, provider == Android.StandIn.AndroidKeyStoreFile.ProviderName);
+        }
+
+        /// <summary>
+        /// Sets the alias and size (KeyGenParameterSpec).
+        /// </summary>
+        public void Init(Java.Security.Spec.IAlgorithmParameterSpec @params)
+        {
+            if (!(@params is Android.Security.Keystore.KeyGenParameterSpec spec))
+            {
+                throw new ArgumentException("unsupported parameter spec: " + @params);
+            }
+            alias = spec.KeystoreAlias;
+            if (spec.KeySize > 0)
+            {
+                keySize = spec.KeySize;
+            }
+        }
+
+        /// <summary>
+        /// A new key (stored under the alias when the provider is the key store).
+        /// </summary>
+        public ISecretKey GenerateKey()
+        {
+            var key = new byte[keySize / 8];
+            RandomNumberGenerator.Fill(key);
+            if (androidKeyStore)
+            {
+                if (alias == null)
+                {
+                    throw new InvalidOperationException("KeyGenParameterSpec with an alias required");
+                }
+                Android.StandIn.AndroidKeyStoreFile.PutSecret(alias, key);
+                return new KeyStoreSecretKey(key, Algorithm);
+            }
+            return new Javax.Crypto.Spec.SecretKeySpec(key, Algorithm);
+        }
+    }
+
+    /// <summary>
+    /// A secret key kept in the Android key store: usable, not exportable.
+    /// </summary>
+    internal sealed class KeyStoreSecretKey : Java.Lang.Object, ISecretKey
+    {
+        internal KeyStoreSecretKey(byte[] key, string algorithm)
+        {
+            Key = key;
+            Algorithm = algorithm;
+        }
+
+        internal byte[] Key { get; }
+
+        public string Algorithm { get; }
+
+        public string Format
+        {
+            get { return null; }
+        }
+
+        public byte[] GetEncoded()
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// What a cipher is initialised for.
+    /// </summary>
+    public enum CipherMode
+    {
+        /// <summary>Encryption.</summary>
+        EncryptMode = 1,
+        /// <summary>Decryption.</summary>
+        DecryptMode = 2,
+    }
+
+    /// <summary>
+    /// A cipher ("AES/CBC/PKCS7Padding"): the app makes one and hands it to a biometric prompt.
     /// </summary>
     public partial class Cipher : Java.Lang.Object
     {
+        private Cipher(string transformation)
+        {
+            Algorithm = transformation;
+        }
+
+        /// <summary>
+        /// The transformation.
+        /// </summary>
+        public string Algorithm { get; }
+
+        /// <summary>
+        /// The mode it was initialised for, or 0.
+        /// </summary>
+        internal CipherMode Mode { get; private set; }
+
+        /// <summary>
+        /// The IV: random for encryption.
+        /// </summary>
+        internal byte[] IV { get; private set; }
+
+        /// <summary>
+        /// A cipher of the transformation ("AES/CBC/PKCS7Padding" or "AES/CBC/PKCS5Padding").
+        /// </summary>
+        public static Cipher GetInstance(string transformation)
+        {
+            var parts = transformation?.Split('/');
+            if (parts == null || parts.Length != 3 || !string.Equals(parts[0], "AES", StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(parts[1], "CBC", StringComparison.OrdinalIgnoreCase)
+                || !(string.Equals(parts[2], "PKCS7Padding", StringComparison.OrdinalIgnoreCase) || string.Equals(parts[2], "PKCS5Padding", StringComparison.OrdinalIgnoreCase)))
+            {
+                throw new ArgumentException("no such transformation: " + transformation);
+            }
+            return new Cipher(transformation);
+        }
+
+        /// <summary>
+        /// Initialises the cipher with an AES key (for encryption with a fresh random IV).
+        /// </summary>
+        public void Init(CipherMode opmode, Java.Security.IKey key)
+        {
+            if (!(key is KeyStoreSecretKey) && !(key is Javax.Crypto.Spec.SecretKeySpec))
+            {
+                throw new ArgumentException("not an AES key: " + key);
+            }
+            Mode = opmode;
+            IV = new byte[16];
+            RandomNumberGenerator.Fill(IV);
+        }
     }
 
     /// <summary>

@@ -149,3 +149,49 @@ namespace Java.Lang
     {
     }
 }
+
+namespace Java.Lang
+{
+    /// <summary>
+    /// Placeholder (owned by "misc").
+    /// </summary>
+    public sealed partial class String : Java.Lang.Object, ICharSequence
+    {
+        /// <summary>
+        /// Placeholder.
+        /// </summary>
+        public String(string text)
+        {
+        }
+    }
+}
+
+namespace Java.Util.Concurrent
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial interface IExecutor
+    {
+    }
+}
+
+namespace AndroidX.Fragment.App
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial class FragmentActivity
+    {
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>
+    /// Placeholder (owned by "core").
+    /// </summary>
+    public partial class Handler
+    {
+    }
+}

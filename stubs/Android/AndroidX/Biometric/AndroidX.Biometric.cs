@@ -1,5 +1,10 @@
-// Stand-in for Xamarin.AndroidX.Biometric (AndroidX.Biometric): the biometric prompt's callback,
-// result and crypto object, and the error codes the app compares with.
+// Stand-in for Xamarin.AndroidX.Biometric (AndroidX.Biometric): the system biometric prompt, its
+// callback, result and crypto object, and the error codes. The stand-in user touches the sensor a
+// moment after the prompt shows; the finger is recognised or not as the host says
+// (Android.StandIn.HostState.Biometric).
+using System.Threading.Tasks;
+using Android.StandIn;
+
 namespace AndroidX.Biometric
 {
     /// <summary>
@@ -48,6 +53,119 @@ namespace AndroidX.Biometric
     /// </summary>
     public partial class BiometricPrompt : Java.Lang.Object
     {
+        private readonly AuthenticationCallback callback;
+
+        /// <summary>
+        /// A prompt over the activity whose callbacks run on the executor.
+        /// </summary>
+        public BiometricPrompt(AndroidX.Fragment.App.FragmentActivity fragmentActivity, Java.Util.Concurrent.IExecutor executor, AuthenticationCallback callback)
+        {
+            this.callback = callback;
+        }
+
+        /// <summary>
+        /// Shows the prompt; a moment later the callback gets OnAuthenticationSucceeded with the crypto
+        /// object, or, when the host says the finger is not recognised, OnAuthenticationFailed and then
+        /// OnAuthenticationError(ErrorLockout) as after repeated failures.
+        /// </summary>
+        public void Authenticate(PromptInfo info, CryptoObject crypto)
+        {
+            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => HostState.Post(() =>
+            {
+                if (HostState.Biometric)
+                {
+                    callback.OnAuthenticationSucceeded(new AuthenticationResult(crypto));
+                }
+                else
+                {
+                    callback.OnAuthenticationFailed();
+                    callback.OnAuthenticationError(BiometricConstants.ErrorLockout, new Java.Lang.String("Too many attempts. Try again later."));
+                }
+            }), TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// What the prompt shows.
+        /// </summary>
+        public partial class PromptInfo : Java.Lang.Object
+        {
+            private PromptInfo(string title, string description, string negativeButtonText)
+            {
+                Title = title;
+                Description = description;
+                NegativeButtonText = negativeButtonText;
+            }
+
+            /// <summary>
+            /// The title.
+            /// </summary>
+            public string Title { get; }
+
+            /// <summary>
+            /// The text under the title.
+            /// </summary>
+            public string Description { get; }
+
+            /// <summary>
+            /// The text of the negative button.
+            /// </summary>
+            public string NegativeButtonText { get; }
+
+            /// <summary>
+            /// Builds a PromptInfo.
+            /// </summary>
+            public partial class Builder : Java.Lang.Object
+            {
+                private string title;
+
+                private string description;
+
+                private string negativeButtonText;
+
+                /// <summary>
+                /// Sets the title.
+                /// </summary>
+                public Builder SetTitle(string title)
+                {
+                    this.title = title;
+                    return this;
+                }
+
+                /// <summary>
+                /// Sets the text under the title.
+                /// </summary>
+                public Builder SetDescription(string description)
+                {
+                    this.description = description;
+                    return this;
+                }
+
+                /// <summary>
+                /// Sets the text of the negative button.
+                /// </summary>
+                public Builder SetNegativeButtonText(string negativeButtonText)
+                {
+                    this.negativeButtonText = negativeButtonText;
+                    return this;
+                }
+
+                /// <summary>
+                /// The prompt info; it needs a title and a negative button text.
+                /// </summary>
+                public PromptInfo Build()
+                {
+                    if (string.IsNullOrEmpty(title))
+                    {
+                        throw new System.ArgumentException("Title must be set and non-empty.");
+                    }
+                    if (string.IsNullOrEmpty(negativeButtonText))
+                    {
+                        throw new System.ArgumentException("Negative text must be set and non-empty.");
+                    }
+                    return new PromptInfo(title, description, negativeButtonText);
+                }
+            }
+        }
         /// <summary>
         /// Receives the outcome of an authentication.
         /// </summary>

@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.AndroidX.Core's AndroidX.Core.Hardware.Fingerprint: the fingerprint manager
-// (the stand-in phone has a sensor; enrolment is what the host says) and its callback types.
+// (the stand-in phone has a sensor; enrolment, and whether the finger is recognised, is what the
+// host says) and its callback types.
+using System.Threading.Tasks;
 using Android.StandIn;
 
 namespace AndroidX.Core.Hardware.Fingerprint
@@ -35,6 +37,32 @@ namespace AndroidX.Core.Hardware.Fingerprint
         public bool HasEnrolledFingerprints
         {
             get { return HostState.Biometric; }
+        }
+
+        /// <summary>
+        /// Listens to the sensor: a moment later the callback (on the UI thread) gets
+        /// OnAuthenticationSucceeded, or, when the host says the finger is not recognised,
+        /// OnAuthenticationFailed and then OnAuthenticationError(7, lockout) as after repeated
+        /// failures; once cancel is cancelled, OnAuthenticationError(5, cancelled) instead.
+        /// </summary>
+        public void Authenticate(CryptoObject crypto, int flags, AndroidX.Core.OS.CancellationSignal cancel, AuthenticationCallback callback, Android.OS.Handler handler)
+        {
+            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => HostState.Post(() =>
+            {
+                if (cancel != null && cancel.IsCanceled)
+                {
+                    callback.OnAuthenticationError(5, new Java.Lang.String("Fingerprint operation canceled."));
+                }
+                else if (HostState.Biometric)
+                {
+                    callback.OnAuthenticationSucceeded(new AuthenticationResult(crypto));
+                }
+                else
+                {
+                    callback.OnAuthenticationFailed();
+                    callback.OnAuthenticationError(7, new Java.Lang.String("Too many attempts. Try again later."));
+                }
+            }), TaskScheduler.Default);
         }
 
         /// <summary>
