@@ -1,0 +1,111 @@
+// Stand-in for Mono.Android's Java.Lang.Object, JNI side: the peer handle, the member table and the
+// wrapping of Java objects in managed peers. An object made in C# is its own Java object (its
+// handle is taken on first use); one made by a binding's constructor, or wrapped by GetObject, is the
+// peer of a Java-side stand-in object in the handle table (Android.StandIn.JavaVM).
+using System;
+using Android.Runtime;
+using Android.StandIn;
+using Java.Interop;
+
+namespace Java.Lang
+{
+    public partial class Object : IJavaPeerable
+    {
+        private static readonly JniPeerMembers objectMembers = new XAPeerMembers("java/lang/Object", typeof(Object));
+
+        private IntPtr handle;
+
+        private bool wrapsJavaObject;
+
+        /// <summary>
+        /// Wraps the Java object <paramref name="handle"/> (a binding's constructors pass zero and
+        /// set the handle once the Java object is made).
+        /// </summary>
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            wrapsJavaObject = true;
+            SetHandle(handle, transfer);
+        }
+
+        /// <summary>
+        /// The JNI handle of the Java peer.
+        /// </summary>
+        public IntPtr Handle
+        {
+            get
+            {
+                if (handle == IntPtr.Zero && !wrapsJavaObject)
+                {
+                    handle = JavaVM.HandleOf(this);
+                    JavaVM.Bind(handle, this);
+                }
+
+                return handle;
+            }
+        }
+
+        /// <summary>
+        /// The reference to the Java peer.
+        /// </summary>
+        public JniObjectReference PeerReference
+        {
+            get { return new JniObjectReference(Handle, JniObjectReferenceType.Global); }
+        }
+
+        /// <summary>
+        /// The member table of the Java class this type is bound to.
+        /// </summary>
+        public virtual JniPeerMembers JniPeerMembers
+        {
+            get { return objectMembers; }
+        }
+
+        /// <summary>
+        /// The Java class at which this type's binding stops.
+        /// </summary>
+        protected virtual IntPtr ThresholdClass
+        {
+            get { return JniPeerMembers.JniPeerType.PeerReference.Handle; }
+        }
+
+        /// <summary>
+        /// The managed type bound to ThresholdClass.
+        /// </summary>
+        protected virtual Type ThresholdType
+        {
+            get { return JniPeerMembers.ManagedPeerType; }
+        }
+
+        /// <summary>
+        /// Binds this wrapper to the Java object <paramref name="value"/>.
+        /// </summary>
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            handle = value;
+            if (value != IntPtr.Zero)
+            {
+                wrapsJavaObject = true;
+                JavaVM.Bind(value, this);
+            }
+        }
+
+        /// <summary>
+        /// Returns the managed peer of the Java object <paramref name="handle"/>, wrapping it in a
+        /// new <typeparamref name="T"/> (or its Invoker) when it has none; null for zero.
+        /// </summary>
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer)
+            where T : class, IJavaObject
+        {
+            return (T)JavaVM.GetObject(handle, transfer, typeof(T));
+        }
+
+        /// <summary>
+        /// Same as GetObject(handle, transfer), from a native callback.
+        /// </summary>
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer)
+            where T : class, IJavaObject
+        {
+            return GetObject<T>(handle, transfer);
+        }
+    }
+}
