@@ -10,6 +10,13 @@ namespace Android.Graphics
     }
 
     /// <summary>
+    /// A bitmap (pending: views).
+    /// </summary>
+    public sealed partial class Bitmap : Java.Lang.Object
+    {
+    }
+
+    /// <summary>
     /// A point (pending: views).
     /// </summary>
     public partial class Point : Java.Lang.Object
@@ -32,7 +39,7 @@ namespace Android.Views
     /// <summary>
     /// A touch event (pending: views).
     /// </summary>
-    public sealed partial class MotionEvent : Java.Lang.Object
+    public partial class MotionEvent : Java.Lang.Object
     {
     }
 }
@@ -60,6 +67,26 @@ namespace AndroidX.Lifecycle
     /// Something that observes a lifecycle (pending: core).
     /// </summary>
     public partial interface ILifecycleObserver : Android.Runtime.IJavaObject
+    {
+    }
+}
+
+namespace Android.Widget
+{
+    /// <summary>
+    /// A view showing an image (pending: views).
+    /// </summary>
+    public partial class ImageView : Android.Views.View
+    {
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>
+    /// Saved state and extras (pending: core).
+    /// </summary>
+    public partial class Bundle : Java.Lang.Object
     {
     }
 }
