@@ -121,6 +121,30 @@ namespace Java.IO
     }
 
     /// <summary>
+    /// An open file (java.io.FileDescriptor); here, the path of the file.
+    /// </summary>
+    public sealed partial class FileDescriptor : Java.Lang.Object
+    {
+        private FileDescriptor(string path)
+        {
+            Path = path;
+        }
+
+        /// <summary>
+        /// The path of the file.
+        /// </summary>
+        internal string Path { get; }
+
+        /// <summary>
+        /// The descriptor of the file at <paramref name="path"/>.
+        /// </summary>
+        internal static FileDescriptor ForPath(string path)
+        {
+            return new FileDescriptor(path);
+        }
+    }
+
+    /// <summary>
     /// An I/O failure (java.io.IOException).
     /// </summary>
     public partial class IOException : Java.Lang.Exception

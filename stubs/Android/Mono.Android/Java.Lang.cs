@@ -177,6 +177,27 @@ namespace Java.Lang
     }
 
     /// <summary>
+    /// A Java exception that need not be declared (java.lang.RuntimeException).
+    /// </summary>
+    public partial class RuntimeException : Exception
+    {
+        /// <summary>
+        /// An exception without a message.
+        /// </summary>
+        public RuntimeException()
+        {
+        }
+
+        /// <summary>
+        /// An exception with <paramref name="message"/>.
+        /// </summary>
+        public RuntimeException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    /// <summary>
     /// Code to run (java.lang.Runnable).
     /// </summary>
     public partial interface IRunnable : IJavaObject, IJavaPeerable
