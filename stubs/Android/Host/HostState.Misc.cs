@@ -15,5 +15,16 @@ namespace Android.StandIn
         /// The message of the progress overlay (AndHUD) being shown, or null when none is.
         /// </summary>
         public static string Progress { get; set; }
+
+        /// <summary>
+        /// What the media players played, oldest first ("raw:ID" for a raw resource, else the
+        /// file path or URL).
+        /// </summary>
+        public static List<string> Played { get; } = new List<string>();
+
+        /// <summary>
+        /// The phone's ringer setting, as AudioManager reports it.
+        /// </summary>
+        public static Android.Media.RingerMode RingerMode { get; set; } = Android.Media.RingerMode.Normal;
     }
 }

@@ -198,6 +198,20 @@ namespace Java.Lang
     }
 
     /// <summary>
+    /// A call made at the wrong time (java.lang.IllegalStateException).
+    /// </summary>
+    public partial class IllegalStateException : RuntimeException
+    {
+        /// <summary>
+        /// An exception with <paramref name="message"/>.
+        /// </summary>
+        public IllegalStateException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    /// <summary>
     /// Code to run (java.lang.Runnable).
     /// </summary>
     public partial interface IRunnable : IJavaObject, IJavaPeerable

@@ -37,6 +37,13 @@ namespace Android.Graphics.Drawables
 namespace Android.Views
 {
     /// <summary>
+    /// Access to a drawing surface (pending: views).
+    /// </summary>
+    public partial interface ISurfaceHolder : Android.Runtime.IJavaObject
+    {
+    }
+
+    /// <summary>
     /// A touch event (pending: views).
     /// </summary>
     public partial class MotionEvent : Java.Lang.Object
