@@ -1,8 +1,11 @@
 // Stand-in for Mono.Android's Java.Lang.Object, JNI side: the peer handle, the member table and the
-// wrapping of Java objects in managed peers. An object made in C# is its own Java object (its
-// handle is taken on first use); one made by a binding's constructor, or wrapped by GetObject, is the
-// peer of a Java-side stand-in object in the handle table (Android.StandIn.JavaVM).
+// wrapping of Java objects in managed peers. An object of a bound Java class (a binding type marked
+// [Register(…, DoNotGenerateAcw = true)], e.g. 005's) is the peer of a Java-side stand-in object
+// that its constructor creates or GetObject wraps; any other object made in C# is its own Java
+// object, its handle taken on first use (Android.StandIn.JavaVM keeps the handle table).
 using System;
+using System.Collections.Concurrent;
+using System.Reflection;
 using Android.Runtime;
 using Android.StandIn;
 using Java.Interop;
@@ -13,9 +16,9 @@ namespace Java.Lang
     {
         private static readonly JniPeerMembers objectMembers = new XAPeerMembers("java/lang/Object", typeof(Object));
 
-        private IntPtr handle;
+        private static readonly ConcurrentDictionary<Type, bool> boundTypes = new ConcurrentDictionary<Type, bool>();
 
-        private bool wrapsJavaObject;
+        private IntPtr handle;
 
         /// <summary>
         /// Wraps the Java object <paramref name="handle"/> (a binding's constructors pass zero and
@@ -23,7 +26,6 @@ namespace Java.Lang
         /// </summary>
         public Object(IntPtr handle, JniHandleOwnership transfer)
         {
-            wrapsJavaObject = true;
             SetHandle(handle, transfer);
         }
 
@@ -34,7 +36,7 @@ namespace Java.Lang
         {
             get
             {
-                if (handle == IntPtr.Zero && !wrapsJavaObject)
+                if (handle == IntPtr.Zero && !IsBoundJavaType(GetType()))
                 {
                     handle = JavaVM.HandleOf(this);
                     JavaVM.Bind(handle, this);
@@ -84,9 +86,13 @@ namespace Java.Lang
             handle = value;
             if (value != IntPtr.Zero)
             {
-                wrapsJavaObject = true;
                 JavaVM.Bind(value, this);
             }
+        }
+
+        private static bool IsBoundJavaType(Type type)
+        {
+            return boundTypes.GetOrAdd(type, t => t.GetCustomAttribute<RegisterAttribute>(false)?.DoNotGenerateAcw == true);
         }
 
         /// <summary>
