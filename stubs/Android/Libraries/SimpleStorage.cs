@@ -43,9 +43,11 @@ namespace PerpetualEngine.Storage
         }
 
         /// <summary>
-        /// The group named <paramref name="groupName"/> (created on first use).
+        /// Gives the group with the given name (created on first use).
         /// </summary>
-        public static SimpleStorage EditGroup(string groupName)
+        public static Func<string, SimpleStorage> EditGroup = OpenGroup;
+
+        private static SimpleStorage OpenGroup(string groupName)
         {
             var path = Path.Combine(HostState.DataDir, "SimpleStorage", groupName + ".json");
             lock (groups)

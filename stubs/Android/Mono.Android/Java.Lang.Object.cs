@@ -113,5 +113,29 @@ namespace Java.Lang
         {
             return GetObject<T>(handle, transfer);
         }
+
+        /// <summary>
+        /// A Java string with the chars of <paramref name="value"/>.
+        /// </summary>
+        public static implicit operator Object(string value)
+        {
+            return value == null ? null : new String(value);
+        }
+
+        /// <summary>
+        /// A Java Integer holding <paramref name="value"/>.
+        /// </summary>
+        public static implicit operator Object(int value)
+        {
+            return new Integer(value);
+        }
+
+        /// <summary>
+        /// The text of a Java string (its ToString).
+        /// </summary>
+        public static explicit operator string(Object value)
+        {
+            return value?.ToString();
+        }
     }
 }

@@ -275,6 +275,38 @@ namespace Java.Lang
     }
 
     /// <summary>
+    /// A boxed int (java.lang.Integer).
+    /// </summary>
+    public sealed partial class Integer : Object
+    {
+        private readonly int value;
+
+        /// <summary>
+        /// A boxed <paramref name="value"/>.
+        /// </summary>
+        public Integer(int value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>
+        /// The value.
+        /// </summary>
+        public int IntValue()
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// The value in decimal.
+        /// </summary>
+        public override string ToString()
+        {
+            return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>
     /// The void type (a generic type argument for "no value").
     /// </summary>
     public sealed partial class Void : Object
