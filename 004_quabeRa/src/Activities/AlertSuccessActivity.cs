@@ -18,7 +18,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Xamarin.Forms.Platform.Android;
 using quabeRa.Model;
-using quabeRa.Constants;
 using Microsoft.AppCenter.Analytics;
 
 namespace quabeRa.Activities
@@ -142,9 +141,9 @@ namespace quabeRa.Activities
             //Set context
             SimpleStorage.SetContext(Android.App.Application.Context);
 
-            SimpleStorage.EditGroup("AlraVoStorage").Put("BeaconList", new System.Collections.Generic.List<BeaconDetails>());
+            SimpleStorage.EditGroup("MkMobileStorage").Put("BeaconList", new System.Collections.Generic.List<BeaconDetails>());
             //Reset the BeaconList to prevent duplicate add to BeaconList
-            SimpleStorage.EditGroup("AlraVoStorage").Put("IsBeaconOrReaderDescription", false);
+            SimpleStorage.EditGroup("MkMobileStorage").Put("IsBeaconOrReaderDescription", false);
         }
 
         private void SetViewTypeFace()

@@ -10,10 +10,10 @@ using Android.Content;
 using alraVo.Common;
 using quabeRa.Model;
 using quabeRa.Base;
-using alraVo.Common.Crypto;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using quabeRa.Helper;
+using Constants = quabeRa.Helper.Constants;
 
 namespace quabeRa.BleHelper
 {
@@ -194,7 +194,7 @@ namespace quabeRa.BleHelper
                             DroidUtilities.LogAnalytics(DroidLogMethod.ONCONNECTIONSTATECHANGE, DroidLogMessages.GATTNULLSTARTSCN, LogType.Info);
                             // Without a gatt there is nothing to disconnect, so scanning and door
                             // processing are rescheduled here directly.
-                            DroidBleService.SetScanTimer(10);
+                            DroidBleService.SetScanTimer(10, -1);
                             DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                            
                         }
@@ -245,7 +245,7 @@ namespace quabeRa.BleHelper
                     finally
                     {
                         DroidUtilities.LogAnalytics(DroidLogMethod.DISCONNECTGATTS, DroidLogMessages.STARTSCN, LogType.Info);
-                        DroidBleService.SetScanTimer(100);
+                        DroidBleService.SetScanTimer(100, -1);
                         DroidBleService.SetDoorTimer(200, DroidBleService.DoorProcessInterval);
                     }
 
@@ -425,7 +425,7 @@ namespace quabeRa.BleHelper
                 // before a restart so it survives the process being killed.
                 var tempLog = DroidBleService.logQueue != null ? DroidBleService.logQueue : new FixedSizedQueue<LogInfo>(500);
 
-                SimpleStorage.EditGroup("AlraVoStorage")
+                SimpleStorage.EditGroup("MkMobileStorage")
                 .Put("Log", tempLog);
 
                 if (DroidBleService.IsScreenOn)

@@ -13,7 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Application = Android.App.Application;
 using String = System.String;
+using ReaderType = alraVo.Common.ReaderType;
 using Galdarix.Ble.DataContracts;
+using EmergencyReportApproval = quabeRa.Activities.EmergencyReportApproval;
 
 namespace quabeRa.Helper
 {
@@ -172,7 +174,7 @@ namespace quabeRa.Helper
         /// values with no enum member, fall to the enterprise-specific text. If that lookup throws,
         /// the empty string is returned.
         /// </summary>
-        public static string GetEmergencyName(int emergencyTypeId)
+        public static string GetEmergencyName(this int emergencyTypeId)
         {
             var emergencyActivityText = string.Empty;
             try
@@ -733,7 +735,7 @@ namespace quabeRa.Helper
                         {
                             if (bleReaderDetail.ITappedToOpen || bleReaderDetail.IsIntentGiven)
                             {
-                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte();
+                                bleReaderDetail.TimeBytes = CardEncryption.GetTimeByte(false);
                             }
                             else
                             {

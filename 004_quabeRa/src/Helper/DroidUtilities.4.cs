@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using Android.Util;
 using Galdarix.Ble.DataContracts;
 using alraVo.Common;
-using alraVo.Common.Constants;
+using StorageConstant = alraVo.Common.StorageConstants;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using quabeRa.Activities;
@@ -25,17 +25,16 @@ using quabeRa.BleHelper;
 using static Android.Provider.ContactsContract;
 using Android.Bluetooth;
 using Xamarin.Essentials;
-using Country = Galdarix.Ble.DataContracts.Country;
 using Permission = Android.Content.PM.Permission;
 using Application = Android.App.Application;
 using AlertDialog = Android.App.AlertDialog;
 using LogType = quabeRa.Model.LogType;
-using alraVo.Common.Helper;
 
 using quabeRa.Fragments;
 using quabeRa.Model;
 using static Android.App.ActivityManager;
 using Android.Media;
+using Activity = Android.App.Activity;
 
 namespace quabeRa.Helper
 {

@@ -13,8 +13,6 @@ using Java.Lang;
 using Galdarix.Ble.DataContracts;
 using Galdarix.Ble.DataContracts.Request;
 using Galdarix.Ble.DataContracts.Response;
-using Galdarix.Ble.DataContracts.Response.Community;
-using GaldarixTablet;
 using Microsoft.AppCenter.Crashes;
 using alraVo.Common;
 using quabeRa.BroadcastReceivers;
@@ -202,6 +200,14 @@ namespace quabeRa.Helper
             // Overwrites the whole stored non-BLE building list with this result.
             SimpleStorage.EditGroup("MkMobileStorage").Put<List<BuildingLocations>>("NonBleBuildingDetails", nonBLEBuildings);
             return nonBLEBuildings;
+        }
+
+        /// <summary>
+        /// True when the reader's config type marks an overlay reader.
+        /// </summary>
+        public static bool IsConfigReaderTypeOverlay(this int configType)
+        {
+            return CommonHelper.IsConfigReaderTypeOverlay(configType);
         }
 
         /// <summary>
@@ -689,7 +695,11 @@ namespace quabeRa.Helper
             Eddystone,
             OverlayGarageBeacon,
             DontHaveAccess,
-            NotABeaconOrEddystone
+            NotABeaconOrEddystone,
+            /// <summary>
+            /// An authorised Eddystone beacon, as ScanEddystone with beacon details reports it.
+            /// </summary>
+            HaveAccess = Eddystone
         }
         /// <summary>
         /// Scan data

@@ -30,6 +30,11 @@ namespace quabeRa.Helper
     public static partial class DroidUtilities
     {
         /// <summary>
+        /// The address of the app's service.
+        /// </summary>
+        const string galdarixBle_Url = "https://ble.example/BleService/API/";
+
+        /// <summary>
         /// Cancel alarm
         /// </summary>
         public static void CancelDailyAlarm(Context context, string action)
@@ -134,49 +139,49 @@ namespace quabeRa.Helper
             // when today's bit is set, so 0 never matches.
             if ((days & 1) == 1)
             {
-                if (dayOfWeek.Equals(WorkingDay.Sunday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Sunday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 2) == 2)
             {
-                if (dayOfWeek.Equals(WorkingDay.Monday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Monday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 4) == 4)
             {
-                if (dayOfWeek.Equals(WorkingDay.Tuesday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Tuesday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 8) == 8)
             {
-                if (dayOfWeek.Equals(WorkingDay.Wednesday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Wednesday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 16) == 16)
             {
-                if (dayOfWeek.Equals(WorkingDay.Thursday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Thursday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 32) == 32)
             {
-                if (dayOfWeek.Equals(WorkingDay.Friday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Friday).ToLowerInvariant()))
                 {
                     status = true;
                 }
             }
             if ((days & 64) == 64)
             {
-                if (dayOfWeek.Equals(WorkingDay.Saturday.ToString().ToLowerInvariant()))
+                if (dayOfWeek.Equals(nameof(WorkingDay.Saturday).ToLowerInvariant()))
                 {
                     status = true;
                 }
@@ -268,6 +273,14 @@ namespace quabeRa.Helper
         public static string GetObvemexDomainFromManifest(Context context)
         {
             return context.PackageManager.GetApplicationInfo(context.PackageName, PackageInfoFlags.MetaData).MetaData.GetString("ObvemexCom");
+        }
+
+        /// <summary>
+        /// The e-mail domain of the Irvine enterprise, from the manifest's "IrvineCom" meta-data.
+        /// </summary>
+        public static string GetIrvineDomainFromManifest(Context context)
+        {
+            return context.PackageManager.GetApplicationInfo(context.PackageName, PackageInfoFlags.MetaData).MetaData.GetString("IrvineCom");
         }
 
         public static bool ElevatorOperation(BleReaderDetails blereaderdetail, ScanRecord scanRecord)
