@@ -7,7 +7,7 @@ namespace Android.Net
     /// <summary>
     /// A URI reference such as "tel:123", "package:NAME" or "file:///path".
     /// </summary>
-    public partial class Uri : Java.Lang.Object
+    public partial class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string text;
 

@@ -91,6 +91,13 @@ namespace Android.Widget
 namespace Android.OS
 {
     /// <summary>
+    /// Something that can be put into an intent or a bundle (pending: core).
+    /// </summary>
+    public partial interface IParcelable : Android.Runtime.IJavaObject
+    {
+    }
+
+    /// <summary>
     /// Saved state and extras (pending: core).
     /// </summary>
     public partial class Bundle : Java.Lang.Object
