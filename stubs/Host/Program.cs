@@ -119,12 +119,12 @@ namespace StandIn.Host
             switch (w[0])
             {
                 case "tap":
-                    var view = Find(Word(w, 1, "ID"));
+                    var view = Find(Word(w, 1, "ID [ROW]"));
                     int? row = w.Count > 2 ? int.Parse(w[2]) : (int?)null;
                     HostState.Run(() => ScreenDump.Tap(view, row));
                     break;
                 case "type":
-                    var field = Find(Word(w, 1, "ID"));
+                    var field = Find(Word(w, 1, "ID TEXT"));
                     string text = string.Join(" ", w.Skip(2));
                     HostState.Run(() => ScreenDump.Type(field, text));
                     break;
