@@ -14,7 +14,7 @@ namespace Android.StandIn.Readers
     /// TLV(07, E_pub) ‖ TLV(02, Np) → notify TLV(03, sig(Np)) (raw r‖s), session key K =
     /// SHA-256(ECDH x). Write 2: 40 01 01 ‖ AES-256-CBC(K, IV 0, zero padding) of TLV(01, phone
     /// key) ‖ TLV(03, sig(Nr)) ‖ TLV(80, manufacturer number) ‖ TLV(01, action) → notify
-    /// TLV(04, [1]) if granted, TLV(04, [0]) if not.
+    /// TLV(04, [1]) if granted, TLV(04, [0]) if not (also for an unreadable write 1).
     /// </summary>
     public sealed class PkocEcdheReader : StandInReader
     {
@@ -100,6 +100,7 @@ namespace Android.StandIn.Readers
             if (ephemeral == null || ephemeral.Length != 65 || ephemeral[0] != 0x04 || phoneNonce == null)
             {
                 Journal(false, "unreadable key exchange");
+                Send(Tlv(0x04, new byte[] { 0 }));
                 return;
             }
             byte[] signature;
@@ -125,6 +126,7 @@ namespace Android.StandIn.Readers
             catch (CryptographicException)
             {
                 Journal(false, "bad ephemeral key");
+                Send(Tlv(0x04, new byte[] { 0 }));
                 return;
             }
             Send(Tlv(0x03, signature));
