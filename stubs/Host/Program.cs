@@ -30,6 +30,7 @@ namespace StandIn.Host
         private static readonly TimeSpan IdleTimeout = TimeSpan.FromSeconds(10);
         private static int toastsShown;
         private static int crashesShown;
+        private static int readerEventsShown;
 
         /// <summary>
         /// Runs the console: options --data DIR (the app's data folder), --server URL (the service
@@ -66,9 +67,9 @@ namespace StandIn.Host
             Console.WriteLine("server: " + (Environment.GetEnvironmentVariable(ServerVariable) ?? "(the app's own)"));
             // Until the views area sets it, options menus are plain stand-in menus.
             HostState.MenuFactory = HostState.MenuFactory ?? (context => new Android.StandIn.Menu());
-            // TO ADD when the readers area lands: Android.StandIn.Readers.StandInReaders.Load(site);
             try
             {
+                Console.WriteLine("readers: " + string.Join(", ", Android.StandIn.Readers.StandInReaders.Load(site).Select(r => r.Name)));
                 HostState.StartApplication(Assembly.Load(new AssemblyName(AppResources.AppAssemblyName)));
                 HostState.StartMainActivity();
             }
@@ -255,8 +256,9 @@ namespace StandIn.Host
 
         /// <summary>
         /// Everything on the screen: the activity, its visible fragments and views, the options
-        /// menu, dialogs, balloons, the progress overlay, the toasts and crashes since the last
-        /// print, and the notifications.
+        /// menu, dialogs, balloons, the progress overlay, the toasts since the last print and the
+        /// notifications; then what the readers granted or refused and the crashes since the last
+        /// print.
         /// </summary>
         public static string Screen()
         {
@@ -310,6 +312,11 @@ namespace StandIn.Host
                     {
                         sb.AppendLine("notification " + n.Key + ": " + n.Value);
                     }
+                }
+                var events = Android.StandIn.Readers.StandInReaders.Events;
+                for (; readerEventsShown < events.Count; readerEventsShown++)
+                {
+                    sb.AppendLine("reader: " + events[readerEventsShown]);
                 }
                 lock (HostState.Crashes)
                 {
