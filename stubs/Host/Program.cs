@@ -40,9 +40,9 @@ namespace StandIn.Host
         {
             string data = null;
             string site = null;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i += 2)
             {
-                switch (args[i])
+                switch (i + 1 < args.Length ? args[i] : null)
                 {
                     case "--data":
                         data = args[i + 1];
