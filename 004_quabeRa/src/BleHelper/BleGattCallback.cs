@@ -437,7 +437,7 @@ namespace quabeRa.BleHelper
 
                         // With the screen on the user is asked to restart through an alert on the
                         // main thread rather than the process being killed.
-                        _ = DroidUtilities.ShowProcessRestartAlert(ApplicationState.CurrentActivity, EnterpriseHelper.GetTextForCurrentEnterprise(Application.Context, 2131820550), DroidLogMessages.REFRESHKEY);
+                        DroidUtilities.ShowProcessRestartAlert(ApplicationState.CurrentActivity, EnterpriseHelper.GetTextForCurrentEnterprise(Application.Context, 2131820550), DroidLogMessages.REFRESHKEY);
                     }));
                 }
                 else

@@ -65,7 +65,7 @@ namespace quabeRa.Fragments
             EmergencyActivity.SetEmergencyToolbarIcon(2);
             buildingView = view.FindViewById<ListView>(Resource.Id.FilteredBuildingLV);
             searchView = view.FindViewById<SearchView>(Resource.Id.svBuildings);
-            ((Android.Widget.TextView)((Android.Widget.AutoCompleteTextView)(((Android.Widget.LinearLayout)((Android.Widget.LinearLayout)((Android.Widget.LinearLayout)(searchView.GetChildAt(0) as ViewGroup)).GetChildAt(2) as ViewGroup)).GetChildAt(1) as ViewGroup)).GetChildAt(0)).SetTextColor(Color.Black);
+            ((Android.Widget.TextView)((Android.Widget.LinearLayout)(((Android.Widget.LinearLayout)((Android.Widget.LinearLayout)((Android.Widget.LinearLayout)(searchView.GetChildAt(0) as ViewGroup)).GetChildAt(2) as ViewGroup)).GetChildAt(1) as ViewGroup)).GetChildAt(0)).SetTextColor(Color.Black);
             searchView.FindViewById(Resource.Id.search_plate)?.SetBackgroundColor(Color.Transparent);
             buildingView.Adapter = new BuildingAdapter(Application.Context, GetBuildings());
             RlBulidngListLayout = view.FindViewById<RelativeLayout>(Resource.Id.RlBulidngListLayout);

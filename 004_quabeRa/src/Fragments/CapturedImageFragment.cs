@@ -251,7 +251,7 @@ namespace quabeRa.Fragments
                             return;
                         });
                     }
-                    else if (this.Activity.IsSuspendedorDeactivatedUser(response))
+                    else if (DroidUtilities.IsSuspendedorDeactivatedUser(response))
                     {
                         this.Activity.RunOnUiThread(() =>
                         {

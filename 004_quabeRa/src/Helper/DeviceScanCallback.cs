@@ -6,6 +6,7 @@ using quabeRa.BleHelper;
 using quabeRa.Model;
 using System;
 using System.Linq;
+using ScanRecord = alraVo.Common.ScanRecord;
 
 namespace quabeRa.Helper
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Galdarix.Ble.DataContracts;
 using alraVo.Common;
 using quabeRa.Model;
-using EnterpriseSubscription = Galdarix.Ble.DataContracts.EnterpriseSubscription;
 
 namespace quabeRa.Helper
 {
@@ -42,7 +41,7 @@ namespace quabeRa.Helper
         /// Returns the enterprise's emergency (EMC) module subscription, found by its module name,
         /// or null when the enterprise has none.
         /// </summary>
-        public static EnterpriseSubscription EmergencyFlag(List<EnterpriseSubscription> enterpriseSubscriptions)
+        public static Galdarix.Ble.DataContracts.EnterpriseSubscription EmergencyFlag(List<Galdarix.Ble.DataContracts.EnterpriseSubscription> enterpriseSubscriptions)
         {
             try
             {

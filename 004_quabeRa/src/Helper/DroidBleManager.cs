@@ -185,13 +185,13 @@ namespace quabeRa.Helper
             //Scan timer will be set for Connection Process. After connection process comple, scan timer will be reset to normal scan.
             //Screen ON Off broadcast will always try for resetting scan timer so connection process will always fail.
 
-            DroidBleService.SetScanTimer(DroidBleService.BuildNumber > (int)BuildVersionCodes.M ? 6000 : 3000, DroidBleService.scanTime);
+            DroidBleService.SetScanTimer(DroidBleService.BuildNumber > BuildVersionCodes.M ? 6000 : 3000, DroidBleService.scanTime);
             // The door timer fires a little after the scan timer, 6200 against 6000 ms, or 3300
             // against 3000 on M and below, so the connection can finish before scanning starts
             // again.
-            DroidBleService.SetDoorTimer(DroidBleService.BuildNumber > (int)BuildVersionCodes.M ? 6200 : 3300, DroidBleService.DoorProcessInterval);
+            DroidBleService.SetDoorTimer(DroidBleService.BuildNumber > BuildVersionCodes.M ? 6200 : 3300, DroidBleService.DoorProcessInterval);
 
-            DroidUtilities.LogAnalytics("ConnectToDevice", "Stopping timer for " + (DroidBleService.BuildNumber > (int)BuildVersionCodes.M ? 5000 : 3000).ToString() + " ms to establish a GATT connection", Model.LogType.Info);
+            DroidUtilities.LogAnalytics("ConnectToDevice", "Stopping timer for " + (DroidBleService.BuildNumber > BuildVersionCodes.M ? 5000 : 3000).ToString() + " ms to establish a GATT connection", Model.LogType.Info);
             try
             {
                 // ConnectGatt is called on the main looper; autoConnect false makes it a direct,

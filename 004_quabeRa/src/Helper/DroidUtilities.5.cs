@@ -662,7 +662,7 @@ namespace quabeRa.Helper
         /// Show Progress dialog at UI thread
         /// </summary>
         /// <param name="activity"></param>
-        public static void ShowLoading(Android.App.Activity activity, TimeSpan timeSpan, string messageText = null)
+        public static void ShowLoading(this Android.App.Activity activity, TimeSpan timeSpan, string messageText = null)
         {
             if (activity == null)
             {

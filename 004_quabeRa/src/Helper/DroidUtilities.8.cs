@@ -312,7 +312,7 @@ namespace quabeRa.Helper
         /// </summary>
         /// <param name="context">Context.</param>
         /// <param name="numberToDial">Number to dial.</param>
-        public static void OpenPhoneDialer(Context context, string numberToDial, Activity activity)
+        public static void OpenPhoneDialer(this Context context, string numberToDial, Activity activity)
         {
             try
             {
@@ -495,7 +495,7 @@ namespace quabeRa.Helper
         /// Hides the current dialog.
         /// </summary>
         /// <param name="activity">Activity.</param>
-        public static void HideCurrentDialog(Activity activity)
+        public static void HideCurrentDialog(this Activity activity)
         {
             // Method check the activity is null or not, before hide
             // the current dialog.

@@ -136,7 +136,7 @@ namespace quabeRa.Helper
         /// <summary>
         /// This Method is Responsible to to show unexpeceted Error Popup With title and message and Ok Button.
         /// </summary>
-        public static AlertDialog ShowAlertBox(Context context, string title, string message)
+        public static AlertDialog ShowAlertBox(this Context context, string title, string message)
         {
             // This overload shows the dialog but does not record it in the class-level field, so
             // HideAlertDialog will not dismiss it.

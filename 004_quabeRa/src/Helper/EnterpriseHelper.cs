@@ -95,7 +95,7 @@ namespace quabeRa.Helper
         /// <summary>
         /// The string resource's text for the current enterprise.
         /// </summary>
-        public static string GetTextForCurrentEnterprise(Context context, int resId)
+        public static string GetTextForCurrentEnterprise(this Context context, int resId)
         {
             return GetTextForCurrentEnterprise(context, context.GetString(resId));
         }
@@ -104,7 +104,7 @@ namespace quabeRa.Helper
         /// The text with the default brand replaced by the current enterprise's brand, for example
         /// "GaldarixPresence" becomes "ObvemexPresence". Other texts come back unchanged.
         /// </summary>
-        public static string GetTextForCurrentEnterprise(Context context, string key)
+        public static string GetTextForCurrentEnterprise(this Context context, string key)
         {
             if (string.IsNullOrEmpty(key))
             {

@@ -903,7 +903,7 @@ namespace quabeRa.Helper
                 ApplicationStartup.IsShowLocationPopup = true;
                 DroidUtilities.DismissAlertDialog(alertDialog);
                 var newFragment = new Fragments.FAQFragment();
-                var transaction = activity.GetFragmentManager().BeginTransaction();
+                var transaction = ((AndroidX.Fragment.App.FragmentActivity)activity).SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.content_frame, newFragment);
                 transaction.AddToBackStack("Location Services FAQs");
                 // CommitAllowingStateLoss lets the transaction go through even if the activity has
