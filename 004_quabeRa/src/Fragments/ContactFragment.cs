@@ -1000,7 +1000,7 @@ namespace quabeRa.Fragments
                 DroidUtilities.LogAnalytics("GeneratePDF", "logData is null", LogType.Info);
                 return;
             }
-            Document pdfDoc = new Document(PageSize.LETTER, 3f, 3f, 3f, 0f);
+            Document pdfDoc = new Document(PageSize.Letter, 3f, 3f, 3f, 0f);
             // Five columns that match the header cells below.
             PdfPTable table = new PdfPTable(5) { WidthPercentage = 100 };
 

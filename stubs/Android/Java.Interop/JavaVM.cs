@@ -211,6 +211,20 @@ namespace Android.StandIn
         }
 
         /// <summary>
+        /// Removes the binding of <paramref name="peer"/> to <paramref name="handle"/>.
+        /// </summary>
+        internal static void Unbind(IntPtr handle, Java.Lang.Object peer)
+        {
+            lock (gate)
+            {
+                if (peers.TryGetValue(handle, out var bound) && bound == peer)
+                {
+                    peers.Remove(handle);
+                }
+            }
+        }
+
+        /// <summary>
         /// A handle for a value the Java side returns: a new local reference for a string, the
         /// object's handle otherwise.
         /// </summary>

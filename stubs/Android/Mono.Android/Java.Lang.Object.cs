@@ -96,6 +96,15 @@ namespace Java.Lang
         }
 
         /// <summary>
+        /// Detaches this wrapper from its Java object: later lookups of the object make a new
+        /// wrapper.
+        /// </summary>
+        public void UnregisterFromRuntime()
+        {
+            JavaVM.Unbind(handle, this);
+        }
+
+        /// <summary>
         /// Returns the managed peer of the Java object <paramref name="handle"/>, wrapping it in a
         /// new <typeparamref name="T"/> (or its Invoker) when it has none; null for zero.
         /// </summary>
