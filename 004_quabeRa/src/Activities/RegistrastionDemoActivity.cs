@@ -10,7 +10,7 @@ using AndroidX.AppCompat.App;
 using quabeRa.Helper;
 using Android.Text;
 using Android.Util;
-using PerpetualEngine;
+using Storage = PerpetualEngine.Storage;
 
 namespace quabeRa.Activities
 {

@@ -19,7 +19,7 @@ using Android.Print;
 using Android.Text;
 using Android.Text.Style;
 using Java.Lang.Reflect;
-using PerpetualEngine;
+using Storage = PerpetualEngine.Storage;
 
 namespace quabeRa.Activities
 {

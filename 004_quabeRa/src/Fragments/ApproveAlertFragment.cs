@@ -14,7 +14,7 @@ using quabeRa.Activities;
 using quabeRa.Helper;
 using quabeRa.Model;
 using Newtonsoft.Json;
-using PerpetualEngine.Storage.SimpleStorage;
+using PerpetualEngine.Storage;
 using AndroidX.Fragment.App;
 using Xamarin.Essentials;
 using Galdarix.Ble.DataContracts;
