@@ -80,3 +80,35 @@ namespace Xamarin.Forms.Platform.Android
     {
     }
 }
+
+namespace Android.Gms.Extensions
+{
+    /// <summary>Keeps the namespace Android.Gms.Extensions present.</summary>
+    internal static class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Android.Security.Identity
+{
+    /// <summary>Keeps the namespace Android.Security.Identity present.</summary>
+    internal static class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Android.Telephony.Gsm
+{
+    /// <summary>Keeps the namespace Android.Telephony.Gsm present.</summary>
+    internal static class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Javax.Net.Ssl
+{
+    /// <summary>Keeps the namespace Javax.Net.Ssl present.</summary>
+    internal static class NamespacePlaceholder
+    {
+    }
+}

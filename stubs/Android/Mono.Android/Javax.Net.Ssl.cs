@@ -1,5 +1,0 @@
-// Stand-in for Mono.Android's Javax.Net.Ssl (TLS sockets and trust managers): the app only names
-// the namespace in a using.
-namespace Javax.Net.Ssl
-{
-}
