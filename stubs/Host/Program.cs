@@ -133,6 +133,11 @@ namespace StandIn.Host
                     var box = Find(Word(w, 1, "ID"));
                     HostState.Run(() => ScreenDump.Check(box));
                     break;
+                case "scroll":
+                    // The user scrolls the view to its end (e.g. reads a licence page through).
+                    var scrolled = Find(Word(w, 1, "ID"));
+                    HostState.Run(() => scrolled.ScrollTo(0, 100000));
+                    break;
                 case "back":
                     HostState.PressBack();
                     break;
