@@ -2,4 +2,10 @@
 // names the namespace in a using.
 namespace Android.Gms.Extensions
 {
+    /// <summary>
+    /// Keeps the namespace present in the stand-in assembly; the app uses nothing in it.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
 }

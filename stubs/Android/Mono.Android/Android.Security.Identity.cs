@@ -2,4 +2,10 @@
 // the namespace in a using.
 namespace Android.Security.Identity
 {
+    /// <summary>
+    /// Keeps the namespace present in the stand-in assembly; the app uses nothing in it.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
 }
