@@ -1,6 +1,5 @@
 // Stand-in for Google Play services Base/Basement (Android.Gms.Common, Android.Gms.Common.Apis):
 // the availability check (the stand-in phone has Play services) and the API exception.
-using System;
 
 namespace Android.Gms.Common
 {
@@ -80,7 +79,7 @@ namespace Android.Gms.Common.Apis
     /// <summary>
     /// A Play services call failed with a status code.
     /// </summary>
-    public partial class ApiException : Exception
+    public partial class ApiException : Java.Lang.Exception
     {
         /// <summary>
         /// Creates the exception for the status code.

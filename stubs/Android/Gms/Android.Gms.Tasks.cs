@@ -1,6 +1,5 @@
 // Stand-in for Google Play services Tasks (Android.Gms.Tasks): the result of a Play services call.
 // Stand-in calls complete at once, so listeners are called as soon as they are added.
-using System;
 
 namespace Android.Gms.Tasks
 {
@@ -22,7 +21,7 @@ namespace Android.Gms.Tasks
     {
         private readonly Java.Lang.Object result;
 
-        internal Task(Java.Lang.Object result, Exception exception)
+        internal Task(Java.Lang.Object result, Java.Lang.Exception exception)
         {
             this.result = result;
             Exception = exception;
@@ -55,7 +54,7 @@ namespace Android.Gms.Tasks
         /// <summary>
         /// Why it failed, or null.
         /// </summary>
-        public Exception Exception { get; }
+        public Java.Lang.Exception Exception { get; }
 
         /// <summary>
         /// The result; throws if the task failed.
@@ -66,7 +65,7 @@ namespace Android.Gms.Tasks
             {
                 if (Exception != null)
                 {
-                    throw new InvalidOperationException("Task failed", Exception);
+                    throw new Java.Lang.RuntimeException("Task failed: " + Exception.Message);
                 }
                 return result;
             }

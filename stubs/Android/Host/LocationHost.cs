@@ -83,7 +83,7 @@ namespace Android.StandIn
         /// <summary>
         /// Adds the geofences (replacing ones with the same id); returns the error, or null.
         /// </summary>
-        internal static Exception AddGeofences(GeofencingRequest request, Android.App.PendingIntent pendingIntent)
+        internal static Java.Lang.Exception AddGeofences(GeofencingRequest request, Android.App.PendingIntent pendingIntent)
         {
             if (!HostState.LocationOn)
             {

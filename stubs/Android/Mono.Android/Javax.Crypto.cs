@@ -264,7 +264,7 @@ namespace Javax.Crypto
     /// <summary>
     /// Bad padding in decrypted data.
     /// </summary>
-    public partial class BadPaddingException : Exception
+    public partial class BadPaddingException : Java.Lang.Exception
     {
         /// <summary>
         /// Creates the exception.
@@ -278,7 +278,7 @@ namespace Javax.Crypto
     /// <summary>
     /// Data of a wrong length for a block cipher.
     /// </summary>
-    public partial class IllegalBlockSizeException : Exception
+    public partial class IllegalBlockSizeException : Java.Lang.Exception
     {
         /// <summary>
         /// Creates the exception.

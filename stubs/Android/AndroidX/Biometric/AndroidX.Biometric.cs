@@ -53,6 +53,8 @@ namespace AndroidX.Biometric
     /// </summary>
     public partial class BiometricPrompt : Java.Lang.Object
     {
+        private readonly Java.Util.Concurrent.IExecutor executor;
+
         private readonly AuthenticationCallback callback;
 
         /// <summary>
@@ -60,6 +62,7 @@ namespace AndroidX.Biometric
         /// </summary>
         public BiometricPrompt(AndroidX.Fragment.App.FragmentActivity fragmentActivity, Java.Util.Concurrent.IExecutor executor, AuthenticationCallback callback)
         {
+            this.executor = executor;
             this.callback = callback;
         }
 
@@ -70,7 +73,7 @@ namespace AndroidX.Biometric
         /// </summary>
         public void Authenticate(PromptInfo info, CryptoObject crypto)
         {
-            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => HostState.Post(() =>
+            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => executor.Execute(new Java.Lang.Runnable(() =>
             {
                 if (HostState.Biometric)
                 {
@@ -81,7 +84,7 @@ namespace AndroidX.Biometric
                     callback.OnAuthenticationFailed();
                     callback.OnAuthenticationError(BiometricConstants.ErrorLockout, new Java.Lang.String("Too many attempts. Try again later."));
                 }
-            }), TaskScheduler.Default);
+            })), TaskScheduler.Default);
         }
 
         /// <summary>

@@ -40,14 +40,14 @@ namespace AndroidX.Core.Hardware.Fingerprint
         }
 
         /// <summary>
-        /// Listens to the sensor: a moment later the callback (on the UI thread) gets
-        /// OnAuthenticationSucceeded, or, when the host says the finger is not recognised,
-        /// OnAuthenticationFailed and then OnAuthenticationError(7, lockout) as after repeated
-        /// failures; once cancel is cancelled, OnAuthenticationError(5, cancelled) instead.
+        /// Listens to the sensor: a moment later the callback (on the handler's thread, else the UI
+        /// thread) gets OnAuthenticationSucceeded, or, when the host says the finger is not
+        /// recognised, OnAuthenticationFailed and then OnAuthenticationError(7, lockout) as after
+        /// repeated failures; once cancel is cancelled, OnAuthenticationError(5, cancelled) instead.
         /// </summary>
         public void Authenticate(CryptoObject crypto, int flags, AndroidX.Core.OS.CancellationSignal cancel, AuthenticationCallback callback, Android.OS.Handler handler)
         {
-            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => HostState.Post(() =>
+            System.Action answer = () =>
             {
                 if (cancel != null && cancel.IsCanceled)
                 {
@@ -62,7 +62,18 @@ namespace AndroidX.Core.Hardware.Fingerprint
                     callback.OnAuthenticationFailed();
                     callback.OnAuthenticationError(7, new Java.Lang.String("Too many attempts. Try again later."));
                 }
-            }), TaskScheduler.Default);
+            };
+            Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ =>
+            {
+                if (handler != null)
+                {
+                    handler.Post(answer);
+                }
+                else
+                {
+                    HostState.Post(answer);
+                }
+            }, TaskScheduler.Default);
         }
 
         /// <summary>
