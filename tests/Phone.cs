@@ -31,28 +31,87 @@ namespace quabeRa.Tests
         public const string Commander = "alex.morgan@example.com";
         public const string CommanderPhone = "2065550101";
 
+        // Phones that start registered share one service, where their users are registered, and
+        // start from a copy of the data folder the registration left.
+        private static readonly object templatesLock = new object();
+        private static (WebApplication App, ServiceState State, string Url) shared;
+        private static readonly System.Collections.Generic.Dictionary<string, string> templates = new System.Collections.Generic.Dictionary<string, string>();
+
         private readonly WebApplication app;
-        private readonly Process host;
+        private Process host;
         private readonly BlockingCollection<string> lines = new BlockingCollection<string>();
-        private readonly string dataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+        private string dataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>
         /// The stand-in service's state.
         /// </summary>
-        public ServiceState State { get; }
+        public ServiceState State { get; private set; }
 
         /// <summary>
         /// What the phone showed when it started.
         /// </summary>
         public string FirstScreen { get; }
 
+        /// <summary>
+        /// A new phone with its own service.
+        /// </summary>
         public Phone()
+        {
+            string url = FreeUrl();
+            (app, State) = ServerProgram.Start(url);
+            host = StartHost(url);
+            FirstScreen = Do("screen");
+        }
+
+        /// <summary>
+        /// A phone on which the user (Employee or Commander) has registered, at the main screen.
+        /// </summary>
+        public Phone(string registeredUser)
+        {
+            lock (templatesLock)
+            {
+                if (shared.App == null)
+                {
+                    string url = FreeUrl();
+                    var (sharedApp, sharedState) = ServerProgram.Start(url);
+                    shared = (sharedApp, sharedState, url);
+                }
+                if (!templates.ContainsKey(registeredUser))
+                {
+                    State = shared.State;
+                    host = StartHost(shared.Url);
+                    Do("screen");
+                    Onboard(registeredUser, registeredUser == Commander ? CommanderPhone : EmployeePhone);
+                    Quit();
+                    templates[registeredUser] = dataDir;
+                    dataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+                    while (lines.TryTake(out _))
+                    {
+                    }
+                }
+                foreach (var file in Directory.GetFiles(templates[registeredUser], "*", SearchOption.AllDirectories))
+                {
+                    string copy = Path.Combine(dataDir, Path.GetRelativePath(templates[registeredUser], file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                    File.Copy(file, copy);
+                }
+            }
+            State = shared.State;
+            host = StartHost(shared.Url);
+            FirstScreen = Do("screen");
+        }
+
+        private static string FreeUrl()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            (app, State) = ServerProgram.Start(url);
+            return url;
+        }
+
+        private Process StartHost(string url)
+        {
             var start = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true,
@@ -64,12 +123,12 @@ namespace quabeRa.Tests
             {
                 start.ArgumentList.Add(arg);
             }
-            host = Process.Start(start);
-            host.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); };
-            host.ErrorDataReceived += (s, e) => { };
-            host.BeginOutputReadLine();
-            host.BeginErrorReadLine();
-            FirstScreen = Do("screen");
+            var process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); };
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            return process;
         }
 
         /// <summary>
@@ -138,7 +197,7 @@ namespace quabeRa.Tests
             }
         }
 
-        public void Dispose()
+        private void Quit()
         {
             try
             {
@@ -153,8 +212,16 @@ namespace quabeRa.Tests
             {
                 host.Kill(true);
             }
-            app.StopAsync().GetAwaiter().GetResult();
-            app.DisposeAsync().AsTask().GetAwaiter().GetResult();
+        }
+
+        public void Dispose()
+        {
+            Quit();
+            if (app != null)
+            {
+                app.StopAsync().GetAwaiter().GetResult();
+                app.DisposeAsync().AsTask().GetAwaiter().GetResult();
+            }
             try
             {
                 Directory.Delete(dataDir, true);
