@@ -205,6 +205,9 @@ namespace quabeRa.Fragments
                 DroidUtilities.RegisterBroadcastReceiver(Activity, beaconDataReceiver, new IntentFilter(DroidBleService.iBeaconDataBroadcast));
 
                 UpdateUiAsPerBtState();
+                // The home screen scans while it is in front, so the BLE service must run; it
+                // does not yet after a first registration, as the app's start found no user.
+                DroidUtilities.StartBLEService();
                 SetAlertVisibility();
                 ApplicationStartup.objHomeFragmentHelper.ShowLocationPopup(locationAlertDialog, this);
                 ShowQuestionnaire();

@@ -143,6 +143,15 @@ namespace Android.Hardware
 
         private static readonly List<(ISensorEventListener Listener, Sensor Sensor)> listeners = new List<(ISensorEventListener, Sensor)>();
 
+        // The last reading of each on-change sensor: nothing near the screen (5 cm, the range), a lit
+        // room, no steps yet.
+        private static readonly Dictionary<SensorType, float[]> readings = new Dictionary<SensorType, float[]>
+        {
+            [SensorType.Proximity] = new float[] { 5f },
+            [SensorType.Light] = new float[] { 300f },
+            [SensorType.StepCounter] = new float[] { 0f },
+        };
+
         internal SensorManager()
         {
         }
@@ -164,7 +173,8 @@ namespace Android.Hardware
         }
 
         /// <summary>
-        /// Sends the sensor's events to the listener.
+        /// Sends the sensor's events to the listener. An on-change sensor (proximity, light, step
+        /// counter) reports its current reading as soon as it is switched on.
         /// </summary>
         public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay samplingPeriodUs)
         {
@@ -172,12 +182,22 @@ namespace Android.Hardware
             {
                 return false;
             }
+            float[] current = null;
             lock (gate)
             {
                 if (!listeners.Contains((listener, sensor)))
                 {
                     listeners.Add((listener, sensor));
+                    if (!readings.TryGetValue(sensor.Type, out current))
+                    {
+                        current = null;
+                    }
                 }
+            }
+            if (current != null)
+            {
+                var e = new SensorEvent(sensor, (float[])current.Clone());
+                Android.StandIn.HostState.Post(() => listener.OnSensorChanged(e));
             }
             return true;
         }
@@ -213,6 +233,10 @@ namespace Android.Hardware
             lock (gate)
             {
                 targets = listeners.Where(l => l.Sensor.Type == type).ToList();
+                if (readings.ContainsKey(type))
+                {
+                    readings[type] = (float[])values.Clone();
+                }
             }
             foreach (var target in targets)
             {

@@ -67,9 +67,9 @@ namespace quabeRa.Helper.Concrete
                         }
 
 
-                        // Defaults to true, so a missing flag counts as exited and blocks the
+                        // Defaults to false, so a missing flag (a new install) does not block the
                         // start.
-                        if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", true))
+                        if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", false))
                         {
                             return;
                         }
