@@ -62,6 +62,9 @@ namespace StandIn.Host
             {
                 HostState.DataDir = Path.GetFullPath(data);
             }
+            // Each run is the phone from boot: what the system keeps in memory (alarms, jobs,
+            // geofences) starts empty, and an app that has run before gets BOOT_COMPLETED.
+            bool ranBefore = Directory.Exists(HostState.DataDir) && Directory.EnumerateFileSystemEntries(HostState.DataDir).Any();
             Directory.CreateDirectory(HostState.DataDir);
             Console.WriteLine("data: " + HostState.DataDir);
             Console.WriteLine("server: " + (Environment.GetEnvironmentVariable(ServerVariable) ?? "(the app's own)"));
@@ -71,6 +74,10 @@ namespace StandIn.Host
             {
                 Console.WriteLine("readers: " + string.Join(", ", Android.StandIn.Readers.StandInReaders.Load(site).Select(r => r.Name)));
                 HostState.StartApplication(Assembly.Load(new AssemblyName(AppResources.AppAssemblyName)));
+                if (ranBefore)
+                {
+                    HostState.SendBroadcast(new Intent(Intent.ActionBootCompleted));
+                }
                 HostState.StartMainActivity();
             }
             catch (Exception e)

@@ -145,13 +145,9 @@ namespace quabeRa.Activities
             }
         }
 
-        /// <summary>
-        /// SetDisplay runs on a null player if the surface comes up after the player has been
-        /// released.
-        /// </summary>
         public void SurfaceCreated(ISurfaceHolder holder)
         {
-            mediaPlayer.SetDisplay(holder);
+            mediaPlayer?.SetDisplay(holder);
         }
 
         public void SurfaceDestroyed(ISurfaceHolder holder)

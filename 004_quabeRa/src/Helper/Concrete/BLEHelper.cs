@@ -67,9 +67,7 @@ namespace quabeRa.Helper.Concrete
                         }
 
 
-                        // Defaults to true, so a missing flag counts as exited and blocks the
-                        // start.
-                        if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", true))
+                        if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", false))
                         {
                             return;
                         }
