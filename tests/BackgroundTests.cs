@@ -61,6 +61,20 @@ namespace quabeRa.Tests
         }
 
         [Fact]
+        public void WhenBluetoothComesBackOnTheAppScansAgain()
+        {
+            using (var phone = new Phone(Phone.Employee))
+            {
+                phone.Do("broadcast android.bluetooth.adapter.action.STATE_CHANGED");
+                phone.Do("near HP1-MAIN -75");
+                string home = phone.Do("wait 1500");
+                phone.Do("away");
+
+                Assert.Contains("[txtViewReaderNameCenter] TextView \"Main entrance\"", home);
+            }
+        }
+
+        [Fact]
         public void AfterARestartEnteringAndLeavingTheBuildingIsRecorded()
         {
             using (var phone = new Phone(Phone.Employee))

@@ -120,8 +120,7 @@ namespace quabeRa.Helper
                     string xauth = SimpleStorage.EditGroup(CommonConstants.AlraVoStorage).Get<string>("SecurityToken");
                     bool IsHomeScreenInFront = ApplicationStartup.IsHomeScreenInFront;
 
-                    // Defaults to true here, so a missing value means no scanning is resumed.
-                    bool isExitedApp = SimpleStorage.EditGroup(CommonConstants.AlraVoStorage).Get<bool>("IsExitedApp", true);
+                    bool isExitedApp = SimpleStorage.EditGroup(CommonConstants.AlraVoStorage).Get<bool>("IsExitedApp", false);
                     if (isExitedApp)
                     {
                         return;
@@ -130,9 +129,7 @@ namespace quabeRa.Helper
 
                     var UserPreferencesValues = SimpleStorage.EditGroup(CommonConstants.AlraVoStorage).Get<System.Collections.Generic.List<AppPreferences>>("UserPreferences", new System.Collections.Generic.List<AppPreferences>());
 
-                    // Throws if no Schedule preference is stored; the outer catch then logs it and
-                    // nothing is started.
-                    int scheduleId = UserPreferencesValues.FirstOrDefault(x => x.Id == (int)Constants.PreferenceActions.Schedule).Value;
+                    int scheduleId = UserPreferencesValues.FirstOrDefault(x => x.Id == (int)Constants.PreferenceActions.Schedule)?.Value ?? 0;
 
                     AppPreferences OldBluetoothPermissionsPrefObj = UserPreferencesValues.FirstOrDefault(x => x.Id == (int)Constants.PreferenceActions.OldBluetoothPermissions);
                     bool IsOldBTPermisionsPrefOn = OldBluetoothPermissionsPrefObj != null && OldBluetoothPermissionsPrefObj.Value != 0;
