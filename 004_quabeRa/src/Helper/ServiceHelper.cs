@@ -110,7 +110,7 @@ namespace quabeRa.Helper
             {
                 SecurityToken = securityToken,
                 DigitalSignature = digitalSignatureDetails?.DigitalSignature,
-                Nonce = digitalSignatureDetails.Nonce
+                Nonce = digitalSignatureDetails?.Nonce
             };
         }
 
