@@ -114,6 +114,10 @@ namespace quabeRa.Tests
                 Assert.Contains("[activity_regi_Error_TextView] TextView \"Too many failed attempts. Please try again in 15 minute(s).\"", locked);
                 Assert.Contains("[activity_regi_cont_Button] Button \"Continue\" (disabled)", locked);
                 Assert.Contains("[txtResendPin] TextView \"Resend PIN\" (disabled)", locked);
+                phone.Do("start SplashActivity");
+                var relaunched = phone.Do("wait 1500");
+                Assert.Contains("== RegisterAuthorizerActivity", relaunched);
+                Assert.Contains("Too many failed attempts.", relaunched);
 
                 lock (phone.State.Sync)
                 {
