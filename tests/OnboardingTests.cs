@@ -118,6 +118,10 @@ namespace quabeRa.Tests
                 var relaunched = phone.Do("wait 1500");
                 Assert.Contains("== RegisterAuthorizerActivity", relaunched);
                 Assert.Contains("Too many failed attempts.", relaunched);
+                Assert.Contains("\"Are you sure you want to cancel the registration?\"", phone.Do("tap cancelTextView"));
+                var startOver = phone.Do("tap customactivityindicator_right_btn");
+                Assert.Contains("== ValidateUserActivity", startOver);
+                Assert.DoesNotContain("dialog:", startOver);
 
                 lock (phone.State.Sync)
                 {

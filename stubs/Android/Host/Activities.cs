@@ -317,6 +317,8 @@ namespace Android.StandIn
             {
                 activity.PerformDestroy();
             }
+            // The window manager removes a destroyed activity's windows, its dialogs with them.
+            Dialogs.RemoveAll(d => d.Context == activity);
         }
 
         private static void DeliverResult(Activity activity)
