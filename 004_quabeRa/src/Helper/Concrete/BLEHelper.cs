@@ -67,8 +67,6 @@ namespace quabeRa.Helper.Concrete
                         }
 
 
-                        // Defaults to false, so a missing flag (a new install) does not block the
-                        // start.
                         if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsExitedApp", false))
                         {
                             return;
