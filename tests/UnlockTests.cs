@@ -54,30 +54,39 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void ACredentialTheReaderRefusesEndsInTheFailureReport()
+        public void ACredentialThePkocReadersRefuseEndsInTheFailureReport()
         {
             using (var phone = new Phone(Phone.Employee))
             {
                 var start = DateTime.UtcNow;
                 Cardholder sam;
+                System.Collections.Generic.List<int> readerIds;
                 lock (phone.State.Sync)
                 {
+                    // The service no longer lists Sam's key for these readers; the phone still
+                    // has them.
                     sam = phone.State.FindByEmail(Phone.Employee);
-                    sam.ReaderIds.Remove(101);
+                    readerIds = sam.ReaderIds;
+                    sam.ReaderIds = readerIds.Where(id => id != 101 && id != 102).ToList();
                 }
                 try
                 {
-                    var seen = Until(phone, "near HP1-MAIN -45", "HP1-MAIN denied: key");
+                    Assert.Contains("not authorized here", Until(phone, "near HP1-MAIN -45", "HP1-MAIN denied: key"));
+                    phone.Do("away");
+                    Assert.Contains("not authorized here", Until(phone, "near HP1-STAIR -45", "HP1-STAIR denied: key"));
 
-                    Assert.Contains("not authorized here", seen);
                     Assert.True(Reported(phone, start, "ReportOfflineAccess", "HP1-MAIN: denied, code 58"));
-                    Assert.False(Reported(phone, start, "ReportOfflineAccess", "HP1-MAIN: granted"));
+                    Assert.True(Reported(phone, start, "ReportOfflineAccess", "HP1-STAIR: denied, code 58"));
+                    lock (phone.State.Sync)
+                    {
+                        Assert.DoesNotContain(phone.State.Events, e => e.Time >= start && e.Kind == "ReportOfflineAccess" && e.Detail.EndsWith("granted"));
+                    }
                 }
                 finally
                 {
                     lock (phone.State.Sync)
                     {
-                        sam.ReaderIds.Add(101);
+                        sam.ReaderIds = readerIds;
                     }
                 }
             }
