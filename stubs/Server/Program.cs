@@ -550,7 +550,10 @@ namespace StandIn.Server
                 {
                     return Fail("The building was not found.");
                 }
-                return Ok(new BuildingLockStatusResponse { LockdownOrRestore = s.Lockdowns.TryGetValue(building.BuildingId, out var state) ? state : LockdownOrRestore.Restore });
+                // The app offers, and sends back, the action this value names: a building in
+                // lockdown awaits Restore, any other awaits Lockdown.
+                bool locked = s.Lockdowns.TryGetValue(building.BuildingId, out var state) && state == LockdownOrRestore.Lockdown;
+                return Ok(new BuildingLockStatusResponse { LockdownOrRestore = locked ? LockdownOrRestore.Restore : LockdownOrRestore.Lockdown });
             });
             Map<BuildingLockdownRequest>(api, "POST", "BuildingLockdown", Access.User, s, (req, user, _) =>
             {
@@ -1180,7 +1183,10 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// The emergency as the Emergency call returns it.
+        /// The emergency as the Emergency call returns it. IsEmergencyInitiated tells the app that
+        /// the emergency had already been raised before this call (someone else's, or one a
+        /// commander acts on): the app then sends the caller's message as a report to it, and
+        /// takes an emergency without it as the caller's own (EmergencyDetails.SetData).
         /// </summary>
         private static EmergencyResponse EmergencyReply(Emergency e, bool initiated, EmergencyStatus? status = null)
         {
@@ -1221,7 +1227,7 @@ namespace StandIn.Server
                 e = s.Emergencies.FirstOrDefault(x => IsOpen(x) && x.BuildingId == building.BuildingId && x.IsDrill == req.IsDrillMode);
                 if (e != null)
                 {
-                    return Ok(EmergencyReply(e, false), "An emergency is already going on in this building.");
+                    return Ok(EmergencyReply(e, true), "An emergency is already going on in this building.");
                 }
                 e = new Emergency
                 {
@@ -1260,7 +1266,7 @@ namespace StandIn.Server
                 {
                     Notify(s, commanders, "Approval needed", $"{user.Name} reports: {type?.Subject ?? "an emergency"}. {e.AdditionalInfo}", ReportWaitsForApproval, e);
                 }
-                return Ok(EmergencyReply(e, true));
+                return Ok(EmergencyReply(e, false));
             }
             e = s.FindEmergency(req.EcGuid);
             if (e == null)
@@ -1284,7 +1290,7 @@ namespace StandIn.Server
                 case EmergencyStatus.Approved:
                     if (e.Status == EmergencyStatus.Approved)
                     {
-                        return Ok(EmergencyReply(e, false, EmergencyStatus.Processed), "Action has been already taken for this request.");
+                        return Ok(EmergencyReply(e, true, EmergencyStatus.Processed), "Action has been already taken for this request.");
                     }
                     e.Status = EmergencyStatus.Approved;
                     e.IsIcApprovalRequired = false;
@@ -1310,7 +1316,7 @@ namespace StandIn.Server
             e.ApprovedBy = user.CardholderId;
             e.LastUpdate = now;
             s.Journal(user, "Emergency", null, $"type {(int)e.Type} status {(int)e.Status}", buildingId: e.BuildingId);
-            return Ok(EmergencyReply(e, false));
+            return Ok(EmergencyReply(e, true));
         }
 
         /// <summary>
@@ -1342,7 +1348,8 @@ namespace StandIn.Server
 
         /// <summary>
         /// EmergencyReportInfo POST (form: TextMessage, EcGuid, EmergencyReportId, EmergencyImage):
-        /// adds a report, or changes the caller's own report; a commander's is approved at once.
+        /// adds a report under the given id, or changes the caller's own report of that id; a
+        /// commander's is approved at once.
         /// </summary>
         private static object PostReport(ServiceState s, Cardholder user, HttpContext http)
         {
@@ -1356,7 +1363,10 @@ namespace StandIn.Server
             var report = e.Reports.FirstOrDefault(r => r.EmergencyReportId == reportId && r.ReportedBy == user.CardholderId);
             if (report == null)
             {
-                report = new Report { EmergencyReportId = Guid.NewGuid().ToString(), ReportedBy = user.CardholderId };
+                // The app names a new report itself (it shows the message under that id until the
+                // poll brings it back), so the given id is kept unless it is taken.
+                bool taken = string.IsNullOrWhiteSpace(reportId) || e.Reports.Any(r => r.EmergencyReportId == reportId);
+                report = new Report { EmergencyReportId = taken ? Guid.NewGuid().ToString() : reportId, ReportedBy = user.CardholderId };
                 e.Reports.Add(report);
             }
             report.TextMessage = form["TextMessage"];
@@ -1399,7 +1409,6 @@ namespace StandIn.Server
         private static void Notify(ServiceState s, List<int> to, string subject, string body, int badge, Emergency e)
         {
             var detail = new NotificationDetail { MessageId = s.Notifications.Select(n => n.Detail.MessageId).DefaultIfEmpty(0).Max() + 1, Subject = subject, Body = body, MessageDate = Time(DateTime.UtcNow) };
-            s.Notifications.Add(new Notice { Detail = detail, To = to });
             var data = new Dictionary<string, string> { ["MessageId"] = detail.MessageId.ToString(CultureInfo.InvariantCulture) };
             if (e != null)
             {
@@ -1410,6 +1419,7 @@ namespace StandIn.Server
                 data["EnableLiveUpdates"] = e.EnableLiveUpdates.ToString(CultureInfo.InvariantCulture);
             }
             string push = JsonConvert.SerializeObject(new { Title = subject, Alert = body, Badge = badge, Sound = "default", EnableLiveUpdates = e?.EnableLiveUpdates ?? 0, Data = data });
+            s.Notifications.Add(new Notice { Detail = detail, To = to, Push = push });
             string names = string.Join(", ", to.Select(s.FindCardholder).Where(c => c != null).Select(c => c.EmailId));
             Console.WriteLine($"PUSH to {names}: default={push}");
         }

@@ -560,6 +560,9 @@ namespace StandIn.Server
 
         /// <summary>Its recipients, or null for everyone.</summary>
         public List<int> To { get; set; }
+
+        /// <summary>The push message sent with it (the "default" data the app reads), or null.</summary>
+        public string Push { get; set; }
     }
 
     /// <summary>

@@ -1,7 +1,10 @@
 // Stand-in for Square.Picasso (image loading into ImageViews). Plain: a request records its source
-// (URL or file path) on the target ImageView (ImageView.PicassoSource) and reports success, or an
-// error when a local file is missing; nothing is downloaded or decoded.
+// (URL or file path) on the target ImageView (ImageView.PicassoSource), reads the file or downloads
+// the URL off the UI thread, decodes it, applies the request's transformations and shows the bitmap
+// in the view (as a BitmapDrawable, as Picasso's own drawable is), then reports success; or an
+// error when the image cannot be read or decoded.
 using System;
+using System.Collections.Generic;
 using Android.Graphics;
 using Android.Widget;
 
@@ -103,6 +106,10 @@ namespace Square.Picasso
 
         private readonly bool isFile;
 
+        private readonly List<ITransformation> transformations = new List<ITransformation>();
+
+        private static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
         internal RequestCreator(string source, bool isFile)
         {
             this.source = source;
@@ -138,6 +145,7 @@ namespace Square.Picasso
         /// </summary>
         public RequestCreator Transform(ITransformation transformation)
         {
+            transformations.Add(transformation);
             return this;
         }
 
@@ -177,7 +185,38 @@ namespace Square.Picasso
             }
 
             target.PicassoSource = source;
-            onSuccess?.Invoke();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                Bitmap bitmap = null;
+                try
+                {
+                    byte[] bytes = isFile || !Uri.TryCreate(source, UriKind.Absolute, out Uri uri) || uri.IsFile
+                        ? System.IO.File.ReadAllBytes(source)
+                        : http.GetByteArrayAsync(uri).GetAwaiter().GetResult();
+                    bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
+                    foreach (var transformation in transformations)
+                    {
+                        bitmap = bitmap == null ? null : transformation.Transform(bitmap);
+                    }
+                }
+                catch (Exception)
+                {
+                    bitmap = null;
+                }
+                new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
+                {
+                    if (bitmap == null)
+                    {
+                        onError?.Invoke(new Java.IO.IOException($"Picasso: cannot load {source}."));
+                        return;
+                    }
+                    if (target.PicassoSource == source)
+                    {
+                        target.SetImageBitmap(bitmap);
+                    }
+                    onSuccess?.Invoke();
+                });
+            });
         }
     }
 
