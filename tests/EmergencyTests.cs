@@ -52,15 +52,26 @@ namespace quabeRa.Tests
         }
 
         /// <summary>
-        /// The employee raises a fire from the type picker.
+        /// The employee raises a fire from the type picker, with a photo from the camera.
         /// </summary>
         private static string ReportFire(Phone employee, string text)
         {
-            employee.Do("start EmergencyActivity");
-            employee.Do("tap recyclerView 1");
-            employee.Do("type editText6 " + text);
-            employee.Do("tap button7");
-            return employee.Do("wait 1500");
+            string photo = Path.Combine(Path.GetTempPath(), "fire-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(photo, Photo);
+            try
+            {
+                employee.Do("start EmergencyActivity");
+                employee.Do("tap recyclerView 1");
+                employee.Do("type editText6 " + text);
+                employee.Do("tap imageView16");
+                employee.Do("photo " + photo);
+                employee.Do("tap button7");
+                return employee.Do("wait 1500");
+            }
+            finally
+            {
+                File.Delete(photo);
+            }
         }
 
         [Fact]
@@ -69,38 +80,24 @@ namespace quabeRa.Tests
             using (var employee = new Phone(Phone.Employee))
             {
                 NoEmergency(employee);
-                string photo = Path.Combine(Path.GetTempPath(), "fire-" + Guid.NewGuid().ToString("N") + ".png");
-                File.WriteAllBytes(photo, Photo);
-                try
-                {
-                    var picker = employee.Do("start EmergencyActivity");
-                    Assert.Contains("fragments: EmergencyFragment", picker);
-                    Assert.Contains("[emergency_title] TextView \"Fire\"", picker);
-                    employee.Do("tap recyclerView 1");
-                    employee.Do("type editText6 Smoke on the second floor");
-                    employee.Do("tap imageView16");
-                    employee.Do("photo " + photo);
-                    employee.Do("tap button7");
-                    var sent = employee.Do("wait 1500");
+                var picker = employee.Do("start EmergencyActivity");
+                Assert.Contains("fragments: EmergencyFragment", picker);
+                Assert.Contains("[emergency_title] TextView \"Fire\"", picker);
+                var sent = ReportFire(employee, "Smoke on the second floor");
 
-                    Assert.Contains("[txtview_emergency_sent] TextView \"Emergency Reported\"", sent);
-                    Assert.Contains("(HP-1) 100 Harbor Way, Seattle", sent);
-                    var e = OnlyEmergency(employee);
-                    Assert.Equal(EmergencyStatus.Initiated, e.Status);
-                    Assert.True(e.IsIcApprovalRequired);
-                    Assert.Equal(EmergencyType.Fire, e.Type);
-                    Assert.Equal("Smoke on the second floor", e.AdditionalInfo);
-                    Assert.NotNull(e.ImageUrl);
-                    Assert.Contains("\"Badge\":13,", Push(employee, Phone.Commander, 13));
+                Assert.Contains("[txtview_emergency_sent] TextView \"Emergency Reported\"", sent);
+                Assert.Contains("(HP-1) 100 Harbor Way, Seattle", sent);
+                var e = OnlyEmergency(employee);
+                Assert.Equal(EmergencyStatus.Initiated, e.Status);
+                Assert.True(e.IsIcApprovalRequired);
+                Assert.Equal(EmergencyType.Fire, e.Type);
+                Assert.Equal("Smoke on the second floor", e.AdditionalInfo);
+                Assert.NotNull(e.ImageUrl);
+                Assert.Contains("\"Badge\":13,", Push(employee, Phone.Commander, 13));
 
-                    employee.Do("tap button_continuewithout_calling");
-                    var drawer = employee.Do("menu imageActiveAlert");
-                    Assert.Contains("The emergency initiated by you is under review.", drawer);
-                }
-                finally
-                {
-                    File.Delete(photo);
-                }
+                employee.Do("tap button_continuewithout_calling");
+                var drawer = employee.Do("menu imageActiveAlert");
+                Assert.Contains("The emergency initiated by you is under review.", drawer);
             }
         }
 
@@ -194,12 +191,14 @@ namespace quabeRa.Tests
                 employee.Do("tap alertDialogClose");
                 employee.Do("type edt_send_Message Trapped on floor 2");
                 employee.Do("tap img_send_message_btn");
-                var chat = employee.Do("wait 1500");
-                Assert.Contains("[txtMessage] TextView \"Trapped on floor 2\"", chat);
+                employee.Do("wait 1000");
                 Assert.Equal("Trapped on floor 2", OnlyEmergency(employee).Reports.Single().TextMessage);
 
-                // The commander sees the employee's report under All and asks for safety status.
+                // The commander sees the employee's report under All and asks for safety status;
+                // the employee's chat shows the message once, as the poll brings it back.
                 commander.Do("wait 5000");
+                var chat = employee.Do("screen");
+                Assert.Single(chat.Split('\n'), l => l.Contains("[txtMessage] TextView \"Trapped on floor 2\""));
                 var all = commander.Do("tap rlAll");
                 Assert.Contains("[txtName] TextView \"Sam Lee\"", all);
                 Assert.Contains("Trapped on floor 2", all);
@@ -218,6 +217,11 @@ namespace quabeRa.Tests
                 {
                     Assert.Equal(SafetyStatus.MarkSafe, OnlyEmergency(employee).Safety[employee.State.FindByEmail(Phone.Employee).CardholderId].Status);
                 }
+
+                commander.Do("tap buttonliveupdate");
+                commander.Do("tap buttonOccuantStatus");
+                var occupants = commander.Do("wait 1000");
+                Assert.Contains("[txtSafeCount] TextView \"1\"", occupants);
 
                 commander.Do("tap buttonTools");
                 commander.Do("tap tabEmergencyResolution");
@@ -264,8 +268,8 @@ namespace quabeRa.Tests
                 }
                 try
                 {
-                    commander.Do("tap btnUnlockAllDoors");
-                    var refused = commander.Do("wait 1500");
+                    var refused = commander.Do("tap btnUnlockAllDoors") + commander.Do("wait 1500");
+                    Assert.Contains("toast: \"An error occurred. Please try again.\"", refused);
                     Assert.Contains("[btnUnlockAllDoors] Button \"Unlock All Doors\"", refused);
                     lock (commander.State.Sync)
                     {
