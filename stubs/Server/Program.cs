@@ -132,7 +132,7 @@ namespace StandIn.Server
                 {
                     return Fail("The PIN must have at least 4 digits.");
                 }
-                user.Pin = req.Pin;
+                user.Pin = user.AlertPin = req.Pin;
                 return Ok("Your PIN has been set.");
             });
             Map<MyGaldarixPinRequest>(api, "POST", "SetMyGaldarixPin", Access.User, s, (req, user, _) =>
@@ -142,11 +142,16 @@ namespace StandIn.Server
                 {
                     return Fail(failure);
                 }
+                // The app sends the temporary PIN alone and sets the new PIN with SetNewPin.
+                if (req.NewPin == null)
+                {
+                    return Ok(new MyJalbevikPinResponse(), "The temporary PIN is correct.");
+                }
                 if (string.IsNullOrWhiteSpace(req.NewPin) || req.NewPin.Length < 4 || !req.NewPin.All(char.IsDigit))
                 {
                     return Fail("The PIN must have at least 4 digits.");
                 }
-                user.Pin = req.NewPin;
+                user.Pin = user.AlertPin = req.NewPin;
                 return Ok(new MyJalbevikPinResponse(), "Your PIN has been set.");
             });
             Map<MyGaldarixTokenRequest>(api, "POST", "MyGaldarixToken", Access.User, s, (req, user, http) =>

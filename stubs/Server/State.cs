@@ -327,7 +327,7 @@ namespace StandIn.Server
         /// <summary>Card id of the PKOC card (format 53).</summary>
         public string PkocCardID { get; set; }
 
-        /// <summary>PIN for alerts and lockdown.</summary>
+        /// <summary>PIN for alerts and lockdown (the app keeps one PIN: setting the app PIN sets it too).</summary>
         public string AlertPin { get; set; }
 
         /// <summary>When the cardholder registered for alerts (UTC), or null.</summary>

@@ -546,11 +546,11 @@ namespace quabeRa.Fragments
                         // The loading indicator is shown only after the PIN matches. It is hidden
                         // again on success by HideCurrentDialog.
                         DroidUtilities.ShowLoading(Activity, TimeSpan.FromSeconds(10), null);
-                        IAsyncResult resultAPI = OnVailidate.BeginInvoke(this.readerId, null, null);
+                        var resultAPI = Task.Run(() => OnVailidate(this.readerId));
                        
                         // Blocks this background thread until the caller's handler returns its
                         // response. The UI thread is not held while this waits.
-                        OnValidateResponse response = OnVailidate.EndInvoke(resultAPI).Result;
+                        OnValidateResponse response = resultAPI.Result;
                         Activity.RunOnUiThread(() =>
                         {
                             try
@@ -651,8 +651,8 @@ namespace quabeRa.Fragments
                 if (isVerified)
                 {
                     DroidUtilities.ShowLoading(Activity, TimeSpan.FromSeconds(10), null);
-                    IAsyncResult resultAPI = this.OnVailidate.BeginInvoke(this.readerId, null, null);
-                    var doorResult = await OnVailidate.EndInvoke(resultAPI);
+                    var resultAPI = Task.Run(() => this.OnVailidate(this.readerId));
+                    var doorResult = await resultAPI;
                     OnValidateResponse response = doorResult;
                     Activity.RunOnUiThread(new Action(() =>
                     {

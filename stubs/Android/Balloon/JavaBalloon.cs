@@ -137,6 +137,34 @@ namespace Android.StandIn.Balloon
         }
 
         /// <summary>
+        /// A touch on <paramref name="target"/>: as the library's popup does, each shown balloon
+        /// set to dismiss when clicked (a touch on its view) or when touched outside (a touch
+        /// elsewhere, the library's default) is dismissed; the touch still goes on.
+        /// </summary>
+        public static void Touched(Android.Views.View target)
+        {
+            JavaBalloon[] shown;
+            lock (HostState.Balloons)
+            {
+                shown = HostState.Balloons.ToArray();
+            }
+
+            foreach (var balloon in shown)
+            {
+                bool onBalloon = false;
+                for (var v = target; v != null; v = v.Parent as Android.Views.View)
+                {
+                    onBalloon |= v == balloon.ContentView;
+                }
+
+                if (onBalloon ? balloon.Builder.Get("dismissWhenClicked", false) : balloon.Builder.Get("dismissWhenTouchOutside", true))
+                {
+                    balloon.Dismiss();
+                }
+            }
+        }
+
+        /// <summary>
         /// getContentView, isShowing, showAlignBottom, dismiss and the listeners (kept with the
         /// builder's values).
         /// </summary>

@@ -53,15 +53,20 @@ namespace Android.StandIn
 
         /// <summary>
         /// Taps the view. With a row: the row of an adapter view (ListView/Spinner/
-        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key). A toolbar's tap
-        /// is its navigation button; a text with a clickable span and LinkMovementMethod taps the span.
+        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key, SeekBar
+        /// value dragged to). A toolbar's tap is its navigation button; a text with a clickable span and
+        /// LinkMovementMethod taps the span. Shown balloons take the touch first (outside or on them).
         /// </summary>
         public static void Tap(View view, int? row = null)
         {
+            Balloon.JavaBalloon.Touched(view);
             if (row.HasValue)
             {
                 switch (view)
                 {
+                    case SeekBar bar:
+                        bar.DragTo(row.Value);
+                        return;
                     case AdapterView list:
                         list.TapRow(row.Value);
                         return;

@@ -923,6 +923,11 @@ namespace AndroidX.Fragment.App
 
         private void Execute()
         {
+            // As on Android, the transaction is on the back stack before its fragments are made.
+            if (addToBackStack)
+            {
+                manager.PushBackStack(this);
+            }
             foreach (var op in ops)
             {
                 var f = op.Fragment;
@@ -967,10 +972,6 @@ namespace AndroidX.Fragment.App
                         manager.SetHidden(f, false);
                         break;
                 }
-            }
-            if (addToBackStack)
-            {
-                manager.PushBackStack(this);
             }
             foreach (var r in onCommit)
             {
