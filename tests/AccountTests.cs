@@ -155,7 +155,9 @@ namespace quabeRa.Tests
         {
             using (var phone = new Phone(Phone.Employee))
             {
-                var portal = phone.Do("tap ibHomeMyGaldarix");
+                phone.Do("tap ibHomeMyGaldarix");
+                // The fingerprint prompt answers, then the service gives the token.
+                var portal = phone.Do("wait 1500");
 
                 Assert.Contains("fragments: MyGaldarixWebviewFragment", portal);
                 var token = Regex.Match(portal, "mkt=([0-9A-F]+)\"").Groups[1].Value;
