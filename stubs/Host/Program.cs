@@ -287,7 +287,7 @@ namespace StandIn.Host
                 {
                     sb.AppendLine("menu:").Append(menu);
                 }
-                foreach (var dialog in HostState.Dialogs)
+                foreach (var dialog in HostState.ShownDialogs())
                 {
                     var shown = HostState.DescribeDialog(dialog);
                     sb.AppendLine("dialog: " + shown.Item2);
@@ -376,7 +376,7 @@ namespace StandIn.Host
             return HostState.Invoke(() =>
             {
                 var roots = new List<View>();
-                var dialog = HostState.Dialogs.LastOrDefault();
+                var dialog = HostState.ShownDialogs().LastOrDefault();
                 if (dialog != null)
                 {
                     roots.Add(HostState.DescribeDialog(dialog).Item1);

@@ -204,7 +204,8 @@ namespace StandIn.Server
                 user.OtpExpires = DateTime.UtcNow.AddMinutes(site.OtpLifetimeMinutes);
                 user.OtpTries = 0;
                 Console.WriteLine($"OTP for {req.DialingCode} {mobile}: {user.Otp}");
-                return Ok("An OTP has been sent to your phone.");
+                // The app shows the message of a successful send as the screen's status line.
+                return Ok("An OTP has been sent to your phone.", "An OTP has been sent to your phone.");
             });
             Map<VerifyOTPRequest>(api, "POST", "VerifyOTP", Access.User, s, (req, user, _) =>
             {
@@ -251,7 +252,10 @@ namespace StandIn.Server
             {
                 foreach (var preference in req.UserPreferences ?? new List<UserPreferences>())
                 {
-                    user.Preferences.RemoveAll(x => x.ID == preference.ID);
+                    // Favourite doors (14), recent doors (15) and unfavourite zones (17) are lists
+                    // whose values are added and deleted one by one; other preferences hold one value.
+                    bool list = preference.ID == 14 || preference.ID == 15 || preference.ID == 17;
+                    user.Preferences.RemoveAll(x => x.ID == preference.ID && (!list || x.Value == preference.Value));
                     if (preference.OperationType != OperationType.Del)
                     {
                         user.Preferences.Add(new UserPreferences { ID = preference.ID, Name = preference.Name, Value = preference.Value, OperationType = OperationType.Add });

@@ -532,7 +532,9 @@ namespace quabeRa.Fragments
                 // is sent as -330, and UTC-04:00 is sent as 240.
                 int currentTimeZone = (int)System.TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes * -1;
                 int InstId = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<int>("InstId", 0);
-                DateTime doorOpenTime = readerHistory.Max(r => r.DoorOpenTime);
+                // No reader list yet (scanning not started) or an empty one gives no door time,
+                // which is sent as the 1900 value below.
+                DateTime doorOpenTime = readerHistory?.Count > 0 ? readerHistory.Max(r => r.DoorOpenTime) : DateTime.MinValue;
                 var enterpriseId = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<int>("EnterpriseId", 0);
                 string lastkDoorReader = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<string>("LastOpenDoor", string.Empty);
                 string sAppLaunchTime = PerpetualEngine.Storage.SimpleStorage.EditGroup("MkMobileStorage").Get<string>("AppLaunchTime", string.Empty);

@@ -328,7 +328,9 @@ namespace quabeRa.Fragments
                             // dashes; the number is stored unchanged under "MobileNumber".
                             SimpleStorage.EditGroup("MkMobileStorage").Put<string>("MobileNumber".Replace("-", ""), mobileNumber);
                             SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("MobileVerified", true);
-                            SimpleStorage.EditGroup("MkMobileStorage").Put<string>("CountryDialCode", UpdatePhoneFragment.CountryDialCode);
+                            // The dial code is taken from where the number came from, so the verify path
+                            // keeps the stored one.
+                            SimpleStorage.EditGroup("MkMobileStorage").Put<string>("CountryDialCode", !IsVerified && !UpdatePhoneFragment.FromUpdatePhoneScreen ? SimpleStorage.EditGroup("MkMobileStorage").Get<string>("CountryDialCode", string.Empty) : UpdatePhoneFragment.CountryDialCode);
 
                             // Commit allowing state loss, because this runs on a background task
                             // after a network call and the fragment's state may already have been

@@ -176,7 +176,9 @@ namespace Android.StandIn
                 }
             }
             List<Activity> cleared = null;
-            if ((flags & ActivityFlags.ClearTask) != 0 && (flags & ActivityFlags.NewTask) != 0)
+            // Another app's activity opens in that app's own task, so ClearTask leaves this app's
+            // activities alone.
+            if ((flags & ActivityFlags.ClearTask) != 0 && (flags & ActivityFlags.NewTask) != 0 && type != typeof(ExternalActivity))
             {
                 lock (Activities)
                 {
@@ -354,13 +356,22 @@ namespace Android.StandIn
         }
 
         /// <summary>
+        /// The dialogs on screen, the last on top: a dialog of an activity that another activity
+        /// covers stays hidden under it until its activity is on top again.
+        /// </summary>
+        public static List<Dialog> ShownDialogs()
+        {
+            return Dialogs.Where(d => !(d.Context is Activity owner) || owner == CurrentActivity).ToList();
+        }
+
+        /// <summary>
         /// Presses Back: cancels a cancelable dialog on top, else goes to the current activity.
         /// </summary>
         public static void PressBack()
         {
             Run(() =>
             {
-                var dialog = Dialogs.LastOrDefault();
+                var dialog = ShownDialogs().LastOrDefault();
                 if (dialog != null)
                 {
                     if (dialog.Cancelable)
@@ -381,7 +392,7 @@ namespace Android.StandIn
         {
             return Invoke(() =>
             {
-                var dialog = Dialogs.LastOrDefault();
+                var dialog = ShownDialogs().LastOrDefault();
                 return dialog != null && dialog.Press(which);
             });
         }

@@ -131,6 +131,9 @@ namespace Android.StandIn
         {
             AppAssembly = appAssembly;
             appTypes = null;
+            // As on Android, Environment.SpecialFolder.Personal (MyDocuments) is the app's files
+            // folder; .NET on Linux takes it from XDG_DOCUMENTS_DIR.
+            System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", AppFolder("files"));
             packageInfo = null;
             lock (processGate)
             {

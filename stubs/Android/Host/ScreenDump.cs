@@ -53,7 +53,8 @@ namespace Android.StandIn
 
         /// <summary>
         /// Taps the view. With a row: the row of an adapter view (ListView/Spinner/
-        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key). A toolbar's tap
+        /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key,
+        /// NumberPicker value). A toolbar's tap
         /// is its navigation button; a text with a clickable span and LinkMovementMethod taps the span.
         /// </summary>
         public static void Tap(View view, int? row = null)
@@ -70,6 +71,10 @@ namespace Android.StandIn
                         return;
                     case Android.InputMethodServices.KeyboardView keyboard:
                         keyboard.PressKey(row.Value);
+                        return;
+                    case NumberPicker picker:
+                        // The user turns the wheel to that value.
+                        picker.Pick(row.Value);
                         return;
                     case ViewGroup group:
                         Tap(group.GetChildAt(row.Value) ?? throw new ArgumentException("no row " + row.Value));
