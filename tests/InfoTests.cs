@@ -39,6 +39,14 @@ namespace quabeRa.Tests
         }
 
         /// <summary>
+        /// The code with its last digit moved on by n (1-9): never the code itself.
+        /// </summary>
+        private static string Wrong(string code, int n)
+        {
+            return code.Substring(0, code.Length - 1) + (char)('0' + (code[code.Length - 1] - '0' + n) % 10);
+        }
+
+        /// <summary>
         /// The service's record of the employee's number goes back to the seeded one, so that
         /// other phones on the shared service see it unchanged.
         /// </summary>
@@ -100,9 +108,8 @@ namespace quabeRa.Tests
                     phone.Do("type edittxt_phone 2065550177");
                     phone.Do("tap btnForgotPassword");
                     string code = Otp(phone);
-                    string wrong = code.Substring(0, 5) + (char)('0' + (code[5] - '0' + 1) % 10);
 
-                    phone.Do("type editTxtEnterOtp " + wrong);
+                    phone.Do("type editTxtEnterOtp " + Wrong(code, 1));
                     phone.Do("tap btn_continue");
                     var refused = Until(phone, "not valid");
                     Assert.Contains("The code you entered is not valid. 2 attempts remaining.", refused);
@@ -122,6 +129,42 @@ namespace quabeRa.Tests
                         var user = phone.State.FindByEmail(Phone.Employee);
                         Assert.Equal("2065550177", user.MobileNumber);
                         Assert.True(user.MobileVerified);
+                    }
+                }
+                finally
+                {
+                    RestoreNumber(phone);
+                }
+            }
+        }
+
+        [Fact]
+        public void ThreeWrongCodesLockTheCodeScreen()
+        {
+            using (var phone = new Phone(Phone.Employee))
+            {
+                try
+                {
+                    phone.Do("menu imageActiveAlert");
+                    phone.Do("tap drawer 2");
+                    phone.Do("tap txtUpdateNumber");
+                    phone.Do("tap btnVerify");
+                    string code = Otp(phone);
+                    string locked = null;
+                    for (int i = 1; i <= 3; i++)
+                    {
+                        phone.Do("type editTxtEnterOtp " + Wrong(code, i));
+                        phone.Do("tap btn_continue");
+                        locked = Until(phone, i == 3 ? "Too many requests" : (3 - i) + " attempt");
+                    }
+                    Assert.Contains("[message] TextView \"Too many requests. Please try again after some time.\"", locked);
+
+                    // The right code can't be sent until the lockout ends.
+                    Assert.Contains("[btn_continue] Button \"Continue\" (disabled)", phone.Do("type editTxtEnterOtp " + code));
+                    Assert.DoesNotContain("[txtPhoneUpdated]", phone.Do("tap btn_continue"));
+                    lock (phone.State.Sync)
+                    {
+                        Assert.False(phone.State.FindByEmail(Phone.Employee).MobileVerified);
                     }
                 }
                 finally

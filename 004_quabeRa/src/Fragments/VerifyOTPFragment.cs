@@ -386,10 +386,10 @@ namespace quabeRa.Fragments
                                         }
                                     });
                                     // On the third wrong code, re-times the one-minute countdown
-                                    // timer to fire at once and then every 241 seconds, so Failure
-                                    // sees four minutes passed on its second tick. If the screen
-                                    // never resumed after an earlier lockout, this timer was never
-                                    // created here.
+                                    // timer (made here when none runs) to fire at once and then
+                                    // every 241 seconds, so Failure sees four minutes passed on its
+                                    // second tick.
+                                    _failedAttemptTimer = _failedAttemptTimer ?? new Timer(Failure);
                                     _failedAttemptTimer.Change(0, 241000);
                                 }
 
@@ -604,9 +604,9 @@ namespace quabeRa.Fragments
         /// <param name="otp"></param>
         private void ToggleButtonEnable(string otp)
         {
-            // Continue is enabled once four or more characters are entered. Typing can re-enable
-            // the button during a lockout, because this does not check _failedTime.
-            if(otp.Length >= 4)
+            // Continue is enabled once four or more characters are entered, and not during the
+            // four minutes of a lockout.
+            if(otp.Length >= 4 && DateTime.Now >= _failedTime.AddMinutes(4))
             {
                 EnableContinueButton();
             }
