@@ -327,7 +327,7 @@ namespace StandIn.Server
         /// <summary>Card id of the PKOC card (format 53).</summary>
         public string PkocCardID { get; set; }
 
-        /// <summary>PIN for alerts and lockdown.</summary>
+        /// <summary>PIN for alerts and lockdown (the app keeps one PIN: setting the app PIN sets it too).</summary>
         public string AlertPin { get; set; }
 
         /// <summary>When the cardholder registered for alerts (UTC), or null.</summary>
@@ -560,6 +560,9 @@ namespace StandIn.Server
 
         /// <summary>Its recipients, or null for everyone.</summary>
         public List<int> To { get; set; }
+
+        /// <summary>The push message sent with it (the "default" data the app reads), or null.</summary>
+        public string Push { get; set; }
     }
 
     /// <summary>

@@ -546,7 +546,7 @@ namespace quabeRa.Fragments
                         // The loading indicator is shown only after the PIN matches. It is hidden
                         // again on success by HideCurrentDialog.
                         DroidUtilities.ShowLoading(Activity, TimeSpan.FromSeconds(10), null);
-                        Task<OnValidateResponse> resultAPI = Task.Run(() => OnVailidate(this.readerId));
+                        var resultAPI = Task.Run(() => OnVailidate(this.readerId));
                        
                         // Blocks this background thread until the caller's handler returns its
                         // response. The UI thread is not held while this waits.
@@ -651,7 +651,7 @@ namespace quabeRa.Fragments
                 if (isVerified)
                 {
                     DroidUtilities.ShowLoading(Activity, TimeSpan.FromSeconds(10), null);
-                    Task<OnValidateResponse> resultAPI = Task.Run(() => this.OnVailidate(this.readerId));
+                    var resultAPI = Task.Run(() => this.OnVailidate(this.readerId));
                     var doorResult = await resultAPI;
                     OnValidateResponse response = doorResult;
                     Activity.RunOnUiThread(new Action(() =>
