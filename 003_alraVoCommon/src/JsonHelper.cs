@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.IO;
-using System.Reflection;
 
 namespace alraVo.Common
 {

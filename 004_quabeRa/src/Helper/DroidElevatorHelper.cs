@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Android.OS;
 using Galdarix.Ble.DataContracts.Request;
 using quabeRa.Activities;
 using quabeRa.Model;
