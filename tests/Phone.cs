@@ -151,8 +151,10 @@ namespace quabeRa.Tests
                 {
                     return output.ToString();
                 }
-                else if (inCommand)
+                else if (inCommand || line.StartsWith("toast: ") || line.StartsWith("reader: ") || line.StartsWith("crash: "))
                 {
+                    // Toasts, reader events and crashes print once: those that came with the last
+                    // command's closing screen belong to this one.
                     output.AppendLine(line);
                 }
             }
