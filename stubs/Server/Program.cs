@@ -97,34 +97,8 @@ namespace StandIn.Server
 
             // Onboarding, PINs, tokens.
             Map<ValidateUserRequest>(api, "POST", "ValidateUser", Access.Anonymous, s, (req, _, _) => ValidateUser(s, req));
-            Map<GenerateTempPinRequest>(api, "POST", "GenerateTempPin", Access.Anonymous, s, (req, _, _) =>
-            {
-                var user = s.FindByEmail(req.EmailId);
-                if (user == null)
-                {
-                    return Fail(UnknownEmail);
-                }
-                if (user.Suspended)
-                {
-                    return Fail(Suspended);
-                }
-                string failure = SendTempPin(s, user);
-                return failure != null ? Fail(failure) : Ok(Validated(s, user, req.IsTokenRequired ? s.NewToken(user, false) : null), "A temporary PIN has been sent to your e-mail.");
-            });
-            Map<UpdatePinRequest>(api, "POST", "ForgotPIN", Access.Anonymous, s, (req, _, _) =>
-            {
-                var user = s.FindByEmail(req.EmailId);
-                if (user == null)
-                {
-                    return Fail(UnknownEmail);
-                }
-                if (user.Suspended)
-                {
-                    return Fail(Suspended);
-                }
-                string failure = SendTempPin(s, user);
-                return failure != null ? Fail(failure) : Ok(Validated(s, user, null), "A temporary PIN has been sent to your e-mail.");
-            });
+            Map<GenerateTempPinRequest>(api, "POST", "GenerateTempPin", Access.Anonymous, s, (req, _, _) => MailTempPin(s, req.EmailId, req.IsTokenRequired));
+            Map<UpdatePinRequest>(api, "POST", "ForgotPIN", Access.Anonymous, s, (req, _, _) => MailTempPin(s, req.EmailId, false));
             Map<RegisterRequest>(api, "POST", "RegisterUser", Access.Anonymous, s, (req, _, _) => RegisterUser(s, req));
             Map<NewPinRequest>(api, "POST", "SetNewPin", Access.User, s, (req, user, _) =>
             {
@@ -830,6 +804,25 @@ namespace StandIn.Server
                 InstAlertEnabled = s.Site.Enterprise.InstAlertEnabled,
                 IsDualPinSubscribed = false
             };
+        }
+
+        /// <summary>
+        /// GenerateTempPin and ForgotPIN: a new temporary PIN for a registered, active cardholder,
+        /// with a new token if asked for.
+        /// </summary>
+        private static object MailTempPin(ServiceState s, string email, bool withToken)
+        {
+            var user = s.FindByEmail(email);
+            if (user == null)
+            {
+                return Fail(UnknownEmail);
+            }
+            if (user.Suspended)
+            {
+                return Fail(Suspended);
+            }
+            string failure = SendTempPin(s, user);
+            return failure != null ? Fail(failure) : Ok(Validated(s, user, withToken ? s.NewToken(user, false) : null), "A temporary PIN has been sent to your e-mail.");
         }
 
         /// <summary>
