@@ -29,7 +29,6 @@ namespace quabeRa.Tests
         public const string Employee = "sam.lee@example.com";
         public const string EmployeePhone = "2065550102";
         public const string Commander = "alex.morgan@example.com";
-        public const string CommanderPhone = "2065550101";
 
         // Phones that start registered share one service, where their users are registered, and
         // start from a copy of the data folder the registration left.
@@ -64,7 +63,7 @@ namespace quabeRa.Tests
         }
 
         /// <summary>
-        /// A phone on which the user (Employee or Commander) has registered, at the main screen.
+        /// A phone on which the user (a cardholder of the site) has registered, at the main screen.
         /// </summary>
         public Phone(string registeredUser)
         {
@@ -81,7 +80,7 @@ namespace quabeRa.Tests
                     State = shared.State;
                     host = StartHost(shared.Url);
                     Do("screen");
-                    Onboard(registeredUser, registeredUser == Commander ? CommanderPhone : EmployeePhone);
+                    Onboard(registeredUser, State.FindByEmail(registeredUser).MobileNumber);
                     Quit();
                     templates[registeredUser] = dataDir;
                     dataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
