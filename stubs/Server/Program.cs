@@ -329,10 +329,16 @@ namespace StandIn.Server
                 user.ProfileImageUrl = Store(s, http, $"profile-{user.CardholderId}-{DateTime.UtcNow.Ticks}.jpg", image, "image/jpeg");
                 return Ok(true);
             });
-            Map<CovidQuestionnaireRequest>(api, "GET", "CovidQuestionnaire", Access.User, s, (_, _, _) =>
-                Ok(new CovidQuestionnaireResponse { IsQuestionnaireSubscribed = false, Exempt = true, Questions = new List<Question>(), QuestionnaireModuleList = new List<QuestionnaireModule>() }));
+            Map<CovidQuestionnaireRequest>(api, "GET", "CovidQuestionnaire", Access.User, s, (req, user, _) => Ok(Questionnaire(s, user, req)));
             Map<SetQuestionnaireRequest>(api, "POST", "SetquestionnaireRespone", Access.User, s, (req, user, _) =>
             {
+                if (enterprise.Questionnaire?.QuestionnaireID != req.QuestionnaireID)
+                {
+                    return Fail("The questionnaire was not found.");
+                }
+                user.QuestionnaireVersion = req.VersionNumber;
+                user.QuestionnaireAgreed = req.QuestionnaireResponseFlag;
+                user.QuestionnaireAnswered = DateTime.UtcNow;
                 s.Journal(user, "Questionnaire", null, $"questionnaire {req.QuestionnaireID} v{req.VersionNumber}: {(req.QuestionnaireResponseFlag ? "agreed" : "disagreed")}");
                 return Ok(new SetQuestionnaireResponse());
             });
@@ -342,7 +348,8 @@ namespace StandIn.Server
                 return Ok(new MissingNotificationResponse
                 {
                     MissingData = s.Notifications.Where(n => (n.To == null || n.To.Contains(user.CardholderId)) && !seen.Contains(n.Detail.MessageId)).Select(n => n.Detail).ToList(),
-                    MissingIncident = new List<IncidentNotificationHistory>()
+                    MissingIncident = enterprise.Incidents.Where(i => (i.CardholderIds == null || i.CardholderIds.Contains(user.CardholderId)) && req.IncidentIds?.Contains(i.IncidentIds) != true)
+                        .Select(i => new IncidentNotificationHistory { IncidentIds = i.IncidentIds, Subject = i.Subject, Body = i.Body, IncidentDate = i.IncidentDate, VideoUrl = i.VideoUrl }).ToList()
                 });
             });
             Map<NoBody>(api, "POST", "NotificationHistory", Access.User, s, (_, user, _) =>
@@ -938,7 +945,7 @@ namespace StandIn.Server
                 EnterpriseName = enterprise.EnterpriseName,
                 LastUpdatedDate = Time(DateTime.UtcNow),
                 BuildingId = user.BuildingId,
-                IsBleEnabledInst = true,
+                IsBleEnabledInst = user.IsBleEnabledInst,
                 CountryCode = user.CountryCode,
                 UserType = (UserType)user.UserType,
                 GaldarixAlertRegistrationTime = user.AlertRegistrationTime == null ? null : Time(user.AlertRegistrationTime.Value),
@@ -974,7 +981,7 @@ namespace StandIn.Server
         /// <summary>
         /// A reader as the clients see it, with its keys from yesterday to six days ahead.
         /// </summary>
-        private static ReaderDetails ReaderDetailsOf(ServiceState s, SiteReader r, Cardholder user)
+        private static ReaderDetails ReaderDetailsOf(ServiceState s, SiteReader r, Cardholder user, bool assigned = true)
         {
             var building = s.FindBuilding(r.BuildingId);
             return new ReaderDetails
@@ -982,7 +989,7 @@ namespace StandIn.Server
                 ReaderId = r.ReaderId,
                 ReaderType = r.ReaderType,
                 CompanyID = s.Site.Enterprise.EnterpriseId,
-                IsAssigned = true,
+                IsAssigned = assigned,
                 ValidKeys = ServiceState.ValidKeys(r),
                 PresenceRssi = r.PresenceRssi,
                 FastScanRssi = r.FastScanRssi,
@@ -1006,19 +1013,22 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// AuthorizedReaders: the cardholder's readers with today's keys, the cardholder, the
-        /// cards, the buildings and the enterprise's subscriptions and configuration.
+        /// AuthorizedReaders: the cardholder's readers with today's keys (then the other readers of
+        /// their buildings, not assigned), the cardholder, the cards, the buildings, their elevator
+        /// floors and subscriptions, and the enterprise's subscriptions and configuration.
         /// </summary>
         private static AuthorizedReadersResponse AuthorizedReaders(ServiceState s, Cardholder user)
         {
             var enterprise = s.Site.Enterprise;
             var readers = s.ReadersOf(user);
+            var buildings = s.Site.Buildings.Where(b => b.BuildingId == user.BuildingId || readers.Any(r => r.BuildingId == b.BuildingId)).ToList();
+            var others = s.Site.Readers.Where(r => !readers.Contains(r) && buildings.Any(b => b.BuildingId == r.BuildingId)).ToList();
             return new AuthorizedReadersResponse
             {
-                ServiceUUID = string.Join(",", readers.Select(r => r.ServiceUUID).Where(u => !string.IsNullOrWhiteSpace(u)).Distinct()),
+                ServiceUUID = string.Join(",", readers.Concat(others).Select(r => r.ServiceUUID).Where(u => !string.IsNullOrWhiteSpace(u)).Distinct()),
                 DeviceAttribute = enterprise.DeviceAttributes,
                 CardholderDetails = Details(s, user),
-                AuthorizedReadersList = readers.Select(r => ReaderDetailsOf(s, r, user)).ToList(),
+                AuthorizedReadersList = readers.Select(r => ReaderDetailsOf(s, r, user)).Concat(others.Select(r => ReaderDetailsOf(s, r, user, false))).ToList(),
                 InstAlertEnabled = enterprise.InstAlertEnabled,
                 Pin = user.AlertPin,
                 InstId = enterprise.InstId,
@@ -1028,11 +1038,33 @@ namespace StandIn.Server
                 CardDetails = Card(user),
                 CardDetailsList = new List<CardDetails> { Card(user), PkocCard(user) },
                 EncryptionGuidList = readers.Where(r => r.SourceGuid != null).Select(r => new EncryptionGuid { Enterpriseid = enterprise.EnterpriseId, SourceGuid = r.SourceGuid, ObfuscatedGuid = r.ObfuscatedGuid }).ToList(),
-                ElevatorDetails = new List<ElevatorDetails>(),
+                ElevatorDetails = buildings.SelectMany(b => b.Floors.Where(f => f.ButtonLabel != null).Select(f => new ElevatorDetails { BuildingId = b.BuildingId, BuildingNumber = b.BuildingNumber, FloorDetails = new FloorDetails { FloorId = f.FloorId, FloorCode = f.FloorCode, ButtonLabel = f.ButtonLabel, FloorNumber = f.FloorNumber, ElevatorType = f.ElevatorType } })).ToList(),
                 DefaultFloors = user.DefaultFloors.Select(x => new BuildingFloor { BuildingId = x.Key, FloorId = x.Value, DefaultDownFloorId = x.Value }).ToList(),
-                ReaderInstSubscription = new List<InstitutionSubscription>(),
+                ReaderInstSubscription = buildings.SelectMany(b => b.Subscriptions.Select(m => new InstitutionSubscription { BuildingId = b.BuildingId, InstId = enterprise.InstId, ModuleId = m.ModuleId, ModuleName = m.ModuleName, ModuleFlag = m.ModuleFlag })).ToList(),
+                ParkerFlags = user.ParkerFlags,
+                IsSymPark = user.IsSymPark,
+                AppReviewSetting = enterprise.AppReviewSetting,
                 BuildingDetailsList = BuildingsOf(s, user).Select(b => new BuildingDetails { InstitutionId = enterprise.InstId, InstitutionName = enterprise.EnterpriseName, EnterpriseName = enterprise.EnterpriseName, BuildingId = b.BuildingId, BuildingAddress = b.BuildingAddress, BuildingNumber = b.BuildingNumber }).ToList()
             };
+        }
+
+        /// <summary>
+        /// CovidQuestionnaire: the site's questionnaire for a cardholder it asks or exempts (else
+        /// "not subscribed"); the version counts as changed until the cardholder has answered it
+        /// and the app holds it.
+        /// </summary>
+        private static CovidQuestionnaireResponse Questionnaire(ServiceState s, Cardholder user, CovidQuestionnaireRequest req)
+        {
+            var questionnaire = s.Site.Enterprise.Questionnaire;
+            if (questionnaire == null || !(user.QuestionnaireSubscribed || user.QuestionnaireExempt))
+            {
+                return new CovidQuestionnaireResponse { Questions = new List<Question>(), QuestionnaireModuleList = new List<QuestionnaireModule>() };
+            }
+            var reply = JsonConvert.DeserializeObject<CovidQuestionnaireResponse>(JsonConvert.SerializeObject(questionnaire));
+            reply.IsQuestionnaireSubscribed = user.QuestionnaireSubscribed;
+            reply.Exempt = user.QuestionnaireExempt;
+            reply.IsQuestionnaireVersionChanged = req.VersionNumber != questionnaire.VersionNumber || user.QuestionnaireVersion != questionnaire.VersionNumber;
+            return reply;
         }
 
         /// <summary>
@@ -1262,7 +1294,7 @@ namespace StandIn.Server
                 var type = TypeOf(s, e.Type);
                 if (user.IsIc)
                 {
-                    Notify(s, holders, type?.Subject ?? "Emergency", type?.Body ?? e.AdditionalInfo, EmergencyReported, e);
+                    Notify(s, holders, type?.Subject ?? "Emergency", string.IsNullOrWhiteSpace(e.AdditionalInfo) ? type?.Body : e.AdditionalInfo, EmergencyReported, e);
                 }
                 else
                 {
@@ -1343,7 +1375,7 @@ namespace StandIn.Server
                 }).ToList(),
                 EmergencyStatus = e.Status,
                 DefaultEmergencySubject = type?.Subject,
-                DefaultEmergencyTextMessage = e.Status == EmergencyStatus.Restored ? e.ResolvedMessage : type?.Body,
+                DefaultEmergencyTextMessage = e.Status == EmergencyStatus.Restored ? e.ResolvedMessage : string.IsNullOrWhiteSpace(e.AdditionalInfo) ? type?.Body : e.AdditionalInfo,
                 EnableLiveUpdatesForCardHolder = e.EnableLiveUpdates
             });
         }

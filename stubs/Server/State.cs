@@ -2,6 +2,7 @@
 // enterprise, building, readers, cardholders) and what it learns while it runs (sessions, PINs,
 // cards, events, emergencies, files). Everything lives in memory.
 using Galdarix.Ble.DataContracts;
+using Galdarix.Ble.DataContracts.Response;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -104,6 +105,16 @@ namespace StandIn.Server
 
         /// <summary>Cardholders in the enterprise's alert test group.</summary>
         public List<int> TestGroupCardholderIds { get; set; } = new List<int>();
+
+        /// <summary>The daily questionnaire (null when the enterprise has none): its questions,
+        /// texts and modules; whom it asks is set per cardholder.</summary>
+        public CovidQuestionnaireResponse Questionnaire { get; set; }
+
+        /// <summary>Incident notices with their videos.</summary>
+        public List<SiteIncident> Incidents { get; set; } = new List<SiteIncident>();
+
+        /// <summary>When the app asks for a store review (null: never).</summary>
+        public AppReviewSetting AppReviewSetting { get; set; }
     }
 
     /// <summary>
@@ -176,6 +187,9 @@ namespace StandIn.Server
 
         /// <summary>The zones.</summary>
         public List<SiteZone> Zones { get; set; } = new List<SiteZone>();
+
+        /// <summary>Modules the building's institution subscribes to (73 = smart elevator).</summary>
+        public List<SiteSubscription> Subscriptions { get; set; } = new List<SiteSubscription>();
     }
 
     /// <summary>
@@ -191,6 +205,15 @@ namespace StandIn.Server
 
         /// <summary>Floor name.</summary>
         public string Description { get; set; }
+
+        /// <summary>Elevator button of the floor (null where no smart elevator serves it).</summary>
+        public string ButtonLabel { get; set; }
+
+        /// <summary>Elevator floor code.</summary>
+        public string FloorCode { get; set; }
+
+        /// <summary>Elevator type.</summary>
+        public int ElevatorType { get; set; }
     }
 
     /// <summary>
@@ -275,6 +298,30 @@ namespace StandIn.Server
 
         /// <summary>PKOC v1: the obfuscation GUID of that source.</summary>
         public string ObfuscatedGuid { get; set; }
+    }
+
+    /// <summary>
+    /// An incident notice with its video, to everyone (CardholderIds null) or to some cardholders.
+    /// </summary>
+    public class SiteIncident
+    {
+        /// <summary>Its id.</summary>
+        public string IncidentIds { get; set; }
+
+        /// <summary>Subject.</summary>
+        public string Subject { get; set; }
+
+        /// <summary>Text.</summary>
+        public string Body { get; set; }
+
+        /// <summary>When (UTC, yyyy-MM-ddTHH:mm:ss).</summary>
+        public string IncidentDate { get; set; }
+
+        /// <summary>The video.</summary>
+        public string VideoUrl { get; set; }
+
+        /// <summary>Its recipients, or null for everyone.</summary>
+        public List<int> CardholderIds { get; set; }
     }
 
     /// <summary>
@@ -386,6 +433,30 @@ namespace StandIn.Server
 
         /// <summary>Whether the mobile number was verified by OTP.</summary>
         public bool MobileVerified { get; set; }
+
+        /// <summary>Whether the cardholder's institution uses Bluetooth readers.</summary>
+        public bool IsBleEnabledInst { get; set; } = true;
+
+        /// <summary>Parking flags (not 0 for a parker).</summary>
+        public int ParkerFlags { get; set; }
+
+        /// <summary>Whether the cardholder parks with the parking partner.</summary>
+        public bool IsSymPark { get; set; }
+
+        /// <summary>Whether the daily questionnaire asks this cardholder.</summary>
+        public bool QuestionnaireSubscribed { get; set; }
+
+        /// <summary>Whether the cardholder is exempt from the questionnaire.</summary>
+        public bool QuestionnaireExempt { get; set; }
+
+        /// <summary>The questionnaire version last answered.</summary>
+        public string QuestionnaireVersion { get; set; }
+
+        /// <summary>Whether the last answer agreed.</summary>
+        public bool QuestionnaireAgreed { get; set; }
+
+        /// <summary>When the questionnaire was last answered (UTC).</summary>
+        public DateTime? QuestionnaireAnswered { get; set; }
 
         /// <summary>The one-time password last sent, the number it went to, expiry and tries.</summary>
         public string Otp { get; set; }

@@ -187,6 +187,10 @@ namespace quabeRa.Fragments
             {
                 lGaldarixAlert.Click += GaldarixAlert_Click;
             }
+            if (!lPickerDialog.HasOnClickListeners)
+            {
+                lPickerDialog.Click += PickerDialogCalled_Click;
+            }
             ApplicationStartup.objHomeFragmentHelper.SetReaderTileClick(this);
             DroidUtilities.setAccessStatusData(this);
             return view;
@@ -228,16 +232,12 @@ namespace quabeRa.Fragments
         }
 
         /// <summary>
-        /// Shows the questionnaire when one is due, as on the non-Bluetooth home screen; only for a
-        /// user whose enterprise subscribes to it.
+        /// Asks the server for the questionnaire and shows it when one is due, as on the
+        /// non-Bluetooth home screen.
         /// </summary>
         private void ShowQuestionnaire()
         {
             questionnaireDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("QuestionnaireDetails", new QuestionnaireDetails());
-            if (questionnaireDetails == null || !questionnaireDetails.IsQuestionnaireSubscribed)
-            {
-                return;
-            }
             int screenHeight = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
             if (popupQuestionnaireDialog == null)
             {
@@ -587,6 +587,50 @@ namespace quabeRa.Fragments
             }
             var description = beaconDetails.BeaconDescription;
             txtFloor.Text = !string.IsNullOrEmpty(description.FloorLabel) ? description.FloorLabel : description.FloorDescription;
+        }
+
+        /// <summary>
+        /// The elevator panel's floor picker: the floor chosen among the current building's
+        /// elevator floors becomes the destination that the hallway readers take with the
+        /// credential; a Type CI hallway reader on the tile calls the elevator to it at once.
+        /// </summary>
+        private void PickerDialogCalled_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                int buildingId = DroidUtilities.GetCurrentBuilding();
+                var floors = DroidBleService.ElevatorDetails?.Where(x => x.BuildingId == buildingId).OrderByDescending(x => x.FloorNumber).ToList();
+                if (floors == null || floors.Count == 0)
+                {
+                    DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.title_alert), GetString(Resource.String.alert_noBuilding));
+                    return;
+                }
+                var dialog = new Dialog(Activity);
+                dialog.SetContentView(Resource.Layout.picker_dialog);
+                var picker = dialog.FindViewById<NumberPicker>(Resource.Id.sensitivitySeekBar);
+                picker.MinValue = 0;
+                picker.MaxValue = floors.Count - 1;
+                picker.WrapSelectorWheel = false;
+                picker.SetDisplayedValues(floors.Select(x => x.ButtonLabel).ToArray());
+                dialog.FindViewById<Button>(Resource.Id.btnDone).Click += (s, args) =>
+                {
+                    var floor = floors[picker.Value];
+                    DroidBleService.SelectedDestinationFloor = floor;
+                    SimpleStorage.EditGroup("MkMobileStorage").Put("SelectedDestinationFloorDetails", floor);
+                    txtFloor.Text = floor.ButtonLabel;
+                    dialog.Dismiss();
+                    var reader = readerToDisplay;
+                    if (reader != null && reader.IsTypeCIHallwayReader && reader.BuildingId == floor.BuildingId)
+                    {
+                        Task.Run(() => DroidElevatorHelper.CallElevator(reader));
+                    }
+                };
+                dialog.Show();
+            }
+            catch (Exception ex)
+            {
+                DroidUtilities.LogAnalytics("HomeFragment: PickerDialogCalled_Click", ex.Message, LogType.Exception);
+            }
         }
 
         /// <summary>

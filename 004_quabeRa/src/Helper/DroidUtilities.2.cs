@@ -132,9 +132,10 @@ namespace quabeRa.Helper
                 // still report a network connection.
                 if (ApplicationStartup.objNetworkHelper.IsNetworkConnected() && ((await ApplicationStartup.objNetworkHelper.IsSiteReachable()) || CurrentEnvironment.GetCurrentEnvironment() == EnvironmentType.Dev))
                 {
-                    // The caller's questionnaire is sent as not agreed (false); the user agrees
-                    // later from the questionnaire popup.
-                    var response = ServiceHelper.SetQuestionaireRequest(Application.Context, questionnaireDetails, false);
+                    // Asks the server for the current questionnaire instead of submitting answers;
+                    // the cached version is sent, so an unchanged one keeps its questions.
+                    var current = ServiceHelper.GetQuestionnaireCOVID19(Application.Context, new Galdarix.Ble.DataContracts.Request.CovidQuestionnaireRequest { QuestionnaireID = questionnaireDetails.QuestionnaireID, VersionNumber = questionnaireDetails.VersionNumber });
+                    var response = new ServiceResponse<QuestionnaireDetails> { IsSuccess = current != null, Data = current };
                     if (response != null && response.IsSuccess)
                     {
                         // A fresh server fetch resets the agreed flag, so the access status stays
@@ -145,7 +146,7 @@ namespace quabeRa.Helper
                         // setAccessStatusData reads this key, not the instance the caller passed
                         // in.
                         SimpleStorage.EditGroup("MkMobileStorage").Put("QuestionnaireDetails", response.Data);
-                        QuestionnaireDetails reportedDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<QuestionnaireDetails>("QuestionnaireDetails");
+                        QuestionnaireDetails reportedDetails = response.Data;
                         if (reportedDetails != null)
                         {
                             // When the server copy equals the one passed in, the caller's instance
