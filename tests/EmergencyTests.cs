@@ -180,10 +180,12 @@ namespace quabeRa.Tests
                 commander.Do("start EmergencyActivity");
                 var building = commander.Do("tap recyclerView 1");
                 Assert.Contains("fragments: BuildingSelection", building);
+                commander.Do("type txtEmergencyMsg Use the east stairs");
                 commander.Do("tap btnAlertAll");
                 commander.Do("wait 1500");
                 commander.Do("tap alertDialogClose");
                 Assert.Equal(EmergencyStatus.Approved, OnlyEmergency(commander).Status);
+                Assert.Contains("\"Alert\":\"Use the east stairs\"", Push(employee, Phone.Employee, 11));
 
                 employee.Do(Push(employee, Phone.Employee, 11));
                 employee.Do("tap btnPositive");

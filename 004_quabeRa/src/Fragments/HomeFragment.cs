@@ -177,7 +177,8 @@ namespace quabeRa.Fragments
             _imgGlimpse = MainActivity._imgGlimpse;
             _imgMyGaldarix = MainActivity._imgMyGaldarix;
 
-            isElevatorEnabled = DroidUtilities.IsHandsFloorSelectionEnabled();
+            // The stored subscriptions, as the BLE service may not have loaded them yet.
+            isElevatorEnabled = DroidUtilities.ShowElevatorPreferences();
             frameElevatorLayout.Visibility = isElevatorEnabled ? ViewStates.Visible : ViewStates.Gone;
 
             SetViewTypeFace();
@@ -400,6 +401,11 @@ namespace quabeRa.Fragments
             {
                 failedLayout.Visibility = failed ? ViewStates.Visible : ViewStates.Gone;
             }
+            if (!hasAccess && txtAccessDenied != null)
+            {
+                txtAccessDenied.Text = EnterpriseHelper.GetTextForCurrentEnterprise(Android.App.Application.Context, "No access to this door");
+                txtSystemAdmin.Text = EnterpriseHelper.GetTextForCurrentEnterprise(Android.App.Application.Context, "Please contact your system administrator for access.");
+            }
         }
 
         /// <summary>
@@ -599,7 +605,7 @@ namespace quabeRa.Fragments
             try
             {
                 int buildingId = DroidUtilities.GetCurrentBuilding();
-                var floors = DroidBleService.ElevatorDetails?.Where(x => x.BuildingId == buildingId).OrderByDescending(x => x.FloorNumber).ToList();
+                var floors = SimpleStorage.EditGroup("MkMobileStorage").Get("ElevatorDetailsList", new List<ElevatorDetails>())?.Where(x => x.BuildingId == buildingId).OrderByDescending(x => x.FloorNumber).ToList();
                 if (floors == null || floors.Count == 0)
                 {
                     DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.title_alert), GetString(Resource.String.alert_noBuilding));

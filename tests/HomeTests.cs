@@ -1,0 +1,158 @@
+using System;
+using System.Text;
+using Xunit;
+
+namespace quabeRa.Tests
+{
+    /// <summary>
+    /// What the home screens show as the site sets it up: the non-Bluetooth home and its daily
+    /// questionnaire, the smart elevator, a door the user has no access to, parking, incident
+    /// videos and the review prompt.
+    /// </summary>
+    [Collection("Phone")]
+    public class HomeTests
+    {
+        private const string NonBle = "casey.nguyen@example.com";
+        private const string Parker = "riley.park@example.com";
+        private const string Tower = "drew.hale@example.com";
+
+        /// <summary>
+        /// Gives the command, then waits up to 20 s for the text; returns all the phone printed.
+        /// </summary>
+        private static string Until(Phone phone, string command, string text)
+        {
+            var seen = new StringBuilder(phone.Do(command));
+            for (int i = 0; i < 20 && !seen.ToString().Contains(text); i++)
+            {
+                seen.Append(phone.Do("wait 1000"));
+            }
+            Assert.Contains(text, seen.ToString());
+            return seen.ToString();
+        }
+
+        [Fact]
+        public void ACardholderOfANonBluetoothInstitutionGetsTheNonBluetoothHome()
+        {
+            using (var phone = new Phone(NonBle))
+            {
+                Assert.Contains("fragments: HomeNonBLEFragment", phone.FirstScreen);
+                Assert.Contains("[txtViewUserFirstName] TextView \"Casey Nguyen\"", phone.FirstScreen);
+                Assert.DoesNotContain("[rLayoutHomeNoDoor]", phone.FirstScreen);
+            }
+        }
+
+        [Fact]
+        public void TheDailyQuestionnaireAsksTheSitesQuestionsAndTheServiceKeepsTheAnswer()
+        {
+            using (var phone = new Phone(NonBle))
+            {
+                var asked = Until(phone, "screen", "[dialogNChanges_OKButton] Button \"I agree\"");
+                Assert.Contains("[tvTitle] TextView \"Daily Screening Survey\"", asked);
+                Assert.Contains("I have no fever or other symptoms of illness.", asked);
+
+                var agreed = Until(phone, "tap dialogNChanges_OKButton", "[home_header_access_textView] TextView \"You agreed\"");
+                lock (phone.State.Sync)
+                {
+                    var user = phone.State.FindByEmail(NonBle);
+                    Assert.True(user.QuestionnaireAgreed);
+                    Assert.Equal("2", user.QuestionnaireVersion);
+                }
+                Assert.DoesNotContain("dialog:", phone.Do("screen"));
+            }
+        }
+
+        [Fact]
+        public void TheElevatorPreferenceIsSavedWithTheServiceAndTheLiftTakesTheUserThere()
+        {
+            using (var phone = new Phone(Tower))
+            {
+                phone.Do("menu imageActiveAlert");
+                phone.Do("tap drawer 4");
+                phone.Do("tap elevatorpref");
+                Assert.Contains("[txtselectBuilding] TextView \"200 Harbor Way, Seattle (HP-2)\"", phone.Do("wait 500"));
+                phone.Do("tap selectFloor");
+                phone.Do("tap sensitivitySeekBar 0");
+                phone.Do("tap btnDone");
+                phone.Do("tap btnsaves");
+                phone.Do("wait 1000");
+                lock (phone.State.Sync)
+                {
+                    Assert.Equal(33, phone.State.FindByEmail(Tower).DefaultFloors[2]);
+                }
+
+                Until(phone, "near HP2-LIFT -45", "HP2-LIFT granted: elevator to floor 3");
+            }
+        }
+
+        [Fact]
+        public void TheHomeFloorPickerSendsTheLiftToTheChosenFloor()
+        {
+            using (var phone = new Phone(Tower))
+            {
+                var picker = phone.Do("tap PickerDialogCalled");
+                Assert.Contains("[sensitivitySeekBar] NumberPicker \"3\"", picker);
+                phone.Do("tap sensitivitySeekBar 1");
+                Assert.Contains("[txtFLoor] TextView \"2\"", phone.Do("tap btnDone"));
+
+                Until(phone, "near HP2-LIFT -45", "HP2-LIFT granted: elevator to floor 2");
+            }
+        }
+
+        [Fact]
+        public void ADoorTheUserIsNotAssignedToShowsNoAccess()
+        {
+            using (var phone = new Phone(Phone.Employee))
+            {
+                var seen = Until(phone, "near HP1-LAB -45", "[txtAccessDenie] TextView \"No access to this door\"");
+                phone.Do("away");
+
+                Assert.Contains("[txtViewReaderNameCenter] TextView \"Lab\"", seen);
+                Assert.DoesNotContain("HP1-LAB granted", seen);
+            }
+        }
+
+        [Fact]
+        public void AParkerOpensTheParkingPortalFromTheDrawer()
+        {
+            using (var phone = new Phone(Parker))
+            {
+                phone.Do("menu imageActiveAlert");
+                Assert.Contains("[tvSideMenuTitle] TextView \"Parking\"", phone.Do("tap drawer 2"));
+                var portal = phone.Do("tap drawer 3");
+
+                Assert.Contains("fragments: EditParkingProfileFragment", portal);
+                Assert.Contains("[myGaldarixWebView] WebView url \"https://parking.example/", portal);
+            }
+        }
+
+        [Fact]
+        public void TheServicesIncidentVideosAreListedWithTheNotifications()
+        {
+            using (var phone = new Phone(Parker))
+            {
+                phone.Do("menu imageActiveAlert");
+                var list = Until(phone, "tap drawer 4", "[txtNotificationTitle] TextView \"Garage incident\"");
+
+                Assert.Contains("[lblPlayVideo] TextView \"Play video\"", list);
+                Assert.Contains("== VideoActivity", phone.Do("tap recyclerview_notification 0"));
+            }
+        }
+
+        [Fact]
+        public void AfterThreeSessionsGlimpseAsksForAStoreReview()
+        {
+            using (var phone = new Phone(Phone.Employee))
+            {
+                for (int session = 0; session < 3; session++)
+                {
+                    phone.Do("back");
+                    phone.Do("back");
+                    phone.Do("start SplashActivity");
+                    phone.Do("wait 1500");
+                }
+
+                Until(phone, "tap ibGlimpse", "market://details?id=");
+            }
+        }
+    }
+}
