@@ -321,12 +321,17 @@ namespace quabeRa.Tests
             {
                 commander.Do("start CardHoldersActivity");
                 var counts = commander.Do("wait 1500");
-                Assert.Contains("[textView_Occupant_No] TextView \"3\"", counts);
+                int holders;
+                lock (commander.State.Sync)
+                {
+                    holders = commander.State.Site.Cardholders.Count(c => c.BuildingId == 1);
+                }
+                Assert.Contains("[textView_Occupant_No] TextView \"" + holders + "\"", counts);
                 Assert.Contains("[textView_BuildingName] TextView \"100 Harbor Way, Seattle\"", counts);
                 commander.Do("tap relativeLayout_Occupant_No");
                 var list = commander.Do("wait 500");
                 Assert.Contains("[txt_cardholder_name] TextView \"Sam Lee\"", list);
-                commander.Do("tap lv_account 2");
+                commander.Do("tap lv_account 5");
                 var details = commander.Do("wait 500");
                 Assert.Contains("[txt_OccupantName] TextView \"Sam Lee\"", details);
                 Assert.Contains("Contact: 2065550102", details);

@@ -85,16 +85,22 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void TheHomeFloorPickerSendsTheLiftToTheChosenFloor()
+        public void TheHomeFloorPickerCallsTheElevatorToTheChosenFloor()
         {
             using (var phone = new Phone(Tower))
             {
-                var picker = phone.Do("tap PickerDialogCalled");
-                Assert.Contains("[sensitivitySeekBar] NumberPicker \"3\"", picker);
-                phone.Do("tap sensitivitySeekBar 1");
-                Assert.Contains("[txtFLoor] TextView \"2\"", phone.Do("tap btnDone"));
+                var start = DateTime.UtcNow;
+                Until(phone, "near HP2-HALL2 -45", "[txtViewReaderNameCenter] TextView \"Floor 2 elevator hall\"");
+                Assert.Contains("[sensitivitySeekBar] NumberPicker \"3\"", phone.Do("tap PickerDialogCalled"));
+                phone.Do("tap sensitivitySeekBar 2");
+                Assert.Contains("[txtFLoor] TextView \"L\"", phone.Do("tap btnDone"));
 
-                Until(phone, "near HP2-LIFT -45", "HP2-LIFT granted: elevator to floor 2");
+                Until(phone, "wait 500", "HP2-HALL2 granted: elevator to floor 1");
+                phone.Do("away");
+                lock (phone.State.Sync)
+                {
+                    Assert.Contains(phone.State.Events, e => e.Time >= start && e.Kind == "CallElevator" && e.Detail == "HP-2: 2 to L (Down)");
+                }
             }
         }
 
@@ -106,7 +112,7 @@ namespace quabeRa.Tests
                 var seen = Until(phone, "near HP1-LAB -45", "[txtAccessDenie] TextView \"No access to this door\"");
                 phone.Do("away");
 
-                Assert.Contains("[txtViewReaderNameCenter] TextView \"Lab\"", seen);
+                Assert.Contains("[txtViewReaderNameCenter] TextView \"Research lab\"", seen);
                 Assert.DoesNotContain("HP1-LAB granted", seen);
             }
         }

@@ -101,7 +101,8 @@ namespace quabeRa.Tests
 
             var readers = service.GetAuthorizedReaders(new AuthorizedReadersRequest(), phone);
             Assert.True(readers.IsSuccess, readers.Message);
-            Assert.Equal(new[] { 101, 102, 103, 104 }, readers.Data.AuthorizedReadersList.Select(r => r.ReaderId).OrderBy(id => id));
+            Assert.Equal(new[] { 101, 102, 103, 104 }, readers.Data.AuthorizedReadersList.Where(r => r.IsAssigned).Select(r => r.ReaderId).OrderBy(id => id));
+            Assert.Equal(new[] { 105 }, readers.Data.AuthorizedReadersList.Where(r => !r.IsAssigned).Select(r => r.ReaderId));
             Assert.Equal(registered.Data.VirtualCard, readers.Data.CardDetails.VirtualCard);
             foreach (var reader in readers.Data.AuthorizedReadersList)
             {

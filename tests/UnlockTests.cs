@@ -108,7 +108,7 @@ namespace quabeRa.Tests
 
                 var stair = phone.Do("near HP1-STAIR -45") + phone.Do("wait 3000");
                 Assert.DoesNotContain("reader: ", stair);
-                Assert.Contains("No door nearby", stair);
+                Assert.Contains("[txtAccessDenie] TextView \"No access to this door\"", stair);
                 phone.Do("away");
 
                 var gate = Until(phone, "near HP1-SUITE -45", "[Open Gate]");

@@ -315,6 +315,19 @@ namespace StandIn.Server
                 user.DefaultFloors[req.BuildingId] = req.FloorId;
                 return Ok<bool?>(true);
             });
+            Map<CallElevatorRequest>(api, "POST", "CallElevator", Access.User, s, (req, user, _) =>
+            {
+                var building = site.Buildings.FirstOrDefault(b => b.BuildingNumber == req.BuildingNumber);
+                var from = building?.Floors.FirstOrDefault(f => f.FloorId == req.FloorID && f.ButtonLabel != null);
+                var to = building?.Floors.FirstOrDefault(f => f.FloorId == req.DestinationFloorID && f.ButtonLabel != null);
+                if (from == null || to == null)
+                {
+                    return Fail("No elevator serves these floors.");
+                }
+                s.Journal(user, "CallElevator", null, $"{building.BuildingNumber}: {from.ButtonLabel} to {to.ButtonLabel} ({req.CallElavatorDirection})", buildingId: building.BuildingId);
+                Console.WriteLine($"ELEVATOR {building.BuildingNumber} called for {user.Name}: {from.ButtonLabel} {req.CallElavatorDirection} to {to.ButtonLabel}");
+                return Ok($"The elevator is on its way to {from.Description}.");
+            });
             Map<UploadProfileImageRequest>(api, "POST", "UploadProfileImage", Access.User, s, (req, user, http) =>
             {
                 byte[] image;
