@@ -42,7 +42,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void TheDailyQuestionnaireAsksTheSitesQuestionsAndTheServiceKeepsTheAnswer()
+        public void TheDailyQuestionnaireAsksTheSitesQuestionsKeepsTheAnswerAndSparesTheExempt()
         {
             using (var phone = new Phone(NonBle))
             {
@@ -58,6 +58,11 @@ namespace quabeRa.Tests
                     Assert.Equal("2", user.QuestionnaireVersion);
                 }
                 Assert.DoesNotContain("dialog:", phone.Do("screen"));
+            }
+            using (var exempt = new Phone(Parker))
+            {
+                Assert.Contains("[home_header_access_textView] TextView \"EXEMPT\"", exempt.FirstScreen);
+                Assert.DoesNotContain("dialog:", exempt.FirstScreen);
             }
         }
 

@@ -1062,9 +1062,9 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// CovidQuestionnaire: the site's questionnaire for a cardholder it asks or exempts (else
-        /// "not subscribed"); the version counts as changed until the cardholder has answered it
-        /// and the app holds it.
+        /// CovidQuestionnaire: the site's questionnaire for a cardholder it asks (an exempt one gets
+        /// no questions; anyone else "not subscribed"); the version counts as changed until the
+        /// cardholder has answered it and the app holds it.
         /// </summary>
         private static CovidQuestionnaireResponse Questionnaire(ServiceState s, Cardholder user, CovidQuestionnaireRequest req)
         {
@@ -1076,6 +1076,10 @@ namespace StandIn.Server
             var reply = JsonConvert.DeserializeObject<CovidQuestionnaireResponse>(JsonConvert.SerializeObject(questionnaire));
             reply.IsQuestionnaireSubscribed = user.QuestionnaireSubscribed;
             reply.Exempt = user.QuestionnaireExempt;
+            if (user.QuestionnaireExempt)
+            {
+                reply.Questions = new List<Question>();
+            }
             reply.IsQuestionnaireVersionChanged = req.VersionNumber != questionnaire.VersionNumber || user.QuestionnaireVersion != questionnaire.VersionNumber;
             return reply;
         }
