@@ -84,8 +84,17 @@ namespace quabeRa.Tests
                 {
                     Assert.Equal(33, phone.State.FindByEmail(Tower).DefaultFloors[2]);
                 }
-
                 Until(phone, "near HP2-LIFT -45", "HP2-LIFT granted: elevator to floor 3");
+            }
+
+            // Another phone of the user learns the floor from the service's reader list.
+            using (var phone = new Phone(Tower))
+            {
+                phone.Do("menu imageActiveAlert");
+                phone.Do("tap drawer 4");
+                phone.Do("tap relativeLayoutRefresh");
+                phone.Do("wait 1500");
+                Assert.Contains("[selectFloor] TextView \"3\"", phone.Do("tap elevatorpref"));
             }
         }
 
