@@ -54,9 +54,9 @@ namespace Android.StandIn
         /// <summary>
         /// Taps the view. With a row: the row of an adapter view (ListView/Spinner/
         /// ExpandableListView item click, RecyclerView row click, ViewPager2 page, KeyboardView key, SeekBar
-        /// value dragged to, NumberPicker value). A toolbar's tap is its navigation button; a text with a
-        /// clickable span and LinkMovementMethod taps the span. Shown balloons take the touch first
-        /// (outside or on them).
+        /// value dragged to, NumberPicker value, TimePicker minutes since midnight). A toolbar's tap
+        /// is its navigation button; a text with a clickable span and LinkMovementMethod taps the
+        /// span. Shown balloons take the touch first (outside or on them).
         /// </summary>
         public static void Tap(View view, int? row = null)
         {
@@ -80,6 +80,11 @@ namespace Android.StandIn
                     case NumberPicker picker:
                         // The user turns the wheel to that value.
                         picker.Pick(row.Value);
+                        return;
+                    case TimePicker clock:
+                        // The user sets the time (row: minutes since midnight).
+                        clock.Hour = row.Value / 60;
+                        clock.Minute = row.Value % 60;
                         return;
                     case ViewGroup group:
                         Tap(group.GetChildAt(row.Value) ?? throw new ArgumentException("no row " + row.Value));

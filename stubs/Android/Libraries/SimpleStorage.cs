@@ -90,7 +90,8 @@ namespace PerpetualEngine.Storage
         }
 
         /// <summary>
-        /// The value stored under <paramref name="key"/>, or <paramref name="defaultValue"/>.
+        /// The value stored under <paramref name="key"/>, or <paramref name="defaultValue"/>; a
+        /// stored value that can't be read back as <typeparamref name="T"/> gives the type's default.
         /// </summary>
         public T Get<T>(string key, T defaultValue)
         {
@@ -105,7 +106,14 @@ namespace PerpetualEngine.Storage
                 return (T)(object)text;
             }
 
-            return JsonConvert.DeserializeObject<T>(text);
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(text);
+            }
+            catch (JsonException)
+            {
+                return default(T);
+            }
         }
 
         /// <summary>

@@ -280,17 +280,17 @@ namespace Android.App
         }
 
         private readonly IOnTimeSetListener listener;
-        private int hour;
-        private int minute;
+        private readonly Android.Widget.TimePicker picker;
 
         /// <summary>
-        /// Creates a time picker starting at hourOfDay:minute.
+        /// Creates a time picker starting at hourOfDay:minute; its content is the picker
+        /// (Android.Resource.Id.TimePicker), whose time the user sets.
         /// </summary>
         public TimePickerDialog(Context context, IOnTimeSetListener listener, int hourOfDay, int minute, bool is24HourView) : base(context)
         {
             this.listener = listener;
-            hour = hourOfDay;
-            this.minute = minute;
+            picker = new Android.Widget.TimePicker(context) { Id = Android.Resource.Id.TimePicker, Hour = hourOfDay, Minute = minute };
+            SetContentView(picker);
         }
 
         /// <summary>
@@ -298,15 +298,15 @@ namespace Android.App
         /// </summary>
         public void UpdateTime(int hourOfDay, int minuteOfHour)
         {
-            hour = hourOfDay;
-            minute = minuteOfHour;
+            picker.Hour = hourOfDay;
+            picker.Minute = minuteOfHour;
         }
 
         internal override bool Press(string which)
         {
             if (which == "positive")
             {
-                listener?.OnTimeSet(null, hour, minute);
+                listener?.OnTimeSet(picker, picker.Hour, picker.Minute);
             }
             else if (which != "negative")
             {
@@ -318,7 +318,7 @@ namespace Android.App
 
         internal override string Describe()
         {
-            return "TimePicker " + hour.ToString("00") + ":" + minute.ToString("00");
+            return "TimePicker " + picker.Hour.ToString("00") + ":" + picker.Minute.ToString("00");
         }
     }
 }

@@ -31,6 +31,9 @@ namespace Android
 
             /// <summary>The second text view of the simple list items.</summary>
             public const int Text2 = 16908309;
+
+            /// <summary>The time picker of a TimePickerDialog (Android's own, not public).</summary>
+            public const int TimePicker = 16909380;
         }
 
         /// <summary>

@@ -723,6 +723,7 @@ namespace AndroidX.Fragment.App
             f.Added = true;
             f.IsRemoving = false;
             f.MoveTo(Max(f));
+            InvalidateMenu(f);
         }
 
         /// <summary>Removes a fragment; kept (view destroyed) while a back stack entry holds it.</summary>
@@ -732,6 +733,16 @@ namespace AndroidX.Fragment.App
             f.Added = false;
             f.IsRemoving = true;
             Settle(f);
+            InvalidateMenu(f);
+        }
+
+        /// <summary>Rebuilds the activity's options menu when the fragment adds items to it.</summary>
+        private void InvalidateMenu(Fragment f)
+        {
+            if (f.HasOptionsMenu)
+            {
+                Activity?.InvalidateOptionsMenu();
+            }
         }
 
         /// <summary>Brings a fragment to the level it may have now, dropping it if it is gone.</summary>
@@ -757,6 +768,7 @@ namespace AndroidX.Fragment.App
             {
                 f.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
             }
+            InvalidateMenu(f);
             f.OnHiddenChanged(hidden);
         }
 
