@@ -1,7 +1,7 @@
 // Stands in for the phone (the host console): starts the app's process on the stand-in Android
 // host, starts its launcher activity, prints the screen, then reads the user's taps, typing and the
-// phone's events (pushes, broadcasts, readers in range, location, photos) from standard input and
-// prints the screen after each.
+// phone's events (Home, pushes, broadcasts, Bluetooth, steps, the fingerprint, readers in range,
+// location, photos) from standard input and prints the screen after each.
 // Start: dotnet run --project stubs/Host -- [--data DIR] [--server URL] [--site FILE]
 using System;
 using System.Collections.Generic;
@@ -127,8 +127,8 @@ namespace StandIn.Host
             switch (w[0])
             {
                 case "tap":
-                    var view = Find(Word(w, 1, "ID [ROW]"));
-                    int? row = w.Count > 2 ? int.Parse(w[2]) : (int?)null;
+                    var view = Find(Word(w, 1, "ID [ROW|HH:MM]"));
+                    int? row = w.Count > 2 ? (w[2].Contains(':') ? (int)TimeSpan.Parse(w[2]).TotalMinutes : int.Parse(w[2])) : (int?)null;
                     HostState.Run(() => ScreenDump.Tap(view, row));
                     break;
                 case "type":
@@ -147,6 +147,9 @@ namespace StandIn.Host
                     break;
                 case "back":
                     HostState.PressBack();
+                    break;
+                case "home":
+                    HostState.PressHome();
                     break;
                 case "button":
                     if (!HostState.PressDialogButton(Word(w, 1, "positive|negative|neutral")))
@@ -168,6 +171,28 @@ namespace StandIn.Host
                     break;
                 case "broadcast":
                     HostState.Run(() => HostState.SendBroadcast(new Intent(Word(w, 1, "ACTION"))));
+                    break;
+                case "bluetooth":
+                    bool on = Word(w, 1, "on|off") == "on";
+                    if (!on && w[1] != "off")
+                    {
+                        throw new ArgumentException("usage: bluetooth on|off");
+                    }
+                    HostState.Run(() => HostState.SetBluetooth(on));
+                    break;
+                case "step":
+                    int steps = w.Count > 1 ? int.Parse(w[1]) : 1;
+                    for (int i = 0; i < steps; i++)
+                    {
+                        HostState.SendSensorEvent(Android.Hardware.SensorType.StepDetector, 1f);
+                    }
+                    break;
+                case "fingerprint":
+                    if (!new[] { "ok", "wrong", "none", "pin" }.Contains(Word(w, 1, "ok|wrong|none|pin")))
+                    {
+                        throw new ArgumentException("usage: fingerprint ok|wrong|none|pin");
+                    }
+                    HostState.Fingerprint = w[1];
                     break;
                 case "near":
                     int rssi = int.Parse(Word(w, 2, "READER RSSI"));
@@ -212,7 +237,7 @@ namespace StandIn.Host
                     break;
                 default:
                     throw new ArgumentException("unknown command " + w[0]
-                        + " (tap, type, check, back, button, menu, start, push, broadcast, near, away, at, photo, notify, wait, screen, quit)");
+                        + " (tap, type, check, back, home, button, menu, start, push, broadcast, bluetooth, step, fingerprint, near, away, at, photo, notify, wait, screen, quit)");
             }
         }
 
@@ -277,7 +302,7 @@ namespace StandIn.Host
             return HostState.Invoke(() =>
             {
                 var sb = new StringBuilder();
-                var activity = HostState.CurrentActivity;
+                var activity = HostState.InBackground ? null : HostState.CurrentActivity;
                 sb.AppendLine("== " + (activity == null ? "(no activity)" : activity is ExternalActivity ? activity.ToString() : activity.GetType().Name));
                 if (activity is AndroidX.Fragment.App.FragmentActivity owner)
                 {

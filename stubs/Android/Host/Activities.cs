@@ -95,7 +95,32 @@ namespace Android.StandIn
         }
 
         /// <summary>
-        /// Starts one of the app's activities by class name, as the system would (new task).
+        /// Whether the app is in the background: its activities are kept, none is started (Home).
+        /// </summary>
+        public static bool InBackground => Invoke(() => CurrentActivity != null && CurrentActivity.State < ActivityState.Started);
+
+        /// <summary>
+        /// Presses Home: the activity on top pauses and stops; the app's activities are kept.
+        /// </summary>
+        public static void PressHome()
+        {
+            Run(() =>
+            {
+                var top = CurrentActivity;
+                if (top?.State == ActivityState.Resumed)
+                {
+                    top.PerformPause();
+                }
+                if (top?.State == ActivityState.Started)
+                {
+                    top.PerformStop();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Starts one of the app's activities by class name, as the system would (new task); the
+        /// launcher activity of an app in the background brings its activity on top back instead.
         /// </summary>
         public static void StartActivity(string className, Bundle extras = null)
         {
@@ -103,6 +128,11 @@ namespace Android.StandIn
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 throw new ArgumentException("No activity " + className);
+            }
+            if (InBackground && type.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+            {
+                Run(() => BringUp(CurrentActivity));
+                return;
             }
             var intent = new Intent(EnsureApplication(), type).SetFlags(ActivityFlags.NewTask);
             if (extras != null)

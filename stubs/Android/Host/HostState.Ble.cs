@@ -99,9 +99,11 @@ namespace Android.StandIn
         }
 
         /// <summary>
-        /// Whether a biometric (fingerprint) is enrolled and recognised (true at start).
+        /// The phone's fingerprint at the next prompts: "ok" (a finger that is recognised, at
+        /// start), "wrong" (a finger that is not), "none" (none enrolled) or "pin" (the user
+        /// touches no sensor and presses the prompt's negative button, e.g. "Use PIN").
         /// </summary>
-        public static bool Biometric { get; set; } = true;
+        public static string Fingerprint { get; set; } = "ok";
 
         /// <summary>
         /// How long after a biometric prompt shows the stand-in user touches the sensor, in ms.

@@ -1,7 +1,7 @@
 // Stand-in for Xamarin.AndroidX.Biometric (AndroidX.Biometric): the system biometric prompt, its
 // callback, result and crypto object, and the error codes. The stand-in user touches the sensor a
-// moment after the prompt shows; the finger is recognised or not as the host says
-// (Android.StandIn.HostState.Biometric).
+// moment after the prompt shows, or presses its negative button, as the host says
+// (Android.StandIn.HostState.Fingerprint).
 using System.Threading.Tasks;
 using Android.StandIn;
 
@@ -69,15 +69,24 @@ namespace AndroidX.Biometric
         /// <summary>
         /// Shows the prompt; a moment later the callback gets OnAuthenticationSucceeded with the crypto
         /// object, or, when the host says the finger is not recognised, OnAuthenticationFailed and then
-        /// OnAuthenticationError(ErrorLockout) as after repeated failures.
+        /// OnAuthenticationError(ErrorLockout) as after repeated failures; with none enrolled
+        /// ErrorNoBiometrics, and when the user presses the negative button ErrorNegativeButton.
         /// </summary>
         public void Authenticate(PromptInfo info, CryptoObject crypto)
         {
             Task.Delay(HostState.BiometricDelayMs).ContinueWith(_ => executor.Execute(new Java.Lang.Runnable(() =>
             {
-                if (HostState.Biometric)
+                if (HostState.Fingerprint == "ok")
                 {
                     callback.OnAuthenticationSucceeded(new AuthenticationResult(crypto));
+                }
+                else if (HostState.Fingerprint == "none")
+                {
+                    callback.OnAuthenticationError(BiometricConstants.ErrorNoBiometrics, new Java.Lang.String("No fingerprints enrolled."));
+                }
+                else if (HostState.Fingerprint == "pin")
+                {
+                    callback.OnAuthenticationError(BiometricConstants.ErrorNegativeButton, new Java.Lang.String(info.NegativeButtonText));
                 }
                 else
                 {

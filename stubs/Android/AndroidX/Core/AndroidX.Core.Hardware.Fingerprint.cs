@@ -36,7 +36,7 @@ namespace AndroidX.Core.Hardware.Fingerprint
         /// </summary>
         public bool HasEnrolledFingerprints
         {
-            get { return HostState.Biometric; }
+            get { return HostState.Fingerprint != "none"; }
         }
 
         /// <summary>
@@ -44,6 +44,8 @@ namespace AndroidX.Core.Hardware.Fingerprint
         /// thread) gets OnAuthenticationSucceeded, or, when the host says the finger is not
         /// recognised, OnAuthenticationFailed and then OnAuthenticationError(7, lockout) as after
         /// repeated failures; once cancel is cancelled, OnAuthenticationError(5, cancelled) instead.
+        /// With none enrolled, or a user who goes for the PIN (HostState.Fingerprint "pin"),
+        /// nothing touches the sensor: there is no system prompt to answer.
         /// </summary>
         public void Authenticate(CryptoObject crypto, int flags, AndroidX.Core.OS.CancellationSignal cancel, AuthenticationCallback callback, Android.OS.Handler handler)
         {
@@ -53,11 +55,11 @@ namespace AndroidX.Core.Hardware.Fingerprint
                 {
                     callback.OnAuthenticationError(5, new Java.Lang.String("Fingerprint operation canceled."));
                 }
-                else if (HostState.Biometric)
+                else if (HostState.Fingerprint == "ok")
                 {
                     callback.OnAuthenticationSucceeded(new AuthenticationResult(crypto));
                 }
-                else
+                else if (HostState.Fingerprint == "wrong")
                 {
                     callback.OnAuthenticationFailed();
                     callback.OnAuthenticationError(7, new Java.Lang.String("Too many attempts. Try again later."));
