@@ -151,6 +151,30 @@ namespace quabeRa.Tests
         }
 
         [Fact]
+        public void WorkHoursSetWithTheTimePickerAreSavedAndKeptAfterARestart()
+        {
+            using (var phone = new Phone(Phone.PinReaderHolder))
+            {
+                phone.Do(Drawer);
+                phone.Do("tap drawer 4");
+                phone.Do("tap imgAdvanceSettings");
+                phone.Do("tap lLayoutInTime");
+                phone.Do("tap TimePicker 07:15");
+                Assert.Contains("[txtInTimeValue] TextView \"07:15\"", phone.Do("button positive"));
+                phone.Do("tap btnSave");
+                lock (phone.State.Sync)
+                {
+                    Assert.Equal(7 * 60 + 15, phone.State.FindByEmail(Phone.PinReaderHolder).Preferences.Single(p => p.ID == 5).Value);
+                }
+
+                phone.Restart();
+                phone.Do(Drawer);
+                phone.Do("tap drawer 4");
+                Assert.Contains("[txtInTimeValue] TextView \"07:15\"", phone.Do("tap imgAdvanceSettings"));
+            }
+        }
+
+        [Fact]
         public void TheMyGaldarixButtonOpensThePortalWithATokenFromTheService()
         {
             using (var phone = new Phone(Phone.Employee))

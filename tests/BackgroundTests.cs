@@ -65,11 +65,14 @@ namespace quabeRa.Tests
         {
             using (var phone = new Phone(Phone.Employee))
             {
-                phone.Do("broadcast android.bluetooth.adapter.action.STATE_CHANGED");
+                phone.Do("bluetooth off");
                 phone.Do("near HP1-MAIN -75");
+                string off = phone.Do("wait 1500");
+                phone.Do("bluetooth on");
                 string home = phone.Do("wait 1500");
                 phone.Do("away");
 
+                Assert.DoesNotContain("Main entrance", off);
                 Assert.Contains("[txtViewReaderNameCenter] TextView \"Main entrance\"", home);
             }
         }

@@ -298,7 +298,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void HelpOpensTheTroubleshootingPdfTheHowToVideosAndTheFaq()
+        public void HelpOpensTheTroubleshootingPdfTheHowToVideosAndTheFaqAndTheDrawerStillOpensAfter()
         {
             using (var phone = new Phone(Phone.Employee))
             {
@@ -322,6 +322,8 @@ namespace quabeRa.Tests
                 var faq = phone.Do("tap drawer 9");
                 Assert.Contains("fragments: FAQFragment", faq);
                 Assert.Contains("[tvLS1Q] TextView \"Q: Why does the app need my location?\"", faq);
+                phone.Do("back");
+                Assert.Contains("[tvSideMenuTitle] TextView \"Settings\"", phone.Do("menu imageActiveAlert"));
             }
         }
 

@@ -29,6 +29,7 @@ namespace quabeRa.Tests
         public const string Employee = "sam.lee@example.com";
         public const string EmployeePhone = "2065550102";
         public const string Commander = "alex.morgan@example.com";
+        public const string PinReaderHolder = "jordan.diaz@example.com";
 
         // Phones that start registered share one service, where their users are registered, and
         // start from a copy of the data folder the registration left.
@@ -38,6 +39,7 @@ namespace quabeRa.Tests
 
         private readonly WebApplication app;
         private Process host;
+        private string url;
         private readonly BlockingCollection<string> lines = new BlockingCollection<string>();
         private string dataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
 
@@ -111,6 +113,7 @@ namespace quabeRa.Tests
 
         private Process StartHost(string url)
         {
+            this.url = url;
             var start = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true,
@@ -196,6 +199,16 @@ namespace quabeRa.Tests
             {
                 return State.FindByEmail(email).TempPin;
             }
+        }
+
+        /// <summary>
+        /// Quits the app and starts it again on its data folder; returns what it showed.
+        /// </summary>
+        public string Restart()
+        {
+            Quit();
+            host = StartHost(url);
+            return Do("screen");
         }
 
         private void Quit()

@@ -27,6 +27,39 @@ namespace quabeRa.Tests
         }
 
         [Fact]
+        public void HandsFreeUnlockWorksAgainAfterTheAppWasInTheBackground()
+        {
+            using (var phone = new Phone(Phone.Employee))
+            {
+                Assert.Contains("== (no activity)", phone.Do("home"));
+                // The scanning service stops with the app in the background and starts again.
+                phone.Do("wait 2000");
+                Assert.Contains("fragments: HomeFragment", phone.Do("start SplashActivity"));
+
+                Until(phone, "near HP1-MAIN -45", "HP1-MAIN granted: open");
+            }
+        }
+
+        [Fact]
+        public void APinReaderAsksForThePinAndOpensWithTheRightOneOnly()
+        {
+            using (var phone = new Phone(Phone.PinReaderHolder))
+            {
+                var start = DateTime.UtcNow;
+                phone.Do("fingerprint none");
+                Until(phone, "near HP1-LAB -80", "[txtViewReaderNameCenter] TextView \"Lab\"");
+                Assert.Contains("[txtDesc] TextView \"Use your GaldarixPresence PIN to unlock Lab.\"", phone.Do("tap rLayoutCenter"));
+                string Pin(string pin) => string.Concat(pin.Select((digit, i) => phone.Do("type editTextTapRdrPIN" + (i + 1) + " " + digit)));
+
+                var wrong = Pin("4321") + phone.Do("wait 1000");
+                Assert.Contains("[txtMessage] TextView \"Incorrect PIN. Try again.\"", wrong);
+                Assert.DoesNotContain("HP1-LAB granted", wrong);
+                Pin("1234");
+                Assert.True(Reported(phone, start, "ReportOfflineAccess", "HP1-LAB: granted"));
+            }
+        }
+
+        [Fact]
         public void EveryReaderProtocolOpensForTheRegisteredEmployee()
         {
             using (var phone = new Phone(Phone.Employee))
