@@ -49,6 +49,8 @@ namespace quabeRa.Tests
 
                 phone.Do("broadcast android.intent.action.MY_PACKAGE_REPLACED");
                 phone.Do("wait 1500");
+                // The app shows its options menu (the drawer's button) on the home screen, not on Settings.
+                phone.Do("back");
                 phone.Do("menu Emergency Mode");
                 string after = LastUpdated(phone.Do("tap drawer 4"));
 
