@@ -319,12 +319,12 @@ namespace quabeRa.Tests
             {
                 commander.Do("start CardHoldersActivity");
                 var counts = commander.Do("wait 1500");
-                Assert.Contains("[textView_Occupant_No] TextView \"3\"", counts);
+                Assert.Contains("[textView_Occupant_No] TextView \"4\"", counts);
                 Assert.Contains("[textView_BuildingName] TextView \"100 Harbor Way, Seattle\"", counts);
                 commander.Do("tap relativeLayout_Occupant_No");
                 var list = commander.Do("wait 500");
                 Assert.Contains("[txt_cardholder_name] TextView \"Sam Lee\"", list);
-                commander.Do("tap lv_account 2");
+                commander.Do("tap lv_account 3");
                 var details = commander.Do("wait 500");
                 Assert.Contains("[txt_OccupantName] TextView \"Sam Lee\"", details);
                 Assert.Contains("Contact: 2065550102", details);
