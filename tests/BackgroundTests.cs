@@ -49,6 +49,8 @@ namespace quabeRa.Tests
 
                 phone.Do("broadcast android.intent.action.MY_PACKAGE_REPLACED");
                 phone.Do("wait 1500");
+                // The app shows its options menu (the drawer's button) on the home screen, not on Settings.
+                phone.Do("back");
                 phone.Do("menu Emergency Mode");
                 string after = LastUpdated(phone.Do("tap drawer 4"));
 
@@ -65,11 +67,14 @@ namespace quabeRa.Tests
         {
             using (var phone = new Phone(Phone.Employee))
             {
-                phone.Do("broadcast android.bluetooth.adapter.action.STATE_CHANGED");
+                phone.Do("bluetooth off");
                 phone.Do("near HP1-MAIN -75");
+                string off = phone.Do("wait 1500");
+                phone.Do("bluetooth on");
                 string home = phone.Do("wait 1500");
                 phone.Do("away");
 
+                Assert.DoesNotContain("Main entrance", off);
                 Assert.Contains("[txtViewReaderNameCenter] TextView \"Main entrance\"", home);
             }
         }
