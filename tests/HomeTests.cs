@@ -1,6 +1,6 @@
 using System;
-using System.Text;
 using Xunit;
+using static quabeRa.Tests.UnlockTests;
 
 namespace quabeRa.Tests
 {
@@ -15,20 +15,6 @@ namespace quabeRa.Tests
         private const string NonBle = "casey.nguyen@example.com";
         private const string Parker = "riley.park@example.com";
         private const string Tower = "drew.hale@example.com";
-
-        /// <summary>
-        /// Gives the command, then waits up to 20 s for the text; returns all the phone printed.
-        /// </summary>
-        private static string Until(Phone phone, string command, string text)
-        {
-            var seen = new StringBuilder(phone.Do(command));
-            for (int i = 0; i < 20 && !seen.ToString().Contains(text); i++)
-            {
-                seen.Append(phone.Do("wait 1000"));
-            }
-            Assert.Contains(text, seen.ToString());
-            return seen.ToString();
-        }
 
         [Fact]
         public void ACardholderOfANonBluetoothInstitutionGetsTheNonBluetoothHome()

@@ -173,7 +173,7 @@ namespace quabeRa.Tests
         /// Gives the command, then waits (up to 20 s) until the phone printed the text; returns all
         /// it printed.
         /// </summary>
-        private static string Until(Phone phone, string command, string text)
+        internal static string Until(Phone phone, string command, string text)
         {
             var seen = new StringBuilder(phone.Do(command));
             for (int i = 0; i < 20 && !seen.ToString().Contains(text); i++)
