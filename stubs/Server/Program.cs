@@ -351,7 +351,6 @@ namespace StandIn.Server
                 }
                 user.QuestionnaireVersion = req.VersionNumber;
                 user.QuestionnaireAgreed = req.QuestionnaireResponseFlag;
-                user.QuestionnaireAnswered = DateTime.UtcNow;
                 s.Journal(user, "Questionnaire", null, $"questionnaire {req.QuestionnaireID} v{req.VersionNumber}: {(req.QuestionnaireResponseFlag ? "agreed" : "disagreed")}");
                 return Ok(new SetQuestionnaireResponse());
             });

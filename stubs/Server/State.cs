@@ -455,9 +455,6 @@ namespace StandIn.Server
         /// <summary>Whether the last answer agreed.</summary>
         public bool QuestionnaireAgreed { get; set; }
 
-        /// <summary>When the questionnaire was last answered (UTC).</summary>
-        public DateTime? QuestionnaireAnswered { get; set; }
-
         /// <summary>The one-time password last sent, the number it went to, expiry and tries.</summary>
         public string Otp { get; set; }
 
