@@ -150,6 +150,7 @@ namespace Galdarix.Ble.DataContracts
 		public int CardholderCurrentLocationId { get; set; }
 		[DataMember]
 		public string CardholderCurrentLocationDescription { get; set; }
+		[DataMember]
 		public SafetyStatus SafetyStatus { get; set; }
 		[DataMember]
 		public string PhotoFileName { get; set; }
