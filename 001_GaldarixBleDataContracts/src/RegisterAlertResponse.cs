@@ -11,6 +11,7 @@ namespace Galdarix.Ble.DataContracts
         /// <summary>
         /// Gets or sets alert pin.
         /// </summary>
+        [DataMember]
         public string AlertPin { get; set; }
     }
 }
