@@ -91,6 +91,7 @@ namespace quabeRa.Activities
             SimpleStorage.SetContext(Application.Context);
             SimpleStorage.EditGroup("MkMobileStorage").Put("IsDestroyCall", true);
             Log.Debug(nameof(AlertSentActivity), "--Ondestroy--" + DateTime.Now.ToString());
+            DisposeTimer();
             base.OnDestroy();
         }
 
@@ -162,7 +163,7 @@ namespace quabeRa.Activities
             _rLayoutKeypadView = FindViewById<LinearLayout>(Resource.Id.rLayoutKeypadView);
             _btnCancelAlert = FindViewById<Button>(Resource.Id.btnCancelAlert);
             _btnCall = FindViewById<Button>(Resource.Id.btnCall);
-            _btnCall.Text = "Call " + DroidUtilities.EmergencyNumber;
+            _btnCall.Text = "Call " + EmergencyNumber;
             _btnSendNowPosition = FindViewById<Button>(Resource.Id.btnSendNowPosition);
             _btnCallPosition = FindViewById<Button>(Resource.Id.btnCallPosition);
             _OR = FindViewById<TextView>(Resource.Id.txtOR);
@@ -297,7 +298,7 @@ namespace quabeRa.Activities
                 {
                     try
                     {
-                        DroidUtilities.OpenPhoneDialer(this, DroidUtilities.EmergencyNumber, this);
+                        DroidUtilities.OpenPhoneDialer(this, EmergencyNumber, this);
                     }
                     catch (Java.Lang.Exception ex)
                     {
