@@ -382,7 +382,7 @@ namespace quabeRa.Activities
                 // For an IC user this method does nothing.
                 if (ic == false)
                 {
-                    SupportFragmentManager.BeginTransaction().Replace(Resource.Id.frameLayoutEmergency, new EmergencyInitiateFragment(EmergencyType.Fire))
+                    SupportFragmentManager.BeginTransaction().Replace(Resource.Id.frameLayoutEmergency, new EmergencyInitiateFragment(EmergencyType.Others))
                               .AddToBackStack(AppFragments.EmergencyInitiateFragment.ToString()).CommitAllowingStateLoss();
                 }
             }
