@@ -88,6 +88,7 @@ namespace quabeRa.Activities
         {
             base.OnBackPressed();
             DroidUtilities.StartActivity(Application.Context, typeof(MainActivity));
+            Finish();
         }
 
         /// <summary>
