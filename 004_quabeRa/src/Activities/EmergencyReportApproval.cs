@@ -144,6 +144,11 @@ namespace quabeRa.Activities
         /// </summary>
         public override void OnBackPressed()
         {
+            if (SupportFragmentManager.BackStackEntryCount <= 1)
+            {
+                Finish();
+                return;
+            }
             base.OnBackPressed();
             // An empty name from an empty back stack fails TryParse, so nothing more happens.
             if (Enum.TryParse(GetCurrentFragmentName(), out AppFragments appFragment))
@@ -173,10 +178,12 @@ namespace quabeRa.Activities
                         // Rebuilds the approve screen from the kept details fragment's response,
                         // GUID and bitmap; unlike the other branches this uses a plain Commit,
                         // which throws if state was already saved.
+                        SupportFragmentManager.PopBackStack();
                         SupportFragmentManager.BeginTransaction().Replace(Resource.Id.FrmEmergenctContainer, new ApproveAlertFragment(emergencyInitiatedAlertDetailsFragment?.emergencyInitiatorDetailsResponse, emergencyInitiatedAlertDetailsFragment.EmergencyGuid, emergencyInitiatedAlertDetailsFragment.approvalBitmap)).AddToBackStack(AppFragments.ApproveAlertFragment.ToString()).Commit();
                         break;
 
                     case (AppFragments.RejectAlertFragment):
+                        SupportFragmentManager.PopBackStack();
                         SupportFragmentManager.BeginTransaction().Replace(Resource.Id.FrmEmergenctContainer, new EmergencyInitiatedAlertDetailsFragment(emergencyDetails)).AddToBackStack(AppFragments.EmergencyInitiatedAlertDetailsFragment.ToString()).CommitAllowingStateLoss();
                         break;
                     case (AppFragments.EmergencyRejectedFragment):
