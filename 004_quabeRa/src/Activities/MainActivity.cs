@@ -226,6 +226,7 @@ namespace quabeRa.Activities
             if (Intent?.Action?.Equals("kastlepresence.action.Open_KPKLock", StringComparison.OrdinalIgnoreCase) == true)
             {
                 DroidUtilities.UnlockKPKReader(Intent);
+                Intent = new Intent(Intent).SetAction(null);
 
             }
             else if (Intent?.Action?.Equals("kastlepresence.action.Open_ElevtorPreference", StringComparison.OrdinalIgnoreCase) == true)
