@@ -509,6 +509,19 @@ namespace quabeRa.Activities
                     catch (Exception ex)
                     {
                         DroidUtilities.LogAnalytics("GetReadersWhiteList", ex.Message, LogType.Exception);
+                        DroidUtilities.HideCurrentDialog(this);
+                        RunOnUiThread(() =>
+                        {
+                            try
+                            {
+                                StartActivity(intent);
+                                Finish();
+                            }
+                            catch (Exception ex1)
+                            {
+                                DroidUtilities.LogAnalytics("GetReadersWhiteList", ex1.Message, LogType.Exception);
+                            }
+                        });
                     }
                 });
             }
