@@ -32,6 +32,7 @@ namespace quabeRa.Tests
 
                 Assert.Contains("== MainActivity", home);
                 Assert.Contains("fragments: HomeFragment", home);
+                Assert.Contains("Emergency Communication (EMC)", phone.Do("start RegisterationSuccessActivity"));
                 lock (phone.State.Sync)
                 {
                     var user = phone.State.FindByEmail(Phone.Employee);

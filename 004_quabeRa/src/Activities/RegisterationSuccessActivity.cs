@@ -90,11 +90,12 @@ namespace quabeRa.Activities
             _rlBackground.SetBackgroundResource(Resource.Drawable.bg_enterprise_launcher);
 
             // These texts are reapplied on each resume so they follow the current enterprise. The
-            // features list in _txtHandsFree is set first in SetEnterpriseSubscription and then
-            // overwritten here.
+            // features list in _txtHandsFree is rebuilt by SetEnterpriseSubscription after the
+            // texts below.
             EnterpriseHelper.Text(_txtAllDone, Application.Context, Resource.String.youre_all_done_kastlebeta_string);
             EnterpriseHelper.Text(_txtThanksFor, Application.Context, Resource.String.thanks_for_registration_string);
             EnterpriseHelper.Text(_txtHandsFree, Application.Context, Resource.String.available_to_you_now_string);
+            SetEnterpriseSubscription();
         }
 
         public override void OnBackPressed()
