@@ -502,7 +502,7 @@ namespace quabeRa.Activities
             _edittxtEmail.Text = (_email != null ? _email : string.Empty);
                 // Rebuilds the dashed display form from the bare digits passed back by the terms
                 // screen. Example: 5551234567 becomes 555-123-4567.
-                _edittxtPhone.Text = !string.IsNullOrEmpty(_phone) ? _phone.Insert(3, "-").Insert(7, "-") : string.Empty;
+                _edittxtPhone.Text = !string.IsNullOrEmpty(_phone) ? (_phone.Length > 6 ? _phone.Insert(3, "-").Insert(7, "-") : _phone.Insert(3, "-")) : string.Empty;
                 _chkTc.Checked = _IsChecked;
                 SetCheckBoxDrawable();
                 // Both a dial code and a flag must be passed before the passed country replaces
@@ -512,6 +512,7 @@ namespace quabeRa.Activities
                     _imageflag.Text = _cflag;
                     _txtcountryCode.Text = CountryDialCode = _ccode;
                     phoneNumLength = _phonelength;
+                    CountryId = Intent.GetIntExtra("CountryId", CountryId);
                 }
                 // A message passed back from the terms screen is shown with the same styling as a
                 // live server response.
@@ -968,7 +969,7 @@ namespace quabeRa.Activities
                              {
                                  RunOnUiThread(() =>
                                  {
-                                     _txtMessage.Text = "Can not register. User Type :" + response.Data.UserType.ToString();
+                                     _txtMessage.Text = "Can not register. User Type :" + response.Data?.UserType.ToString();
                                  });
                              }
                          }
