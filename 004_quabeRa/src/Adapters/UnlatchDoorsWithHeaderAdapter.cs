@@ -23,11 +23,11 @@ namespace quabeRa.Adapters
             set
             {
                 _listDataChild = value;
-                // Distinct collapses groups sharing a name, so GroupCount can be lower than the
-                // number of GroupItems and header positions can stop matching ListDataChild
+                // One header per GroupItem, so GroupCount equals the number of GroupItems and
+                // header positions match ListDataChild
                 // indexes.
                 _listDataHeader = _listDataChild != null
-                                      ? _listDataChild.Select(x => x.Name).Distinct().ToList()
+                                      ? _listDataChild.Select(x => x.Name).ToList()
                                       : new List<string>();
             }
         }
@@ -131,10 +131,10 @@ namespace quabeRa.Adapters
                 return 0;
             }
 
-            // A group whose ChildItems is null reports -1 rather than 0.
+            // A group whose ChildItems is null reports 0.
             if (ListDataChild[groupPosition]?.ChildItems == null)
             {
-                return -1;
+                return 0;
             }
 
             return ListDataChild[groupPosition].ChildItems.Count;
