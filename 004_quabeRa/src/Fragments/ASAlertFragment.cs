@@ -263,9 +263,18 @@ namespace quabeRa.Fragments
                     }
                     catch (Exception ex)
                     {
-                        // Errors inside the worker are only logged, and the loading dialog is not
-                        // hidden here, so it relies on its ten-second limit.
+                        // Errors inside the worker are logged, the loading dialog is hidden and the
+                        // user is told the alert could not be sent.
                         DroidUtilities.LogAnalytics("ActiveShooterSendAlert-Thread", ex.Message, LogType.Exception);
+                        var activity = Activity;
+                        if (activity != null)
+                        {
+                            DroidUtilities.HideCurrentDialog(activity);
+                            activity.RunOnUiThread(() =>
+                            {
+                                DroidUtilities.ShowAlertBox(activity, EnterpriseHelper.GetTextForCurrentEnterprise(activity, Resource.String.appname), "The alert could not be sent. Please try again or call " + DroidUtilities.EmergencyNumber + ".");
+                            });
+                        }
                     }
                 });
             }
