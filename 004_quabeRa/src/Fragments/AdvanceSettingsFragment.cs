@@ -397,7 +397,7 @@ namespace quabeRa.Fragments
                 // Reset at once so the following programmatic Checked writes in SwitchApp are
                 // ignored.
                 isTouched = false;
-                isStopInBackground = enabledHandsFreeAccess.Checked;
+                isStopInBackground = !enabledHandsFreeAccess.Checked;
                 SwitchApp();
             }
         }
@@ -852,6 +852,7 @@ namespace quabeRa.Fragments
         /// </summary>
         private WorkingDay GetAllWorkDays()
         {
+            WorkDays = 0;
             if (_chkMon.Checked)
             {
                 WorkDays = WorkingDay.Mon;
@@ -898,9 +899,9 @@ namespace quabeRa.Fragments
             {
                 inTime = new AppPreferences();
                 inTime.Id = (int)AppPreferencesEnum.IntimeSetting;
-                // When no in-time is stored, the label shows 8:00 AM, while InTimeValueInMinutes
-                // keeps its current static value. The added entry has Value 0 until a save writes
-                // it.
+                // When no in-time is stored, the label shows 8:00 AM, and InTimeValueInMinutes and
+                // the added entry are set to match it.
+                inTime.Value = InTimeValueInMinutes = 480;
                 _txtInTimeValue.Text = "8:00";
                 _txtInTimePeriod.Text = "AM";
                 _appPreferences.Add(inTime);
@@ -915,6 +916,7 @@ namespace quabeRa.Fragments
             {
                 outTime = new AppPreferences();
                 outTime.Id = (int)AppPreferencesEnum.OutTimeSetting;
+                outTime.Value = OutTimeValueInMinutes = 1020;
                 _txtOutTimeValue.Text = "05:00";
                 _txtOutTimePeriod.Text = "PM";
                 _appPreferences.Add(outTime);
@@ -1139,18 +1141,18 @@ namespace quabeRa.Fragments
         /// </summary>
         private void SwitchApp()
         {
-            // isStopInBackground holds the switch state right after the user's tap.
+            // isStopInBackground is true when the user's tap turned the switch off.
             if (isStopInBackground)
             {
                 isAppBackground = true;
-                // The switch is held on until the user confirms in the popup.
-                enabledHandsFreeAccess.Checked = true;
+                // The switch stays off unless the user cancels in the popup.
+                enabledHandsFreeAccess.Checked = false;
                 ShowConfirmPopUp("If you choose to disable this option, hands-free will work only when the Presence app is in foreground.", true);
             }
             else if (!isStopInBackground)
             {
                 isAppBackground = false;
-                enabledHandsFreeAccess.Checked = false;
+                enabledHandsFreeAccess.Checked = true;
                 // Starts the BLE service only if it is not already running.
                 StartHandsFreeInBackground();
             }
