@@ -47,6 +47,10 @@ namespace quabeRa.Fragments
         /// Data is passed through the constructor, not arguments. If Android recreates the
         /// fragment, these values are not restored.
         /// </summary>
+        public ApproveAlertFragment()
+        {
+        }
+
         public ApproveAlertFragment(EmergencyInitiatorDetailsResponse emergencyInitiatorDetailsResponse, Guid ecGuid, Bitmap emergencyImageBitmap)
         {
             this.emergencyInitiatorDetailsResponse = emergencyInitiatorDetailsResponse;
@@ -469,16 +473,16 @@ namespace quabeRa.Fragments
 
                             // The message is always sent as Resolving and never as a drill. The
                             // user's edited text is trimmed, and an empty box becomes
-                            // string.Empty. BuildingId comes from the stored emergency, not from
-                            // DefaultBuildingId, so the request targets the building where the
-                            // emergency was reported.
+                            // string.Empty. BuildingId comes from the stored emergency when one
+                            // exists, so the request targets the building where the emergency was
+                            // reported; otherwise DefaultBuildingId is used.
                             EmergencyRequest request = new EmergencyRequest()
                             {
                                 EcGuid = ecGuid,
                                 CardDetails = card,
                                 CardholderDetails = cardholder,
                                 EnterpriseId = enterpriseId,
-                                BuildingId = objEMC.BuildingId,
+                                BuildingId = objEMC != null ? objEMC.BuildingId : buildingId,
                                 EmergencyStatus = Galdarix.Ble.DataContracts.EmergencyStatus.Resolving,
                                 DeviceTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                                 EntryLockoutCode = EntryLockoutCode.Unknown,
