@@ -48,6 +48,10 @@ namespace quabeRa.Fragments
         /// The building id may be 0, meaning none chosen. The emergency type fixes the icon, titles
         /// and default message for this screen.
         /// </summary>
+        public BuildingSelection()
+        {
+        }
+
         public BuildingSelection(int buildingId, EmergencyType emergencyType)
         {
             this.bldgId = buildingId;
@@ -55,6 +59,20 @@ namespace quabeRa.Fragments
             // Stored at construction so GetEmergencyMessage, which runs from OnCreateView, sees
             // this building before any list selection.
             SimpleStorage.EditGroup("MkMobileStorage").Put("ICSelectedBldgIdForEMC", bldgId);
+            var args = new Bundle();
+            args.PutInt("BuildingId", buildingId);
+            args.PutInt("EmergencyType", (int)emergencyType);
+            Arguments = args;
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                bldgId = Arguments.GetInt("BuildingId", bldgId);
+                emergencyType = (EmergencyType)Arguments.GetInt("EmergencyType", (int)emergencyType);
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -182,6 +200,7 @@ namespace quabeRa.Fragments
             RlBulidngListLayout.Visibility = ViewStates.Gone;
             // The flag tells EmergencyActivity whether the list view or the alert form is showing.
             EmergencyActivity.IsBuildingFragment = false;
+            ((EmergencyActivity)Activity).ToolbarCall911.Visibility = ViewStates.Visible;
             SetICInitiationBuildingDetails(buildingId, position);
         }
 
@@ -515,7 +534,7 @@ namespace quabeRa.Fragments
                         // passed on instead.
                         DroidUtilities.TakeActionAfterResponse(response, Activity, (string.IsNullOrEmpty(additionalInfo) ? emergency.Message : additionalInfo), string.Empty);
                     }
-                });
+                }).Unwrap();
             }
             catch (Exception e)
             {
@@ -533,6 +552,7 @@ namespace quabeRa.Fragments
                     if (string.IsNullOrEmpty(newText))
                     {
                         // An empty query shows the full list again.
+                        filteredBuildings = lstBuildings;
                         buildingView.Adapter = new BuildingAdapter(Activity, lstBuildings);
                     }
                     else
