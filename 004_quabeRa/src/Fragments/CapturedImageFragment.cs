@@ -108,8 +108,8 @@ namespace quabeRa.Fragments
                         notificationTitle = string.Format("{0}", EnterpriseHelper.GetTextForCurrentEnterprise(this.Activity, Resource.String.app_name));
                     }
                     // With no stored details, a fixed fallback message is used. The object
-                    // initializer below still reads emergencyDetails.EcGuid, so a null value fails
-                    // there.
+                    // initializer below reads EcGuid only when emergencyDetails is not null, and
+                    // uses the default value otherwise.
                     if (emergencyDetails == null)
                     {
                         emergencyResolvedMessage = "The emergency has been resolved. The GaldarixPresence app will now exit Emergency Mode.";
@@ -121,7 +121,7 @@ namespace quabeRa.Fragments
                     }
                     GetEmergencyReportInfo chatMessage = new GetEmergencyReportInfo
                     {
-                        EcGuid = emergencyDetails.EcGuid,
+                        EcGuid = emergencyDetails != null ? emergencyDetails.EcGuid : default,
                         EmergencyReportId = emergencyReportId,
                         FirstName = firstName,
                         LastName = lastName,
@@ -160,7 +160,7 @@ namespace quabeRa.Fragments
                             // The index of the entry just added, for example 5 when the list now
                             // holds 6 items, is where the chat scrolls to.
                             int position = MessagesAdapter._chatMessages.Count - 1;
-                            LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count);
+                            LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(position);
                             if (LiveUpdatesFragment._layoutManager != null)
                             {
                                 LiveUpdatesFragment._layoutManager.ScrollToPosition(position);
