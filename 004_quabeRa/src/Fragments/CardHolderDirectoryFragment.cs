@@ -201,7 +201,7 @@ namespace quabeRa.Fragments
         }
         public void ShowKeyboard()
         {
-            View view = Activity.CurrentFocus;
+            View view = Activity.CurrentFocus ?? searchView;
             var imm = (InputMethodManager)Android.App.Application.Context.GetSystemService(Android.App.Application.InputMethodService);
             imm.ShowSoftInput(view, ShowFlags.Forced);
             // The keyboard is forced open so the search field can take input right away, since
