@@ -413,6 +413,17 @@ namespace quabeRa.Fragments
                             }
                         });
                     }
+                    else
+                    {
+                        Activity.RunOnUiThread(() =>
+                        {
+                            getAllCardHolderResponse = null;
+                            lstCardHolderSeen = new List<GetAllCardHolder>();
+                            lstCardHolderUnSeen = new List<GetAllCardHolder>();
+                            txtOccupantCount.Text = txtSeenCount.Text = txtUnseenCount.Text = "0";
+                            DroidUtilities.ShowAlertBox(Activity, "Directory", "Unable to load occupants for this building.");
+                        });
+                    }
                     DroidUtilities.HideCurrentDialog(Activity);
                 });
 
