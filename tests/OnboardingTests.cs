@@ -187,6 +187,8 @@ namespace quabeRa.Tests
                 var first = phone.Do("start TutorialActivity");
                 Assert.Contains("[viewPager] ViewPager2 page 0", first);
                 Assert.DoesNotContain("[llBack]", first);
+                Assert.Contains("[viewPager] ViewPager2 page 1", phone.Do("tap imgNextColor"));
+                Assert.Contains("[viewPager] ViewPager2 page 0", phone.Do("tap llBack"));
                 phone.Do("tap llSkip");
                 var last = phone.Do("tap llSkip");
                 Assert.Contains("[viewPager] ViewPager2 page 2", last);

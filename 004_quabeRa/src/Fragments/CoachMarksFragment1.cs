@@ -28,7 +28,7 @@ using AndroidX.AppCompat.Widget;
 namespace quabeRa.Fragments
 {
     /// <summary>
-    /// First tutorial page. Its Next arrow calls SetFragment(0).
+    /// First tutorial page. Its Next arrow calls SetFragment(1).
     /// </summary>
     public class CoachMarksFragment1 : Fragment
     {
@@ -98,10 +98,10 @@ namespace quabeRa.Fragments
                     Log.Debug("Error", spanEx.Message);
                 }
                 EnterpriseHelper.SetImageResource(_imgIcon, Android.App.Application.Context, EnterpriseHelper.LogoHeaderDict);
-                // Next calls SetFragment(0), the same index the second page's Back uses.
+                // Next calls SetFragment(1), the second page; the second page's Back uses 0.
                 _imgNext.Click += (sender, e) =>
                 {
-                    TutorialActivity.SetFragment(0);
+                    TutorialActivity.SetFragment(1);
                 };
             }
             catch (Exception ex)
