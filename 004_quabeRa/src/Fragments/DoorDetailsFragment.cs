@@ -11,16 +11,26 @@ namespace quabeRa.Fragments
     {
         private int buildingId;
         /// <summary>
-        /// The building number only travels through this constructor; a fragment recreated by the
-        /// system uses the parameterless constructor, which this class lacks.
+        /// The building number is kept in the arguments bundle, so a fragment recreated by the
+        /// system through the parameterless constructor still has it.
         /// </summary>
+        public DoorDetailsFragment()
+        {
+        }
         public DoorDetailsFragment(int buildingId)
         {
             this.buildingId = buildingId;
+            Bundle args = new Bundle();
+            args.PutInt("buildingId", buildingId);
+            Arguments = args;
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                buildingId = Arguments.GetInt("buildingId", buildingId);
+            }
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
             Bundle savedInstanceState)
@@ -117,7 +127,7 @@ namespace quabeRa.Fragments
             Android.OS.Handler iconChangeHandler = new Android.OS.Handler(Android.OS.Looper.MainLooper);
             Java.Lang.Runnable iconChangeRunnable = new Java.Lang.Runnable(() =>
             {
-                Activity.RunOnUiThread(() =>
+                Activity?.RunOnUiThread(() =>
                 {
                     clieckedButton.SetImageResource(Resource.Mipmap.unlocker);
                 });
