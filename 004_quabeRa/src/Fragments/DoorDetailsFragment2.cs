@@ -134,7 +134,7 @@ namespace quabeRa.Fragments
             // the dialog closes by either path.
             var iconChangeRunnable = new Java.Lang.Runnable(() => { // Change the icon back to its normal state
 
-                Activity.RunOnUiThread(() => {
+                Activity?.RunOnUiThread(() => {
                     clieckedButton.SetImageResource(Resource.Drawable.lockbutton);
                 });
             });
