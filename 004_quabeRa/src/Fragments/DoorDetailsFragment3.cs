@@ -108,7 +108,7 @@ namespace quabeRa.Fragments
             // Runs on the main looper 2000 ms after the dialog closes.
             var iconChangeRunnable = new Java.Lang.Runnable(() => { // Change the icon back to its normal state
 
-                Activity.RunOnUiThread(() => {
+                Activity?.RunOnUiThread(() => {
                     clieckedButton.SetImageResource(Resource.Drawable.lockbutton);
                 });
             });
