@@ -78,12 +78,18 @@ namespace quabeRa.Fragments
         string URL;
 
         /// <summary>
-        /// The URL is kept only in a field. If the system recreates the fragment with its default
-        /// constructor, this constructor does not run.
+        /// The URL is kept in a field and in the fragment arguments, so a fragment recreated with
+        /// the default constructor reads it back from the arguments.
         /// </summary>
         public EditParkingProfileFragment(string URL)
         {
             this.URL=URL;
+            Arguments = new Bundle();
+            Arguments.PutString("URL", URL);
+        }
+
+        public EditParkingProfileFragment()
+        {
         }
 
        
@@ -182,7 +188,7 @@ namespace quabeRa.Fragments
             try
             {
                
-                var url = URL;
+                var url = URL ?? Arguments?.GetString("URL");
                 
                 
                 _myGaldarixWebView.LoadUrl(url);
