@@ -113,9 +113,8 @@ namespace quabeRa.Fragments
                 txtPhoneNo = view.FindViewById<TextView>(Resource.Id.txtPhoneNo);
                 // Inserts dashes after the third and sixth digits of the dash-stripped number,
                 // e.g. "5551234567" shows as "555-123-4567" (the second Insert index 7 counts the
-                // first dash). A stored number shorter than 7 characters makes Insert throw, which
-                // the catch below swallows, leaving the rest of the view unset.
-                txtPhoneNo.Text = countryCode + " " + mobileNumber.Insert(3, Constant.HYPEN).Insert(7, Constant.HYPEN);
+                // first dash). A stored number shorter than 6 digits is shown without dashes.
+                txtPhoneNo.Text = countryCode + " " + (mobileNumber.Length >= 6 ? mobileNumber.Insert(3, Constant.HYPEN).Insert(7, Constant.HYPEN) : mobileNumber);
                 txtUpdateNumber = view.FindViewById<TextView>(Resource.Id.txtUpdateNumber);
                 txtPin = view.FindViewById<TextView>(Resource.Id.txtPin);
                 txtResetPin = view.FindViewById<TextView>(Resource.Id.txtResetPin);
