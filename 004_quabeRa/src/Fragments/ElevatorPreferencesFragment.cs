@@ -553,15 +553,15 @@ namespace quabeRa.Fragments
                 if (defaultFloor != 0)
                 {
                     // Both the label sent on save and the shown text take the stored default of
-                    // the new building. When there is no default, only the text is reset and
-                    // selectedLable keeps its previous value.
+                    // the new building. When there is no default, both are reset to the
+                    // placeholder.
                     selectedLable = selectFloor.Text = elevatorDetails?.FirstOrDefault(x => x.BuildingId == selectedBuildingObj.BuildingId && x.FloorId == defaultFloor)?.ButtonLabel;
                     if (string.IsNullOrEmpty(selectFloor.Text))
                         selectFloor.Text = "Select Floor";
                 }
                 else
                 {
-                    selectFloor.Text = "Select Floor";
+                    selectedLable = selectFloor.Text = "Select Floor";
                 }
                 // The chosen building's display text is persisted under "SelectedBuilding". Only
                 // the floor save goes to the server.
