@@ -45,10 +45,25 @@ namespace quabeRa.Fragments
             this.emergencyType = emergencyType;
             this.ecGuid = ecGuid;
             this.isCallFromECReported = isCallFromECReported;
+            Bundle args = new Bundle();
+            args.PutInt("emergencyType", (int)emergencyType);
+            args.PutString("ecGuid", ecGuid);
+            args.PutBoolean("isCallFromECReported", isCallFromECReported);
+            Arguments = args;
+        }
+
+        public EmergencyConfirmedFragment()
+        {
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (Arguments != null)
+            {
+                emergencyType = (EmergencyType)Arguments.GetInt("emergencyType");
+                ecGuid = Arguments.GetString("ecGuid");
+                isCallFromECReported = Arguments.GetBoolean("isCallFromECReported");
+            }
             View view = inflater.Inflate(Resource.Layout.active_shooter_alert_confirmed_view, container, false);
             InitializeControls(view);
             return view;
