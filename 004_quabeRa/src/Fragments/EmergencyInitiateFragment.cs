@@ -41,15 +41,24 @@ namespace quabeRa.Fragments
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null && Arguments.ContainsKey("EmergencyType"))
+                emergencyType = (EmergencyType)Arguments.GetInt("EmergencyType");
         }
         private string currentFragment = string.Empty;
         /// <summary>
-        /// Android recreates fragments through a parameterless constructor, and this class has
-        /// none. Recreating it after process death would fail.
+        /// Android recreates fragments through a parameterless constructor. The emergency type is
+        /// kept in the arguments so it survives recreation.
         /// </summary>
+        public EmergencyInitiateFragment()
+        {
+        }
+
         public EmergencyInitiateFragment(EmergencyType _emergencyType)
         {
             emergencyType = _emergencyType;
+            var args = new Bundle();
+            args.PutInt("EmergencyType", (int)_emergencyType);
+            Arguments = args;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -86,6 +95,7 @@ namespace quabeRa.Fragments
             // Clearing the shared capture file stops a photo from an earlier visit being treated
             // as current.
             EmergencyActivity.CaptureFile._file = null;
+            IsImageAttached = false;
             HideImageIcon();
 
             return view;
@@ -308,12 +318,11 @@ namespace quabeRa.Fragments
                 var major = DroidBleService.Major;
                 var minor = DroidBleService.Minor;
                 var rssi = DroidBleService.RssiValue;
-                // StartNew with an async lambda returns Task<Task>, so this await finishes once
-                // the inner work starts its first await, not when the request completes.
-                // Exceptions thrown inside the inner task never reach the catch below. The inner
+                // Task.Run unwraps the async lambda, so this await finishes when the request
+                // completes and exceptions thrown inside reach the catch below. The inner
                 // code runs off the UI thread, so any UI change in it goes through RunOnUiThread
                 // or DroidUtilities helpers.
-                await Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     CardDetails card = new CardDetails
                     {
@@ -403,6 +412,7 @@ namespace quabeRa.Fragments
             {
                 DroidUtilities.LogAnalytics("CardHolderSendAlert", ex.Message, Model.LogType.Exception);
                 DroidUtilities.HideCurrentDialog(Activity);
+                Activity?.RunOnUiThread(() => { DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.emergency_Alert_Fail), ex.Message); });
             }
         }
 
