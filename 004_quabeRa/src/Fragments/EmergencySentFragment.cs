@@ -40,10 +40,20 @@ namespace quabeRa.Fragments
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null && Arguments.ContainsKey("EmergencyType"))
+            {
+                et = (EmergencyType)Arguments.GetInt("EmergencyType");
+            }
+        }
+        public EmergencySentFragment()
+        {
         }
         public EmergencySentFragment(EmergencyType _et)
         {
             et = _et;
+            var args = new Bundle();
+            args.PutInt("EmergencyType", (int)_et);
+            Arguments = args;
         }
 
         /// <summary>
