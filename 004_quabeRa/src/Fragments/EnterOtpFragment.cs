@@ -50,10 +50,9 @@ namespace quabeRa.Fragments
             _btnVerify = view.FindViewById<Button>(Resource.Id.btnVerify);
             _txtResendOtpMsg = view.FindViewById<TextView>(Resource.Id.txtResendPin);
             textCode = view.FindViewById<TextView>(Resource.Id.textCode);
-            // The code field starts disabled and not clickable, and nothing in this class turns it
-            // back on.
-            _enterOTP.Enabled = false;
-            _enterOTP.Clickable = false;
+            // The code field starts enabled and clickable so the received code can be typed.
+            _enterOTP.Enabled = true;
+            _enterOTP.Clickable = true;
             _enterOTP.TextChanged += _enterOTP_TextChanged;
             _enterOTP.FocusChange += _enterOTP_FocusChange;
 
@@ -166,7 +165,7 @@ namespace quabeRa.Fragments
                     }
                     else
                     {
-                        _txtError.Text = response?.Message;
+                        Activity.RunOnUiThread(() => _txtError.Text = response?.Message);
                     }
                 });
             }
@@ -212,7 +211,7 @@ namespace quabeRa.Fragments
                     {
                         // An empty or whitespace message from the service is replaced by a local
                         // resource string so the user still sees feedback.
-                        _txtResendOtpMsg.Text = !String.IsNullOrWhiteSpace(pinResponse.Message) ? pinResponse.Message : GetString(Resource.String.MethodCall_Login_Failed_Empty_Details);
+                        Activity.RunOnUiThread(() => _txtResendOtpMsg.Text = !String.IsNullOrWhiteSpace(pinResponse.Message) ? pinResponse.Message : GetString(Resource.String.MethodCall_Login_Failed_Empty_Details));
                     }
 
                 });
