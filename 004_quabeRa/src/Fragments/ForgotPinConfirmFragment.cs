@@ -117,6 +117,7 @@ namespace quabeRa.Fragments
             _edittxtConfirmPin.TransformationMethod = new PasswordTransformationManager();
             _edittxtNewPin.FocusChange += _edittxtNewPin_FocusChange;
             _edittxtConfirmPin.FocusChange += _edittxtConfirmPin_FocusChange;
+            if (!_btnContinue.HasOnClickListeners)
             _btnContinue.Click += (object sender, EventArgs e) =>
             {
                 // The no-network path sets the message before its first await, so the text check
