@@ -98,8 +98,9 @@ namespace quabeRa.Fragments
             _edittxtTempPin.FocusChange += _edittxtTempPin_FocusChange;
             EnterpriseHelper.Text(_txtTemp, Activity, Resource.String.MyGaldarix_ForgotPin);
 
-            // Handlers are attached on every OnResume with no matching removal, so after the
-            // fragment resumes more than once each tap runs the request once per attached handler.
+            // Click handlers are attached only once, so each tap runs the request once even after
+            // the fragment resumes more than once.
+            if (!_btnContinue.HasOnClickListeners)
             _btnContinue.Click += ((sender, e) =>
             {
                 var tempPin = _edittxtTempPin.Text.Trim();
@@ -122,11 +123,12 @@ namespace quabeRa.Fragments
             });
             // Not awaited; failures inside ResendPinCardHolder are caught there and never surface
             // to this click handler.
+            if (!_llResendPin.HasOnClickListeners)
             _llResendPin.Click += ((sender, e) =>
             {
                 ResendPinCardHolder();
             });
-            // Unlike the other handlers, this guard keeps the alert from being attached twice when
+            // Like the click handlers above, this guard keeps the alert from being attached twice when
             // the fragment resumes again.
             if (!_popUPIcon.HasOnClickListeners)
             {
