@@ -251,36 +251,48 @@ namespace quabeRa.Fragments
         {
             base.OnResume();
             IsShowing = true;
-            _rLayoutNotifications.Click += (sender, e) =>
-            {
-                // Opening notifications finishes the host activity, so this tab is rebuilt when
-                // the user comes back.
-                DroidUtilities.StartActivity(Activity, typeof(NotificationActivity));
-                Activity?.Finish();
-            };
+            _rLayoutNotifications.Click += RLayoutNotifications_Click;
 
-            _rLayoutFitnessCenter1.Click += (sender, e) =>
-            {
-                FetchGlimpse(0);
-            };
-            _rLayoutFitnessCenter2.Click += (sender, e) =>
-            {
-                FetchGlimpse(1);
-            };
-            _rLayoutFitnessCenter3.Click += (sender, e) =>
-            {
-                FetchGlimpse(2);
-            };
+            _rLayoutFitnessCenter1.Click += RLayoutFitnessCenter1_Click;
+            _rLayoutFitnessCenter2.Click += RLayoutFitnessCenter2_Click;
+            _rLayoutFitnessCenter3.Click += RLayoutFitnessCenter3_Click;
             // The badge is refreshed on every resume, so notifications read on another screen are
             // reflected on return.
             DroidUtilities.RegisterNotificationReciever(Activity);
             ShowNotificationCount();
         }
 
+        private void RLayoutNotifications_Click(object sender, EventArgs e)
+        {
+            // Opening notifications finishes the host activity, so this tab is rebuilt when
+            // the user comes back.
+            DroidUtilities.StartActivity(Activity, typeof(NotificationActivity));
+            Activity?.Finish();
+        }
+
+        private void RLayoutFitnessCenter1_Click(object sender, EventArgs e)
+        {
+            FetchGlimpse(0);
+        }
+
+        private void RLayoutFitnessCenter2_Click(object sender, EventArgs e)
+        {
+            FetchGlimpse(1);
+        }
+
+        private void RLayoutFitnessCenter3_Click(object sender, EventArgs e)
+        {
+            FetchGlimpse(2);
+        }
+
         public override void OnPause()
         {
             base.OnPause();
             IsShowing = false;
+            _rLayoutNotifications.Click -= RLayoutNotifications_Click;
+            _rLayoutFitnessCenter1.Click -= RLayoutFitnessCenter1_Click;
+            _rLayoutFitnessCenter2.Click -= RLayoutFitnessCenter2_Click;
+            _rLayoutFitnessCenter3.Click -= RLayoutFitnessCenter3_Click;
             // Unregistering here and again in OnStop and OnDestroy keeps the receiver active only
             // while the tab is in the foreground.
             DroidUtilities.UnRegisterNotificationReciever(Activity);
