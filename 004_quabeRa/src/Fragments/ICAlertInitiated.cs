@@ -27,13 +27,21 @@ namespace quabeRa.Fragments
 
         #region Constructor
         /// <summary>
-        /// The alert type and location exist only in fields set here, with no argument bundle, so
-        /// nothing carries them across a fragment re-creation by the framework.
+        /// The alert type and location are set here and also kept in the argument bundle, so they
+        /// are carried across a fragment re-creation by the framework.
         /// </summary>
         public ICAlertInitiated(EmergencyType emergencyType, string location)
         {
             this.emergencyType = emergencyType;
             this.location = location;
+            var args = new Bundle();
+            args.PutInt("emergencyType", (int)emergencyType);
+            args.PutString("location", location);
+            Arguments = args;
+        }
+
+        public ICAlertInitiated()
+        {
         }
         #endregion
         #region Public Methods
@@ -47,6 +55,11 @@ namespace quabeRa.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = inflater.Inflate(Resource.Layout.ICEmergencyInitiated, container, false);
+            if (Arguments != null)
+            {
+                emergencyType = (EmergencyType)Arguments.GetInt("emergencyType");
+                location = Arguments.GetString("location");
+            }
             ((EmergencyActivity)Activity).ToolbarCall911.Text = "";
             // Runs before InitializeControl so the toolbar icon is set even if a later
             // FindViewById lookup fails.
