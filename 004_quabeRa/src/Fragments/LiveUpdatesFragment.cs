@@ -376,7 +376,7 @@ namespace quabeRa.Fragments
                                 {
                                     ShowEmergencyApprovalPopup(emergencyDetails.AdditionalInfo);
                                 }
-                                BindInitialChatData();
+                                Activity?.RunOnUiThread(() => BindInitialChatData());
                             }
                             else
                             {
@@ -582,10 +582,10 @@ namespace quabeRa.Fragments
                     mediaScanIntent.SetData(contentUri);
                     Activity.SendBroadcast(mediaScanIntent      );
                     App.bitmap = BitmapHelpers.LoadAndResizeBitmap(App._file.Path, 200, 200);
-                    // This checks the activity's static instance but assigns the fragment's own
-                    // static property, so the activity's fragment is the one shown below.
+                    // The activity's static instance is created when missing, so the fragment
+                    // shown below always exists.
                     if (ActiveShooterActivity.captureImageFragment == null)
-                        captureImageFragment = new CapturedImageFragment();
+                        ActiveShooterActivity.captureImageFragment = new CapturedImageFragment();
 
                     var fragmentTrasanction = ParentFragmentManager.BeginTransaction();
                     fragmentTrasanction.Hide(ActiveShooterActivity.mcurrentFragment);
@@ -911,15 +911,14 @@ namespace quabeRa.Fragments
                     // Only messages that have a report id and are no longer marked "Sending" can
                     // set the since time. The local chat bot line has an empty id, and a message
                     // still being sent carries a placeholder date rather than a server date.
-                    chatList = messageListData.FindAll(x => !string.IsNullOrWhiteSpace(x.EmergencyReportId) && x.LastUpdateDate != "Sending");
+                    chatList = messageListData.FindAll(x => !string.IsNullOrWhiteSpace(x.EmergencyReportId) && x.LastUpdateDate != "Sending" && DateTime.TryParse(x.LastUpdateDate, out _));
 
 
                     if (chatList != null && chatList.Any())
                     {
                         // LastUpdateDate is parsed with Convert.ToDateTime, so every candidate
-                        // must hold a parseable date. A placeholder such as "Approving" that has
-                        // stayed in the list would throw here, and the outer catch then only logs
-                        // the error and re-arms the timer.
+                        // must hold a parseable date. Items whose date does not parse, such as an
+                        // "Approving" placeholder, are left out of the candidates above.
                         lastItem = chatList.OrderByDescending(x => Convert.ToDateTime(x.LastUpdateDate)).FirstOrDefault();
                     }
                     
