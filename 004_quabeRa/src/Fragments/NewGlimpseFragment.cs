@@ -556,7 +556,7 @@ namespace quabeRa.Fragments
                     DroidUtilities.ShowAlertBox(Activity, EnterpriseHelper.GetTextForCurrentEnterprise(Activity, Resource.String.app_name), GetString(Resource.String.message_NoInternetConnection));
                     return;
                 }
-                var apiResponseZones = ServiceHelper.GetBuildingZoneDetails(Application.Context);
+                var apiResponseZones = await Task.Run(() => ServiceHelper.GetBuildingZoneDetails(Application.Context));
                 // A suspended or deactivated account stops the load before anything is cached, and
                 // shows the server's message or a default message.
                 if (DroidUtilities.IsSuspendedorDeactivatedUser(apiResponseZones))
@@ -709,7 +709,7 @@ namespace quabeRa.Fragments
             {
                 SimpleStorage.SetContext(Application.Context);
                 DroidUtilities.ShowLoading(Activity, TimeSpan.FromSeconds(10));
-                var apiResponse = ServiceHelper.GetZonesOccupancy(Application.Context);
+                var apiResponse = await Task.Run(() => ServiceHelper.GetZonesOccupancy(Application.Context));
                 // The list starts empty, so a successful reply with no entries gives every zone
                 // occupancy 0, while a failed call gives null and therefore -99.
                 zonesOccupancy = new List<ZonesOccupancy>();
