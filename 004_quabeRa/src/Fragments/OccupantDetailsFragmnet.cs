@@ -29,6 +29,10 @@ namespace quabeRa.Fragments
         GetAllCardHolder cardHolderDetails;
         private static object LockObject = new object();
 
+        public OccupantDetailsFragmnet()
+        {
+        }
+
         public OccupantDetailsFragmnet(GetAllCardHolder cardHolderDetails)
         {
             this.cardHolderDetails = cardHolderDetails;
