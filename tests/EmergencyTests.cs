@@ -207,7 +207,8 @@ namespace quabeRa.Tests
                 commander.Do("tap buttonOccuantStatus");
                 commander.Do("wait 1000");
                 commander.Do("tap btnRequestOccupantStatus");
-                commander.Do("wait 1000");
+                Assert.Contains("Users notified", commander.Do("wait 1000"));
+                commander.Do("tap btnPositive");
                 var check = employee.Do(Push(employee, Phone.Employee, 15));
                 string notification = check.Split('\n').First(l => l.StartsWith("notification ") && l.Contains("Safety check"));
                 employee.Do("notify " + notification.Split(' ', ':')[1]);

@@ -117,9 +117,8 @@ namespace quabeRa.Fragments
                     RLOccupantDetails.Visibility = Android.Views.ViewStates.Visible;
                     // The list is re-sorted here with the same key as BindOccupantList so that
                     // e.Position maps to the same row the adapter shows; changing either sort
-                    // breaks the mapping. After a search filter the adapter holds a shorter list,
-                    // so the position indexes the unfiltered sorted list, and ElementAtOrDefault
-                    // returns null past its end.
+                    // breaks the mapping. OnQueryTextChange keeps lstCardHolderDetails set to the
+                    // list the adapter shows, sorted with the same key.
                     cardHolderLocationDetails = lstCardHolderDetails.OrderBy(a => a.CardholderCurrentLocationDescription).ToList().ElementAtOrDefault(e.Position);
                     SetDetailData(cardHolderLocationDetails);
                 }
@@ -602,7 +601,7 @@ namespace quabeRa.Fragments
                         });
                         return;
                     }
-                    else if (serviceResponse != null && !serviceResponse.IsSuccess && serviceResponse.Data == null)
+                    else if (serviceResponse != null && serviceResponse.IsSuccess)
                     {
                         Activity.RunOnUiThread(() =>
                         {
@@ -1038,6 +1037,10 @@ namespace quabeRa.Fragments
                         });
                         return;
                     }
+                    else if (!serviceResponse.IsSuccess)
+                    {
+                        return;
+                    }
 
                     Activity.RunOnUiThread(() =>
                     {
@@ -1247,7 +1250,8 @@ namespace quabeRa.Fragments
                 {
                     if (string.IsNullOrEmpty(newText))
                     {
-                        lstView.Adapter = new OccupantAdapater(this.Activity, GetOccupants());
+                        lstCardHolderDetails = GetOccupants();
+                        lstView.Adapter = new OccupantAdapater(this.Activity, lstCardHolderDetails.OrderBy(a => a.CardholderCurrentLocationDescription).ToList());
                     }
                     else
                     {
@@ -1255,7 +1259,8 @@ namespace quabeRa.Fragments
                         // cardholder with a null name throws and the catch leaves the current
                         // adapter in place.
                         List<CardHolderLocationDetails> filtered = GetOccupants().Where(p => System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(p.CardHolderName, newText, System.Globalization.CompareOptions.IgnoreCase) >= 0).ToList();
-                        lstView.Adapter = new OccupantAdapater(this.Activity, filtered);
+                        lstCardHolderDetails = filtered;
+                        lstView.Adapter = new OccupantAdapater(this.Activity, filtered.OrderBy(a => a.CardholderCurrentLocationDescription).ToList());
                     }
                 }
                 catch (Exception ex)
