@@ -28,6 +28,9 @@ namespace quabeRa.Fragments
 		EmergencyInitiatorDetailsResponse _emergencyInitiatorDetailsResponse;
 		Guid _ecGuid;
 		TextView _messageText;
+		public RejectAlertFragment()
+		{
+		}
 		public RejectAlertFragment(EmergencyInitiatorDetailsResponse emergencyInitiatorDetailsResponse, Guid ecGuid)
 		{
 			_emergencyInitiatorDetailsResponse = emergencyInitiatorDetailsResponse;
