@@ -15,6 +15,14 @@ namespace quabeRa.Fragments
         private RelativeLayout rlBuildingLockdown, rlEmergencyResolution;
         private Button btnUnlockAllDoors, btnLockAllDoors, btnResolveEmergency;
         private Tools toolType;
+        private const string ToolTypeKey = "tool_type";
+
+        /// <summary>
+        /// Parameterless constructor used when the fragment is re-instantiated
+        /// </summary>
+        public ToolActionMessagesFragment()
+        {
+        }
 
         /// <summary>
         /// Constructor
@@ -23,10 +31,15 @@ namespace quabeRa.Fragments
         public ToolActionMessagesFragment(Tools toolType)
         {
             this.toolType = toolType;
+            Bundle args = new Bundle();
+            args.PutInt(ToolTypeKey, (int)toolType);
+            Arguments = args;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (Arguments != null && Arguments.ContainsKey(ToolTypeKey))
+                toolType = (Tools)Arguments.GetInt(ToolTypeKey);
             View view = inflater.Inflate(Resource.Layout.tools_action_message_fragment, container, false);
             InitializeControls(view);
             BindEvent();
