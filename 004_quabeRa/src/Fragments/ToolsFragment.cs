@@ -116,17 +116,30 @@ namespace quabeRa.Fragments
                 var EmcDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails");
 
                 // With no stored emergency, a fixed default resolved message is used; otherwise
-                // the message depends on the emergency type. The next line still reads
-                // EmcDetails.BuildingId, so a null here throws, and the catch below skips the
-                // lockdown visibility and font setup.
+                // the message depends on the emergency type. The lockdown status is only queried
+                // when a stored emergency exists, and the query runs on a background task.
                 emergencyResolvedMessage = EmcDetails == null ? "The emergency has been resolved. The GaldarixPresence app will now exit Emergency Mode."
                     : DroidUtilities.GetEmergencyResolvedMessage(EmcDetails.EmergencyType);
-                var serviceResponse = ServiceHelper.GetBuildingLockDownStatus(Android.App.Application.Context, new GetBuildingLockdownStatusRequest() { BuildingIds = new List<int> { EmcDetails.BuildingId }.ToArray() });
-                if (serviceResponse.IsSuccess && serviceResponse.Data != null)
+                if (EmcDetails != null)
                 {
-                    // Only the first building in the status list decides whether the lockdown tab
-                    // is shown. The request above asks for just one building.
-                    isBuildingLockDownVisible = serviceResponse.Data.BuildingLockdownStatusList.FirstOrDefault().IsBuildingLockDown;
+                    Task.Run(() =>
+                    {
+                        try
+                        {
+                            var serviceResponse = ServiceHelper.GetBuildingLockDownStatus(Android.App.Application.Context, new GetBuildingLockdownStatusRequest() { BuildingIds = new List<int> { EmcDetails.BuildingId }.ToArray() });
+                            if (serviceResponse.IsSuccess && serviceResponse.Data != null)
+                            {
+                                // Only the first building in the status list decides whether the lockdown tab
+                                // is shown. The request above asks for just one building.
+                                isBuildingLockDownVisible = serviceResponse.Data.BuildingLockdownStatusList.FirstOrDefault().IsBuildingLockDown;
+                                Activity?.RunOnUiThread(() => ShowHideBuildingLockDown());
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            DroidUtilities.LogAnalytics("ToolInitializeControls", ex.Message, LogType.Exception);
+                        }
+                    });
                 }
                 // Lockdown starts hidden (isBuildingLockDownVisible is false) and stays hidden
                 // unless the service reports a lockdown for the building.
