@@ -324,13 +324,18 @@ namespace quabeRa.Fragments
         }
 
         /// <summary>
-        /// The position is taken as an index into favDoors. Out-of-range positions and null entries
-        /// are ignored, not thrown.
+        /// The position is taken as an index into favDoors and is used only on the favourites tab.
+        /// Out-of-range positions and null entries are ignored, not thrown.
         /// </summary>
         public async void SwipeDeleteClick_Swiped(int position)
         {
             try
             {
+                if (currentTab != CurrentTab.Favorite)
+                {
+                    unlatchAdapter?.NotifyItemChanged(position);
+                    return;
+                }
                 if (favDoors == null || favDoors.Count <= position)
                 {
                     return;
@@ -1092,8 +1097,8 @@ namespace quabeRa.Fragments
                 }
 
                 // Groups are keyed on exact FloorDescription. Children are matched
-                // case-insensitively, so keys differing only in case both get the same doors. A
-                // null FloorDescription would throw in the FindAll.
+                // case-insensitively, so keys differing only in case both get the same doors.
+                // Readers with a null FloorDescription are grouped together.
                 var groups = Doors.GroupBy(x => x.FloorDescription);
                 listChildUnlatchDoors = new List<GroupItem<UnlatchDoors>>();
                 // The recent group is added only when at least one recent reader is nearby, and it
@@ -1120,7 +1125,7 @@ namespace quabeRa.Fragments
                     listChildUnlatchDoors.Add(new GroupItem<UnlatchDoors>()
                     {
                         Name = item.Key,
-                        ChildItems = Doors.FindAll(y => y.FloorDescription.Equals(item.Key, StringComparison.OrdinalIgnoreCase) && !isElevator(y.ReaderType))
+                        ChildItems = Doors.FindAll(y => string.Equals(y.FloorDescription, item.Key, StringComparison.OrdinalIgnoreCase) && !isElevator(y.ReaderType))
                     });
                 }
                 elevatorsDoors.AddRange(Doors.Where(x => isElevator(x.ReaderType)).ToList());
