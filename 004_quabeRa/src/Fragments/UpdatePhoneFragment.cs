@@ -274,6 +274,7 @@ namespace quabeRa.Fragments
                 _txtRegisteredNo.Enabled = true; 
                 _imageflag.Text = "🇺🇸";
                 _txtcountryCode.Text = CountryDialCode = "+1";
+                phoneNumLength = 10;
                 // The stored value is only checked for non-zero; the length filter itself uses the
                 // static phoneNumLength, which starts at 10.
                 if (SimpleStorage.EditGroup("MkMobileStorage").Get("PhoneNumberLength", 10) != 0)
@@ -407,10 +408,10 @@ namespace quabeRa.Fragments
 
 
                 // The SendOTP call blocks, so it runs off the UI thread; SetMessage marshals back
-                // through RunOnUiThread, but the other view changes in this block do not.
+                // through RunOnUiThread, and the other view changes in this block are posted the same way.
                 await Task.Factory.StartNew(() =>
                 {
-                    _txtRegisteredNo.Enabled = true;
+                    Activity.RunOnUiThread(() => _txtRegisteredNo.Enabled = true);
                     SendOTPRequest request = new SendOTPRequest()
                     {
 
@@ -448,8 +449,11 @@ namespace quabeRa.Fragments
                     else if (!response.IsSuccess && response.Message == "Valid OTP already exists. Try again after 15 minutes.")
                     {
                         HideCurrentDialog();
-                        _countryDropdown.SetBackgroundResource(Resource.Drawable.rounded_phone_error_left);
-                        _phoneLayout.SetBackgroundResource(Resource.Drawable.rounded_phone_error_right);
+                        Activity.RunOnUiThread(() =>
+                        {
+                            _countryDropdown.SetBackgroundResource(Resource.Drawable.rounded_phone_error_left);
+                            _phoneLayout.SetBackgroundResource(Resource.Drawable.rounded_phone_error_right);
+                        });
                         SetMessage(this.GetString(Resource.String.Server_Error_maximum_OTP_limit), false);
 
                     }
@@ -459,13 +463,16 @@ namespace quabeRa.Fragments
                         if (!string.IsNullOrEmpty(response.Message))
                         {
                             SetMessage(response.Message, false);
-                            _countryDropdown.SetBackgroundResource(Resource.Drawable.rounded_phone_error_left);
-                            _phoneLayout.SetBackgroundResource(Resource.Drawable.rounded_phone_error_right);
-                            _textMobile.SetTextColor(Color.Red);
+                            Activity.RunOnUiThread(() =>
+                            {
+                                _countryDropdown.SetBackgroundResource(Resource.Drawable.rounded_phone_error_left);
+                                _phoneLayout.SetBackgroundResource(Resource.Drawable.rounded_phone_error_right);
+                                _textMobile.SetTextColor(Color.Red);
+                            });
                         }
                         else
                             SetMessage(this.GetString(Resource.String.global_server_error), false);
-                        _txtRegisteredNo.Enabled = false;
+                        Activity.RunOnUiThread(() => _txtRegisteredNo.Enabled = false);
                     }
 
                 });
