@@ -66,6 +66,12 @@ namespace quabeRa.Fragments
         /// <summary>
         /// View holder
         /// </summary>
+        public UserDetails()
+        {
+        }
+        /// <summary>
+        /// View holder
+        /// </summary>
         public UserDetails(GetAllCardHolder cardHolderDetails)
         {
             // A null value is allowed; SetData then leaves the views at their layout defaults, and
