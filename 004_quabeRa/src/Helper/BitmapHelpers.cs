@@ -14,7 +14,7 @@ namespace quabeRa.Helper
         public static Bitmap LoadAndResizeBitmap(this string fileName, int width, int height)
         {
             // First we get the the dimensions of the file on disk
-            BitmapFactory.Options options = new BitmapFactory.Options { InJustDecodeBounds = false };
+            BitmapFactory.Options options = new BitmapFactory.Options { InJustDecodeBounds = true };
             Bitmap bitmap = BitmapFactory.DecodeFile(fileName,options);
 
             try
@@ -40,6 +40,7 @@ namespace quabeRa.Helper
                 }
 
                 // Now we're ready to decode the file, resize it
+                options.InJustDecodeBounds = false;
                 options.InPurgeable = true;
                 options.InSampleSize = (int)sampleSize;
                 bitmap = BitmapFactory.DecodeFile(fileName, options);
