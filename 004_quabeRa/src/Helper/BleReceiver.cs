@@ -129,7 +129,7 @@ namespace quabeRa.Helper
                     JobFinished ( @params , false );
                 }
             } );
-            return false;
+            return true;
         }
 
         public override bool OnStopJob(Android.App.Job.JobParameters @params)
@@ -184,7 +184,7 @@ namespace quabeRa.Helper
                 }
 
             } );
-            return false;
+            return true;
         }
 
         public override bool OnStopJob(Android.App.Job.JobParameters @params)
