@@ -23,9 +23,9 @@ namespace quabeRa.Helper
         }
         public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // If the token is neither an object nor an array, for example null, a plain object is
-            // returned and assigning it to the list field fails.
-            object retVal = new object();
+            // If the token is neither an object nor an array, for example null, null is
+            // returned and the list field is left null.
+            object retVal = null;
             if (reader.TokenType == JsonToken.StartObject)
             {
                 // A lone object is wrapped in a one-element list, so callers always receive a
