@@ -27,6 +27,10 @@ namespace quabeRa.Helper.Concrete
         /// Serialises tile updates so overlapping calls cannot leave a mixed tile state.
         /// </summary>
         readonly object updateUiLock = new object();
+        /// <summary>
+        /// The location popup most recently shown by this helper.
+        /// </summary>
+        AlertDialog locationAlertDialog;
 
 
         /// <summary>
@@ -155,11 +159,13 @@ namespace quabeRa.Helper.Concrete
             // check.
             if (!locationManager.IsProviderEnabled(LocationManager.GpsProvider))
             {
-                if (alertDialog == null || !alertDialog.IsShowing)
+                if ((alertDialog == null || !alertDialog.IsShowing) &&
+                    (locationAlertDialog == null || !locationAlertDialog.IsShowing))
                 {
-                    // This assigns only the local parameter, so the caller's dialog reference is
-                    // not updated.
-                    alertDialog = DroidUtilities.ShowCustomLocationPopUp(homeFragment.Activity, homeFragment.GetString(Resource.String.gps_disable));
+                    // The caller's dialog reference is not updated, so the shown dialog is kept
+                    // in this helper as well.
+                    locationAlertDialog = DroidUtilities.ShowCustomLocationPopUp(homeFragment.Activity, homeFragment.GetString(Resource.String.gps_disable));
+                    alertDialog = locationAlertDialog;
                 }
             }
         }
