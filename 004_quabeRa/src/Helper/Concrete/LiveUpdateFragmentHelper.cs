@@ -46,10 +46,9 @@ namespace quabeRa.Helper.Concrete
                         LastName = string.Empty
                     };
 
-                    // The position passed is Count after Add, one past the new item's index; for a
-                    // list of 3 the new item sits at 2 but 3 is reported.
+                    // The position passed is the new item's index, one less than Count after Add.
                     MessagesAdapter._chatMessages.Add(defaultChatMessage);
-                    LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count());
+                    LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count() - 1);
                 }
                 catch (Exception ex)
                 {
