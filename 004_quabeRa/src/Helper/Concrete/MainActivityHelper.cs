@@ -92,10 +92,14 @@ namespace quabeRa.Helper.Concrete
 
             }
             // The parking child list is loaded only when both conditions hold. Otherwise
-            // _itemsParking keeps whatever value an earlier call left in it.
+            // _itemsParking is cleared.
             if (isTORRAVIOUser && isProfileShown != 0)
             {
                 _itemsParking = mainActivity.Resources.GetStringArray(Resource.Array.parking_menu).ToList();
+            }
+            else
+            {
+                _itemsParking = null;
             }
             // The matching is done on the base name before the enterprise mapping below, so the
             // base array must spell "About" exactly.
@@ -314,8 +318,9 @@ namespace quabeRa.Helper.Concrete
                 });
             }
             LinearLayout _getHeaderLayout = _drawerList.FindViewById<LinearLayout>(Resource.Id.emergencyLayout);
-            // A new handler is attached on every call, so repeated calls make one tap run
-            // EmergencyText_Click several times.
+            // The handler is detached before it is attached, so one tap runs
+            // EmergencyText_Click once however often this method is called.
+            headerLayout.Click-= EmergencyText_Click;
             headerLayout.Click+= EmergencyText_Click;
             // The header is added to the list only once. Finding the layout inside the list means
             // it was added on an earlier call.
