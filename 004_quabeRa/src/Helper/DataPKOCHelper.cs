@@ -147,8 +147,7 @@ namespace quabeRa.Helper
                 // Read card connected to Low level card = 53
                 var cardDetail = cardDetailsList?.FindAll(x => x.CardFormatID == 53)?.FirstOrDefault();
 
-                // CardFormatID, CardNumber, CityCode and OfflineCode are read without a null
-                // check, so with no stored card of format 53 this throws and null is returned.
+                // With no stored card of format 53, the card fields fall back to empty or 0 values.
                 request = new ReportableRequest
                 {
                     OSVersion = deviceInfo.BuildId,
@@ -162,10 +161,10 @@ namespace quabeRa.Helper
                         ExternalNumber = cardDetail?.ExternalNumber,
                         CardID = cardDetail?.CardID,
                         VirtualCard = cardDetail?.VirtualCard,
-                        CardFormatID = cardDetail.CardFormatID,
-                        CardNumber = cardDetail.CardNumber,
-                        CityCode = cardDetail.CityCode,
-                        OfflineCode = cardDetail.OfflineCode
+                        CardFormatID = cardDetail?.CardFormatID ?? 0,
+                        CardNumber = cardDetail?.CardNumber ?? 0,
+                        CityCode = cardDetail?.CityCode ?? 0,
+                        OfflineCode = cardDetail?.OfflineCode ?? 0
                     },
                     CardholderDetails = new CardholderDetails
                     {
