@@ -291,7 +291,7 @@ namespace quabeRa.Helper
         {
             // Skipped when the handle is null or a device is still connected, so only a connection
             // that never formed is torn down.
-            if (BluetoothGatt == null || BluetoothGatt.ConnectedDevices.Count > 0)
+            if (BluetoothGatt == null || (Android.App.Application.Context.GetSystemService(Android.Content.Context.BluetoothService) as BluetoothManager)?.GetConnectionState(BluetoothGatt.Device, ProfileType.Gatt) == ProfileState.Connected)
                 return;
             DroidUtilities.LogAnalytics("DroidBleManager-ForceDisconnectGatt", "Calling Gatt Disconnect because GATT did not complete in 1500 ms", Model.LogType.Info);
             try

@@ -172,6 +172,23 @@ namespace Android.Bluetooth
         {
             get { return BluetoothAdapter.DefaultAdapter; }
         }
+
+        /// <summary>
+        /// Whether a GATT client of this phone is connected to the device.
+        /// </summary>
+        public ProfileState GetConnectionState(BluetoothDevice device, ProfileType profile)
+        {
+            return profile == ProfileType.Gatt && Radio.IsConnected(device) ? ProfileState.Connected : ProfileState.Disconnected;
+        }
+    }
+
+    /// <summary>
+    /// Bluetooth profiles.
+    /// </summary>
+    public enum ProfileType
+    {
+        /// <summary>GATT client.</summary>
+        Gatt = 7,
     }
 
     /// <summary>
