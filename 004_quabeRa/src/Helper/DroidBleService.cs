@@ -590,7 +590,9 @@ namespace quabeRa.Helper
                     EMCPresenceTimer = null;
                 }
                 DroidUtilities.UnRegisterBrodcastReceiver(global::Android.App.Application.Context, BluetoothReceiver);
+                BluetoothReceiver = null;
                 DroidUtilities.UnRegisterBrodcastReceiver(global::Android.App.Application.Context, ScreenStateReceiver);
+                ScreenStateReceiver = null;
                 if (_sensorMgr != null)
                 {
                     if (_proximity != null)
