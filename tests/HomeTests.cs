@@ -44,6 +44,13 @@ namespace quabeRa.Tests
                     Assert.Equal("2", user.QuestionnaireVersion);
                 }
                 Assert.DoesNotContain("dialog:", phone.Do("screen"));
+
+                // Coming back to the app later that day keeps the answer.
+                phone.Do("home");
+                phone.Do("start SplashActivity");
+                phone.Do("wait 2000");
+                phone.Restart();
+                Assert.Contains("[home_header_access_textView] TextView \"You agreed\"", phone.Do("wait 2000"));
             }
             using (var exempt = new Phone(Parker))
             {

@@ -1063,7 +1063,8 @@ namespace StandIn.Server
         /// <summary>
         /// CovidQuestionnaire: the site's questionnaire for a cardholder it asks (an exempt one gets
         /// no questions; anyone else "not subscribed"); the version counts as changed until the
-        /// cardholder has answered it and the app holds it.
+        /// cardholder has answered it, or when the app names another version it holds (the app's
+        /// GET names none).
         /// </summary>
         private static CovidQuestionnaireResponse Questionnaire(ServiceState s, Cardholder user, CovidQuestionnaireRequest req)
         {
@@ -1079,7 +1080,7 @@ namespace StandIn.Server
             {
                 reply.Questions = new List<Question>();
             }
-            reply.IsQuestionnaireVersionChanged = req.VersionNumber != questionnaire.VersionNumber || user.QuestionnaireVersion != questionnaire.VersionNumber;
+            reply.IsQuestionnaireVersionChanged = (req.VersionNumber != null && req.VersionNumber != questionnaire.VersionNumber) || user.QuestionnaireVersion != questionnaire.VersionNumber;
             return reply;
         }
 

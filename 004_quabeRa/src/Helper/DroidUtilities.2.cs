@@ -27,6 +27,8 @@ namespace quabeRa.Helper
 {
     public static partial class DroidUtilities
     {
+        private static QuestionnaireDetails displayedQuestionnaireDetails;
+
         public static bool CheckForDrillMode()
         {
             // Falls back to a fresh EmergencyDetails when nothing is stored, so a first run never
@@ -49,10 +51,9 @@ namespace quabeRa.Helper
                     // SimpleStorage needs a context before EditGroup can persist anything, so it
                     // is set right before the write.
                     SimpleStorage.SetContext(context);
-                    // What gets stored under AuthorizerScope is a new empty list, not
-                    // response.Data; readers of this key should expect an empty list after a
-                    // successful call.
-                    var scope = new List<AuthorizerScope>();
+                    // What gets stored under AuthorizerScope is the scope returned in
+                    // response.Data.
+                    var scope = response.Data.AuthorizerScopeList;
                     SimpleStorage.EditGroup("MkMobileStorage").Put("AuthorizerScope", scope);
                 }
             }
@@ -138,9 +139,8 @@ namespace quabeRa.Helper
                     var response = new ServiceResponse<QuestionnaireDetails> { IsSuccess = current != null, Data = current };
                     if (response != null && response.IsSuccess)
                     {
-                        // A fresh server fetch resets the agreed flag, so the access status stays
-                        // Disagreed until the user agrees again.
-                        SimpleStorage.EditGroup("MkMobileStorage").Put("isQuestionnaireAgreed", false);
+                        // A new questionnaire version resets the agreed flag below, so the access
+                        // status stays Disagreed until the user agrees again.
                         SimpleStorage.EditGroup("MkMobileStorage").Put("isDisagreementServiceCall", true);
                         // The server's copy is cached under QuestionnaireDetails;
                         // setAccessStatusData reads this key, not the instance the caller passed
@@ -160,7 +160,10 @@ namespace quabeRa.Helper
                             }
                             else
                             {
-                                SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("isQuestionnaireAgreed", false);
+                                if (reportedDetails.IsQuestionnaireVersionChanged)
+                                {
+                                    SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("isQuestionnaireAgreed", false);
+                                }
                                 activity.RunOnUiThread(() =>
                                 {
                                     QuestionnaireImplementation(activity, reportedDetails, accessBannerLayout, popupDialog, fragment, screenHeight);
@@ -242,6 +245,7 @@ namespace quabeRa.Helper
             {
                 try
                 {
+                    questionnaireDetails = SimpleStorage.EditGroup("MkMobileStorage").Get("QuestionnaireDetails", questionnaireDetails);
                     if (ApplicationStartup.objNetworkHelper.IsNetworkConnected())
                     {
                         // With no questionnaire the tap does nothing; this check sits inside the
@@ -342,12 +346,13 @@ namespace quabeRa.Helper
                 SimpleStorage.EditGroup("MkMobileStorage").Put<bool>("questionnaireInDisplay", true);
                 popupDialog.Show();
                
-                // The dialog is reused, so handlers are only attached the first time. Later calls
-                // keep the questionnaireDetails captured by that first handler.
+                // The dialog is reused, so handlers are only attached the first time. They submit
+                // the questionnaire most recently displayed.
+                displayedQuestionnaireDetails = questionnaireDetails;
                 if (!OKButton.HasOnClickListeners)
                 {
                     OKButton.Click += delegate {
-                        onAgreeClick(activity, accessBannerLayout, questionnaireDetails, popupDialog, fragment);                      
+                        onAgreeClick(activity, accessBannerLayout, displayedQuestionnaireDetails, popupDialog, fragment);                      
                     };
                 }
 
@@ -368,7 +373,7 @@ namespace quabeRa.Helper
                         tvTitle.SetTextColor(Color.ParseColor("#D53800"));
                         DisagreeResponse.SetTextColor(Color.ParseColor("#D53800"));
                         questionsHeader.SetTextColor(Color.ParseColor("#D53800"));
-                        questionsHeader.Text = !string.IsNullOrEmpty(questionnaireDetails.DisagreeResponseText) ? questionnaireDetails.DisagreeResponseText :
+                        questionsHeader.Text = !string.IsNullOrEmpty(displayedQuestionnaireDetails.DisagreeResponseText) ? displayedQuestionnaireDetails.DisagreeResponseText :
                                                                                                                 "Based on your responses, please stay home today, and seek medical care if necessary.\n\nYour photo ID badge/card will not grant you access to the people, equipment or places within the facility today.\n\nYou may re-take the screening questions tomorrow to see if you can return to work then.";
                     };
 
@@ -378,7 +383,7 @@ namespace quabeRa.Helper
                     {
                         okbutton.Click += delegate
                         {
-                            onAgreeClick(activity, accessBannerLayout, questionnaireDetails, popupDialog, fragment);
+                            onAgreeClick(activity, accessBannerLayout, displayedQuestionnaireDetails, popupDialog, fragment);
                         };
                     }
                 }
