@@ -850,7 +850,7 @@ namespace quabeRa.Helper
             {
                 if (bluetoothStatusReceiver != null && context != null)
                 {
-                    context.RegisterReceiver(bluetoothStatusReceiver, new IntentFilter(Constants.NotificationDataBroadcast));
+                    context.RegisterReceiver(bluetoothStatusReceiver, new IntentFilter(BluetoothAdapter.ActionStateChanged));
                 }
             }
             catch (Exception ex)
