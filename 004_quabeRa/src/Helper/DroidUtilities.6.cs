@@ -592,12 +592,11 @@ namespace quabeRa.Helper
                         if (currentDateTime > DateTime.Today.AddMinutes(endTime))
                         {
                             int slideTimeMargin = Constants.SlideTimeMarginInMillis / 1000;
-                            // The end time has already passed today, so an end alarm is set a few
-                            // seconds after today's midnight, at SlideTimeMarginInMillis/1000
-                            // seconds, which is already in the past. Both calls use the same
-                            // request code 300876 with UpdateCurrent, so the call at 543 replaces
-                            // this alarm.
-                            ScheduleEndAlarm(Android.App.Application.Context, (short)slideTimeMargin);
+                            // The end time has already passed today, so a stop job is queued to run
+                            // SlideTimeMarginInMillis/1000 seconds from now. It uses its own job id,
+                            // so the end alarm set below does not replace it.
+                            var jobId = Convert.ToInt32(1.ToString() + DateTime.Today.ToString(Constants.yyyyMMdd));
+                            SchdeuleJobschedulerStopJob(slideTimeMargin, jobId, ref ScheduledJob, DateTime.Now.AddMilliseconds(Constants.SlideTimeMarginInMillis));
                             addendtoday = 1;
                         }
                         else
