@@ -48,13 +48,17 @@ namespace quabeRa.Helper
                     switch (action)
                     {
                         case "":
+                            intent.SetAction("com.galdarix.ScheduleDailyReceiver");
                             CancelStartAlarm(context, intent);
+                            intent.SetAction("com.galdarix.ScheduleDailyEndReceiver");
                             CancelEndAlarm(context, intent);
                             break;
                         case "com.galdarix.ScheduleDailyReceiver":
+                            intent.SetAction(action);
                             CancelStartAlarm(context, intent);
                             break;
                         case "com.galdarix.ScheduleDailyEndReceiver":
+                            intent.SetAction(action);
                             CancelEndAlarm(context, intent);
                             break;
                     }
@@ -682,10 +686,10 @@ namespace quabeRa.Helper
         /// </summary>
         public static async void SaveAllFailedEntryExit()
         {
+            List<FailedEntryExitDetails> failedEntryExitList = null;
             try
             {
                 SimpleStorage.SetContext(global::Android.App.Application.Context);
-                List<FailedEntryExitDetails> failedEntryExitList;
                 // The stored list is read and then replaced with an empty one under the same lock.
                 // An entry added between those two steps can't be lost, and a second call running
                 // at the same time finds nothing and returns early.
@@ -765,6 +769,10 @@ namespace quabeRa.Helper
             catch
             {
                 Log.Debug("Galdarix", "Error in save failed geofence data");
+                if (failedEntryExitList != null && failedEntryExitList.Count > 0)
+                {
+                    AddFailedExitEntries(failedEntryExitList);
+                }
             }
         }
     }
