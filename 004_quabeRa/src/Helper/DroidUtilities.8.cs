@@ -304,7 +304,7 @@ namespace quabeRa.Helper
             if ((int)Build.VERSION.SdkInt >= 24)
                 return global::Android.Text.Html.FromHtml(html, (global::Android.Text.FromHtmlOptions)fromHtmlOptions);
             else
-                return global::Android.Text.Html.FromHtml(html, global::Android.Text.FromHtmlOptions.ModeCompact);
+                return AndroidX.Core.Text.HtmlCompat.FromHtml(html, (int)global::Android.Text.FromHtmlOptions.ModeCompact);
         }
 
         /// <summary>
