@@ -104,9 +104,16 @@ namespace quabeRa.Helper
                     string appPackageName = DroidUtilities.ALERT_PACKAGE_NAME;
                     Intent intent = new Intent(Intent.ActionView);
                     // A market: URI opens the store listing. Without an app that handles it,
-                    // StartActivity throws inside the click handler, outside the surrounding try.
+                    // StartActivity throws; that is caught and logged inside the click handler.
                     intent.SetData(Android.Net.Uri.Parse("market://details?id=" + appPackageName));
-                    context.StartActivity(intent);
+                    try
+                    {
+                        context.StartActivity(intent);
+                    }
+                    catch (ActivityNotFoundException ex)
+                    {
+                        Android.Util.Log.Debug("HomeFragment", "--GaldarixAlertInstallPopUp--" + ex.Message);
+                    }
                 };
                 alertDialog1.Show();
             }
@@ -215,13 +222,14 @@ namespace quabeRa.Helper
                     // call replaces the previously tracked dialog.
                     alertDialog = alertDialog1.Create();
                     alertDialog.SetCancelable(false);
+                    var shownDialog = alertDialog;
                     okBtn.Text = "Ok";
 
                     okBtn.Click += delegate
                     {
                         // Dismisses before running the callback, so the callback may open another
                         // dialog without the two overlapping.
-                        DismissAlertDialog(alertDialog);
+                        DismissAlertDialog(shownDialog);
                         if (onOkClick != null)
                         {
                             // A Func<bool> parameter always has this exact runtime type, so this
