@@ -256,8 +256,27 @@ namespace Javax.Crypto
                 throw new ArgumentException("not an AES key: " + key);
             }
             Mode = opmode;
+            Key = key is KeyStoreSecretKey stored ? stored.Key : key.GetEncoded();
             IV = new byte[16];
             RandomNumberGenerator.Fill(IV);
+        }
+
+        private byte[] Key;
+
+        /// <summary>
+        /// Encrypts or decrypts the input in one step (AES-CBC, PKCS7 padding).
+        /// </summary>
+        public byte[] DoFinal(byte[] input)
+        {
+            if (Key == null)
+            {
+                throw new Java.Lang.IllegalStateException("Cipher not initialized");
+            }
+            using (var aes = Aes.Create())
+            {
+                aes.Key = Key;
+                return Mode == CipherMode.DecryptMode ? aes.DecryptCbc(input, IV) : aes.EncryptCbc(input, IV);
+            }
         }
     }
 

@@ -45,6 +45,7 @@ namespace quabeRa.Helper.FingerPritnAuth
             {
                 try
                 {
+                    result.CryptoObject.Cipher.DoFinal(SECRET_BYTES);
                     fingerPrintInfo.IsVerified = true;
                     // Cleared so a help or lockout text from an earlier attempt is not shown after
                     // success.
