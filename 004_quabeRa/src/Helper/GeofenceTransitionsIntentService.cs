@@ -100,12 +100,15 @@ namespace quabeRa.Helper
                         buildingId = PerpetualEngine.Storage.SimpleStorage.EditGroup(Constants.StorageName).Get(Constants.CommonConstants.DefaultBuildingId,0);
                     }
 
-                    var center = new Android.Locations.Location(Constants.CommonConstants.LocationGPSProvider);
-                    center.Latitude = Convert.ToDouble(buildingDetails.Latitude);
-                    center.Longitude = Convert.ToDouble(buildingDetails.Longitude);
-                    // The distance in metres from the building's stored centre is kept in a static
-                    // field. BuildingEntryExit later sends it in the Rssi field.
-                    distanceFrom = location.TriggeringLocation.DistanceTo(center);
+                    if (buildingDetails != null)
+                    {
+                        var center = new Android.Locations.Location(Constants.CommonConstants.LocationGPSProvider);
+                        center.Latitude = Convert.ToDouble(buildingDetails.Latitude);
+                        center.Longitude = Convert.ToDouble(buildingDetails.Longitude);
+                        // The distance in metres from the building's stored centre is kept in a static
+                        // field. BuildingEntryExit later sends it in the Rssi field.
+                        distanceFrom = location.TriggeringLocation.DistanceTo(center);
+                    }
 
                     if (transition == Geofence.GeofenceTransitionEnter)
                     {
@@ -115,7 +118,7 @@ namespace quabeRa.Helper
                         // The exit branch sets it back to false.
                         PerpetualEngine.Storage.SimpleStorage.EditGroup(Constants.StorageName).Put<bool>(Constants.CommonConstants.InsideGeofence,true);
                         
-                        PerpetualEngine.Storage.SimpleStorage.EditGroup(Constants.StorageName).Put<int>(Constants.CommonConstants.BuildingId, buildingDetails.BuildingId);
+                        PerpetualEngine.Storage.SimpleStorage.EditGroup(Constants.StorageName).Put<int>(Constants.CommonConstants.BuildingId, buildingId);
 
                         var emergencyNumber = DroidUtilities.GetEmergenyNumber();
                         // An empty string is stored instead of null, so readers of this key never
