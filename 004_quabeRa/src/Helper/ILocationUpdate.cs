@@ -13,6 +13,6 @@ namespace quabeRa.Helper
     /// </summary>
     public interface ILocationUpdate
     {
-        void OnLocationUpdate(Location location);
+        void OnLocationUpdate(Android.Locations.Location location);
     }
 }
