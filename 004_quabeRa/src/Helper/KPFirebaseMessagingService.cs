@@ -23,10 +23,10 @@ using quabeRa.Activities;
 namespace quabeRa.Helper
 {
     /// <summary>
-    /// Exported with the Firebase messaging action so the Firebase library can deliver incoming
-    /// messages and token refreshes to this service.
+    /// Not exported. The Firebase library delivers incoming messages and token refreshes to this
+    /// service from inside the app with the Firebase messaging action.
     /// </summary>
-    [Service(Exported = true), IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
+    [Service(Exported = false), IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
     public class KPFirebaseMessagingService : FirebaseMessagingService
     {
         // Static, so every instance in the process shares it. It limits the Bluetooth-off reminder
