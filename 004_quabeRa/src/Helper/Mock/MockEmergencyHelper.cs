@@ -47,9 +47,10 @@ namespace quabeRa.Helper.Mock
                     var isIC = SimpleStorage.EditGroup("MkMobileStorage").Get("IsIC", false);
                     if (!isIC)//for visitor card holder onApprove
                     {
-                        // The stored details are dereferenced before the null check below, so
-                        // missing details throw here.
+                        // Missing stored details skip the popup.
                         var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
+                        if (emergencyDetails == null)
+                            return;
                         var emergencyName = DroidUtilities.GetEmergencyName(emergencyDetails.EmergencyType);
                         var message = $"{DroidUtilities.GetEmergencyName(emergencyDetails.EmergencyType)} {"emegency has been initiated for your building"}";
                         if (emergencyDetails != null)
@@ -95,8 +96,8 @@ namespace quabeRa.Helper.Mock
                     if (!isIC)
                     {
                         var emergencyDetails = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", null);
-                        var emergencyName = DroidUtilities.GetEmergencyName(emergencyDetails.EmergencyType);
-                        var message = DroidUtilities.GetEmergencyResolvedMessage(emergencyDetails.EmergencyType);
+                        var emergencyName = emergencyDetails != null ? DroidUtilities.GetEmergencyName(emergencyDetails.EmergencyType) : string.Empty;
+                        var message = emergencyDetails != null ? DroidUtilities.GetEmergencyResolvedMessage(emergencyDetails.EmergencyType) : string.Empty;
 
                         if (LiveUpdatesFragment.messageListData != null)
                             LiveUpdatesFragment.messageListData = null;
