@@ -212,8 +212,8 @@ namespace quabeRa.Helper.Mock
         {
             HomeFragment.readerTile.Click += (object a, EventArgs b) =>
             {
-                // Ticks are paused on every tap so the tile does not change under the user; each
-                // early return below leaves them paused.
+                // Ticks are paused on every tap so the tile does not change under the user; the
+                // early return below resumes them.
                 TileChangeTimer.Change(-1, -1);
                 try
                 {
@@ -222,7 +222,10 @@ namespace quabeRa.Helper.Mock
                     // Taps are ignored unless the reader is in FastScan and at least
                     // Constants.DoorWaitTime seconds have passed since DoorOpenTime.
                     if (HomeFragment.readerToDisplay == null || HomeFragment.readerToDisplay.ReaderZone != ReaderZone.FastScan || HomeFragment.readerToDisplay.DoorOpenTime.AddSeconds(Constants.DoorWaitTime) > DateTime.Now)
+                    {
+                        TileChangeTimer.Change(4000, 4000);
                         return;
+                    }
 
                     BleReaderDetails readerDetails = HomeFragment.readerToDisplay;
                     // Cycling resumes 4 s later for direct unlocks; the dialog paths resume again
@@ -312,9 +315,9 @@ namespace quabeRa.Helper.Mock
             // The demo always reports success whatever the dialog input.
             OnValidateResponse onValidateResponse = new OnValidateResponse() { IsSuccess = true, Message = "Done" };
 
-            // Matched against the displayed reader, not the readerId argument; a null match fails
+            // Matched against the readerId argument; a null match fails
             // inside the UI-thread action, outside this try.
-            BleReaderDetails currentReader = ReaderWhiteList.Find(x => x.ReaderId == HomeFragment.readerToDisplay.ReaderId);
+            BleReaderDetails currentReader = ReaderWhiteList.Find(x => x.ReaderId == readerId);
             MediaPlayer lMediaPlayer = DroidAudioManager.Instance.GetMediaPlayer(alraVo.Common.ActionType.Success);
             Vibrator lVibrator = null;
 
