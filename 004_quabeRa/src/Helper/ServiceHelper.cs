@@ -2493,6 +2493,7 @@ namespace quabeRa.Helper
             {
                 apiResponse = ApplicationStartup.objServiceManager.UpdatePKOCRequest(GetSecurityParameters(context), updatePKOCRequest);
                 IsTerminatedUser(apiResponse);
+                bool needToUpdatePK = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("NeeToUpdatePK", false);
                 if (callAuthReaders)
                 {
                     // Authorized readers are refreshed whenever callAuthReaders is set, before the
@@ -2503,6 +2504,7 @@ namespace quabeRa.Helper
                 if (apiResponse == null || !apiResponse.IsSuccess)
                 {
                     DroidUtilities.LogAnalytics(methodName: "UpdatePKOCRequest", message: apiResponse?.Message, logType: LogType.Exception);
+                    SimpleStorage.EditGroup("MkMobileStorage").Put("NeeToUpdatePK", needToUpdatePK);
                 }
                 else
                 {
