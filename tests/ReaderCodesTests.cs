@@ -67,6 +67,23 @@ namespace quabeRa.Tests
         }
 
         [Fact]
+        public void AReaderSignatureWhoseRStartsWithAZeroByteIsRebuiltAsValidDer()
+        {
+            var data = new byte[] { 1, 2, 3 };
+            using (var reader = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+            {
+                byte[] signature;
+                do
+                {
+                    signature = reader.SignData(data, HashAlgorithmName.SHA256, DSASignatureFormat.IeeeP1363FixedFieldConcatenation);
+                }
+                while (signature[0] != 0 || signature[1] < 0x80);
+                var der = quabeRa.Helper.TLVHelper.AddASNHeaderInSignature(signature);
+                Assert.True(reader.VerifyData(data, der, HashAlgorithmName.SHA256, DSASignatureFormat.Rfc3279DerSequence));
+            }
+        }
+
+        [Fact]
         public void LegacyFrameRefusesAnRssiOutOfRange()
         {
             var time = CardEncryption.GetTimeByte(false);

@@ -309,8 +309,8 @@ namespace quabeRa.Helper
 
                 var r = rrvalue [0];
                 var s = ssvalue [0];
-                var rLength = ( ( r > 127 ) ? 33 : rrvalue.Length );
-                var sLength = ( ( s > 127 ) ? 33 : ssvalue.Length );
+                var rLength = ( ( r > 127 ) ? rrvalue.Length + 1 : rrvalue.Length );
+                var sLength = ( ( s > 127 ) ? ssvalue.Length + 1 : ssvalue.Length );
 
                 int totalLength = ( 4 + rLength + sLength );
 
@@ -322,14 +322,14 @@ namespace quabeRa.Helper
                 if (rLength == 33) {
                     final [4] = 0;
                 }
-                Array.Copy ( rrvalue , 0 , final , ( rLength <= 32 ) ? 4 : 5 , rrvalue.Length );
+                Array.Copy ( rrvalue , 0 , final , ( r <= 127 ) ? 4 : 5 , rrvalue.Length );
 
                 final [4 + rLength] = 2; //  ASN integer tag
                 final [4 + rLength + 1] = ( byte ) sLength;
                 if (sLength == 33) {
                     final [4 + rLength + 1 + 1] = 0;
                 }
-                Array.Copy ( ssvalue , 0 , final , ( sLength <= 32 ) ? 4 + rLength + 1 + 1 : 4 + rLength + 1 + 1 + 1 , ssvalue.Length );
+                Array.Copy ( ssvalue , 0 , final , ( s <= 127 ) ? 4 + rLength + 1 + 1 : 4 + rLength + 1 + 1 + 1 , ssvalue.Length );
 
                 return final;
             } catch (Exception ex) {
@@ -384,9 +384,9 @@ namespace quabeRa.Helper
                     msData.DoorOpenWiegandCredential = CommonHelper.ByteArrayToHexString ( dd );
                 }
                 if (item.MSType == MSTypes.AdvertisementName) {
-                    var dd = new byte [item.Data.Length - 2];
-                    Array.Copy ( item.Data , 2 , dd , 0 , item.Data.Length - 2 );
-                    msData.ReaderName = CommonHelper.ByteArrayToHexString ( dd );
+                    var dd = new byte [item.Data.Length];
+                    Array.Copy ( item.Data , 0 , dd , 0 , item.Data.Length );
+                    msData.ReaderName = System.Text.Encoding.ASCII.GetString ( dd );
                 }
             }
 

@@ -115,12 +115,7 @@ namespace Android.StandIn.Readers
                     {
                         sessionKey = SHA256.HashData(shared);
                     }
-                    // The phone rebuilds DER from r‖s and gets it wrong when r or s starts with 00.
-                    do
-                    {
-                        signature = signer.SignData(phoneNonce, HashAlgorithmName.SHA256, DSASignatureFormat.IeeeP1363FixedFieldConcatenation);
-                    }
-                    while (signature[0] == 0 || signature[32] == 0);
+                    signature = signer.SignData(phoneNonce, HashAlgorithmName.SHA256, DSASignatureFormat.IeeeP1363FixedFieldConcatenation);
                 }
             }
             catch (CryptographicException)
