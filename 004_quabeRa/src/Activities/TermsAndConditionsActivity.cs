@@ -467,6 +467,7 @@ namespace quabeRa.Activities
             intent.PutExtra("CFlag", _cflag);
             intent.PutExtra("Message", message);
             intent.PutExtra("PhoneNumlength", _phonenumLength);
+            intent.PutExtra("CountryId", CountryId);
             this.StartActivity(intent);
             this.Finish();
         }

@@ -417,6 +417,7 @@ namespace quabeRa.Activities
             intent.PutExtra("CFlag", _cflag);
             intent.PutExtra("Message", message);
             intent.PutExtra("PhoneNumlength", _phonenumLength);
+            intent.PutExtra("CountryId", CountryId);
             StartActivity(intent);
             Finish();
         }
