@@ -98,6 +98,11 @@ namespace quabeRa.Activities
         }
         public override void OnBackPressed()
         {
+            if (SupportFragmentManager.BackStackEntryCount <= 1)
+            {
+                Finish();
+                return;
+            }
             base.OnBackPressed();
         }
         protected override void OnResume()
