@@ -690,9 +690,7 @@ namespace quabeRa.Fragments
                             lock (emcMessageLocker)
                             {
                                 MessagesAdapter._chatMessages.Add(chatMessage);
-                                // The position passed is the count after the add, which is one
-                                // past the new item's index.
-                                ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count);
+                                ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count - 1);
                                 int count = MessagesAdapter._chatMessages.Count() - 1;
                                 _layoutManager.ScrollToPosition(count);
                                 _editTxtSendMsg.Text = string.Empty;
@@ -1065,7 +1063,7 @@ namespace quabeRa.Fragments
                         // list. Insertions are posted to the UI thread because the adapter must
                         // only change there.
                         MessagesAdapter._chatMessages.Add(item);
-                        ChatAdapter.NotifyItemInserted(messageListData.Count);
+                        ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count - 1);
 
                         int count = MessagesAdapter._chatMessages == null || MessagesAdapter._chatMessages.Count() == 0 ? 0 : MessagesAdapter._chatMessages.Count() - 1;
                         _layoutManager.ScrollToPosition(count);
@@ -1200,7 +1198,7 @@ namespace quabeRa.Fragments
                         LastName = string.Empty
                     };
                     MessagesAdapter._chatMessages.Add(chatMessage);
-                    ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count);
+                    ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count - 1);
                 }
                 catch (Exception ex)
                 {

@@ -454,7 +454,7 @@ namespace quabeRa.Fragments
                                     if (!isElev)
                                     {
                                         unlatchAdapter.UnlatchDoors = favDoors;
-                                        unlatchAdapter.NotifyItemInserted(favDoors.Count);
+                                        unlatchAdapter.NotifyItemInserted(favDoors.Count - 1);
                                         unlatchAdapter.NotifyDataSetChanged();
                                     }
                                     // Select is lazy and its result is never enumerated, so this

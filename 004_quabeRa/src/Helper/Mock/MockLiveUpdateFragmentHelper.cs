@@ -53,9 +53,7 @@ namespace quabeRa.Helper.Mock
                     };
 
                     MessagesAdapter._chatMessages.Add(chatMessage1);
-                    // The position passed is the new count, one past the inserted index; for
-                    // example with 3 items the new one sits at 2 but 3 is reported.
-                    LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count());
+                    LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count() - 1);
                 }
                 catch (Exception ex)
                 {
@@ -86,7 +84,7 @@ namespace quabeRa.Helper.Mock
             liveUpdatesFragment.Activity.RunOnUiThread(() =>
             {
                 MessagesAdapter._chatMessages.Add(chatMessage1);
-                LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count());
+                LiveUpdatesFragment.ChatAdapter.NotifyItemInserted(MessagesAdapter._chatMessages.Count() - 1);
                 count = MessagesAdapter._chatMessages.Count() - 1;
                 LiveUpdatesFragment._layoutManager.ScrollToPosition(count);
                 LiveUpdatesFragment._editTxtSendMsg.Text = string.Empty;
