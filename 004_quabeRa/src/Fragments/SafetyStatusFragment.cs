@@ -273,7 +273,7 @@ namespace quabeRa.Fragments
                                 (!string.IsNullOrEmpty(response.Message)) ? response.Message : "Your account is no longer active, please contact your authorizer for more information.");
                         });
                     }
-                    else
+                    else if (response.IsSuccess)
                     {
                         Activity.RunOnUiThread(() =>
                         {
