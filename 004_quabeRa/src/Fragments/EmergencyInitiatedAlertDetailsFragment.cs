@@ -86,9 +86,10 @@ namespace quabeRa.Fragments
 
         #region Constructor
 
+        public EmergencyInitiatedAlertDetailsFragment() { }
         /// <summary>
-        /// The fragment keeps the passed details only in a field and has no parameterless
-        /// constructor, so the framework cannot recreate it on its own after process death.
+        /// The fragment keeps the passed details only in a field, so a fragment the framework
+        /// recreates after process death has none.
         /// </summary>
         public EmergencyInitiatedAlertDetailsFragment(EmergencyDetails emergencyDetails)
         {
@@ -188,7 +189,7 @@ namespace quabeRa.Fragments
             
             // An unknown type here is resolved later from the server response in
             // GetEmergencyDetails; only a known type is applied immediately.
-            if (emcDetails.EmergencyType != (int)EmergencyType.unknown)
+            if (emcDetails != null && emcDetails.EmergencyType != (int)EmergencyType.unknown)
             {
                 // Reset must run after every control lookup above, or the text views it clears
                 // would still be null.

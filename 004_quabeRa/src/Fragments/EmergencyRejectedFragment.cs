@@ -30,6 +30,7 @@ namespace quabeRa.Fragments
         Button btnCall911;
         Button btnDone;
         EmergencyDetails emcDetails;
+        public EmergencyRejectedFragment() { }
         /// <summary>
         /// emergencyDetails must not be null. The ?. on EcGuid does not guard the cast of
         /// EmergencyType on the next line, which dereferences it.

@@ -30,9 +30,10 @@ namespace quabeRa.Fragments
             base.OnCreate(savedInstanceState);
         }
 
+        public OnBuildingSelectionFragment() { }
         /// <summary>
-        /// Only this constructor is shown. The id is kept in a field and not in arguments, so it is
-        /// not carried over if the system recreates the fragment.
+        /// The id is kept in a field and not in arguments, so it is not carried over if the system
+        /// recreates the fragment.
         /// </summary>
         public OnBuildingSelectionFragment(int buildingId)
         {
