@@ -15,6 +15,11 @@ namespace quabeRa.Helper.Concrete
     /// <seealso cref="quabeRa.Helper.Interface.IContactFragmentHelper" />
     public class ContactFragmentHelper: IContactFragmentHelper
     {
+        /// <summary>
+        /// The location popup most recently shown by this helper.
+        /// </summary>
+        AlertDialog locationAlertDialog;
+
        /// <summary>
        /// Gets the set contact permission.
        /// </summary>
@@ -31,9 +36,10 @@ namespace quabeRa.Helper.Concrete
                     {
                         // Location updates are skipped only when the prompt is freshly shown; with
                         // a dialog already open, execution falls through and starts them.
-                        if (contactFragment.alertDialog == null || !contactFragment.alertDialog.IsShowing)
+                        if ((contactFragment.alertDialog == null || !contactFragment.alertDialog.IsShowing) &&
+                            (locationAlertDialog == null || !locationAlertDialog.IsShowing))
                         {
-                            DroidUtilities.ShowCustomLocationPopUp(contactFragment.Activity, contactFragment.GetString(Resource.String.gps_disable));
+                            locationAlertDialog = DroidUtilities.ShowCustomLocationPopUp(contactFragment.Activity, contactFragment.GetString(Resource.String.gps_disable));
                             return;
                         }
                     }
