@@ -1721,7 +1721,14 @@ namespace quabeRa.Activities
                     var appPackage = PackageName;
                     var intent = new Intent(Intent.ActionView);
                     intent.SetData(Android.Net.Uri.Parse("market://details?id=" + appPackage));
-                    this.StartActivity(intent);
+                    try
+                    {
+                        this.StartActivity(intent);
+                    }
+                    catch (ActivityNotFoundException ex)
+                    {
+                        DroidUtilities.LogAnalytics(nameof(UpdateLatestVersion), ex.Message, LogType.Exception);
+                    }
                 };
 
                 btnNo.Click += delegate
