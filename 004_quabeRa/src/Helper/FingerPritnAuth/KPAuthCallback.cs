@@ -50,6 +50,7 @@ namespace quabeRa.Helper.FingerPritnAuth
                 {
                     try
                     {
+                        result.CryptoObject.Cipher.DoFinal(SECRET_BYTES);
                         fingerPrintInfo.IsVerified = true;
                     }
                     catch (BadPaddingException bpe)
