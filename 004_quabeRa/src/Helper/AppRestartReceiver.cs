@@ -6,7 +6,7 @@ using quabeRa.Base;
 
 namespace quabeRa.Helper
 {
-    [BroadcastReceiver(Exported = true)]
+    [BroadcastReceiver(Exported = false)]
     public class AppRestartReceiver : BroadcastReceiver
     {
         public override void OnReceive(Context context, Intent intent)
