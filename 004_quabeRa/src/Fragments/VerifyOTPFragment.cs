@@ -346,9 +346,11 @@ namespace quabeRa.Fragments
                             // A reply matching no known text shows nothing.
                             if (response.Message.Contains(invalidOTP))
                             {
-                                _txtMessage.SetTextColor(Android.Graphics.Color.Red);
-                                _textCode.SetTextColor(Android.Graphics.Color.Red);
-                                _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                                Activity.RunOnUiThread(() => {
+                                    _txtMessage.SetTextColor(Android.Graphics.Color.Red);
+                                    _textCode.SetTextColor(Android.Graphics.Color.Red);
+                                    _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                                });
                                 _failedVerifiedCount++;
                                 // Counts 1 and 2 show how many attempts remain. For example, after
                                 // the first failure the message gets 2 and "attempts"; after the
@@ -397,9 +399,11 @@ namespace quabeRa.Fragments
                             else if (response.Message.Contains("OTP you entered has expired"))
                             {
 
-                                _txtMessage.SetTextColor(Android.Graphics.Color.Red);
-                                _textCode.SetTextColor(Android.Graphics.Color.Red);
-                                _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                                Activity.RunOnUiThread(() => {
+                                    _txtMessage.SetTextColor(Android.Graphics.Color.Red);
+                                    _textCode.SetTextColor(Android.Graphics.Color.Red);
+                                    _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                                });
                                 SetMessage(GetString(Resource.String.pin_expired_message), false);
                             }
                             else if (response.Message.Contains("The request did not go through. Please try again."))
@@ -529,9 +533,11 @@ namespace quabeRa.Fragments
                         }
                         if (!response.IsSuccess)
                         {
-                            _txtMessage.SetTextColor(Android.Graphics.Color.Red);
-                            _textCode.SetTextColor(Android.Graphics.Color.Red);
-                            _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                            Activity.RunOnUiThread(() => {
+                                _txtMessage.SetTextColor(Android.Graphics.Color.Red);
+                                _textCode.SetTextColor(Android.Graphics.Color.Red);
+                                _editTxtEnterOtp.SetBackgroundResource(Resource.Drawable.background_red);
+                            });
                             if (!string.IsNullOrEmpty(response.Message))
                             {
                                 SetMessage(response.Message, false);
