@@ -767,7 +767,7 @@ namespace quabeRa.Fragments
 
         public void ShowKeyboard()
         {
-            var activeFocusControl = Activity.CurrentFocus;
+            var activeFocusControl = Activity.CurrentFocus ?? searchView;
             // Forced show followed by a toggle. The toggle flips the keyboard state, so the final
             // state depends on what was showing before.
             inputMethodManager.ShowSoftInput(activeFocusControl, ShowFlags.Forced);

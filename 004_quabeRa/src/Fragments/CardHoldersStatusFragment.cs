@@ -600,7 +600,7 @@ namespace quabeRa.Fragments
 
         public void ShowKeyboard()
         {
-            View view = Activity.CurrentFocus;
+            View view = Activity.CurrentFocus ?? buldingsearch_view;
             InputMethodManager imm = Application.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
             imm.ShowSoftInput(view, ShowFlags.Forced);
             imm.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.ImplicitOnly);
