@@ -451,6 +451,9 @@ namespace quabeRa.Fragments
             {
                 if (getAllCardHolderResponse.CardHolderList == null)
                 {
+                    lstCardHolderSeen = new List<GetAllCardHolder>();
+                    lstCardHolderUnSeen = new List<GetAllCardHolder>();
+                    txtOccupantCount.Text = txtSeenCount.Text = txtUnseenCount.Text = "0";
                     return;
                 }
                 // Join emits one item per matching id. A repeated id in CardIdList therefore lists
