@@ -413,6 +413,17 @@ namespace quabeRa.Fragments
                             }
                         });
                     }
+                    else
+                    {
+                        Activity.RunOnUiThread(() =>
+                        {
+                            getAllCardHolderResponse = null;
+                            lstCardHolderSeen = new List<GetAllCardHolder>();
+                            lstCardHolderUnSeen = new List<GetAllCardHolder>();
+                            txtOccupantCount.Text = txtSeenCount.Text = txtUnseenCount.Text = "0";
+                            DroidUtilities.ShowAlertBox(Activity, "Directory", "Unable to load occupants for this building.");
+                        });
+                    }
                     DroidUtilities.HideCurrentDialog(Activity);
                 });
 
@@ -440,6 +451,9 @@ namespace quabeRa.Fragments
             {
                 if (getAllCardHolderResponse.CardHolderList == null)
                 {
+                    lstCardHolderSeen = new List<GetAllCardHolder>();
+                    lstCardHolderUnSeen = new List<GetAllCardHolder>();
+                    txtOccupantCount.Text = txtSeenCount.Text = txtUnseenCount.Text = "0";
                     return;
                 }
                 // Join emits one item per matching id. A repeated id in CardIdList therefore lists
@@ -589,7 +603,7 @@ namespace quabeRa.Fragments
 
         public void ShowKeyboard()
         {
-            View view = Activity.CurrentFocus;
+            View view = Activity.CurrentFocus ?? buldingsearch_view;
             InputMethodManager imm = Application.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
             imm.ShowSoftInput(view, ShowFlags.Forced);
             imm.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.ImplicitOnly);
