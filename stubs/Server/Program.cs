@@ -1,5 +1,5 @@
 // Stands in for the building-access service: the V6 REST routes under /BleService/API/ that the
-// app's ServiceManager and EmergencyManager (003) call, with the same DTOs (001) written and read
+// app's ServiceManager and EmergencyManager (alraVoCommon) call, with the same DTOs (GaldarixBleDataContracts) written and read
 // by Newtonsoft.Json. Every reply is the ServiceResponse envelope with HTTP 200. Temporary PINs and
 // one-time passwords, which the real service mails or texts, and push messages are printed on the
 // console. Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--site FILE]

@@ -1,4 +1,4 @@
-// Stand-in for the Java library behind 005 (com.telmelor.balloon, a tooltip "balloon"): its
+// Stand-in for the Java library behind TelmelorBalloonLib (com.telmelor.balloon, a tooltip "balloon"): its
 // Balloon.Builder class. The builder keeps every value given to it in its Java fields (by field
 // name); the binding reaches it through JNI (Android.StandIn.JavaVM).
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Java library behind 005 (com.telmelor.balloon, a tooltip "balloon"): the enum
+// Stand-in for the Java library behind TelmelorBalloonLib (com.telmelor.balloon, a tooltip "balloon"): the enum
 // classes ArrowOrientation and BalloonAnimation, with the constants the app reads.
 namespace Android.StandIn.Balloon
 {

@@ -1,4 +1,4 @@
-// Stand-in for the Java library behind 005 (com.telmelor.balloon): the balloon's content view, made
+// Stand-in for the Java library behind TelmelorBalloonLib (com.telmelor.balloon): the balloon's content view, made
 // from the builder's values: a row with the icon (when one is set) and the text view
 // "tvBalloonText" (the library's layout id, merged into the app's Resource.Id).
 using Android.Graphics;

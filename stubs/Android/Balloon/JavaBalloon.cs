@@ -1,4 +1,4 @@
-// Stand-in for the Java library behind 005 (com.telmelor.balloon, a tooltip "balloon"): its Balloon
+// Stand-in for the Java library behind TelmelorBalloonLib (com.telmelor.balloon, a tooltip "balloon"): its Balloon
 // class. A balloon makes its content view from the builder's values when it is created; showing it
 // records it in HostState.Balloons (the host console prints its view there) until it is dismissed.
 using System;

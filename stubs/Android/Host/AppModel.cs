@@ -1,7 +1,7 @@
 // Stand-in for the phone's package manager and process start-up: what the app declares (its
 // [Application], [Activity], [Service] and [BroadcastReceiver] classes with their [IntentFilter]s,
 // read from the app assembly as the build would write them into AndroidManifest.xml), the package's
-// name, version and meta-data (from 004's Properties/AndroidManifest.xml when there is one), the
+// name, version and meta-data (from quabeRa's Properties/AndroidManifest.xml when there is one), the
 // phone's make and version, and the app's process (its Application object and system services).
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for Java.Interop (the JNI layer under Xamarin.Android): member tables, object references,
-// argument values and the event helper that generated bindings (005) call. Calls are not sent to a
+// argument values and the event helper that generated bindings (TelmelorBalloonLib) call. Calls are not sent to a
 // Java VM: they go to the Java-side stand-ins through Android.StandIn.JavaVM, which keeps the handle
 // table and dispatches each call by JNI class name and member id ("name.signature").
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Kotlin.StdLib: the Kotlin interfaces that the Balloon binding (005) names in
+// Stand-in for Xamarin.Kotlin.StdLib: the Kotlin interfaces that the Balloon binding (TelmelorBalloonLib) names in
 // its signatures (lazy values, function objects, class references). Nothing calls their members.
 using Android.Runtime;
 using Java.Interop;

@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.Content.PM: the package manager reads the app's package
-// name, version and meta-data from 004's Properties/AndroidManifest.xml when there is one (see
+// name, version and meta-data from quabeRa's Properties/AndroidManifest.xml when there is one (see
 // Host/AppModel.cs); other packages are those the host declares installed. Permissions are granted.
 using System;
 using System.Collections.Generic;

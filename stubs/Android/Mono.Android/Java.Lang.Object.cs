@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Java.Lang.Object, JNI side: the peer handle, the member table and the
 // wrapping of Java objects in managed peers. An object of a bound Java class (a binding type marked
-// [Register(…, DoNotGenerateAcw = true)], e.g. 005's) is the peer of a Java-side stand-in object
+// [Register(…, DoNotGenerateAcw = true)], e.g. TelmelorBalloonLib's) is the peer of a Java-side stand-in object
 // that its constructor creates or GetObject wraps; any other object made in C# is its own Java
 // object, its handle taken on first use (Android.StandIn.JavaVM keeps the handle table).
 using System;
