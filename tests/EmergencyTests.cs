@@ -75,7 +75,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job24_AnEmployeesFireReportWithAPhotoIsSentAndWaitsForTheCommander()
+        public void AnEmployeesFireReportWithAPhotoIsSentAndWaitsForTheCommander()
         {
             using (var employee = new Phone(Phone.Employee))
             {
@@ -102,7 +102,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job26_TheCommanderApprovesAReportFromThePushAndEveryoneIsAlerted()
+        public void TheCommanderApprovesAReportFromThePushAndEveryoneIsAlerted()
         {
             using (var employee = new Phone(Phone.Employee))
             using (var commander = new Phone(Phone.Commander))
@@ -138,7 +138,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job27_ARejectedReportShowsTheRejectionToTheReporterOnly()
+        public void ARejectedReportShowsTheRejectionToTheReporterOnly()
         {
             using (var employee = new Phone(Phone.Employee))
             using (var commander = new Phone(Phone.Commander))
@@ -171,7 +171,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job28_TheLiveHubCarriesChatSafetyAndTheResolution()
+        public void TheLiveHubCarriesChatSafetyAndTheResolution()
         {
             using (var employee = new Phone(Phone.Employee))
             using (var commander = new Phone(Phone.Commander))
@@ -240,7 +240,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job28_LockdownTakesTheAlertPinAndAStalePinIsRefused()
+        public void LockdownTakesTheAlertPinAndAStalePinIsRefused()
         {
             using (var commander = new Phone(Phone.Commander))
             {
@@ -290,7 +290,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job25_TheDuressAlertIsCancelledOnlyWithTheAlertPin()
+        public void TheDuressAlertIsCancelledOnlyWithTheAlertPin()
         {
             using (var employee = new Phone(Phone.Employee))
             {
@@ -316,7 +316,7 @@ namespace quabeRa.Tests
         }
 
         [Fact]
-        public void Job29_TheDirectoryListsTheBuildingsCardholdersAndTheirDetails()
+        public void TheDirectoryListsTheBuildingsCardholdersAndTheirDetails()
         {
             using (var commander = new Phone(Phone.Commander))
             {
