@@ -81,23 +81,23 @@ namespace alraVo.Common
                 {
                     // Each entry is deserialized twice: first as Location to read HardwareType,
                     // then as Hub or Module so the subtype fields are filled.
-                    foreach (JToken theLocations in generalResponse["Locations"])
+                    foreach (JToken location in generalResponse["Locations"])
                     {
                         // Get the data
-                        var currentLocation = theLocations.ToObject(typeof(Location)) as Location;
+                        var currentLocation = location.ToObject(typeof(Location)) as Location;
                         if (currentLocation != null)  // location are both types Hubs and Modules. Using the HarwareType as descriminator
                         {
                             // Entries whose HardwareType is neither Hub nor Module are dropped, so
                             // the list can be shorter than the JSON array.
                             if (currentLocation.HardwareType == HardwareType.Hub)
                             {
-                                currentLocation = theLocations.ToObject(typeof(Hub)) as Hub;
+                                currentLocation = location.ToObject(typeof(Hub)) as Hub;
                                 listLocations.Add(currentLocation);
 
                             }
                             else if (currentLocation.HardwareType == HardwareType.Module)
                             {
-                                currentLocation = theLocations.ToObject(typeof(Module)) as Module;
+                                currentLocation = location.ToObject(typeof(Module)) as Module;
                                 listLocations.Add(currentLocation);
                             }
                         }
@@ -250,12 +250,12 @@ namespace alraVo.Common
                         // The status object is read from the whole Data object, while the point
                         // and button lists come from its LocationStatus member. They replace
                         // whatever this first read filled.
-                        hubResults = ((JToken)generalResponse).ToObject(typeof(AldaTra.Entities.HubStatus)) as AldaTra.Entities.HubStatus;
+                        hubResults = generalResponse.ToObject(typeof(AldaTra.Entities.HubStatus)) as AldaTra.Entities.HubStatus;
                         // Entries that deserialize to null are skipped, so the list holds only
                         // parsed items.
-                        foreach (JToken medications in Results["MonitoredPoints"])
+                        foreach (JToken point in Results["MonitoredPoints"])
                         {
-                            MonitoredPoint tmp = medications.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
+                            MonitoredPoint tmp = point.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
                             if (tmp != null)
                             {
                                 monitoredPointsList.Add(tmp);
@@ -263,9 +263,9 @@ namespace alraVo.Common
                             }
                         }
 
-                        foreach (JToken medications in Results["FunctionButtons"])
+                        foreach (JToken button in Results["FunctionButtons"])
                         {
-                            FunctionButton tmp = medications.ToObject(typeof(FunctionButton)) as FunctionButton;
+                            FunctionButton tmp = button.ToObject(typeof(FunctionButton)) as FunctionButton;
                             if (tmp != null)
                             {
                                 functionButtonList.Add(tmp);
@@ -282,10 +282,10 @@ namespace alraVo.Common
                     {
                         // Same parsing as the hub branch, into ModuleStatus.
                         ModuleStatus ModuleResults = null;
-                        ModuleResults = ((JToken)generalResponse).ToObject(typeof(AldaTra.Entities.ModuleStatus)) as AldaTra.Entities.ModuleStatus;
-                        foreach (JToken medications in Results["MonitoredPoints"])
+                        ModuleResults = generalResponse.ToObject(typeof(AldaTra.Entities.ModuleStatus)) as AldaTra.Entities.ModuleStatus;
+                        foreach (JToken point in Results["MonitoredPoints"])
                         {
-                            MonitoredPoint tmp = medications.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
+                            MonitoredPoint tmp = point.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
                             if (tmp != null)
                             {
                                 monitoredPointsList.Add(tmp);
@@ -293,9 +293,9 @@ namespace alraVo.Common
                             }
                         }
 
-                        foreach (JToken medications in Results["FunctionButtons"])
+                        foreach (JToken button in Results["FunctionButtons"])
                         {
-                            FunctionButton tmp = medications.ToObject(typeof(FunctionButton)) as FunctionButton;
+                            FunctionButton tmp = button.ToObject(typeof(FunctionButton)) as FunctionButton;
                             if (tmp != null)
                             {
                                 functionButtonList.Add(tmp);
@@ -351,13 +351,13 @@ namespace alraVo.Common
                         // id is also the path segment sent above.
                         if (locationId == 1)
                         {
-                            HubStatus HarewarResults = null;
+                            HubStatus hubResults = null;
                             // Read from the whole Data object. The lists below are then taken from
                             // its LocationStatus member and overwrite what this read set.
-                            HarewarResults = ((JToken)generalResponse).ToObject(typeof(AldaTra.Entities.HubStatus)) as AldaTra.Entities.HubStatus;
-                            foreach (JToken medications in Results["MonitoredPoints"])
+                            hubResults = generalResponse.ToObject(typeof(AldaTra.Entities.HubStatus)) as AldaTra.Entities.HubStatus;
+                            foreach (JToken point in Results["MonitoredPoints"])
                             {
-                                MonitoredPoint tmp = medications.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
+                                MonitoredPoint tmp = point.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
                                 if (tmp != null)
                                 {
                                     monitoredPointsList.Add(tmp);
@@ -365,9 +365,9 @@ namespace alraVo.Common
                                 }
                             }
 
-                            foreach (JToken medications in Results["FunctionButtons"])
+                            foreach (JToken button in Results["FunctionButtons"])
                             {
-                                FunctionButton tmp = medications.ToObject(typeof(FunctionButton)) as FunctionButton;
+                                FunctionButton tmp = button.ToObject(typeof(FunctionButton)) as FunctionButton;
                                 if (tmp != null)
                                 {
                                     functionButtonList.Add(tmp);
@@ -376,18 +376,18 @@ namespace alraVo.Common
                             }
                             // Assigned even when empty, so callers get an empty list rather than
                             // null.
-                            HarewarResults.MonitoredPoints = monitoredPointsList;                             
-                            HarewarResults.FunctionButtons = functionButtonList;                             
-                            result.Data.LocationStatus = HarewarResults;
+                            hubResults.MonitoredPoints = monitoredPointsList;                             
+                            hubResults.FunctionButtons = functionButtonList;                             
+                            result.Data.LocationStatus = hubResults;
 
                         }
                         else
                         {
                             ModuleStatus ModuleResults = null;
-                            ModuleResults = ((JToken)generalResponse).ToObject(typeof(AldaTra.Entities.ModuleStatus)) as AldaTra.Entities.ModuleStatus;
-                            foreach (JToken medications in Results["MonitoredPoints"])
+                            ModuleResults = generalResponse.ToObject(typeof(AldaTra.Entities.ModuleStatus)) as AldaTra.Entities.ModuleStatus;
+                            foreach (JToken point in Results["MonitoredPoints"])
                             {
-                                MonitoredPoint tmp = medications.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
+                                MonitoredPoint tmp = point.ToObject(typeof(MonitoredPoint)) as MonitoredPoint;
                                 if (tmp != null)
                                 {
                                     monitoredPointsList.Add(tmp);
@@ -395,9 +395,9 @@ namespace alraVo.Common
                                 }
                             }
 
-                            foreach (JToken medications in Results["FunctionButtons"])
+                            foreach (JToken button in Results["FunctionButtons"])
                             {
-                                FunctionButton tmp = medications.ToObject(typeof(FunctionButton)) as FunctionButton;
+                                FunctionButton tmp = button.ToObject(typeof(FunctionButton)) as FunctionButton;
                                 if (tmp != null)
                                 {
                                     functionButtonList.Add(tmp);
