@@ -87,12 +87,12 @@ namespace alraVo.Common
         private static byte[] Encryptor(byte[] bleKeyBytes, byte[] cred)
         {
             byte[] encryptedBytes = new byte[20];
-            RijndaelManaged iguanaAes = new RijndaelManaged();
-            iguanaAes.Key = bleKeyBytes;
-            iguanaAes.IV = new byte[16];
+            RijndaelManaged aes = new RijndaelManaged();
+            aes.Key = bleKeyBytes;
+            aes.IV = new byte[16];
             using (var ms = new MemoryStream())
             {
-                using (var cs = iguanaAes.CreateEncryptor(iguanaAes.Key, iguanaAes.IV))
+                using (var cs = aes.CreateEncryptor(aes.Key, aes.IV))
                 {
                     using (var cryptoWriter = new CryptoStream(ms, cs, CryptoStreamMode.Write))
                     {
@@ -112,12 +112,12 @@ namespace alraVo.Common
             byte[] timeBytes = BitConverter.GetBytes((Int32)(version.TotalSeconds));
 
             if (vkkFlag) {
-                var chars = new byte[2];
+                var randomBytes = new byte[2];
                 using (var rng = RandomNumberGenerator.Create()) {
-                    rng.GetBytes(chars);
+                    rng.GetBytes(randomBytes);
                 }
-                timeBytes[0] = chars[0];
-                timeBytes[1] = chars[1];
+                timeBytes[0] = randomBytes[0];
+                timeBytes[1] = randomBytes[1];
             }
 
             return timeBytes;

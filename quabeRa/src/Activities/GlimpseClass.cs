@@ -21,7 +21,7 @@ namespace quabeRa.Activities
 
         public GlimpseClass()
         {
-            PlotModel our_model = new PlotModel
+            PlotModel plotModel = new PlotModel
             {
                 IsLegendVisible = false,
                 PlotAreaBorderColor = OxyColors.Transparent
@@ -69,10 +69,10 @@ namespace quabeRa.Activities
                 MinorGridlineThickness = 0
             };
 
-            our_model.Axes.Add(XAxis);
-            our_model.Axes.Add(YAxis);
+            plotModel.Axes.Add(XAxis);
+            plotModel.Axes.Add(YAxis);
 
-            AreaSeries us_kidser = new AreaSeries
+            AreaSeries userCountSeries = new AreaSeries
             {
                 LineJoin = LineJoin.Round,
                 MarkerSize = 4,
@@ -83,7 +83,7 @@ namespace quabeRa.Activities
                 FontSize = 2,
                 MarkerType = MarkerType.Circle
             };
-            our_model.Series.Add(us_kidser);
+            plotModel.Series.Add(userCountSeries);
 
             if(GaldarixServicesFragment.GlimpseInfoList.Count > 0)
             {
@@ -91,7 +91,7 @@ namespace quabeRa.Activities
                 {
                     // Points use the same ToLocalTime conversion as the axis limits so they fall
                     // inside that range.
-                    us_kidser.Points.Add(new DataPoint(DateTimeAxis.ToDouble(item.EndTime.ToLocalTime()), Convert.ToDouble(item.UserCount)));
+                    userCountSeries.Points.Add(new DataPoint(DateTimeAxis.ToDouble(item.EndTime.ToLocalTime()), Convert.ToDouble(item.UserCount)));
 
                     TextAnnotation anno = new TextAnnotation
                     {
@@ -107,11 +107,11 @@ namespace quabeRa.Activities
                     TextAnnotation textAnnotationbg = anno;
                     // The 0.1 offset lifts the label just above its data point.
                     textAnnotationbg.TextPosition = new DataPoint(DateTimeAxis.ToDouble(item.EndTime.ToLocalTime()), Convert.ToDouble(item.UserCount + 0.1));
-                    our_model.Annotations.Add(anno);
+                    plotModel.Annotations.Add(anno);
                 }
             }
 
-            MyModel = our_model;
+            MyModel = plotModel;
         }
     }
 }

@@ -414,10 +414,10 @@ namespace quabeRa.Activities
             {
                 if (isPIN)
                 {
-                    var dferagment = new TapRdrWithPINFragment(true);
-                    dferagment.OnVailidate += GetMyGaldarixToken;
+                    var pinFragment = new TapRdrWithPINFragment(true);
+                    pinFragment.OnVailidate += GetMyGaldarixToken;
 
-                    dialogFragment = dferagment;
+                    dialogFragment = pinFragment;
                     dialogFragment.Show(SupportFragmentManager, "fingerprint_auth_fragment");
                 }
             }
@@ -805,16 +805,16 @@ namespace quabeRa.Activities
 
                     listDataChildItems.Add("Manage Parking");
                     listDataChildItems.Add("Find Parking");
-                    var dictParkingItems = new List<string>();
+                    var parkingItems = new List<string>();
 
                     if (listDataChildItems != null && listDataChildItems.Count > 0)
                     {
                         foreach (var item in listDataChildItems)
                         {
-                            dictParkingItems.Add(item);
+                            parkingItems.Add(item);
                         }
                         var Key = listDataHeader.IndexOf("Parking");
-                        listDataChild.Add(listDataHeader[Key], dictParkingItems);
+                        listDataChild.Add(listDataHeader[Key], parkingItems);
                     }
                 }
                 else

@@ -808,10 +808,10 @@ namespace quabeRa.Activities
                 _textMobile.TextSize = (float)(int)(0.01923 * screen_height);
 
                 //Edittext Layout
-                LinearLayout.LayoutParams lLayoutToolriBarContainer = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
-                lLayoutToolriBarContainer.TopMargin = (int)(0.0307 * Resources.DisplayMetrics.HeightPixels);
+                LinearLayout.LayoutParams toolbarLayoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
+                toolbarLayoutParams.TopMargin = (int)(0.0307 * Resources.DisplayMetrics.HeightPixels);
                 _rLayoutToolbar.RequestLayout();
-                _rLayoutToolbar.LayoutParameters = lLayoutToolriBarContainer;
+                _rLayoutToolbar.LayoutParameters = toolbarLayoutParams;
 
                 LinearLayout.LayoutParams lLayPhoneNumber = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, (int)(0.061 * Resources.DisplayMetrics.HeightPixels));
                 _phoneLayout.RequestLayout();

@@ -91,23 +91,23 @@ namespace quabeRa.BroadcastReceivers
                         return;
                     }
 
-                    AppPreferences prefVehicleSchedule = lstPreferences.FirstOrDefault(x => x.Id == (int)PreferenceIds.Schedule);
+                    AppPreferences prefWorkDays = lstPreferences.FirstOrDefault(x => x.Id == (int)PreferenceIds.Schedule);
                     AppPreferences prefStartWorkingHour = lstPreferences.FirstOrDefault(x => x.Id == (int)PreferenceIds.StartTime);
                     AppPreferences prefEndWorkingHour = lstPreferences.FirstOrDefault(x => x.Id == (int)PreferenceIds.EndTime);
 
-                    if (prefVehicleSchedule == null || prefStartWorkingHour == null || prefEndWorkingHour == null)
+                    if (prefWorkDays == null || prefStartWorkingHour == null || prefEndWorkingHour == null)
                     {
                         DroidUtilities.LogAnalytics("OnUpgradeReceiver:Onreceive", $"Schdeule not defined", LogType.Info);
                         return;
                     }
-                    var vehicleSchdule = prefVehicleSchedule.Value;
+                    var workDays = prefWorkDays.Value;
                     // Values are minutes after midnight and the margins widen the window; for
                     // example, 540 start and 1020 end with 15-minute margins give 08:45 to 17:15.
                     int startWorkingTime = prefStartWorkingHour.Value - Constants.StartTimeMargin;
                     int endWorkingTime = prefEndWorkingHour.Value + Constants.EndTimeMargin;
                     // The window is measured against today's midnight, so a span past midnight
                     // never matches here.
-                    if (DroidUtilities.DailyScheduleAction(vehicleSchdule)
+                    if (DroidUtilities.DailyScheduleAction(workDays)
                         && DateTime.Now >= DateTime.Today.AddMinutes(startWorkingTime) && DateTime.Now <= DateTime.Today.AddMinutes(endWorkingTime))
                     {
                         // Scanning resumes only when today is a schedule day and the current time

@@ -185,10 +185,10 @@ namespace quabeRa.Helper
                     case (int)Constants.NoticationBadge.AlarmPanelNotification:
                         
                         // Silent notification
-                        Intent logger = new Intent(Android.App.Application.Context, typeof(UpdateReaderListService));
+                        Intent updateReaderListIntent = new Intent(Android.App.Application.Context, typeof(UpdateReaderListService));
                         // The reader list refresh runs as queued background work, outside this
                         // callback.
-                        UpdateReaderListService.EnqueueWork(Android.App.Application.Context, logger);
+                        UpdateReaderListService.EnqueueWork(Android.App.Application.Context, updateReaderListIntent);
                         DroidUtilities.ShowLocalNotification(string.Format("silent notificaction - badge :{0}",badgeStr.ToString()));
                         break;
                     case (int)Constants.NoticationBadge.AlertNotification:

@@ -112,10 +112,10 @@ namespace quabeRa.Helper
         /// <returns></returns>
         public static KeyPair GenerateKeyPair ()
         {
-            var keyFactoryx = KeyPairGenerator.GetInstance ( "EC" );
+            var keyPairGenerator = KeyPairGenerator.GetInstance ( "EC" );
             var ecgps = new ECGenParameterSpec ( "secp256r1" );
-            keyFactoryx.Initialize ( ecgps , new SecureRandom () );
-            var kpx = keyFactoryx.GenerateKeyPair ();
+            keyPairGenerator.Initialize ( ecgps , new SecureRandom () );
+            var kpx = keyPairGenerator.GenerateKeyPair ();
             return kpx;
         }
 
@@ -212,9 +212,9 @@ namespace quabeRa.Helper
 #pragma warning restore CA1861 // Avoid constant arrays as arguments
             var kid1 = CommonHelper.HexStringToByteArray ( "7C55A7" );
 
-            var volt = ( Int16 ) (22 + readerConfigurationData.TxPower);
+            var txPowerByte = ( Int16 ) (22 + readerConfigurationData.TxPower);
 
-            var txPower = GetTLV ( MSTypes.RSSIVaue , new byte [1] { ( byte ) volt } );
+            var txPower = GetTLV ( MSTypes.RSSIVaue , new byte [1] { ( byte ) txPowerByte } );
 
             var slotNumber = GetTLV ( MSTypes.SlotNumber , BitConverter.GetBytes ( readerConfigurationData.ReaderId ) );
             var flags = new byte [2];
