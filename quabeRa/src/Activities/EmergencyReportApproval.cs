@@ -81,7 +81,7 @@ namespace quabeRa.Activities
                 // Opens the details only when an alert with a non-blank EcGuid exists and its
                 // status is not 16; any other case is treated as already handled and sends the
                 // user back to the main activity.
-                if (emergencyDetails != null && !String.IsNullOrWhiteSpace(emergencyDetails.EcGuid) && emergencyDetails.EmergencyStatus != 16)
+                if (emergencyDetails != null && !String.IsNullOrWhiteSpace(emergencyDetails.EcGuid) && emergencyDetails.EmergencyStatus != (int)Galdarix.Ble.DataContracts.EmergencyStatus.Resolved)
                 {
                     emergencyInitiatedAlertDetailsFragment = new EmergencyInitiatedAlertDetailsFragment(emergencyDetails);
                     // The back-stack name is the enum name, so GetCurrentFragmentName can parse it

@@ -68,7 +68,7 @@ namespace quabeRa.Fragments
             EmergencyDetails objEmergencyDetail = SimpleStorage.EditGroup("MkMobileStorage").Get<EmergencyDetails>("EmergencyDetails", new EmergencyDetails());
             // Status 16 leaves ecGuid empty, which later turns both status buttons into silent
             // no-ops.
-            if (objEmergencyDetail is not null && objEmergencyDetail.EmergencyStatus != 16)
+            if (objEmergencyDetail is not null && objEmergencyDetail.EmergencyStatus != (int)EmergencyStatus.Resolved)
             {
                 ecGuid = objEmergencyDetail.EcGuid;
             }

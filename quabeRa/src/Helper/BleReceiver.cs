@@ -103,7 +103,7 @@ namespace quabeRa.Helper
                     $"ScheduleDailyReceiveStartJob-OnReceive" , $"Res-Reschedule" ,
                     LogType.Info );
                     if (DroidUtilities.DailyScheduleAction ( editor.Get<List<AppPreferences>> ( "UserPreferences" , new List<AppPreferences> () )
-                    .FirstOrDefault ( x => x.Id == 7 ).Value )
+                    .FirstOrDefault ( x => x.Id == (int)AppPreferencesEnum.WorkDaysSetting ).Value )
                     )
                     {
                         DroidUtilities.LogAnalytics (

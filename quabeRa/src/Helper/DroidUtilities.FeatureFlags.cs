@@ -211,12 +211,12 @@ namespace quabeRa.Helper
                 // The preference IDs 5, 6 and 7 hold start time, end time and working-day bits. If
                 // any of them is missing, FirstOrDefault returns null and .Value throws, which is
                 // caught below.
-                var wrkDays = userPref.FirstOrDefault(x => x.Id == 7).Value;
+                var wrkDays = userPref.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.WorkDaysSetting).Value;
                 // Times are minutes since midnight. The end time is pushed later by EndTimeMargin
                 // and the start time earlier by StartTimeMargin, which widens the allowed window
                 // on both sides.
-                var empEndTime = userPref.FirstOrDefault(x => x.Id == 6).Value + Constants.EndTimeMargin;
-                var empStartTime = userPref.FirstOrDefault(x => x.Id == 5).Value - Constants.StartTimeMargin;
+                var empEndTime = userPref.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.OutTimeSetting).Value + Constants.EndTimeMargin;
+                var empStartTime = userPref.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.IntimeSetting).Value - Constants.StartTimeMargin;
                 var time = DateTime.Now;
                 // For example, 14:35 gives 14 * 60 + 35 = 875.
                 var currentTime = (time.Hour * 60) + time.Minute;

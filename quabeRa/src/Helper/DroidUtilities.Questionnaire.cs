@@ -37,7 +37,7 @@ namespace quabeRa.Helper
 
             // Drill mode counts only while the stored emergency status is not 16; with status 16
             // this returns false even when IsDrillMode is set.
-            return emergencyDetails.IsDrillMode && emergencyDetails.EmergencyStatus != 16;
+            return emergencyDetails.IsDrillMode && emergencyDetails.EmergencyStatus != (int)EmergencyStatus.Resolved;
         }
         public static void GetUserScope(Context context)
         {

@@ -487,8 +487,8 @@ namespace quabeRa.Helper
                         List<AppPreferences> UserPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get("UserPreferences", new List<AppPreferences>());
                         // FirstOrDefault returns null if preference 5 or 6 is not stored, and the
                         // outer catch then logs the error and no jobs are scheduled.
-                        var startTime = UserPreferences.FirstOrDefault(x => x.Id == 5).Value - Constants.StartTimeMargin;
-                        var endTime = UserPreferences.FirstOrDefault(x => x.Id == 6).Value + Constants.EndTimeMargin;
+                        var startTime = UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.IntimeSetting).Value - Constants.StartTimeMargin;
+                        var endTime = UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.OutTimeSetting).Value + Constants.EndTimeMargin;
                         var currentDateTime = DateTime.Now;
                         var addstarttoday = 0;
                         var addendtoday = 0;
@@ -576,8 +576,8 @@ namespace quabeRa.Helper
                     {
                         SimpleStorage.SetContext(Android.App.Application.Context);
                         List<AppPreferences> UserPreferences = SimpleStorage.EditGroup("MkMobileStorage").Get("UserPreferences", new List<AppPreferences>());
-                        var startTime = UserPreferences.FirstOrDefault(x => x.Id == 5).Value - Constants.StartTimeMargin;
-                        var endTime = UserPreferences.FirstOrDefault(x => x.Id == 6).Value + Constants.EndTimeMargin;
+                        var startTime = UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.IntimeSetting).Value - Constants.StartTimeMargin;
+                        var endTime = UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.OutTimeSetting).Value + Constants.EndTimeMargin;
                         var currentDateTime = DateTime.Now;
                         var addstarttoday = 0;
                         var addendtoday = 0;
@@ -659,8 +659,8 @@ namespace quabeRa.Helper
             // Preference 5 is the start time and preference 6 is the end time, both in minutes
             // since midnight, widened by the margins. FirstOrDefault returns null if either
             // preference is missing, and reading Value then throws.
-            var startTime = (short)(UserPreferences.FirstOrDefault(x => x.Id == 5).Value - Constants.StartTimeMargin);
-            var endTime = (short)(UserPreferences.FirstOrDefault(x => x.Id == 6).Value + Constants.EndTimeMargin);
+            var startTime = (short)(UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.IntimeSetting).Value - Constants.StartTimeMargin);
+            var endTime = (short)(UserPreferences.FirstOrDefault(x => x.Id == (int)AppPreferencesEnum.OutTimeSetting).Value + Constants.EndTimeMargin);
             // The action says which alarm to set again. An empty action sets both, and each
             // receiver action sets only its own alarm. Any other action does nothing after the
             // cancel.

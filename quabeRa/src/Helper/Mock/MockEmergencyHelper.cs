@@ -114,7 +114,7 @@ namespace quabeRa.Helper.Mock
                         {
                             // Status 16 marks the emergency resolved; the stored virtual room
                             // response is cleared and the popup returns to the main screen.
-                            emergencyDetails.EmergencyStatus = 16;
+                            emergencyDetails.EmergencyStatus = (int)EmergencyStatus.Resolved;
                             SimpleStorage.EditGroup("MkMobileStorage").Put<EmergencyDetails>("EmergencyDetails", emergencyDetails);
                             ActiveShooterActivity.IsEmergencyResolved = true;
                             SimpleStorage.EditGroup("MkMobileStorage").Put("VirtualRoomResponse", string.Empty);
