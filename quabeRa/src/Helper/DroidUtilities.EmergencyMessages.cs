@@ -107,8 +107,7 @@ namespace quabeRa.Helper
 
                 // A missing preference gives a null Value, which is not equal to 0, so the mode
                 // counts as enabled unless it is stored as exactly 0.
-                var isLowPowerModeEnabled = objAppPref?.Value == 0 ? false : true;
-                return isLowPowerModeEnabled;
+                return objAppPref?.Value != 0;
             }
             catch (Exception ex)
             {
@@ -134,8 +133,7 @@ namespace quabeRa.Helper
 
                 // As with the other preferences, an absent entry reads as enabled; only a stored 0
                 // turns it off.
-                var isLowPowerModeEnabled = objAppPref?.Value == 0 ? false : true;
-                return isLowPowerModeEnabled;
+                return objAppPref?.Value != 0;
             }
             catch (Exception ex)
             {
@@ -161,8 +159,7 @@ namespace quabeRa.Helper
 
                 // An absent entry reads as enabled; only a stored 0 turns it off, and any
                 // exception reads as disabled.
-                var isLowPowerModeEnabled = objAppPref?.Value == 0 ? false : true;
-                return isLowPowerModeEnabled;
+                return objAppPref?.Value != 0;
             }
             catch (Exception ex)
             {
