@@ -800,8 +800,7 @@ namespace quabeRa.Helper
         {
             get
             {
-                string str = SimpleStorage.EditGroup("MkMobileStorage").Get<string>("EmergencyContactNumber", "911");
-                return str;
+                return SimpleStorage.EditGroup("MkMobileStorage").Get<string>("EmergencyContactNumber", "911");
             }
         }
         /// <summary>

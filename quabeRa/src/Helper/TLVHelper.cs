@@ -115,8 +115,7 @@ namespace quabeRa.Helper
             var keyPairGenerator = KeyPairGenerator.GetInstance ( "EC" );
             var ecgps = new ECGenParameterSpec ( "secp256r1" );
             keyPairGenerator.Initialize ( ecgps , new SecureRandom () );
-            var kpx = keyPairGenerator.GenerateKeyPair ();
-            return kpx;
+            return keyPairGenerator.GenerateKeyPair ();
         }
 
         /// <summary>
@@ -237,8 +236,7 @@ namespace quabeRa.Helper
             var obfuscationGUID = GetTLV ( MSTypes.ObfuscationKey , readerConfigurationData.ObfuscationGUID.ToByteArray () );
             var sourceGUID = GetTLV ( MSTypes.SourceKey , readerConfigurationData.SourceGUID.ToByteArray () );
             var advertisementName = GetTLV ( MSTypes.AdvertisementName , System.Text.Encoding.ASCII.GetBytes ( readerConfigurationData.ReaderName ) );
-            var d1 = kid.Concat ( kid1 ).Concat ( txPower ).Concat ( slotNumber ).Concat ( flags1 ).Concat ( ad ).Concat ( ds ).Concat ( tamperWiegandCredential1 ).Concat ( doorOpenWiegandCredential1 ).Concat ( waveDistanceValue ).Concat ( obfuscationGUID ).Concat ( sourceGUID ).Concat ( advertisementName ).ToArray ();
-            return d1;
+            return kid.Concat ( kid1 ).Concat ( txPower ).Concat ( slotNumber ).Concat ( flags1 ).Concat ( ad ).Concat ( ds ).Concat ( tamperWiegandCredential1 ).Concat ( doorOpenWiegandCredential1 ).Concat ( waveDistanceValue ).Concat ( obfuscationGUID ).Concat ( sourceGUID ).Concat ( advertisementName ).ToArray ();
         }
 
         public static byte [] RemoveASNHeaderFromSignature (byte [] signature)
@@ -402,8 +400,7 @@ namespace quabeRa.Helper
         private static byte [] addASNHeaderToPublicKey (byte [] publicKeyArray)
         {
             var headerBytes = CommonHelper.HexStringToByteArray ( "3059301306072A8648CE3D020106082A8648CE3D030107034200" );
-            var newPublicKey = headerBytes.Concat ( publicKeyArray ).ToArray ();
-            return newPublicKey;
+            return headerBytes.Concat ( publicKeyArray ).ToArray ();
         }
 
         /// <summary>
@@ -480,8 +477,7 @@ namespace quabeRa.Helper
             random.GetBytes ( ramdomBytes );
             DroidUtilities.LogAnalytics ( "KPBLEPKOCGattCallback: createOpenDoorCredentialBytes - random" , Convert.ToString ( random ) , LogType.Info );
 
-            var credentialsBytes = ramdomBytes.Concat ( openDoorCredentialsBytes ).ToArray ();
-            return credentialsBytes;
+            return ramdomBytes.Concat ( openDoorCredentialsBytes ).ToArray ();
         }
     }
 
