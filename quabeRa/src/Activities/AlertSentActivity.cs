@@ -545,7 +545,7 @@ namespace quabeRa.Activities
                 IsSuccess = true;
                 SimpleStorage.SetContext(Application.Context);
                 // Only the strongest stored beacon by RSSI is considered.
-                var beacondetails = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BeaconDetails>>("BeaconList", new List<BeaconDetails>()).OrderByDescending(x => x.RSSIValue).ToList().Take(1).ToList();
+                var beacondetails = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BeaconDetails>>("BeaconList", new List<BeaconDetails>()).OrderByDescending(x => x.RSSIValue).Take(1).ToList();
                 if (beacondetails != null && beacondetails.Count > 0)
                 {
                     var beacationDescription = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("IsBeaconOrReaderDescription", false);
@@ -602,7 +602,7 @@ namespace quabeRa.Activities
                 Log.Debug(nameof(AlertSentActivity), "--SendAlertResponse--" + DateTime.Now.ToString());
                 SimpleStorage.SetContext(Application.Context);
                 var sendAlert = new ServiceResponse<SendAlertResponse>();
-                var sortedBeacondetails = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BeaconDetails>>("BeaconList", new List<BeaconDetails>()).OrderByDescending(x => x.RSSIValue).ToList().Take(1).ToList();
+                var sortedBeacondetails = SimpleStorage.EditGroup("MkMobileStorage").Get<List<BeaconDetails>>("BeaconList", new List<BeaconDetails>()).OrderByDescending(x => x.RSSIValue).Take(1).ToList();
                 ushort major = 0, minor = 0;
                 int rssiValue = 0;
 

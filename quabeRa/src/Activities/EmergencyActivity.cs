@@ -94,7 +94,7 @@ namespace quabeRa.Activities
                 EnterpriseHelper.SetBackgroundResource(rLayoutMain, this, EnterpriseHelper.LightBGDict);
                 // In drill mode the call button stays visible but is disabled, so no real
                 // emergency call can start from this screen.
-                ToolbarCall911.Enabled = DroidUtilities.CheckForDrillMode() ? false : true;
+                ToolbarCall911.Enabled = !DroidUtilities.CheckForDrillMode();
                 ToolbarCall911.Click += ToolbarCall911_Click;
                 ToolbarCall911.Text = "Call " + DroidUtilities.EmergencyNumber;
                 _frameLayoutEmergency = FindViewById<FrameLayout>(Resource.Id.frameLayoutEmergency);

@@ -39,7 +39,7 @@ namespace quabeRa.Activities
                 ToolbarCall911 = FindViewById<TextView>(Resource.Id.toolbarCallNum);
                 // The call button is set up the same way as on the emergency screen, but it is
                 // hidden right after.
-                ToolbarCall911.Enabled = DroidUtilities.CheckForDrillMode() ? false : true;
+                ToolbarCall911.Enabled = !DroidUtilities.CheckForDrillMode();
                 ToolbarCall911.Text = "Call " + DroidUtilities.EmergencyNumber;
                 ToolbarCall911.Visibility = ViewStates.Gone;
                 rLayoutMain = FindViewById<RelativeLayout>(Resource.Id.RLayoutMain);

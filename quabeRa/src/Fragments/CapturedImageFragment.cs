@@ -105,7 +105,7 @@ namespace quabeRa.Fragments
                     }
                     else
                     {
-                        notificationTitle = string.Format("{0}", EnterpriseHelper.GetTextForCurrentEnterprise(this.Activity, Resource.String.app_name));
+                        notificationTitle = EnterpriseHelper.GetTextForCurrentEnterprise(this.Activity, Resource.String.app_name);
                     }
                     // With no stored details, a fixed fallback message is used. The object
                     // initializer below reads EcGuid only when emergencyDetails is not null, and

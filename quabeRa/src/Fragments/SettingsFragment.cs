@@ -406,7 +406,7 @@ namespace quabeRa.Fragments
             // entry the switch therefore starts on.
             _switchMrngNotification.Checked = value2 == 0 ? true : false;
 
-            if (((Android.OS.Vibrator)Application.Context.GetSystemService(Context.VibratorService)) is Android.OS.Vibrator vibratorservice && vibratorservice.HasVibrator)
+            if (Application.Context.GetSystemService(Context.VibratorService) is Android.OS.Vibrator vibratorservice && vibratorservice.HasVibrator)
             {
                 var vibrate = _appPreferences.FirstOrDefault(x => x.Id == 3);
                 // Vibration defaults to on (1) when nothing is stored, while sound defaults to off
