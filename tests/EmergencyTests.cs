@@ -180,6 +180,13 @@ namespace quabeRa.Tests
                 commander.Do("start EmergencyActivity");
                 var building = commander.Do("tap recyclerView 1");
                 Assert.Contains("fragments: BuildingSelection", building);
+                // A search, cleared again, leaves the whole list to pick from.
+                commander.Do("tap ChangeBuilding");
+                commander.Do("type svBuildings 200");
+                commander.Do("type svBuildings");
+                var picked = commander.Do("tap FilteredBuildingLV 0");
+                Assert.Contains("[txtBuildingLocation] TextView \"(HP-1) 100 Harbor Way, Seattle\"", picked);
+                Assert.Contains("[toolbarCallNum] TextView \"Call 911\"", picked);
                 commander.Do("type txtEmergencyMsg Use the east stairs");
                 commander.Do("tap btnAlertAll");
                 commander.Do("wait 1500");
