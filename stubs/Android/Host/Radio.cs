@@ -275,14 +275,6 @@ namespace Android.StandIn
             }
         }
 
-        internal static bool IsConnected(BluetoothDevice device)
-        {
-            lock (gate)
-            {
-                return links.Any(g => g.Connected && g.Device.Equals(device));
-            }
-        }
-
         internal static bool IsConnected(StandInDevice device)
         {
             lock (gate)

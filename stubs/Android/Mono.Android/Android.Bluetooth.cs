@@ -178,7 +178,7 @@ namespace Android.Bluetooth
         /// </summary>
         public ProfileState GetConnectionState(BluetoothDevice device, ProfileType profile)
         {
-            return profile == ProfileType.Gatt && Radio.IsConnected(device) ? ProfileState.Connected : ProfileState.Disconnected;
+            return profile == ProfileType.Gatt && Radio.Find(device.Address) is StandInDevice peer && Radio.IsConnected(peer) ? ProfileState.Connected : ProfileState.Disconnected;
         }
     }
 
