@@ -534,8 +534,6 @@ namespace quabeRa.Fragments
                     responsePK = ServiceHelper.UpdatePKOCRequest(Android.App.Application.Context, updatePKOCRequest, false));
                 
                  await Task.Factory.StartNew(() => response = ServiceHelper.GetAuthorizedReaders(Android.App.Application.Context));
-                 if (responsePK == null || !responsePK.IsSuccess)
-                     SimpleStorage.EditGroup("MkMobileStorage").Put("NeeToUpdatePK", true);
             }
             else
                 await Task.Factory.StartNew(() => response = ServiceHelper.GetAuthorizedReaders(Android.App.Application.Context));

@@ -687,7 +687,6 @@ namespace quabeRa.Helper
                     List<GlimpseReader> glimpseReaderList = DroidUtilities.GlimpseEnable() ? DoorActionHelper.FillGlimpseReaderList(apiResponse) : new List<GlimpseReader>();
                     SimpleStorage.EditGroup("MkMobileStorage").Put<List<GlimpseReader>>("GlimpseReaders", glimpseReaderList);
 
-                    SimpleStorage.EditGroup("MkMobileStorage").Put("NeeToUpdatePK", false);
                     SimpleStorage.EditGroup("MkMobileStorage").Get<List<BleReaderDetails>>("BleReaderDetailsList");
                     ReaderDetails readerdeatil = null;
                     if (apiResponse.Data.AuthorizedReadersList != null &&
@@ -1591,7 +1590,7 @@ namespace quabeRa.Helper
                     if (SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("NeeToUpdatePK", false))
                     {
                         // Passing true also refreshes the authorized readers after the PKOC call.
-                        // That refresh clears NeeToUpdatePK again on success.
+                        // A successful update clears NeeToUpdatePK.
                         var updatePKOCResponse = UpdatePKOCRequest(Application.Context, updatePKOCRequest, true);
                         if (updatePKOCResponse?.IsSuccess == false)
                         {
@@ -2493,7 +2492,6 @@ namespace quabeRa.Helper
             {
                 apiResponse = ApplicationStartup.objServiceManager.UpdatePKOCRequest(GetSecurityParameters(context), updatePKOCRequest);
                 IsTerminatedUser(apiResponse);
-                bool needToUpdatePK = SimpleStorage.EditGroup("MkMobileStorage").Get<bool>("NeeToUpdatePK", false);
                 if (callAuthReaders)
                 {
                     // Authorized readers are refreshed whenever callAuthReaders is set, before the
@@ -2504,7 +2502,6 @@ namespace quabeRa.Helper
                 if (apiResponse == null || !apiResponse.IsSuccess)
                 {
                     DroidUtilities.LogAnalytics(methodName: "UpdatePKOCRequest", message: apiResponse?.Message, logType: LogType.Exception);
-                    SimpleStorage.EditGroup("MkMobileStorage").Put("NeeToUpdatePK", needToUpdatePK);
                 }
                 else
                 {
