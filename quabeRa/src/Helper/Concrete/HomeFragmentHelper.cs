@@ -163,9 +163,8 @@ namespace quabeRa.Helper.Concrete
                     (locationAlertDialog == null || !locationAlertDialog.IsShowing))
                 {
                     // The caller's dialog reference is not updated, so the shown dialog is kept
-                    // in this helper as well.
+                    // in this helper.
                     locationAlertDialog = DroidUtilities.ShowCustomLocationPopUp(homeFragment.Activity, homeFragment.GetString(Resource.String.gps_disable));
-                    alertDialog = locationAlertDialog;
                 }
             }
         }
