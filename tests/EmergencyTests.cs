@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Galdarix.Ble.DataContracts;
 using StandIn.Server;
 using Xunit;
@@ -193,6 +194,11 @@ namespace quabeRa.Tests
                 commander.Do("tap alertDialogClose");
                 Assert.Equal(EmergencyStatus.Approved, OnlyEmergency(commander).Status);
                 Assert.Contains("\"Alert\":\"Use the east stairs\"", Push(employee, Phone.Employee, 11));
+                // A photo the employee sent, waiting for the commander.
+                lock (commander.State.Sync)
+                {
+                    OnlyEmergency(commander).Reports.Add(new Report { EmergencyReportId = "photo-1", ReportedBy = commander.State.FindByEmail(Phone.Employee).CardholderId, ImageName = "stairs.png", Url = "http://127.0.0.1:9/stairs.png", Status = EmergencyReportStatus.UnApproved, LastUpdate = DateTime.UtcNow });
+                }
 
                 employee.Do(Push(employee, Phone.Employee, 11));
                 employee.Do("tap btnPositive");
@@ -201,16 +207,31 @@ namespace quabeRa.Tests
                 employee.Do("type edt_send_Message Trapped on floor 2");
                 employee.Do("tap img_send_message_btn");
                 employee.Do("wait 1000");
-                Assert.Equal("Trapped on floor 2", OnlyEmergency(employee).Reports.Single().TextMessage);
+                Assert.Equal("Trapped on floor 2", OnlyEmergency(employee).Reports.Single(r => r.EmergencyReportId != "photo-1").TextMessage);
 
                 // The commander sees the employee's report under All and asks for safety status;
                 // the employee's chat shows the message once, as the poll brings it back.
                 commander.Do("wait 5000");
                 var chat = employee.Do("screen");
                 Assert.Single(chat.Split('\n'), l => l.Contains("[txtMessage] TextView \"Trapped on floor 2\""));
+                // Back from a tab returns to the one before, and the next tab is then shown alone.
+                employee.Do("tap buttonImpDocument");
+                Assert.Contains("fragments: LiveUpdatesFragment\n", employee.Do("back").Replace("\r", ""));
+                Assert.Contains("fragments: SafetyStatusFragment\n", employee.Do("tap buttonSafetyStatus").Replace("\r", ""));
+                employee.Do("tap buttonliveupdate");
                 var all = commander.Do("tap rlAll");
                 Assert.Contains("[txtName] TextView \"Sam Lee\"", all);
                 Assert.Contains("Trapped on floor 2", all);
+                // The service no longer has the photo, so its approval fails and the row stays as
+                // it was.
+                lock (commander.State.Sync)
+                {
+                    OnlyEmergency(commander).Reports.RemoveAll(r => r.EmergencyReportId == "photo-1");
+                }
+                commander.Do("tap imgreloadSend");
+                var refused = commander.Do("wait 1000");
+                Assert.DoesNotContain("\"Approving\"", refused);
+                Assert.Equal(2, Regex.Matches(refused, @"\[imgreloadSend\]").Count);
                 commander.Do("tap buttonOccuantStatus");
                 commander.Do("wait 1000");
                 commander.Do("tap btnRequestOccupantStatus");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -123,8 +124,15 @@ namespace quabeRa.Activities
                 }
                 else
                 {
-                    // On this path no fragment is created, so the fragment fields (and the static
-                    // liveUpdateFragment, if the process was restarted) can still be null here.
+                    // On this path no fragment is created: the fields take the fragments the
+                    // manager restored, by the tags AddHideFragments gave them.
+                    liveUpdateFragment = SupportFragmentManager.FindFragmentByTag("LiveUpdatesFragment");
+                    LiveUpdateFrag = liveUpdateFragment as LiveUpdatesFragment;
+                    captureImageFragment = SupportFragmentManager.FindFragmentByTag("CapturedImageFragment");
+                    occupantStatusFragment = SupportFragmentManager.FindFragmentByTag("OccupantStatusFragment") as OccupantStatusFragment;
+                    toolsFragment = SupportFragmentManager.FindFragmentByTag("ToolsFragment") as ToolsFragment;
+                    impDocumentFragment = SupportFragmentManager.FindFragmentByTag("ImpDocumentFragment") as ImpDocumentFragment;
+                    safetyStatusfragment = SupportFragmentManager.FindFragmentByTag("SafetyStatusFragment") as SafetyStatusFragment;
                     LoadDesiredFragment(IsToSafetyStatus, isIC);
                 }
                 Initialize();
@@ -402,15 +410,13 @@ namespace quabeRa.Activities
         }
 
         /// <summary>
-        /// The base back handling runs first, so it can already pop a fragment from the back stack
-        /// before the in-screen state below is unwound. The branches are ordered: image popup, then
-        /// occupant detail, then occupant list or shared status, then tool sub-panels, then user
-        /// details.
+        /// The branches are ordered: image popup, then occupant detail, then occupant list or
+        /// shared status, then tool sub-panels, then user details. Only when none of them is open
+        /// does the base back handling pop the last tab switch, or close the screen.
         /// </summary>
         public override void OnBackPressed()
         {
             SimpleStorage.SetContext(this);
-            base.OnBackPressed();
 
             bool isIC = SimpleStorage.EditGroup("MkMobileStorage")
                                              .Get("IsIC", false);
@@ -423,6 +429,7 @@ namespace quabeRa.Activities
             else if (occupantStatusFragment == null)
             {
                 occupantStatusFragment = new OccupantStatusFragment();
+                base.OnBackPressed();
             }
             else if (IsOccupantDetailList)
             {
@@ -479,8 +486,12 @@ namespace quabeRa.Activities
                              });
 
             }
-
-
+            else
+            {
+                base.OnBackPressed();
+                // A popped tab switch shows the previous tab again, which is now the current one.
+                mcurrentFragment = SupportFragmentManager.Fragments.FirstOrDefault(f => !f.IsHidden) ?? mcurrentFragment;
+            }
         }
 
         /// <summary>

@@ -103,21 +103,20 @@ namespace quabeRa.Activities
         }
 
         /// <summary>
-        /// Only the streamed video is stopped here. Asset videos keep their player until the next
-        /// resume releases it.
+        /// Every video is stopped here; the next resume releases the player and plays it again.
         /// </summary>
         protected override void OnPause()
         {
             base.OnPause();
-            if (video == 2 && mediaPlayer != null)
+            if (mediaPlayer != null)
             {
                  mediaPlayer.Stop();
             }
         }
 
         /// <summary>
-        /// The player is released but the static field is not cleared here. The HUD is dismissed so
-        /// a loading dialog from a stream does not outlive the activity.
+        /// The player is released and the static field cleared, as on the other release paths. The
+        /// HUD is dismissed so a loading dialog from a stream does not outlive the activity.
         /// </summary>
         protected override void OnDestroy()
         {
@@ -129,6 +128,7 @@ namespace quabeRa.Activities
                 {
                     mediaPlayer.Stop();
                     mediaPlayer.Release();
+                    mediaPlayer = null;
                 }
 
                 if (AndroidHUD.AndHUD.Shared.CurrentDialog != null)

@@ -121,6 +121,10 @@ namespace quabeRa.Adapters
             public string ImageUrl;
             public ImageView ImgRepost;
             public ImageView ImgBotChat;
+            /// <summary>
+            /// The click handlers of the last bind, taken off before the next bind adds its own.
+            /// </summary>
+            public EventHandler RepostClick, NameClick, ImageClick;
             public MessageViewHolder(View view) : base(view)
             {
                 MainView = view;
@@ -172,8 +176,7 @@ namespace quabeRa.Adapters
         public override int GetItemViewType(int position)
         {
             // Returning the position makes every row its own view type, so RecyclerView never
-            // recycles a holder across positions. The click handlers added in OnBindViewHolder
-            // rely on this, since each bind adds another handler to the same view.
+            // recycles a holder across positions.
             return position;
         }
 
@@ -219,9 +222,11 @@ namespace quabeRa.Adapters
                 imageViewReferenceRepost = new WeakReference<ImageView>(miewholder.ImgRepost);
                 if (imageViewReferenceRepost.TryGetTarget(out ImageView imageViewRepost))
                 {
-                    // Click handlers accumulate with each bind of the same view. The captured
-                    // currentMessage is the one bound at that time.
-                    imageViewRepost.Click += (sender, e) => ImgRepost_Click(sender, e, currentMessage);
+                    // A rebind replaces the handler of the last bind, so one tap sends one
+                    // request. The captured currentMessage is the one bound at that time.
+                    imageViewRepost.Click -= miewholder.RepostClick;
+                    miewholder.RepostClick = (sender, e) => ImgRepost_Click(sender, e, currentMessage);
+                    imageViewRepost.Click += miewholder.RepostClick;
                 }
             }
             else
@@ -229,9 +234,9 @@ namespace quabeRa.Adapters
                 miewholder.ImgRepost.Visibility = ViewStates.Gone;
             }
 
-            // Each bind adds another TxtName click handler, so one tap can raise ChatItemClicked
-            // several times after rebinds.
-            miewholder.TxtName.Click += (sender, e) => liveUpdatesFragment.ChatItemClicked(sender, e, currentMessage.ReportedBy);
+            miewholder.TxtName.Click -= miewholder.NameClick;
+            miewholder.NameClick = (sender, e) => liveUpdatesFragment.ChatItemClicked(sender, e, currentMessage.ReportedBy);
+            miewholder.TxtName.Click += miewholder.NameClick;
             string text = isSender(currentMessage) ? "You" : $"{currentMessage.FirstName} {currentMessage.LastName}";
             miewholder.TxtName.Text = text;
 
@@ -249,7 +254,9 @@ namespace quabeRa.Adapters
                     // Whichever image load finished last decides whether any image can be opened
                     // full screen.
                     isImageLoaded = false;
-                    miewholderImage.Click += (s, e) => ViewImg_Click(s, e, miewholderImage);
+                    miewholderImage.Click -= miewholder.ImageClick;
+                    miewholder.ImageClick = (s, e) => ViewImg_Click(s, e, miewholderImage);
+                    miewholderImage.Click += miewholder.ImageClick;
                     miewholderImage.SetBackgroundColor(Color.ParseColor("#00000000"));
                     // A message that is still sending refers to a local file path. Memory and disk
                     // caching are disabled so that a reused path always reloads from disk.
@@ -596,9 +603,7 @@ namespace quabeRa.Adapters
                     if (emergencyReportApprovalRequest != null)
                     {
                         var emergencyReportApprovalResponse = ServiceHelper.GetEmergencyReportApproval(Android.App.Application.Context, emergencyReportApprovalRequest);
-                        // A null response or a failed approval leaves the row showing "Approving".
-                        if (emergencyReportApprovalResponse == null) return;
-                        if (emergencyReportApprovalResponse.IsSuccess)
+                        if (emergencyReportApprovalResponse?.IsSuccess == true)
                         {
                             new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
                             {
@@ -607,6 +612,18 @@ namespace quabeRa.Adapters
                                 // This runs only on success: the "Approving" marker is replaced
                                 // with the saved original time. The saved value is a shared field,
                                 // so overlapping reposts can overwrite it.
+                                _chatMessages[index].LastUpdateDate = lastUpdateTime;
+                                NotifyItemChanged(index);
+                            }));
+                        }
+                        else
+                        {
+                            // A null response or a failed approval puts the row back as it was:
+                            // not approved, with its time and its repost button.
+                            new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
+                            {
+                                int index = _chatMessages.FindIndex(x => x.EmergencyReportId == emergencyReportInfo.EmergencyReportId);
+                                _chatMessages[index].Status = EmergencyReportStatus.Created;
                                 _chatMessages[index].LastUpdateDate = lastUpdateTime;
                                 NotifyItemChanged(index);
                             }));

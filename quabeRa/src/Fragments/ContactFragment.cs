@@ -179,15 +179,15 @@ namespace quabeRa.Fragments
                                     //Start the email client
                                     Activity.RunOnUiThread(() =>
                                     {
-                                        StartActivity(email);
-                                    });
-                                }
-                                catch (Android.Content.ActivityNotFoundException)
-                                {
-                                    Activity.RunOnUiThread(() =>
-                                    {
-                                        //If here then there is no email client
-                                        Toast.MakeText(Activity, "There is no email client installed.", ToastLength.Short).Show();
+                                        try
+                                        {
+                                            StartActivity(email);
+                                        }
+                                        catch (Android.Content.ActivityNotFoundException)
+                                        {
+                                            //If here then there is no email client
+                                            Toast.MakeText(Activity, "There is no email client installed.", ToastLength.Short).Show();
+                                        }
                                     });
                                 }
                                 finally

@@ -192,6 +192,9 @@ namespace quabeRa.Fragments
                             _btnContinue.SetBackgroundResource(Resource.Drawable.disabled);
                             _txtResendPin.Enabled = false;
                             _txtResendPin.Clickable = false;
+                            // The minute countdown unlocks the controls once the four minutes
+                            // have passed, as after the third wrong code.
+                            _failedAttemptTimer = _failedAttemptTimer ?? new Timer(Failure, null, 0, 60000);
                         }
                         catch (Exception ex)
                         {

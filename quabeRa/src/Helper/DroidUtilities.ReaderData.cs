@@ -427,7 +427,7 @@ namespace quabeRa.Helper
                       .Get<ElevatorDetails>(StorageConstant.SelectedDestinationFloorDetails);
 
                 DroidBleService.SelectedCurrentFloor = SimpleStorage.EditGroup(StorageConstant.AlraVoStorage)
-                        .Get<CurrentFloorDetails>(StorageConstant.SelectedDestinationFloorDetails);
+                        .Get<CurrentFloorDetails>(StorageConstant.SelectedCurrentFloorDetails);
 
                 DroidBleService.DefaultFloorNotifications = SimpleStorage.EditGroup(StorageConstant.AlraVoStorage)
                      .Get(StorageConstant.DefaultFloorNotifications, new List<DefaultFloorNotifications>());

@@ -80,6 +80,8 @@ namespace quabeRa.Helper
                     {
                         return;
                     }
+                    // The permission may have been granted after the constructor ran without it.
+                    mGeofencingClient = mGeofencingClient ?? LocationServices.GetGeofencingClient(Application.Context);
 
                     SimpleStorage.SetContext(Application.Context);
 
@@ -89,11 +91,11 @@ namespace quabeRa.Helper
 
                     var whiteList = DroidBleService.CustomReaderWhiteList;
 
-                    // Buildings are ranked by ascending DoorOpenTime, so the earliest open times
-                    // come first, not the latest. Distinct runs after the sort, so each building
-                    // keeps its first position; Take(9) then caps the list at nine, leaving room
-                    // for the default building as a tenth region.
-                    List<int> bldgIdsWithFrequentPing = whiteList?.OrderBy(x => x.DoorOpenTime).Select(x => x.BuildingId).Distinct().Take(9).ToList();
+                    // Buildings are ranked by descending DoorOpenTime, so the latest open times
+                    // come first. Distinct runs after the sort, so each building keeps its first
+                    // position; Take(9) then caps the list at nine, leaving room for the default
+                    // building as a tenth region.
+                    List<int> bldgIdsWithFrequentPing = whiteList?.OrderByDescending(x => x.DoorOpenTime).Select(x => x.BuildingId).Distinct().Take(9).ToList();
 
 
                     var defaultBuildingId = SimpleStorage.EditGroup("MkMobileStorage").Get("DefaultBuildingId", 0);
@@ -172,8 +174,7 @@ namespace quabeRa.Helper
                     }
 
                     // GeofencingRequest builds a new request on each read and returns null if
-                    // building fails. The client is null when the permission check in the
-                    // constructor failed.
+                    // building fails.
                     if (geofenceList.Count > 0 && GeofencingRequest != null && mGeofencingClient != null)
                     {
                         mGeofencingClient.AddGeofences(GeofencingRequest, GeofenceTransitionPendingIntent).AddOnCompleteListener(new GeofenceTaskResult(TaskType.Add, tempBuildings));
@@ -274,8 +275,8 @@ namespace quabeRa.Helper
 
         /// <summary>
         /// The PendingIntent is cached in a static field so the remove call targets the same intent
-        /// the geofences were added with. UpdateCurrent together with Immutable is accepted on
-        /// Android 12 and later, which requires a mutability flag.
+        /// the geofences were added with. It is Mutable, as Android 12 and later require a
+        /// mutability flag and location services fill in the geofencing event.
         /// </summary>
         PendingIntent GeofenceTransitionPendingIntent
         {
@@ -290,7 +291,7 @@ namespace quabeRa.Helper
                 mGeofencePendingIntent = PendingIntent.GetService(Application.Context,
                     0,
                     intent,
-                        PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+                        PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Mutable);
                 return mGeofencePendingIntent;
             }
         }

@@ -270,7 +270,7 @@ namespace Android.StandIn
         internal static void SendPendingIntent(PendingIntent pi, Intent fillIn)
         {
             var intent = new Intent(pi.Intent);
-            if (fillIn != null)
+            if (fillIn != null && !pi.Immutable)
             {
                 intent.Action = intent.Action ?? fillIn.Action;
                 intent.Data = intent.Data ?? fillIn.Data;

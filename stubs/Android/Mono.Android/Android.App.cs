@@ -241,11 +241,12 @@ namespace Android.App
     /// </summary>
     public sealed partial class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent(PendingKind kind, int requestCode, Intent intent)
+        private PendingIntent(PendingKind kind, int requestCode, Intent intent, bool immutable)
         {
             Kind = kind;
             RequestCode = requestCode;
             Intent = intent;
+            Immutable = immutable;
         }
 
         internal PendingKind Kind { get; }
@@ -255,6 +256,9 @@ namespace Android.App
         internal Intent Intent { get; private set; }
 
         internal bool Cancelled { get; private set; }
+
+        /// <summary>Whether a sender's fill-in intent is ignored (Immutable).</summary>
+        internal bool Immutable { get; }
 
         /// <summary>
         /// A pending intent that starts an activity.
@@ -298,7 +302,7 @@ namespace Android.App
                 {
                     return null;
                 }
-                var created = new PendingIntent(kind, requestCode, new Intent(intent));
+                var created = new PendingIntent(kind, requestCode, new Intent(intent), (flags & PendingIntentFlags.Immutable) != 0);
                 HostState.PendingIntents.Add(created);
                 return created;
             }
@@ -329,7 +333,8 @@ namespace Android.App
 
         /// <summary>
         /// Sends the intent with the extras (and unset fields) of fillInIntent merged in, as the
-        /// system does for results it delivers through a pending intent.
+        /// system does for results it delivers through a pending intent; an immutable one is sent
+        /// as it is.
         /// </summary>
         public void Send(Context context, int code, Intent fillInIntent)
         {

@@ -367,7 +367,7 @@ namespace quabeRa.Helper.Concrete
             // Pending setting changes are saved whenever the user leaves the App Settings screen
             // for another menu entry. The call is not awaited, so the new screen opens while the
             // save runs in the background.
-            if (!mainActivity.GetCurrentFragmentName().Equals("App Settings"))
+            if (mainActivity.GetCurrentFragmentName().Equals("App Settings"))
             {
                 SavePreferences(AndroidApp.Context);
                
