@@ -108,6 +108,33 @@ namespace quabeRa.Tests
                 {
                     Assert.Contains(phone.State.Events, e => e.Time >= start && e.Kind == "CallElevator" && e.Detail == "HP-2: 2 to L (Down)");
                 }
+
+                // After a restart with a floor chosen, a reader refresh still takes the number the
+                // service has for the user.
+                phone.Restart();
+                string number;
+                lock (phone.State.Sync)
+                {
+                    number = phone.State.FindByEmail(Tower).MobileNumber;
+                    phone.State.FindByEmail(Tower).MobileNumber = "2065550177";
+                }
+                try
+                {
+                    phone.Do("menu imageActiveAlert");
+                    phone.Do("tap drawer 4");
+                    Assert.Contains("toast: \"Reader List Updated.\"", phone.Do("tap imgUpdateWhitelist"));
+                    phone.Do("back");
+                    phone.Do("menu imageActiveAlert");
+                    phone.Do("tap drawer 2");
+                    Assert.Contains("[txtMobNumber] TextView \"+1 2065550177\"", phone.Do("tap txtUpdateNumber"));
+                }
+                finally
+                {
+                    lock (phone.State.Sync)
+                    {
+                        phone.State.FindByEmail(Tower).MobileNumber = number;
+                    }
+                }
             }
         }
 
