@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Galdarix.Ble.DataContracts;
 using StandIn.Server;
 using Xunit;
@@ -231,7 +230,7 @@ namespace quabeRa.Tests
                 commander.Do("tap imgreloadSend");
                 var refused = commander.Do("wait 1000");
                 Assert.DoesNotContain("\"Approving\"", refused);
-                Assert.Equal(2, Regex.Matches(refused, @"\[imgreloadSend\]").Count);
+                Assert.Equal(2, refused.Split('\n').Count(l => l.Contains("[imgreloadSend]")));
                 commander.Do("tap buttonOccuantStatus");
                 commander.Do("wait 1000");
                 commander.Do("tap btnRequestOccupantStatus");

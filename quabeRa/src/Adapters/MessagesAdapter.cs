@@ -603,31 +603,22 @@ namespace quabeRa.Adapters
                     if (emergencyReportApprovalRequest != null)
                     {
                         var emergencyReportApprovalResponse = ServiceHelper.GetEmergencyReportApproval(Android.App.Application.Context, emergencyReportApprovalRequest);
-                        if (emergencyReportApprovalResponse?.IsSuccess == true)
+                        bool isApproved = emergencyReportApprovalResponse?.IsSuccess == true;
+                        new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
                         {
-                            new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
-                            {
 
-                                int index = _chatMessages.FindIndex(x => x.EmergencyReportId == emergencyReportInfo.EmergencyReportId);
-                                // This runs only on success: the "Approving" marker is replaced
-                                // with the saved original time. The saved value is a shared field,
-                                // so overlapping reposts can overwrite it.
-                                _chatMessages[index].LastUpdateDate = lastUpdateTime;
-                                NotifyItemChanged(index);
-                            }));
-                        }
-                        else
-                        {
-                            // A null response or a failed approval puts the row back as it was:
-                            // not approved, with its time and its repost button.
-                            new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
+                            int index = _chatMessages.FindIndex(x => x.EmergencyReportId == emergencyReportInfo.EmergencyReportId);
+                            // The "Approving" marker is replaced with the saved original time. The
+                            // saved value is a shared field, so overlapping reposts can overwrite
+                            // it. A null response or a failed approval also puts the report back
+                            // to not approved, with its repost button.
+                            if (!isApproved)
                             {
-                                int index = _chatMessages.FindIndex(x => x.EmergencyReportId == emergencyReportInfo.EmergencyReportId);
                                 _chatMessages[index].Status = EmergencyReportStatus.Created;
-                                _chatMessages[index].LastUpdateDate = lastUpdateTime;
-                                NotifyItemChanged(index);
-                            }));
-                        }
+                            }
+                            _chatMessages[index].LastUpdateDate = lastUpdateTime;
+                            NotifyItemChanged(index);
+                        }));
                     }
                 });
             }

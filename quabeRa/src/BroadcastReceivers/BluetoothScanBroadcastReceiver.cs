@@ -24,11 +24,11 @@ namespace quabeRa.BroadcastReceivers
             try
             {
                 int callbackType = intent.GetIntExtra(BluetoothLeScanner.ExtraCallbackType, -1);
-                // The callback type is -1 only when the extra is absent. A scan error comes with
-                // the error code alone, so an intent with neither extra is ignored.
-                if (callbackType != -1 || intent.GetIntExtra(BluetoothLeScanner.ExtraErrorCode, -1) != -1)
+                int errorCode = intent.GetIntExtra(BluetoothLeScanner.ExtraErrorCode, -1);
+                // Either value is -1 only when its extra is absent. A scan error comes with the
+                // error code alone, so an intent with neither extra is ignored.
+                if (callbackType != -1 || errorCode != -1)
                 {
-                    int errorCode = intent.GetIntExtra(BluetoothLeScanner.ExtraErrorCode, -1);
                     // An error is passed on and the result list is still read; a missing list is
                     // handled by processScanResult returning early.
                     if (errorCode != -1)
